@@ -1,0 +1,144 @@
+using UnityEngine;
+
+public class TS_DMRandomizerManager : MonoBehaviour
+{
+    public TS_DMRandomizerData DMData;
+    public UTB_TankController[] PlayerTanks;
+    public GameObject[] EnemyPrefebs;
+    public GameObject[] SlidersList;
+    public GameObject SAMTurretWarningDisc;
+    public GameObject Tank;
+
+    void Awake()
+    {
+        DMData = FindObjectOfType<TS_DMRandomizerController>().GetDMRandomizerData();
+        SetDMAccordingToData();
+    }
+
+    void SetDMAccordingToData()
+    {
+        ActivateEnvironmentMode();
+        ActivatePlayerTank();
+        EnableEnemiesWithTypeOnPositions();
+    }
+
+    void ActivateEnvironmentMode()
+    {
+    }
+
+    void ActivatePlayerTank()
+    {
+        for (int i = 0; i < PlayerTanks.Length; i++)
+        {
+            if (i == DMData.PlayerTankID - 1)
+            {
+                PlayerTanks[i].gameObject.SetActive(true);
+                Tank = PlayerTanks[i].gameObject;
+            }
+            else
+            {
+                PlayerTanks[i].gameObject.SetActive(false);
+            }
+        }
+    }
+
+    void EnableEnemiesWithTypeOnPositions()
+    {
+        for (int i = 0; i < DMData.EnemyCount; i++)
+        {
+            InstantiatEnemy(DMData.Enemies[i].ToString(), DMData.EnemiesPositions[i], i);
+        }
+    }
+
+    void InstantiatEnemy(string Id, Vector3 pos, int index)
+    {
+        GameObject Prefeb = GetEnemyFromPrefebName(Id);
+        GameObject clone = Instantiate(Prefeb, pos, Quaternion.identity) as GameObject;
+        GameObject UnitsParent = GameObject.Find("Units");
+        clone.transform.SetParent(UnitsParent.transform, false);
+        clone.GetComponent<HealthController>().HealthBarSlider = SlidersList[index];
+        if (clone.GetComponentInChildren<Tank3DSAMController>() != null)
+        {
+            Tank3DSAMCannon[] tanks = clone.GetComponentsInChildren<Tank3DSAMCannon>();
+            foreach (Tank3DSAMCannon tank in tanks)
+            {
+                tank.WarningDisc = SAMTurretWarningDisc.transform;
+            }
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void GetDailyMissionFromServer()
+    {
+        UTB_ServerCallsController.GetDailyMission(
+            this,
+            (code, message, responseGO) =>
+            {
+                switch (code)
+                {
+                    case UTB_ServerConstants.ResponceStatusCodes.SUCCESS:
+                        if (responseGO != null)
+                        {
+                        }
+                        break;
+                    case UTB_ServerConstants.ResponceStatusCodes.NO_RESPONSE:
+                        break;
+                    case UTB_ServerConstants.ResponceStatusCodes.FAILURE:
+                        break;
+                }
+            }
+        );
+    }
+
+    GameObject GetEnemyFromPrefebName(string name)
+    {
+        GameObject[] list = EnemyPrefebs;
+        if (list == null || list.Length < 5)
+        {
+            return null;
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.Tank1.ToString()))
+        {
+            return list[0];
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.Tank2.ToString()))
+        {
+            return list[1];
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.Tank3.ToString()))
+        {
+            return list[2];
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.Tank4.ToString()))
+        {
+            return list[3];
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.SAMTurret.ToString()))
+        {
+            return list[4];
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.Jeep.ToString()))
+        {
+            return list[5];
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.Boss.ToString()))
+        {
+            return list[6];
+        }
+        if (name.Equals(TS_DMRandomizerData.EnemyTypes.Tower.ToString()))
+        {
+            return list[7];
+        }
+        return list[0];
+    }
+
+    public MainMenu GetMainMenuScript()
+    {
+        return FindObjectOfType<MainMenu>();
+    }
+}

@@ -1,0 +1,236 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Home-base menu scene controller: loads the player's base, prepares the warehouse tanks and
+/// requests matches or a target base for an attack.
+/// </summary>
+public class UTB_BaseController : MonoBehaviour {
+	#region PRIVATE PROPERTIES
+
+	private UTB_PlacementManager PlacementManager;
+	private UTB_CameraController CameraController;
+	private UTB_MainHud Hud;
+	private List<UTB_PlayerInfoBO> Players;
+	private UTB_GameState GameState;
+
+	#endregion
+
+	#region UNITY BEHAVIOUR METHODS
+
+
+	// Use this for initialization
+	private void Start () {
+		// Reset here because the battle scene sets this flag to true in its own Start.
+		UTB_LoginManager.IsGooglePopupInFront = false;
+
+		// The battle scene sets shadow distance to 0, so the menu restores it on every load.
+		UTB_QualitySettingManager.SetShadowsDistance (400);
+
+		if (getPlacementManager () != null) {
+			getPlacementManager().LoadAndDisplayPlayerBase(UTB_PlayerController.getHQInfo());
+		}
+
+		GPlusLoginHandling();
+		UpdateUserHudInfo();
+
+		// Coming back from an attack shows the base HUD rather than the menu HUD.
+		if (UTB_SceneManager.LastScene == "BattleBase") {
+			getHud().EnableBaseHud();
+		}
+		
+		if (GetWHController () != null) {
+			GetWHController ().Init ();
+			GetWHController ().setUserTanks (UTB_PlayerController.GetUserWHTanksList ());
+		}
+
+		UTB_GAController.DesignEvent("Splash:MainMenu");
+		UTB_GAController.DesignEvent("MainMenu");
+
+		// Invoke looks the method up by name, so renaming CheckForOptionalUpdate silently stops
+		// this call.
+		Invoke ("CheckForOptionalUpdate", 1f);
+	}
+
+	#endregion
+
+	#region PRIVATE METHODS
+
+	private void CheckForOptionalUpdate()
+	{
+		if (UTB_GameData.GAME_SETTINGS != null && UTB_GameData.GAME_SETTINGS.optional_update_code == 1) {
+		}
+	}
+
+	public void OpenNameChangeDialogInTutorial()
+	{
+		Invoke ("OpenNameChange", 2f);
+	}
+
+	private void OpenNameChange()
+	{
+		if (UTB_Constants.Tutorial_Num == 4) {
+		}
+	}
+
+	private void GPlusLoginHandling()
+	{
+		string email = UTB_PreferneceManager.GetEmailFromPref();
+		// The Length check adds nothing once the trimmed value is known to be non-empty; only a
+		// null or whitespace-only email reaches the else branch.
+		if (email != null && email.Trim() != string.Empty && email.Length > 0)
+		{
+
+		}else{
+			if (!UTB_GPGSManager.isSignedIN())
+			{
+			}
+		}
+	}
+
+	private void UpdateUserHudInfo()
+	{
+	}
+
+	#endregion
+
+	#region PUBLIC HELPER METHODS
+	public static void BuyAndAddItemToInventory(UTB_ItemInfoStoreBO info, System.Action<bool, string> OnBuyResponse)
+	{
+		// Each call creates a new empty GameObject to host the item controller; nothing here
+		// destroys it.
+		UTB_ItemController itemController = new GameObject ().AddComponent<UTB_ItemController> ();
+		itemController.OnItemCreatedForInventory(info, OnBuyResponse);
+	}
+
+
+	public static void Upgradetanks(UTB_ItemInfoBO info,System.Action<bool,string,UTB_ItemInfoBO> OnUpgradeItemResponsee)
+	{
+		UTB_ItemController itemController = new GameObject ().AddComponent<UTB_ItemController> ();
+	}
+
+	public static void UpgradetanksAfterCall(UTB_ItemInfoBO info)
+	{
+		UTB_ItemController itemController = new GameObject ().AddComponent<UTB_ItemController> ();
+	}
+
+	public void GetMatchMakingData()
+	{
+		int tutorial_num = 0;
+		// Tutorial steps 0 to 3 request matches with flag 1, every later step with 0.
+		if (UTB_Constants.Tutorial_Num <= 3) {
+			tutorial_num = 1;
+		}
+
+		UTB_ServerCallsController.GetMatches (this, tutorial_num, (code, message) => {
+			switch (code) {
+			case UTB_ServerConstants.ResponceStatusCodes.SUCCESS:
+				List<UTB_PlayerInfoBO> OpponentInfos = getPlayers ();
+				break;
+			case UTB_ServerConstants.ResponceStatusCodes.NO_RESPONSE:
+				break;
+			case UTB_ServerConstants.ResponceStatusCodes.FAILURE:
+				break;
+			default:
+				break;
+			}
+		});
+	}
+
+	public void GetNewsData(){
+	}
+
+
+	public void GetTargetBaseData(int targetID, bool IsRevenge, int news_id)
+	{
+		UTB_ServerCallsController.GetTargetBase (this, targetID, IsRevenge, news_id, (code, message) => {
+			switch (code) {
+			case UTB_ServerConstants.ResponceStatusCodes.SUCCESS:
+				// The 3 second delay is before the scene load; OpeBase is also invoked by name, so
+				// its spelling must stay.
+				Invoke("OpeBase", 3f);
+				break;
+			case UTB_ServerConstants.ResponceStatusCodes.NO_RESPONSE:
+				break;
+			case UTB_ServerConstants.ResponceStatusCodes.FAILURE:
+				getHud ().DialogController.showMsg(message);
+				break;
+			default:
+				break;
+			}
+		});
+	}
+
+	private void OpeBase()
+	{
+		Application.LoadLevel ("BattleBase");
+	}
+
+	public void AvailOffer(UTB_GameOfferReqBO req){
+	}
+
+	public void UpdatePlayerInfo(string name, int is_email_changed, string new_email)
+	{
+	}
+
+	#endregion
+
+	#region GETTERS AND SETTERS
+
+	public void setPlayers(List<UTB_PlayerInfoBO> Player)
+	{
+		Players = Player;
+	}
+
+	public List<UTB_PlayerInfoBO> getPlayers()
+	{
+		return Players;
+	}
+
+	public UTB_MainHud getHud()
+	{
+		// Lazy lookup: FindObjectOfType runs only until a HUD is found, then the cached reference
+		// is reused.
+		if (Hud == null) 
+		{
+			Hud = FindObjectOfType<UTB_MainHud>();
+		}
+		return Hud;
+	}
+
+	public UTB_PlacementManager getPlacementManager()
+	{
+		if (PlacementManager == null) 
+		{
+			PlacementManager = FindObjectOfType<UTB_PlacementManager>();
+		}
+		return PlacementManager;
+	}
+
+	public UTB_CameraController getCameraController()
+	{
+		if (CameraController == null) 
+		{
+			CameraController = FindObjectOfType<UTB_CameraController>();
+		}
+		return CameraController;
+	}
+
+	public UTB_GameState getGameState()
+	{
+		if (GameState == null) 
+		{
+			GameState = FindObjectOfType<UTB_GameState>();
+		}
+		return GameState;
+	}
+
+	/// <summary>
+	/// Not cached, so every call searches the scene again, and Start calls it three times.
+	/// </summary>
+	public static UTB_WareHousetanks GetWHController(){
+		return FindObjectOfType<UTB_WareHousetanks>();
+	}
+	#endregion
+}

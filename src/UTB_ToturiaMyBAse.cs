@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it adds no behaviour.
+/// </summary>
+public class UTB_ToturiaMyBAse : MonoBehaviour {
+}
