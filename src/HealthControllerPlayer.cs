@@ -1,5 +1,4 @@
 using UnityEngine;
-using SampleClassLibrary;
 
 /// <summary>
 /// Holds player health. TotalHealth keeps the starting Health as the maximum.
@@ -38,6 +37,11 @@ public class HealthControllerPlayer : MonoBehaviour
 
     public void getHitWithDamage(float damage)
     {
+        Health -= damage;
+        if (Health <= 0)
+        {
+            Destroy(gameObject);
+        }
     }
 
 

@@ -5,7 +5,7 @@ using System.Net;
 
 public class ReachabiltyVarifier : MonoBehaviour {
 
-	private string pingAddress = string.Empty;
+	private string pingAddress = new Uri(UTB_ServerConstants.CONNECTION_CHECK_URL).Host;
 	private string ipAdress = string.Empty;
 	private const bool allowCarrierDataNetwork = true;
 	private const float waitingTime = 4.0f;
@@ -18,6 +18,7 @@ public class ReachabiltyVarifier : MonoBehaviour {
 	public GameObject statusDisconnected;
 	
 	private Ping ping = null;
+	private Coroutine checking;
 	private float pingStartTime = 0.0f;
 	private bool pingsuccess = false;
 	private int PingCount = 0;
@@ -55,12 +56,12 @@ public class ReachabiltyVarifier : MonoBehaviour {
 	public void checkInternet()
 	{	
 		try {
-				StartCoroutine(CheckConnection());
+				checking = StartCoroutine(CheckConnection());
 		
 		}catch(Exception e)
 		{
-			StopCoroutine (CheckConnection ());
-			StartCoroutine(CheckConnection());
+			StopCoroutine (checking);
+			checking = StartCoroutine(CheckConnection());
 		}
 		
 	}

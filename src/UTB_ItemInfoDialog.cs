@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Model.PlayerData.Methods;
-using Assets.Scripts.App;
 /// <summary>
 /// Dialog that shows one item's current stats, switching rows on or off and loading a per-level
 /// sprite by item_sub_type and item_type.

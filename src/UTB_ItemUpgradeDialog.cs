@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Model.PlayerData.Methods;
-using Assets.Scripts.App;
 using System;
 /// <summary>
 /// Dialog comparing an item's current stats with its next level, showing cost and time, and

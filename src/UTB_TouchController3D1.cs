@@ -1,4 +1,3 @@
-using SampleClassLibrary;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -361,7 +360,7 @@ public class UTB_TouchController3D1 : MonoBehaviour
         }
         // The released object's Id is kept so that MouseHandling only lets that same item be
         // dragged on the next press.
-        if (toDrag != null && toDrag.gameObject.tag == "units")
+        if (toDrag != null && toDrag.gameObject.tag == "units" && toDrag.GetComponentInParent<UTB_ItemController>().GetItemInfo() != null)
         {
             Id = toDrag.GetComponentInParent<UTB_ItemController>().GetItemInfo().item_id;
         }
