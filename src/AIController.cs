@@ -39,7 +39,7 @@ public class AIController : MonoBehaviour
 		defaultLocation = tankObject.transform.position;
 		// A positive TimeFromReload makes the first shot come sooner; when it equals reloadTime,
 		// firing is possible at once.
-		lastTime = reloadTime - TimeFromReload;
+		lastTime = TimeFromReload;
 		LastTime = new float[BossRocketControllers.Length];
 		for (int i = 0; i < BossRocketControllers.Length; i++)
 		{

@@ -74,13 +74,15 @@ public class HealthController : MonoBehaviour
 		}
 
 		// Stop Attacking Sound
-		if( this.gameObject.CompareTag( "PlayerTank" ) )
+		Tank3DSoundManager soundManager = FindObjectOfType<Tank3DSoundManager>();
+		if( this.gameObject.CompareTag( "PlayerTank" ) && soundManager != null )
 		{
-			FindObjectOfType<Tank3DSoundManager>().Stop( Tank3DSoundManager.Sound.TankFire );
+			soundManager.Stop( Tank3DSoundManager.Sound.TankFire );
 		}
 
 		// Play Hit Sound
-		FindObjectOfType<Tank3DSoundManager>().Play( Tank3DSoundManager.Sound.HitExplosion );
+		if( soundManager != null )
+			soundManager.Play( Tank3DSoundManager.Sound.HitExplosion );
 
 		// 적인경우
 		if (this.gameObject.CompareTag ("EnemyTank")) 

@@ -51,8 +51,12 @@ public class ItemUpgradePanel : MonoBehaviour {
 				ItemUpgradeManager.Reset();
 				onComplete();
 				break;
+				default:
+				ItemUpgradeManager.Reset();
+				onComplete();
+				break;
 			}
-				// Runs for every code, including unlisted ones that skip onComplete.
+				// Runs for every code.
 				int gun = (int)PreferenceManager.getSelectedGun() - 1;
 				store.UpdateGunsStats(gun);
 				store.updateCashCoin();

@@ -756,7 +756,6 @@ public class MainMenu : MonoBehaviour
             UTB_DialogMatchMaking.IsComingFromOnlinePlay = true;
             if (FindObjectOfType<UTB_DialogMatchMaking>() != null) {
                 FindObjectOfType<UTB_DialogMatchMaking>().ClearParent();
-                FindObjectOfType<UTB_DialogMatchMaking>().LoadData();
             }
             OnlineText.SetActive(false);
             OfflineOnlineBattle.MoveToPostion(1, false, 0.05f);
@@ -990,7 +989,10 @@ public class MainMenu : MonoBehaviour
     private void MakeEnergyBarDisappear()
     {
         sparks.SetActive(false);
-        iTween.ScaleTo(energyBars[((int)EnergyManager.EnergyValue - 1)], new Vector3(0f, 0f, 1f), 1f);
+        if (((int)EnergyManager.EnergyValue - 1) < energyBars.Length)
+        {
+            iTween.ScaleTo(energyBars[((int)EnergyManager.EnergyValue - 1)], new Vector3(0f, 0f, 1f), 1f);
+        }
 
     }
 
@@ -1008,9 +1010,8 @@ public class MainMenu : MonoBehaviour
         else
         {
             GAManager.LogDesignEvent("Level" + Constants.Selected_Level);
-            SwitchScreenScript.Target = "DragonScene" + Constants.Selected_Level;
+            SwitchScreenScript.Target = "LevelScene" + Constants.Selected_Level;
         }
-        SwitchScreenScript.Target = "LevelScene" + Constants.Selected_Level;
         Constants.Bullet_Fired = 0;
         Application.LoadLevel("LoadingScene");
     }

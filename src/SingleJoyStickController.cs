@@ -25,6 +25,8 @@ public class SingleJoyStickController : MonoBehaviour
 
 	void OnFingerLifted()
 	{
+		DragVector = Vector3.zero;
+		soundManager.Stop(Tank3DSoundManager.Sound.TankMove);
 	}
 
     void OnEnable()
@@ -41,6 +43,7 @@ public class SingleJoyStickController : MonoBehaviour
         if (GetJoyStick() != null)
         {
             GetJoyStick().JoystickMovedEvent -= OnMove;
+            GetJoyStick().FingerLiftedEvent -= OnFingerLifted;
         }
         
     }

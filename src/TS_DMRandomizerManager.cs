@@ -98,7 +98,7 @@ public class TS_DMRandomizerManager : MonoBehaviour
     GameObject GetEnemyFromPrefebName(string name)
     {
         GameObject[] list = EnemyPrefebs;
-        if (list == null || list.Length < 5)
+        if (list == null || list.Length < 8)
         {
             return null;
         }

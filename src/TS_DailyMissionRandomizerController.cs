@@ -203,8 +203,7 @@ public class TS_DMRandomizerController : MonoBehaviour {
 			else
 			{
 				UTB_GAController.DesignEvent("DailyMission:Type:Random");
-				// The random data is not stored here, so only regular missions are restored by the
-				// id check above.
+				// TS_DMRandomizerData saves its choice itself, so the id check above restores it.
 				DMData = GetSetRandomizerData(res);
 				res.dm_description = GetDescriptionOfLevel(12);
 
@@ -214,7 +213,7 @@ public class TS_DMRandomizerController : MonoBehaviour {
 		}
 		else
 		{
-			res.dm_description = GetDescriptionOfLevel(12);
+			res.dm_description = GetDescriptionOfLevel(IsRandomizerMission ? 12 : RandomLevelNo);
 
 			DMData = DMrandomizedData;
 		}
@@ -369,9 +368,24 @@ public class TS_DMRandomizerController : MonoBehaviour {
 		return dm;
 	}
 
+	// A daily-mission level won (HudScript) is recorded at once; back in the menu the congratulations
+	// show and the mission completes with its reward.
+	void OnLevelWasLoaded(int level)
+	{
+		if (IsTimerStart && UTB_PreferneceManager.IsDMComplete() == 1 && GetMainMenuScript() != null)
+		{
+			GetMainMenuScript().DialogController.DMRandomizerDialog.OpenCongratsDialog(this);
+			OnDMComplete();
+		}
+	}
+
 	public void OnDMComplete()
 	{
 		IsTimerStart = false;
+		RemainingTime = 0;
+		UTB_PreferneceManager.setDMCompleteCount(UTB_PreferneceManager.getDMCompleteCount() + 1);
+		ServerPreference.AddCash(GetDailyMissionInfo().reward_silver);
+		ServerPreference.AddGold(GetDailyMissionInfo().reward_gold);
 		// Removing the singleton lets the next Awake build a fresh controller and fetch the
 		// mission again.
 		DestroyImmediate(gameObject);

@@ -27,7 +27,10 @@ public class TS_DailyMissionsController : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
         Instance = this;
 		CurrentDMCount =  UTB_PreferneceManager.getDMCount();
-        GetMainMenuScript().DisableDailyMission();
+        if (GetMainMenuScript() != null)
+        {
+            GetMainMenuScript().DisableDailyMission();
+        }
         GetDailyMissionFromServer();
     }
 
@@ -107,7 +110,6 @@ public class TS_DailyMissionsController : MonoBehaviour
     public void DailyMissionsResponseHandling(TS_DailyMissionResponseGO res)
     {
         res.TS_DailyMissionAction[0].dm_achieved_value = UTB_PreferneceManager.getDMCount();
-        res.TS_DailyMissionAction[0].dm_target_value = res.TS_DailyMissionAction[0].dm_target_value - res.TS_DailyMissionAction[0].dm_achieved_value;
         SetDailyMissionInfo(res);
         if (GetDailyMissionInfo().dm_remaining_time > 0)
         {
@@ -203,8 +205,21 @@ public class TS_DailyMissionsController : MonoBehaviour
 		GetMainMenuScript().reloadCash();
     }
 
+    // Kills in a level are counted there; the congratulations wait for the menu.
+    void OnLevelWasLoaded(int level)
+    {
+        if (IsTimerStart)
+        {
+            CheckDMComplete();
+        }
+    }
+
     void OnDestroy()
     {
+        if (Instance != this)
+        {
+            return;
+        }
         if (IsTimerStart)
         {
             UTB_PreferneceManager.setDMCount(CurrentDMCount);

@@ -10,7 +10,7 @@ public class TS_TimerController : MonoBehaviour {
 	void Start () {
 
 		text=obj.gameObject.GetComponent<tk2dTextMesh>();
-		StartCoroutine("StartTimerUI", 0f);
+		StartCoroutine(StartTimerUI());
 	
 	}
 	

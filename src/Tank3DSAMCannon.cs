@@ -108,8 +108,10 @@ public class Tank3DSAMCannon : MonoBehaviour {
             WarningDisc.gameObject.SetActive(false);
             yield return new WaitForSeconds(TimeBetweenFire);
             // Enables every other cannon under the same parent, whose OnEnable starts its own fire
-            // cycle, then disables this one. IsFiring is cleared only after the handoff.
-            EnableSiblingCannon();
+            // cycle, then disables this one. IsFiring is cleared only after the handoff. A cannon
+            // disabled meanwhile (player gone) hands on nothing.
+            if (enabled)
+                EnableSiblingCannon();
             IsFiring = false;
         }
        

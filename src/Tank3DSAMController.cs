@@ -13,15 +13,15 @@ public class Tank3DSAMController : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Disabling a cannon does not stop a shot that is already running. Entering the trigger again
-    /// re-enables the first child cannon and starts a new cycle.
+    /// Every cannon is disabled, so a shot already running finishes without handing on. Entering
+    /// the trigger again re-enables the first child cannon and starts a new cycle.
     /// </summary>
     void OnTriggerExit(Collider other)
     {
         if(other.CompareTag("PlayerTank"))
         {
-            Tank3DSAMCannon SAM = GetComponentInChildren<Tank3DSAMCannon>();
-            SAM.enabled = false;
+            foreach (Tank3DSAMCannon SAM in GetComponentsInChildren<Tank3DSAMCannon>())
+                SAM.enabled = false;
         }
     }
     void OnTriggerEnter(Collider other)

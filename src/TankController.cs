@@ -149,7 +149,7 @@ public class TankController : MonoBehaviour {
 
 	public void fireRocket()
 	{
-		if (gameObject.CompareTag("PlayerTank"))
+		if (gameObject.CompareTag("PlayerTank") && FindObjectOfType<Tank3DSoundManager>() != null)
 		{
 			FindObjectOfType<Tank3DSoundManager>().Play(Tank3DSoundManager.Sound.TankFire);
 		}
@@ -159,7 +159,7 @@ public class TankController : MonoBehaviour {
 		Debug.DrawLine(rocketController.transform.position, fwd * 1000);
 			// The raycast only logs a killshot when one enemy is left and the hit would bring its
 			// health to zero or below; the rocket fires either way.
-			if(FindObjectOfType<Tank3DLevelController>().RemainingEnemies() == 1){ //do a killshot
+			if(FindObjectOfType<Tank3DLevelController>() != null && FindObjectOfType<Tank3DLevelController>().RemainingEnemies() == 1){ //do a killshot
 			if(Physics.Raycast(rocketController.transform.position, fwd, out hit)){
 				if(hit.collider.CompareTag("EnemyTank") || hit.collider.CompareTag("SAM"))
 				{
@@ -176,7 +176,7 @@ public class TankController : MonoBehaviour {
 	public void fireGunBullets()
 	{
 		
-		if (gameObject.CompareTag("PlayerTank"))
+		if (gameObject.CompareTag("PlayerTank") && FindObjectOfType<Tank3DSoundManager>() != null)
 		{
 			FindObjectOfType<Tank3DSoundManager>().Play(Tank3DSoundManager.Sound.GunFire);
 		}

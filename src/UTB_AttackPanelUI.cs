@@ -63,6 +63,7 @@ public class UTB_AttackPanelUI : MonoBehaviour
 	public void OnRevengePressed()
 	{
 		int target_id = AttackerInfo.player_id;
+		UTB_PreferneceManager.setNewsID(AttackerInfo.id);
 		// Loads the attacker's base for a revenge attack, passing the news id along with it.
 		UTB_PlayerController.getBaseController().GetTargetBaseData(target_id , true,AttackerInfo.id);
 	}

@@ -60,6 +60,7 @@ public class UTB_BaseController : MonoBehaviour {
 	private void CheckForOptionalUpdate()
 	{
 		if (UTB_GameData.GAME_SETTINGS != null && UTB_GameData.GAME_SETTINGS.optional_update_code == 1) {
+			getHud().ForceUpdateDialog.OpenDialog();
 		}
 	}
 
@@ -71,6 +72,7 @@ public class UTB_BaseController : MonoBehaviour {
 	private void OpenNameChange()
 	{
 		if (UTB_Constants.Tutorial_Num == 4) {
+			getHud().ChangeNameDialog.OpenDialog();
 		}
 	}
 
@@ -91,6 +93,7 @@ public class UTB_BaseController : MonoBehaviour {
 
 	private void UpdateUserHudInfo()
 	{
+		getHud().UpdateMenuHudUI(UTB_PlayerController.getPlayerInfo());
 	}
 
 	#endregion
@@ -108,11 +111,23 @@ public class UTB_BaseController : MonoBehaviour {
 	public static void Upgradetanks(UTB_ItemInfoBO info,System.Action<bool,string,UTB_ItemInfoBO> OnUpgradeItemResponsee)
 	{
 		UTB_ItemController itemController = new GameObject ().AddComponent<UTB_ItemController> ();
+		itemController.SetItemInfo (info);
+		itemController.OnTankUpgradeFromWarehouse (false, (success, message, item) => {
+			OnUpgradeItemResponsee (success, message, item);
+			Destroy (itemController.gameObject);
+		});
 	}
 
+	// Ends the upgrade of a tank whose timer ran out away from the warehouse; the inventory takes the new level.
 	public static void UpgradetanksAfterCall(UTB_ItemInfoBO info)
 	{
 		UTB_ItemController itemController = new GameObject ().AddComponent<UTB_ItemController> ();
+		itemController.SetItemInfo (info);
+		itemController.OnTankUpgradeFromWarehouse (true, (success, message, item) => {
+			if (success)
+				UTB_InventoryManager.UpdateIItemInInventory (item);
+			Destroy (itemController.gameObject);
+		});
 	}
 
 	public void GetMatchMakingData()
@@ -127,6 +142,8 @@ public class UTB_BaseController : MonoBehaviour {
 			switch (code) {
 			case UTB_ServerConstants.ResponceStatusCodes.SUCCESS:
 				List<UTB_PlayerInfoBO> OpponentInfos = getPlayers ();
+				UTB_DialogMatchMaking.getUTB_DialogMatchMaking ().OpenDialog (OpponentInfos);
+				UTB_DialogMatchMaking.getUTB_DialogMatchMaking ().SetMatchmakingData (OpponentInfos);
 				break;
 			case UTB_ServerConstants.ResponceStatusCodes.NO_RESPONSE:
 				break;
@@ -139,6 +156,11 @@ public class UTB_BaseController : MonoBehaviour {
 	}
 
 	public void GetNewsData(){
+		UTB_ServerCallsController.GetNews (this, (code, message) => {
+			if (code == UTB_ServerConstants.ResponceStatusCodes.FAILURE) {
+				getHud ().DialogController.showMsg(message);
+			}
+		});
 	}
 
 
@@ -164,14 +186,31 @@ public class UTB_BaseController : MonoBehaviour {
 
 	private void OpeBase()
 	{
-		Application.LoadLevel ("BattleBase");
+		UTB_SceneManager.OpenScene (UTB_Constants.SceneNames.BATTLE_BASE);
 	}
 
 	public void AvailOffer(UTB_GameOfferReqBO req){
+		UTB_ServerCallsController.AvailOffer (this, req, (code, message, info) => {
+			if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS) {
+				// Only what the offer changed is taken, so unsynced local deltas are kept.
+				UTB_PlayerController.getPlayerInfo ().current_energy = info.current_energy;
+				UTB_PlayerController.getPlayerInfo ().gems = info.gems;
+				UTB_PlayerController.setPlayerInfo (UTB_PlayerController.getPlayerInfo ());
+			} else if (code == UTB_ServerConstants.ResponceStatusCodes.FAILURE) {
+				getHud ().DialogController.showMsg(message);
+			}
+		});
 	}
 
 	public void UpdatePlayerInfo(string name, int is_email_changed, string new_email)
 	{
+		UTB_ServerCallsController.UpdatePlayerInfo (this, name, is_email_changed, new_email, (code, message, info) => {
+			if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS) {
+				UTB_PlayerController.getPlayerInfo ().name_change_count = info.name_change_count;
+			} else if (code == UTB_ServerConstants.ResponceStatusCodes.FAILURE) {
+				getHud ().DialogController.showMsg(message);
+			}
+		});
 	}
 
 	#endregion

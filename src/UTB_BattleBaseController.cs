@@ -31,6 +31,8 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	private static List<UTB_ItemInfoBO> UserBattleUnits;
 
 	private int PLAYER_PLACED_TANKS = 0;
+	private List<UTB_TankController> PlayerDeployedTanks = new List<UTB_TankController> ();
+	private List<UTB_ItemInfoBO> PlayerDeployedItems = new List<UTB_ItemInfoBO> ();
 	private int PLAYER_DESTORYED_TANKS = 0;
 
 	#endregion
@@ -67,6 +69,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		// Only the starting unit count is recorded; CheckForAllBaseItemDestroyed compares
 		// destroyed units against it.
 		TOTAL_OPPO_ITEM_COUNT = getOpponentHQInfo ().units_on_map.Count;
+		getBattleHud ().UpdateBattleHudFirstTime ();
 		UTB_GAController.DesignEvent ("EnemyBase:EnemyBase");
 		// The 1 second delay lets the target base spawn before its units are activated.
 		Invoke ("StartBattle",1f);
@@ -75,6 +78,10 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	public void StartBattle(){
 		IS_BATTLE_START = true;
 		ActivateOpponents(true);
+		// The joystick shows only now, so control is handed to the chosen tank again.
+		if (GetPlayerControlledTank () != null) {
+			GetPlayerControlledTank ().SetPlayerControlledTank (true);
+		}
 		UTB_QualitySettingManager.SetShadowsDistance (0);
 		if (UTB_Constants.Tutorial_Num <= 3) {
 		}
@@ -93,13 +100,28 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	}
 
 	public void DeployTank(UTB_ItemInfoBO item, Vector3 pos){
+		PlayerDeployedItems.Add (item);
+		AddTankToBattleByUser (getPlacementManager ().DeployPlayerBattleTank (item, pos).GetComponent<UTB_TankController> ());
 	}
 
+	/// <summary>
+	/// TankNo is 1-based; the chosen tank moves to the front of the list, which the HUD's icons follow.
+	/// </summary>
 	public void ChangePlayerControlledTank(int TankNo)
 	{
+		SwapTankInList (TankNo - 1, 0);
+		for (int i = 0; i < PlayerDeployedTanks.Count; i++) {
+			PlayerDeployedTanks [i].SetPlayerControlledTank (i == 0);
+		}
 	}
 
 	private void SwapTankInList(int indexSelected, int indexZero){
+		UTB_TankController tank = PlayerDeployedTanks [indexSelected];
+		PlayerDeployedTanks [indexSelected] = PlayerDeployedTanks [indexZero];
+		PlayerDeployedTanks [indexZero] = tank;
+		UTB_ItemInfoBO item = PlayerDeployedItems [indexSelected];
+		PlayerDeployedItems [indexSelected] = PlayerDeployedItems [indexZero];
+		PlayerDeployedItems [indexZero] = item;
 	}
 
 	public void UpdateTankHealthOnAttack(int id, float remainingHealth){
@@ -173,6 +195,11 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		if (pPlanerTanksList != null && pPlanerTanksList.Length > 0)
 		{
 			foreach (GameObject tankGo in pPlanerTanksList) {
+				int index = PlayerDeployedTanks.IndexOf (tankGo.GetComponent<UTB_TankController> ());
+				if (index >= 0) {
+					PlayerDeployedItems [index].current_health = tankGo.GetComponent<HealthController> ().health;
+					UsrBattleUnits.Add (PlayerDeployedItems [index]);
+				}
 			}
 		}
 
@@ -280,7 +307,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		// Player balance info
 		UTB_PlayerInfoBO pBalInfo = new UTB_PlayerInfoBO ();
 		UTB_PlayerInfoBO oBalInfo = new UTB_PlayerInfoBO ();
-		pBalInfo.id = 5;
+		pBalInfo.id = UTB_PlayerController.getPlayerInfo ().id;
 		oBalInfo.id = OpponentPlayerInfo.id;
 
 		if (battleWon > 0) {
@@ -309,8 +336,9 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		}
 		
 		// Collect Opponent Units Health Info
-		hq.GetHQInfo().units_on_map = oppoOnMapUnits;
-		oResInfo = GetOpponentResultInfo (oBalInfo, OppoPercentage, hq.GetHQInfo());
+		UTB_OpponentHQInfoBO hqInfo = hq != null ? hq.GetHQInfo() : getOpponentHQInfo();
+		hqInfo.units_on_map = oppoOnMapUnits;
+		oResInfo = GetOpponentResultInfo (oBalInfo, OppoPercentage, hqInfo);
 
 		UpdateBattleResultData (battleResult, battleWon, pResInfo, oResInfo);
 	}
@@ -467,6 +495,13 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	public void UpdateBattleResultData(int battle_result, int success_type, UTB_PlayerResultInfoBO pInfo, UTB_OpponentResultInfoBO oInfo)
 	{
 		Constants.MedalsLost = pInfo.medal_delta;
+		UTB_ServerCallsController.BattleResult (this, BattleInfo.battle_id, battle_result, success_type, pInfo, oInfo, (code, message, info) => {
+			if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS) {
+				UTB_PlayerController.getPlayerInfo ().current_cash = info.current_cash;
+				UTB_PlayerController.getPlayerInfo ().medals = info.medals;
+			}
+		});
+		getBattleHud ().ShowResultDialog (battle_result == 1, Mathf.Abs (pInfo.cash_delta), Mathf.Abs (pInfo.medal_delta), pInfo.achieved_percentage, PlayerDeployedItems);
 		// A battle_result of 1 is a win; any other value is reported as a loss.
 		FindObjectOfType<HudScript > ().BattleComplete (battle_result == 1 ? true : false, pInfo.cash_delta, pInfo.medal_delta);
 	}
@@ -567,10 +602,10 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	{
 		UTB_TankController cntrldTank = null;		
 		GameObject[] pTanksList = GameObject.FindGameObjectsWithTag ("PlayerTank");
-		// Each tank overwrites the last, so the last tagged tank is returned, or null when there
-		// are none.
+		// The tank the player controls, or null when there is none.
 		foreach (GameObject go in pTanksList) {
-			cntrldTank = go.GetComponent<UTB_TankController>();			
+			if (go.GetComponent<UTB_TankController>().IsPlayerControlledTank())
+				cntrldTank = go.GetComponent<UTB_TankController>();			
 		}
 		return cntrldTank;
 	}
@@ -675,11 +710,19 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	}
 
 	public void AddTankToBattleByUser(UTB_TankController tank){
+		PlayerDeployedTanks.Add (tank);
+		UpdatePlacedTanksCount ();
+		tank.SetPlayerControlledTank (PlayerDeployedTanks.Count == 1);
+	}
+
+	public List<UTB_ItemInfoBO> GetPlayerDeployedItems()
+	{
+		return PlayerDeployedItems;
 	}
 
 	public List<UTB_TankController> GetPlayerDeployedTanks()
 	{
-		return null;
+		return PlayerDeployedTanks;
 	}
 
 	public Vector3 GetDeployPosition(int index)
@@ -688,6 +731,8 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	}
 
 	public void LoadBaseData()
-	{}
+	{
+		UTB_SceneManager.OpenScene (UTB_Constants.SceneNames.USERBASE);
+	}
 	#endregion
 }

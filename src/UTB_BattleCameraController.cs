@@ -65,7 +65,7 @@ public class UTB_BattleCameraController : MonoBehaviour {
 	private IEnumerator AnimateAndOpenTopViewCam(UTB_BattleHud hud)
 	{
 		//animated move
-		LeanTween.moveLocal (GameplayCamera, TopCamTrans.position, 2f).setEase (LeanTweenType.linear).setOnComplete((obj) => { 
+		LeanTween.move (GameplayCamera, TopCamTrans.position, 2f).setEase (LeanTweenType.linear).setOnComplete((obj) => { 
 			
 		});
 		//animated rotate
@@ -90,7 +90,7 @@ public class UTB_BattleCameraController : MonoBehaviour {
 		GameplayCamera.transform.position = TopCamTrans.position;
 		GameplayCamera.transform.rotation = TopCamTrans.rotation;
 		//animated move
-		LeanTween.moveLocal (GameplayCamera, GameplayCamTrans.position, 2f).setEase (LeanTweenType.linear).setOnComplete((obj) => { 
+		LeanTween.move (GameplayCamera, GameplayCamTrans.position, 2f).setEase (LeanTweenType.linear).setOnComplete((obj) => { 
 			
 		});
 		//animated rotate

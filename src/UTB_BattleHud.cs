@@ -189,6 +189,18 @@ public class UTB_BattleHud : MonoBehaviour
 		itemposition = new Vector3(xPos , 0 , 0);
 		
 		ClearParent ();
+		// One row per unit from the TempTankItem template; a tap on a row picks that tank to deploy.
+		foreach (UTB_ItemInfoBO unit in UserBattleUnits)
+		{
+			UTB_ItemInfoBO item = unit;
+			GameObject row = (GameObject)Instantiate (TempTankItem);
+			row.transform.SetParent (content.transform, false);
+			row.transform.localPosition = itemposition;
+			itemposition.x += PanelWidth + margen;
+			row.GetComponent<Image> ().sprite = Resources.Load<Sprite> (HUD_TANK_ICONS_PATH + item.prefeb_id);
+			row.SetActive (true);
+			row.GetComponent<Button> ().onClick.AddListener (() => SelectTankToDeploy (item, row));
+		}
 	}
 	
 	public void ClearParent()
@@ -339,7 +351,15 @@ public class UTB_BattleHud : MonoBehaviour
 	}
 	public void OnZoomBarValueChange(float value)
 	{
-		
+		Camera cam = UTB_BattleBaseController.getBattleCameraController ().GetActiceCam ();
+		float cameraFov = cam.fieldOfView;
+		if (value > val) {
+			cameraFov -= (value * 100 + 0.25f);
+		} else {
+			cameraFov += (value * 100 + 0.25f);
+		}
+		val = value;
+		cam.fieldOfView = Mathf.Clamp (cameraFov, MIN_FOV, MAX_FOV);
 	}
 	private void MoveAndHide(GameObject go)
 	{
@@ -399,9 +419,9 @@ public class UTB_BattleHud : MonoBehaviour
 	/// </summary>
 	IEnumerator StartFillerCoroutine( float time)
 	{
-		FireFiller.fillAmount = 0;
 		if(FireFiller != null)
 		{
+			FireFiller.fillAmount = 0;
 			while(true)
 			{
 				FireFiller.fillAmount += 1.0f / time * Time.deltaTime;
@@ -479,7 +499,8 @@ public class UTB_BattleHud : MonoBehaviour
 		{
 			return;
 		}
-		string prefebId = string.Empty;
+		List<UTB_ItemInfoBO> items = GetBattleController().GetPlayerDeployedItems();
+		string prefebId = items[0].prefeb_id;
 		if(count == 1)
 		{
 			SelectedTankIcon.SetActive(true);
@@ -491,6 +512,7 @@ public class UTB_BattleHud : MonoBehaviour
 			SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>().icon.sprite = Resources.Load<Sprite>(HUD_TANK_ICONS_PATH + prefebId);
 			for(int i = 0 ; i< count-1 ; i++ )
 			{
+				prefebId = items[i + 1].prefeb_id;
 				PostBattle_TankIcons[i].SetActive(true);
 				PostBattle_TankIcons[i].GetComponent<Image>().sprite = Resources.Load<Sprite>(HUD_TANK_ICONS_PATH + prefebId);
 			}
@@ -507,10 +529,10 @@ public class UTB_BattleHud : MonoBehaviour
 		{
 			return;
 		}
-		string prefebId = string.Empty;
 		ResetPostBattleTanksIcon();
 		for(int i=0 ; i<list.Count ; i++)
 		{
+			string prefebId = GetBattleController().GetPlayerDeployedItems()[i].prefeb_id;
 			if(i == 0)
 			{
 				SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>().icon.sprite = Resources.Load<Sprite>(HUD_TANK_ICONS_PATH + prefebId);
@@ -625,6 +647,7 @@ public class UTB_BattleHud : MonoBehaviour
 	public void SelectTankToDeploy(UTB_ItemInfoBO item , GameObject listItem)
 	{
 			SelectedTankInfo = item;
+			UTB_Constants.TempListItem = listItem;
 			SetAlpha(UTB_Constants.TempListItem , 0.3f);
 			
 			if(UTB_Constants.Tutorial_Num <= 3)
@@ -651,6 +674,7 @@ public void InstantiatePrefab(UTB_ItemInfoBO item , GameObject listItem , Vector
 			pos = GetTapPosition();
 
 			GetBattleController().DeployTank(item , pos);
+			UpdatePreBattleTankIcon(GetBattleController().GetPlacedTankCount(), item.prefeb_id);
 			// The new tank is taken as the last entry in the deployed list.
 			UTB_TankController tank = GetBattleController().GetPlayerDeployedTanks()[GetBattleController().GetPlayerDeployedTanks().Count - 1];
 			FindObjectOfType<UTB_TouchControllerBattle>().setTodrag(tank.gameObject.transform);
@@ -691,6 +715,7 @@ public void InstantiatePrefab(UTB_ItemInfoBO item , GameObject listItem , Vector
 			Vector3 pos = GetTapPosition();
 			
 			GetBattleController().DeployTank(item , pos);
+			UpdatePreBattleTankIcon(GetBattleController().GetPlacedTankCount(), item.prefeb_id);
 			UTB_TankController tank = GetBattleController().GetPlayerDeployedTanks()[GetBattleController().GetPlayerDeployedTanks().Count - 1];
 			FindObjectOfType<UTB_TouchControllerBattle>().setTodrag(tank.gameObject.transform);
 			if(GetBattleController().GetPlacedTankCount() <= 1)

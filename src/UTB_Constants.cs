@@ -45,9 +45,13 @@ public class UTB_Constants
 	}
 
     public static int TUTORIAL_STEPS_MAX_COUNT = 5;
+    public enum SIDE
+    {
+        GREEN = 0
+    }
     public enum TIMER_TYPE
     {
-        Placement = 1, Upgrade, Recovery
+        None = 0, Placement = 1, Upgrade, Recovery
     }
 
 	public static bool isAmazonBuild = false;

@@ -165,7 +165,7 @@ public class UTB_DialogMatchMaking : TS_Dialog
         }
         base.CloseDialog();
         UTB_GAController.DesignEvent("PlayOnline:Cancel");
-        this.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(0, false, 0.05f);
+        this.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(1, false, 0.05f);
         FindObjectOfType<MainMenu>().OnBackButtonPressed();
         PlayClickSound();
     }

@@ -39,7 +39,7 @@ public class UTB_ForceUpdateDialog : UTB_Dialog
     public void ForceUpdate()
     {
         // Opens the game's store listing; the dialog stays open.
-        Application.OpenURL("market://details?id=com.example.tank.destruction.multiplayer");
+        Application.OpenURL("market://details?id=" + UTB_Constants.PACKAGE_NAME);
     }
 
     public void SKIP()

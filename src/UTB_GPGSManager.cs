@@ -57,6 +57,7 @@ public class UTB_GPGSManager
 							// Casting Social.localUser assumes Play Games is the active social
 							// platform, which Activate sets.
 							PlayerName = ((GooglePlayGames.PlayGamesLocalUser)UnityEngine.Social.localUser).userName;
+							PlayerEmail = ((GooglePlayGames.PlayGamesLocalUser)UnityEngine.Social.localUser).email;
 							playerCheckStatusCallback(true);
 						} else {
 							playerCheckStatusCallback(false);
@@ -90,8 +91,7 @@ public class UTB_GPGSManager
 	{
 		if (!UnityEngine.Social.localUser.authenticated)
 		{
-			// Sign-in does not open the leaderboard; OnLoginResponse does nothing, so the user
-			// must ask again.
+			// The leaderboard opens once the sign-in succeeds.
 			SignIn (OnLoginResponse);
 		}
 		else 
@@ -102,7 +102,9 @@ public class UTB_GPGSManager
 
 	static void OnLoginResponse(bool success)
 	{
-
+		if (success) {
+			UnityEngine.Social.ShowLeaderboardUI();
+		}
 	}
 
 	public static void AddMedals (int count)

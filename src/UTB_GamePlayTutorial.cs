@@ -174,9 +174,9 @@ public class UTB_GamePlayTutorial : MonoBehaviour {
             Left.gameObject.SetActive(false);
 
             // Pins turret pitch to -5 degrees while keeping the current yaw.
-            Vector3 rot = Playertank.GetComponentInChildren<UTB_TurretAimScript>().gameObject.transform.eulerAngles;
+            Vector3 rot = GetPlayertank().GetComponentInChildren<UTB_TurretAimScript>().gameObject.transform.eulerAngles;
             rot = new Vector3(-5, rot.y, rot.z);
-            Playertank.GetComponentInChildren<UTB_TurretAimScript>().gameObject.transform.eulerAngles = rot;
+            GetPlayertank().GetComponentInChildren<UTB_TurretAimScript>().gameObject.transform.eulerAngles = rot;
             GetPlayertank().GetComponent<UTB_TankController>().EnableTouchCameraController(false);
             Vector3 sizee = new Vector3(8, 8, 8);
             // Enlarges the target's collider to 8 units per side so the tutorial shot is easy to

@@ -5,7 +5,6 @@ using System.Net;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Tapjoy;
 
 /// <summary>
 /// Startup object: checks connectivity, logs in, then survives scene loads to run a background sync
@@ -144,7 +143,7 @@ public class UTB_GameState : MonoBehaviour {
 		try
 		{
 			using (var client = new WebClient())
-			using (var stream = client.OpenRead("http://www.google.com"))
+			using (var stream = client.OpenRead(UTB_ServerConstants.CONNECTION_CHECK_URL))
 			{
 				return true;
 			}

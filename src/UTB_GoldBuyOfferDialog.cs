@@ -55,7 +55,7 @@ public class UTB_GoldBuyOfferDialog : UTB_Dialog
             // Server deltas are queued and a sync forced first. Local gems and cash then change
             // right away without waiting for SyncResponse.
             UTB_SyncManager.SetGemsDeltaInSync(this, -gemCost);
-            UTB_SyncManager.SetCashDeltaInSync(this, GoldValue, 1);
+            UTB_SyncManager.SetCashDeltaInSync(this, GoldValue, (int)UTB_Constants.SYNC_CASH_TYPE.FROM_GAME_OFFER);
             FindObjectOfType<UTB_GameState>().ForceSync(SyncResponse);
             UTB_PlayerController.getPlayerInfo().gems -= gemCost;
             UTB_PlayerController.getPlayerInfo().current_cash += GoldValue;

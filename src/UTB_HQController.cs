@@ -148,8 +148,12 @@ public class UTB_HQController : MonoBehaviour
 
   public void OnUnitTapped()
   {
+    // A tap while the cash icon shows collects the cash first.
+    if (this.CashIcon.activeSelf)
+      this.OnCashCollectedByPlayer();
     this.EnableCorner(true);
     this.UIEffectOnPlaceable();
+    FindObjectOfType<UTB_HQPopup>().OpenDialog(this.gameObject);
   }
 
   public UTB_GenerateHQCashTimer GetHQCashTimer()

@@ -16,6 +16,7 @@ public class UTB_HQManager : MonoBehaviour
 
 	public void UpgradeItemCall(UTB_UpgradeHQBO itemInfo,Action<bool,string,UTB_HQInfoBO> Callback)
 	{
+		UTB_ServerCallsController.UpgradeHQ (this, itemInfo, (code, message, hq) => Callback (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS, message, hq));
 	}
 
 	/// <summary>
@@ -35,6 +36,11 @@ public class UTB_HQManager : MonoBehaviour
 
 	public void RushCall(UTB_RushRequestBO RushRequestInfo,Action<bool,string,UTB_HQInfoBO> Callback)
 	{
+		UTB_ServerCallsController.RushHQ (this, RushRequestInfo, (code, message, hq) => {
+			if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS)
+				UTB_PlayerController.getHud ().UpdateGems (UTB_PlayerController.getPlayerInfo ().gems -= RushRequestInfo.hq_rush_info.rush_cost);
+			Callback (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS, message, hq);
+		});
 	}
 
 	public UTB_RushRequestBO GetRushRequestBO(UTB_HQInfoBO hq, UTB_Constants.TIMER_TYPE timer_type, double remaining_time)

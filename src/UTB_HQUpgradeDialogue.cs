@@ -165,7 +165,11 @@ public class UTB_HQUpgradeDialogue : UTB_Dialog {
     }
     public void OnRushClick()
     {
-
+        if (UTB_PlayerController.getPlayerInfo().gems >= HQConroller.GetHQInfo().upgrade_rush_mul_factor)
+        {
+            HQConroller.getItemTimer().isTimerStart = false;
+            Upgraded();
+        }
     }
    
 }

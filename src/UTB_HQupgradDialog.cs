@@ -127,7 +127,7 @@ public class UTB_HQupgradDialog :UTB_Dialog {
         UnlockItems = HQInfo.next_unlock_items;
         // With no unlock items the old children are not cleared, so a previous preview's items
         // remain.
-        if (HQInfo.next_unlock_items.Count >0) {
+        if (HQInfo.next_unlock_items != null && HQInfo.next_unlock_items.Count >0) {
             float width = Scroller.getScollerWidth(HQInfo.next_unlock_items.Count, PanelWidth, margen);
             RectTransform pannelRect = content.transform.GetComponent<RectTransform>();
             pannelRect.sizeDelta = new Vector2(width, pannelRect.sizeDelta.y);

@@ -22,6 +22,7 @@ public class UTB_ItemCallManager : MonoBehaviour
 	//making a add item request call with information passed to this method
 	public void AddItemCall(UTB_AddItemBO itemInfo,Action<bool,string,UTB_ItemInfoBO> Callback)
     {
+		UTB_ServerCallsController.AddItem (this, itemInfo, (code, message, item) => Callback (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS, message, item));
     }
 
 	//creates a request object , just for neatness of code
@@ -75,6 +76,7 @@ public class UTB_ItemCallManager : MonoBehaviour
 	//makes a request to server to call for upgrade
 	public void UpgradeItemCall(UTB_UpgradeItemBO itemInfo,Action<bool,string,UTB_ItemInfoBO> Callback)
     {
+		UTB_ServerCallsController.UpgradeItem (this, itemInfo, (code, message, item) => Callback (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS, message, item));
     }
 
 	//creates a request object , just for neatness of code
@@ -87,6 +89,7 @@ public class UTB_ItemCallManager : MonoBehaviour
 	//makes a request to server to call for  the inventory update
 	public void UpdateItemInventoryStatus(UTB_UpdateInventoryRequestBO inventoryBo, Action<bool,string> Callback)
     {
+		UTB_ServerCallsController.UpdateInventory (this, inventoryBo, (code, message) => Callback (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS, message));
     }
 
 	//creates a request object , just for neatness of code
@@ -130,6 +133,12 @@ public class UTB_ItemCallManager : MonoBehaviour
 	//makes a request to server to call for rushing a item in the map
 	public void RushCall(UTB_RushRequestBO RushRequestInfo,Action<bool,string,UTB_ItemInfoBO> Callback)
     {
+		UTB_ServerCallsController.RushItem (this, RushRequestInfo, (code, message, item) => {
+			// the server takes the gems; the HUD follows on success
+			if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS)
+				UTB_PlayerController.getHud ().UpdateGems (UTB_PlayerController.getPlayerInfo ().gems -= RushRequestInfo.item_rush_info.rush_cost);
+			Callback (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS, message, item);
+		});
     }
 
 	//creates a request object , just for neatness of code

@@ -21,6 +21,8 @@ public class UTB_ItemPopup : UTB_Dialog
 	public GameObject upgradButton;
 	public GameObject RushButton;
 	public UTB_ItemController controller;
+	public UTB_TankInfoDialog tankDialog;
+	public UTB_StoreTanksDialogue tanksDialog;
 
     private UTB_ToturiaMyBAse Toturial;
     public Color NormalColor;
@@ -102,7 +104,10 @@ public class UTB_ItemPopup : UTB_Dialog
 	}
 	public void OnInfoPressed()
 	{
-		itemDialog.OpenDialog (unitInfo);
+		if (unitInfo.item_type == 1)
+			tankDialog.OpenDialog (unitInfo);
+		else
+			itemDialog.OpenDialog (unitInfo);
 	}
 	public void OnUpgradePressed()
 	{
@@ -110,7 +115,7 @@ public class UTB_ItemPopup : UTB_Dialog
 	}
 	public void OnReplacePressed()
 	{
-		
+		tanksDialog.OpenDialog (UTB_InventoryManager.GetInventoryList (), controller);
 	}
 	public void OnRushPressed()
 	{
@@ -144,8 +149,8 @@ public class UTB_ItemPopup : UTB_Dialog
             // Name and level are joined with no separator. For example, name "Tank" at level 2
             // gives "Rush:Tank3:Y".
             UTB_GAController.DesignEvent("Rush:" + unitInfo.name + (unitInfo.current_upgrade_level + 1) + ":Y");
-			// Passes the next level's info, unlike the HQ popup, which passes the current info.
-			controller.RushSuccess(unitInfo.next_unit_info);
+			// An upgrade rush passes the next level's info; placement and repair keep the current one.
+			controller.RushSuccess(unitInfo.timer_type == UTB_Constants.TIMER_TYPE.Upgrade.GetHashCode() ? unitInfo.next_unit_info : unitInfo);
 
 			FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TowerConstrucionEnd);
         }

@@ -121,6 +121,31 @@ public class UTB_LoginManager : MonoBehaviour
     {
         UTB_GAController.DesignEvent("GameLaunch:Splash:Login");
         REQUEST = getLoginReguest();
+        UTB_ServerCallsController.Login(this, REQUEST, OnLoginResponse);
+    }
+
+    // The reply fills what the game keeps about the player, then the menu opens.
+    void OnLoginResponse(UTB_ServerConstants.ResponceStatusCodes code, string message, UTB_LoginResponseBO response)
+    {
+        if (code != UTB_ServerConstants.ResponceStatusCodes.SUCCESS)
+        {
+            UTB_CommonMethods.PrintError(message);
+            return;
+        }
+        UTB_PlayerController.setPlayerInfo(response.player_info);
+        UTB_PlayerController.setHQInfo(response.hq_info);
+        UTB_PlayerController.SetStoreItemList(response.store_items);
+        UTB_PlayerController.SetStoreItemsMaxCountList(response.items_max_count);
+        UTB_PlayerController.SetOffenseNews(response.news_offensive);
+        UTB_PlayerController.SetDefenseNews(response.news_defensive);
+        UTB_PlayerController.SetMsgsNews(response.news_messages);
+        UTB_GameData.INAPP_OFFERS = response.inapp_offers;
+        UTB_GameData.GAME_OFFERS = response.game_offers;
+        UTB_GameData.ACHIEVEMENTS = response.achievements;
+        UTB_GameData.DAILYGIFT_INFO = response.daily_gift;
+        UTB_GameData.GAME_SETTINGS = response.game_settings;
+        UTB_Constants.Tutorial_Num = response.player_info.is_tutorial_completed;
+        UTB_SceneManager.OpenScene("Menu");
     }
 
 	public void LoginLocal()

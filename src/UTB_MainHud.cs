@@ -1,13 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.p31.r6.sdk.c.bo;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using com.p31.r6.sdk.c.service;
-using GoogleMobileAds.Api;
-using Tapjoy;
 
 /// <summary>
 /// Drives the home-screen HUD: the player stats, cash, gems and medals, and switching between the
@@ -17,6 +13,12 @@ public class UTB_MainHud : MonoBehaviour {
 	//canvas containers
 	public UTB_DialogController DialogController;
 	public UTB_InAppsItemDialog InAppDialog;
+	public UTB_StoreDialogue StoreDialog;
+	public UTB_GetEnergy EnergyDialog;
+	public UTB_LevelUp LevelUpDialog;
+	public UTB_ChangeNameDialog ChangeNameDialog;
+	public UTB_ForceUpdateDialog ForceUpdateDialog;
+	public UTB_GoldBuyOfferDialog GoldBuyDialog;
 
 	public GameObject backButton;
 
@@ -50,6 +52,7 @@ public class UTB_MainHud : MonoBehaviour {
 	public GameObject baseButtonDisable;
 	public GameObject baseButton;
 	public GameObject Mission;
+	public UTB_MissionSelectionManager MissionSelection;
 
 	/// <summary>
 	/// PlayerCash and MaXCASH are the cash and cap last shown. UpdateCash compares against them to
@@ -135,6 +138,7 @@ public class UTB_MainHud : MonoBehaviour {
 			light.SetActive(true);
 			if (DialogController != null) {
 				if(UTB_Constants.CurrentScene == UTB_Constants.SCENES.USERBASE){
+					OnBaseBackPressed();
 				}
 			}
 		}
@@ -226,7 +230,7 @@ public class UTB_MainHud : MonoBehaviour {
 
 	private IEnumerator CashFillBar(Image b, float current , float max){
 		float result = current / max;
-		if (b.fillAmount > result) {
+		if (b != null && b.fillAmount > result) {
 			if (b != null) {
 				while (true) {
 					// The bar moves 0.5 per second either way and stops on the first frame at or
@@ -332,6 +336,7 @@ public class UTB_MainHud : MonoBehaviour {
 		if (UTB_Constants.Tutorial_Num == 3) {
 		}
 		RemoveFloatingItem ();
+		StoreDialog.OpenDialog ();
 	}
 
 
@@ -404,6 +409,7 @@ public class UTB_MainHud : MonoBehaviour {
 	}
 
 	public void OpenWarehouseDialog(GameObject UpgradeTank){
+		UTB_Constants.ComeFrom = UTB_Constants.COME_FROM.Base;
 		light.SetActive (false);
 		MenuButtonsHud.SetActive(false);
 		BaseButtonsHud.SetActive(false);
@@ -423,12 +429,14 @@ public class UTB_MainHud : MonoBehaviour {
 	public void AddEnergy(){
 		UTB_GAController.DesignEvent("TopHud:EnergyRefill");
 		OnButtonPressedSound();
+		EnergyDialog.OpenDialog();
 	}
 	
 	public void OnLevelUpPressed(){
 	}
 	
 	public void OpenLevelUpDialog(UTB_RewardInfoBO info){
+		LevelUpDialog.OpenDialog(info);
 	}
 
 	public void EnableMenuHud(){
@@ -519,6 +527,7 @@ public class UTB_MainHud : MonoBehaviour {
 	}
 	
 	public void OnLeaderBoardPressed(){
+		UTB_GPGSManager.ShowLeaderboard();
 	}
 
 	public void OnAssistantPressed(){
@@ -532,6 +541,9 @@ public class UTB_MainHud : MonoBehaviour {
 			toturial.gameObject.SetActive(true);
 			toturial.OnMissionPressed();
 			Mission.SetActive(false);
+		}
+		else {
+			MissionSelection.OpenDialog();
 		}
 	}
 

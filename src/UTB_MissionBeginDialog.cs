@@ -23,7 +23,7 @@ public class UTB_MissionBeginDialog : UTB_Dialog {
 		// Counts tagged objects at the moment of opening, so the briefing reflects only tanks and
 		// SAMs already spawned.
 		string Enemycount = GameObject.FindGameObjectsWithTag ("EnemyTank").Length.ToString();
-		string andMore = " TANKS OUT THERE IN ENEMY TERRIT\u0003ORY." ;
+		string andMore = " TANKS OUT THERE IN ENEMY TERRITORY." ;
 		string destroy = "DESTROY " + Enemycount;
 		int count = GameObject.FindGameObjectsWithTag ("SAM").Length;
 		if(count>0)

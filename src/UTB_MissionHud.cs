@@ -128,8 +128,8 @@ public class UTB_MissionHud : MonoBehaviour {
 	}
 	
 	private IEnumerator StartFillerCoroutine(float time) {
-		FireFiller.fillAmount = 0;
 		if (FireFiller != null) {
+			FireFiller.fillAmount = 0;
 			while (true) {
 				// Fills 1 / time per second, so the filler reaches full in step with the cooldown.
 				FireFiller.fillAmount += 1 / time * Time.deltaTime;

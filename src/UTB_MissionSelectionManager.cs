@@ -159,6 +159,9 @@ public class UTB_MissionSelectionManager : UTB_Dialog
     private int MissionNum=0;
     private void StartMission(int MissionNo)
     {
+        UTB_GAController.DesignEvent("MainMenu:Missions:Start:Mission" + MissionNo);
+        CloseDialog();
+        UTB_SceneManager.OpenScene(UTB_Constants.SceneNames.MissionNo + MissionNo);
     }
     private void Callback(bool success, string message)
     {

@@ -118,10 +118,12 @@ public class UTB_OpponentItemController : MonoBehaviour
 		// switch the tower AI and its range sphere.
 		if (GetComponent<UTB_TankController> () != null) {
 			GetComponent<Collider>().enabled = enable;
-			AITower.enabled = enable;
-			AITower.gameObject.GetComponent<SphereCollider>().enabled = enable;
+			if (AITower != null) {
+				AITower.enabled = enable;
+				AITower.gameObject.GetComponent<SphereCollider>().enabled = enable;
+			}
 			GetComponent<UTB_TankController>().GetAgent().enabled = enable;
-		} else {
+		} else if (AITower != null) {
 			AITower.enabled = enable;
 			AITower.gameObject.GetComponent<SphereCollider>().enabled = enable;
 		}

@@ -32,6 +32,7 @@ public class UTB_PlacementManager : MonoBehaviour
 
     public void LoadAndDisplayPlayerBase(UTB_HQInfoBO info)
     {
+        StartCoroutine(PlaceBaseCR(info));
     }
 
     public void LoadAndDisplayTargetPlayerBase(UTB_OpponentHQInfoBO info)
@@ -58,7 +59,8 @@ public class UTB_PlacementManager : MonoBehaviour
         gObject2.GetComponent<UTB_HQController>().OnHQPlaced(hqinfo);
 
         // Only items with is_on_map nonzero are spawned. Every spawned item of type 1 increments
-        // the shared on-map tank count, so calling this twice counts tanks twice.
+        // the shared on-map tank count, counted afresh on each load.
+        UTB_InventoryManager.SetCurrentTanksOnMapCount(0);
         foreach (UTB_ItemInfoBO item in hqinfo.user_items)
         {
             if(item.is_on_map == 0)

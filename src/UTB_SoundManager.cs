@@ -458,6 +458,10 @@ public class UTB_SoundManager : MonoBehaviour
 
                 TankUpgradeEnd.PlayOneShot(TankUpgradeEnd.clip);
             }                    
+            if (sound == Sound.TankRepairEnd)
+            {
+                TankRepairEnd.PlayOneShot(TankRepairEnd.clip);
+            }
             if (sound == Sound.TextType)
             {             
 

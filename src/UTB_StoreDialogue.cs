@@ -10,6 +10,8 @@ public class UTB_StoreDialogue : UTB_Dialog {
 	public GameObject wallsName;
 	public UTB_StoreCategory store;
 	public GameObject scrollParent;
+	public UTB_StoreTanksDialogue inventoryDialog;
+	public UTB_StoreItemDialogue itemsDialog;
 
 	// Use this for initialization
 	void Start () {
@@ -35,6 +37,16 @@ public class UTB_StoreDialogue : UTB_Dialog {
 		// Rows are destroyed on close so the next category click starts from an empty scroll area.
 		ClearParent ();
 		gameObject.SetActive (false);
+	}
+
+	// The army button lists the tanks kept in the inventory over the store.
+	public void OnInventoryPressed(){
+		inventoryDialog.OpenDialog (UTB_InventoryManager.GetInventoryList ());
+	}
+
+	// A category's list view over the store.
+	public void OnCategoryListPressed(UTB_StoreCategory category){
+		itemsDialog.OpenDialog (category.ItemDetail.store_subcategory);
 	}
 
 	public void ClearParent(){

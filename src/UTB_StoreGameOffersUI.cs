@@ -26,6 +26,6 @@ public class UTB_StoreGameOffersUI : MonoBehaviour {
 
 	public  void OnClick()
 	{
-
+		UTB_PlayerController.getHud().GoldBuyDialog.OpenDialog(gameOffer.offer_value);
 	}
 }

@@ -301,15 +301,29 @@ public class UTB_SyncManager
             mono = Ref;
         }
 
-        // Only sets isSyncing, so from now on writes go to SyncBackup until SetSyncBO clears the
-        // flag.
-        if (DataSyncable())
+        // Sets isSyncing and sends SYNC, so from now on writes go to SyncBackup until the reply
+        // clears the flag.
+        if (DataSyncable() && !isSyncing)
         {// yes data is modified now
 
             // obviously sync is in process now
             // Hence tell SYNC is running SYNC need not to update until sync got response(got sync code)
             isSyncing = true;
+            UTB_ServerCallsController.Sync(mono, SYNC, (code, message, info) =>
+            {
+                if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS)
+                {
+                    SetSyncBO(info);
+                }
+                else
+                {
+                    isSyncing = false; // SYNC keeps its data for the next try
+                }
+                Callback(code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS, message);
+            });
+            return;
         }
+        Callback(!DataSyncable(), string.Empty); // nothing to sync, or a sync is in flight
     }
 
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SampleClassLibrary;
 
 /// <summary>
 /// Drives a tank through wheel colliders from joystick or editor keys, spins the tires, scrolls the
@@ -180,6 +179,7 @@ public class UTB_TankController : MonoBehaviour
 				GetCNJoyStick ().FingerLiftedEvent += HandleFingerLiftedEvent;
 			} else {
 				GetCNJoyStick ().JoystickMovedEvent -= HandleJoystickMovedEvent;
+				GetCNJoyStick ().FingerLiftedEvent -= HandleFingerLiftedEvent;
 			}
 		}
 	}
@@ -196,6 +196,7 @@ public class UTB_TankController : MonoBehaviour
 	{
 		if (GetCNJoyStick () != null) {
 			GetCNJoyStick ().JoystickMovedEvent -= HandleJoystickMovedEvent;
+			GetCNJoyStick ().FingerLiftedEvent -= HandleFingerLiftedEvent;
 		}
 	}
 
@@ -335,7 +336,10 @@ public class UTB_TankController : MonoBehaviour
      */
     void PlayTankMoveSound()
     {
-
+        if (IsPlayerControlTank && forwardRatio != 0 && getTankAudioSrc() != null && !getTankAudioSrc().isPlaying)
+        {
+            getTankAudioSrc().Play();
+        }
     }
 
 
@@ -344,7 +348,7 @@ public class UTB_TankController : MonoBehaviour
     */
     AudioSource getTankAudioSrc()
     {
-        return null;
+        return GetComponent<AudioSource>();
     }
     void LocalFixedUpdate()
     {
@@ -421,10 +425,13 @@ public class UTB_TankController : MonoBehaviour
 
     public void FireCannon()
     {
+        fireGunBullets();
     }
 
+    // The main gun: a shell from the battle muzzle with this tank's rocket damage.
     public void Fire()
     {
+        GetComponentInChildren<UTB_RocketController>().FireBulletsNew(rocketController.damage, GetFireRange(0));
     }
 
     private float GetFireRange(float rangevalue)
@@ -448,8 +455,25 @@ public class UTB_TankController : MonoBehaviour
         return this.IsPlayerControlTank;
     }
 
+    // Only the controlled tank follows the joystick.
     public void SetPlayerControlledTank(bool status)
     {
+        ReSetPlayerControlledTank(status);
+        EnablejoyStickEvents(false);
+        if (status)
+        {
+            EnablejoyStickEvents(true);
+        }
+    }
+
+    // Sent by HealthController when this tank's health runs out.
+    void HealthControllerDeathHook()
+    {
+        Isdestoryed = true;
+        if (FindObjectOfType<UTB_BattleBaseController>() != null)
+        {
+            FindObjectOfType<UTB_BattleBaseController>().CheckForAllUserItemDestroyed();
+        }
     }
     void OneTankAimControll(bool status)
     {

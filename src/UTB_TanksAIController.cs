@@ -123,6 +123,9 @@ public class UTB_TanksAIController : MonoBehaviour {
 	/// </summary>
 	void MoveToDefaultLocation()
 	{
+		if (TankController.GetAgent ().isActiveAndEnabled) {
+			TankController.GetAgent ().SetDestination (defaultLocation);
+		}
 	}
 
 	void OnTriggerExit(Collider other) 

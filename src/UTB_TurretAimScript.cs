@@ -43,6 +43,7 @@ public class UTB_TurretAimScript : MonoBehaviour {
 		
 		if(GetPlayerTank()!=null)
 		{
+			GetFireRange(GetPlayerTank().GetComponentInChildren<UTB_TanksAIController>().Range);
 		}
 	}
 	void LateUpdate()

@@ -189,7 +189,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             }
             SetColorAccordingTo(upgradeValue, info.upgrade_cost, UTB_PlayerController.getPlayerInfo().current_cash);
             upgradeValue.text = info.upgrade_cost.ToString();
-            upgradeTime.text = info.upgrade_time.ToString();
+            upgradeTime.text = "Time: " + UTB_CommonMethods.GetTimeFromSecends((int)info.upgrade_time);
             // Zeroing the time puts this item back on the no-timer side of the more-than-1-second
             // checks.
             info.remaining_time = 0;
@@ -313,7 +313,7 @@ public class UTB_WareHousetanks : MonoBehaviour
 
         /// <summary>
         /// Passes the rush result on to the copy of this tank that is placed on the map
-        /// (item_sub_type 1, not a warehouse model, same item_id, is_on_map set). When the matching
+        /// (item_type 1, not a warehouse model, same item_id, is_on_map set). When the matching
         /// unit is a warehouse model instead, the result goes to the inventory entry.
         /// </summary>
         void FinishMapTankTimerOnRush(UTB_ItemInfoBO item)
@@ -321,7 +321,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             GameObject[] Tanks = GameObject.FindGameObjectsWithTag("units");
             for (int i = 0; i < Tanks.Length; i++)
             {
-                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_sub_type == 1)
+                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == 1)
                 {
                     if (!Tanks[i].GetComponentInParent<UTB_ItemController>().IsWareHouse)
                     {
@@ -724,7 +724,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             indexmarket = 0;
             InstantiateMarketTanks(indexmarket);
 
-       if (getUserWHItems().Count > 0)
+       if (userWarehouseItems.Count > 0)
         {           
              userWarehouseItems[indexcollection].transform.position = SideTransform.position;           
         }
@@ -820,7 +820,7 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// </summary>
         void InstantiateCollectionTanks(int index)
         {
-            if (getUserWHItems().Count > 0)
+            if (userWarehouseItems.Count > 0)
             {
                 setTankPosition(userWarehouseItems[index]);
                 StatePanel.SetActive(true);
@@ -902,6 +902,9 @@ public class UTB_WareHousetanks : MonoBehaviour
             FireSpeedValue.text = tankState.reload_time.ToString();
             MoveValue.text = tankState.move_speed.ToString();
 
+            // A tank at max level has no next_unit_info, so no deltas are shown.
+            if (tankState.next_unit_info != null)
+            {
             AttackNext.SetActive(true);
             // Each delta is the next-level value minus the current one, for example attack 40 to
             // 50 shows "+ 10".
@@ -923,6 +926,14 @@ public class UTB_WareHousetanks : MonoBehaviour
             float speedDiff = tankState.next_unit_info.move_speed - tankState.move_speed;
             MoveValueNext.text = "+ " + speedDiff;
             FillBar(MoveFiller, tankState.move_speed, tankState.next_unit_info.move_speed);
+            }
+            else
+            {
+                AttackNext.SetActive(false);
+                ArmorNext.SetActive(false);
+                firrateNext.SetActive(false);
+                MoveSpeed.SetActive(false);
+            }
 
             TankName.text = tankState.tank_subtype_name.ToUpper();
             GameObject Obj = userWarehouseItems[indexcollection];
@@ -1098,7 +1109,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             {
                 FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TankUpgradeStart);
                 userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer = true;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = UTB_Constants.TIMER_TYPE.Upgrade;
+                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.Upgrade;
                 userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().
                            SetTime(UsertankState.upgrade_time, OnUpgradeTimeFinished);
                 // Both the panel state and the model's info get the full upgrade time, so that
@@ -1137,7 +1148,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             if (userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer)
             {
                 userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = UTB_Constants.TIMER_TYPE.None;
+                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.None;
                 userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().OnTimeFinish();
                 UsertankState.remaining_time = 0;
                 userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().remaining_time = 0;
@@ -1171,7 +1182,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             GameObject[] Tanks = GameObject.FindGameObjectsWithTag("units");
             for (int i = 0; i < Tanks.Length; i++)
             {
-                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_sub_type == 1)
+                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == 1)
                 {
                     if (!Tanks[i].GetComponentInParent<UTB_ItemController>().IsWareHouse)
                     {

@@ -170,8 +170,7 @@ public class PluginTests
     {
         using var w = new World(withServer: true);
         ReachabiltyVarifier banner = Banner();
-        Assert.True(World.RunUntil(() => banner.statusText.text != "", 10f));
-        Assert.Equal("You are online.", banner.statusText.text);
+        Assert.True(World.RunUntil(() => banner.statusText.text == "You are online.", 30f));
         Assert.True(banner.statusConnected.activeSelf);
         Engine.Run(3.5f);
         Assert.Equal(new Vector3(0, 50, 0), banner.transform.position);

@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Error screen of the garage menu: a message and a Retry button that runs the failed step again.
+/// </summary>
+public class ErrorScreenHandler : MonoBehaviour
+{
+	public Text message;
+	private Action onRetry;
+
+	public void ShowErrorScreen(string msg, Action onRetry)
+	{
+		message.text = msg;
+		this.onRetry = onRetry;
+		gameObject.SetActive(true);
+	}
+
+	public void OnRetryPressed()
+	{
+		gameObject.SetActive(false);
+		onRetry();
+	}
+}

@@ -1,0 +1,206 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+// Issue 10's jobs: matchmaking, attacking an opponent's base, deploying tanks, the fight and its result.
+public class BattleTests
+{
+    // Home scene after the splash and the login, with the opponent list showing every opponent.
+    static UTB_BaseController Home()
+    {
+        ServerPreference.SetTutorial(1);
+        Engine.LoadScene(Scenes.First);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+        Engine.Run(0.2f);
+        return UTB_PlayerController.getBaseController();
+    }
+
+    static UTB_UIMatchMakingInfo[] Rows()
+    {
+        return UTB_DialogMatchMaking.getUTB_DialogMatchMaking().scrollParent.GetComponentsInChildren<UTB_UIMatchMakingInfo>();
+    }
+
+    // Attacks the opponent with the given id and waits in "BattleBase" until its base stands.
+    static UTB_BattleHud Battle(int opponent = 2)
+    {
+        Home().GetTargetBaseData(opponent, false, 0);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.BATTLE_BASE, 10));
+        Engine.Run(1.5f);
+        return UTB_BattleBaseController.getBattleHud();
+    }
+
+    // Taps the ground at a world point in the top view.
+    static void TapGround(Vector3 point)
+    {
+        Engine.SetMouse(UTB_BattleBaseController.getBattleCameraController().GetActiceCam().WorldToScreenPoint(point));
+        Engine.PressMouse(0);
+        Engine.Step(1f / 30f);
+    }
+
+    [Fact]
+    public void TheMatchButtonShowsOneRowPerOpponentFromTheServer()
+    {
+        using var w = new World(withServer: true);
+        Home();
+        Object.FindObjectOfType<UTB_MainHud>().OnGetMatchesButtonPressed();
+        Assert.True(World.RunUntil(() => Rows().Length == 2, 5));
+        Assert.Equal(new[] { "RAIDER", "IRONCLAD" }, Rows().Select(r => r.name.text));
+        Assert.Equal("LEVEL 4", Rows()[1].level.text);
+        Assert.Equal("210", Rows()[1].medals.text);
+        Assert.Equal("4200", Rows()[1].gold.text);
+        Assert.False(UTB_DialogMatchMaking.getUTB_DialogMatchMaking().message.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void AnEmptyListShowsTheMessageAndARefreshWaitsForThePendingOne()
+    {
+        using var w = new World(withServer: true);
+        Home();
+        w.Server.Data.Seed["opponents"] = new Newtonsoft.Json.Linq.JArray();
+        UTB_DialogMatchMaking dialog = UTB_DialogMatchMaking.getUTB_DialogMatchMaking();
+        dialog.gameObject.SetActive(true);
+        int calls = w.Server.Calls.Count;
+        dialog.OnRefreshPressed();
+        dialog.OnRefreshPressed();
+        Assert.True(World.RunUntil(() => dialog.message.gameObject.activeSelf, 5));
+        Assert.Equal(1, w.Server.Calls.Count(c => c.Action == "get_matches"));
+        Assert.Empty(Rows());
+    }
+
+    [Fact]
+    public void ClickingARowMarksItAndUnmarksThePreviousOne()
+    {
+        using var w = new World(withServer: true);
+        Home().GetMatchMakingData();
+        Assert.True(World.RunUntil(() => Rows().Length == 2, 5));
+        Rows()[0].OnPanelClick();
+        Rows()[1].OnPanelClick();
+        Assert.Equal(Rows()[1].selectedState, Rows()[1].Panel.GetComponent<UnityEngine.UI.Image>().sprite);
+        Assert.Equal(Rows()[0].UnSelectedState, Rows()[0].Panel.GetComponent<UnityEngine.UI.Image>().sprite);
+    }
+
+    [Fact]
+    public void AttackLoadsTheOpponentsBaseAndARefusalShowsItsMessage()
+    {
+        using var w = new World(withServer: true);
+        UTB_BaseController home = Home();
+        w.Server.Refusals["get_target_base"] = "Opponent under shield";
+        home.GetTargetBaseData(2, false, 0);
+        Assert.True(World.RunUntil(() => Object.FindObjectOfType<UTB_MainHud>().DialogController.MessageText.text == "Opponent under shield", 5));
+        w.Server.Refusals.Clear();
+        home.GetTargetBaseData(3, true, 2);
+        Assert.True(World.RunUntil(() => UTB_BattleBaseController.getOpponentPlayerInfo() != null && UTB_BattleBaseController.getOpponentPlayerInfo().id == 3, 5));
+        Engine.Run(2f);
+        Assert.Equal(UTB_Constants.SceneNames.MENU, Application.loadedLevelName);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.BATTLE_BASE, 5));
+        Assert.Contains("\"is_revenge\":1", w.Server.Calls.Last(c => c.Action == "get_target_base").Request);
+    }
+
+    [Fact]
+    public void TheBattleBaseStandsTheOpponentsUnitsAndWakesThemAfterASecond()
+    {
+        using var w = new World(withServer: true);
+        Home().GetTargetBaseData(3, false, 0);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.BATTLE_BASE, 10));
+        Engine.Run(0.5f);
+        Assert.Equal(2, UTB_BattleBaseController.getOpponentHQInfo().current_upgrade_level);
+        Assert.NotNull(Object.FindObjectOfType<UTB_OpponentHQController>());
+        UTB_OpponentItemController[] towers = Object.FindObjectsOfType<UTB_OpponentItemController>();
+        Assert.Equal(2, towers.Length);
+        Assert.Single(GameObject.FindGameObjectsWithTag("EnemyTank"));
+        Assert.All(towers, t => Assert.False(t.AITower.enabled));
+        Engine.Run(1f);
+        Assert.True(UTB_BattleBaseController.IS_BATTLE_START);
+        Assert.All(towers, t => Assert.True(t.AITower.enabled));
+    }
+
+    [Fact]
+    public void APickedTankIsPlacedByATapDraggedAndCappedByTheHQLevel()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        Assert.Equal("BATTLE STARTS IN", hud.BattleTimeLabel.text);
+        UnityEngine.UI.Button[] rows = hud.content.GetComponentsInChildren<UnityEngine.UI.Button>();
+        Assert.Equal(2, rows.Length);
+        rows[0].onClick.Invoke();
+        TapGround(new Vector3(10, 0, -30));
+        UTB_TankController tank = Object.FindObjectOfType<UTB_BattleBaseController>().GetPlayerDeployedTanks().Single();
+        Assert.Equal(10f, tank.transform.position.x, 0);
+        Assert.True(hud.startBattleButton.activeSelf);
+        Engine.SetMouse(UTB_BattleBaseController.getBattleCameraController().GetActiceCam().WorldToScreenPoint(new Vector3(-5, 0, -20)));
+        Engine.Step(1f / 30f);
+        Assert.Equal(-5f, tank.transform.position.x, 0);
+        Engine.ReleaseMouse(0);
+        Engine.Step(1f / 30f);
+        rows[1].onClick.Invoke();
+        TapGround(new Vector3(0, 0, -30));
+        Engine.ReleaseMouse(0);
+        Assert.Single(Object.FindObjectOfType<UTB_BattleBaseController>().GetPlayerDeployedTanks());
+        Assert.Equal("Please Upgrade HQ to deploy more tanks in battle.", hud.showmsg.message.text);
+    }
+
+    [Fact]
+    public void WithNoTankPlacedTheCountdownSendsThePlayerHome()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 40));
+        Assert.DoesNotContain(w.Server.Calls, c => c.Action == "battle_result");
+    }
+    // Places the first tank of the list at a point and starts the fight.
+    static UTB_TankController StartFight(UTB_BattleHud hud)
+    {
+        hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
+        TapGround(new Vector3(0, 0, -30));
+        Engine.ReleaseMouse(0);
+        hud.OnStartBattlePrssed();
+        Engine.Step(1f / 30f);
+        return Object.FindObjectOfType<UTB_BattleBaseController>().GetPlayerControlledTank();
+    }
+
+    [Fact]
+    public void TheFireButtonShootsOnceEveryThreeSecondsAndTheJoystickDrives()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        UTB_TankController tank = StartFight(hud);
+        Assert.Equal("BATTLE ENDS IN", hud.BattleTimeLabel.text);
+        Assert.True(hud.JoyStickView.activeSelf);
+        hud.FireButtonClick();
+        hud.FireButtonClick();
+        Engine.Step(1f / 30f);
+        Assert.Single(Object.FindObjectsOfType<UTB_FireController>());
+        Assert.True(hud.FireFiller.fillAmount < 0.1f);
+        Engine.Run(3.2f);
+        Assert.True(hud.FireFiller.fillAmount >= 1f);
+        Object.FindObjectOfType<CNJoystick>().Move(new Vector3(0, 1, 0));
+        Assert.Equal(1f, tank.forwardRatio);
+        hud.ToggleCamera();
+        Engine.Step(1f / 30f);
+        Assert.True(UTB_BattleBaseController.getBattleCameraController().IsGamePlayView());
+        Assert.False(hud.JoyStickView.activeSelf);
+    }
+
+    [Fact]
+    public void DestroyingTheWholeBaseWinsItsGoldAndMedalsAndReturnsHome()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        StartFight(hud);
+        foreach (UTB_OpponentItemController tower in Object.FindObjectsOfType<UTB_OpponentItemController>())
+            tower.GetComponent<UTB_HealthController>().UpdateHealth(10000);
+        GameObject.FindGameObjectWithTag("EnemyTank").GetComponent<HealthController>().getHitWithDamage(10000);
+        Object.FindObjectOfType<UTB_OpponentHQController>().GetComponent<UTB_HealthController>().UpdateHealth(10000);
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.WinScreen.activeSelf, 5));
+        Engine.Run(1.5f);
+        Assert.Equal("360", hud.WinFailDialog.WinGold.text);
+        Assert.Equal("20", hud.WinFailDialog.WinMedals.text);
+        Assert.True(hud.WinFailDialog.troopsIcons[0].activeSelf);
+        Assert.Equal(2860, (int)w.Server.Data.Player["current_cash"]);
+        Assert.Equal(1440, (int)w.Server.Data.Opponent(2)["player_info"]["current_cash"]);
+        hud.WinFailDialog.OnReturnHomePressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
+        Assert.Equal(UTB_Constants.SceneNames.BATTLE_BASE, UTB_SceneManager.LastScene);
+    }
+}

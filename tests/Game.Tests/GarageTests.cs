@@ -1,0 +1,329 @@
+using System.Linq;
+using Billing;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+// The garage menu (MainMenu) of the mission side, built by the start's "MainMenu" scene, against the server stand-in.
+public class GarageTests
+{
+    // A returning player: the garage tutorials are done.
+    static MainMenu Garage(int coins = 0, int xp = 0, float energy = 1f, bool levelUp = false)
+    {
+        PlayerPrefs.DeleteAll();
+        PreferenceManager.setGameTutorialShown();
+        Tank3DMenuTutorialManager.SetPostPlayTutorialDone(1);
+        BillingStore.Reset();
+        PlacementAds.AdNetwork.Shown.Clear();
+        Social.Active = null;
+        Constants.isComingFromGameplay = Constants.isComingFromTutorial = false;
+        Constants.ShouldShowLevelUp = levelUp;
+        Constants.Selected_Level = 1;
+        Tank3DBeforePlayTutorial.GoToGameplay = false;
+        ServerPreference.AddGold(coins);
+        ServerPreference.AddXP(xp);
+        UTB_PreferneceManager.setEnergyValue(energy);
+        PlayerPrefs.SetString("adrenalineTime", System.DateTime.UtcNow.Ticks.ToString());
+        Engine.LoadScene("MainMenu");
+        Engine.Run(1f);
+        return Object.FindObjectOfType<MainMenu>();
+    }
+
+    static bool Shown(AnimateTweenUsingPositionArray panel)
+    {
+        return (panel.transform.localPosition - panel.position[0]).magnitude < 0.01f;
+    }
+
+    static void Tap(MainMenu menu, string handler)
+    {
+        menu.SendMessage(handler);
+        Engine.Run(1.5f);
+    }
+
+    static void Key(KeyCode key)
+    {
+        Engine.PressKey(key);
+        Engine.Step(0.03f);
+        Engine.ReleaseKey(key);
+        Engine.Run(1.5f);
+    }
+
+    [Fact]
+    public void ViewsSlideAndBackStepsOutThenQuits()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        Assert.True(Shown(menu.MainMenuBottomBar));
+        Tap(menu, "OnPlayButtonPressed");
+        Assert.Equal(MainMenu.View.START2, menu.currentView);
+        Assert.True(Shown(menu.Main2) && !Shown(menu.MainMenuBottomBar));
+        Tap(menu, "OnBattleButtonPressed");
+        Assert.True(Shown(menu.OfflineOnlineBattle) && !Shown(menu.Main2));
+        Tap(menu, "OnEnergyPressed");
+        Key(KeyCode.Escape);
+        Assert.False(Shown(menu.Energy));
+        Assert.Equal(MainMenu.View.ONOFFLINEPLAY, menu.currentView);
+        Key(KeyCode.P);
+        Key(KeyCode.Escape);
+        Assert.Equal(MainMenu.View.START, menu.currentView);
+        Tap(menu, "OnOptionsPressed");
+        Assert.True(Shown(menu.OptionsMenu));
+        Key(KeyCode.Escape);
+        Assert.False(Shown(menu.OptionsMenu));
+        Assert.False(Engine.QuitRequested);
+        Key(KeyCode.Escape);
+        Assert.True(Engine.QuitRequested);
+    }
+
+    static void ToLevels(MainMenu menu)
+    {
+        Tap(menu, "OnPlayButtonPressed");
+        Tap(menu, "OnBattleButtonPressed");
+        Tap(menu, "OnPlayButtonPressed");
+        Assert.Equal(MainMenu.View.LEVELSMAIN, menu.currentView);
+    }
+
+    [Fact]
+    public void OfflineLevelSpendsEnergyAndLoadsThroughLoadingScene()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        ToLevels(menu);
+        menu.OnPlayButtonPressed();
+        Assert.True(World.RunUntil(() => w.Server.Calls.Any(c => c.Action == "garage_mission_start") && menu.sparks.activeSelf, 15f));
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "LoadingScene", 6f));
+        Assert.Equal(4f, EnergyManager.EnergyValue, 1);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "LevelScene1", 3f));
+    }
+
+    [Fact]
+    public void ContractLoadsTheContractScene()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        ToLevels(menu);
+        Tap(menu, "OnRandomHuntPressed");
+        Assert.Equal(MainMenu.View.START2, menu.currentView);
+        Tap(menu, "OnBattleButtonPressed");
+        Tap(menu, "OnPlayButtonPressed");
+        Assert.Equal(MainMenu.View.LEVELSMAIN, menu.currentView);
+        menu.OnPlayButtonPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "LoadingScene", 15f));
+        Assert.Equal("DragonSceneContracts", SwitchScreenScript.Target);
+    }
+
+    [Fact]
+    public void LevelWithoutEnergyOrWithServerErrorOpensPanels()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(energy: 0.1f);
+        ToLevels(menu);
+        menu.OnPlayButtonPressed();
+        Engine.Run(1.5f);
+        Assert.True(Shown(menu.Energy));
+        Assert.DoesNotContain(w.Server.Calls, c => c.Action == "garage_mission_start");
+
+        menu = Garage();
+        w.Server.Refusals["garage_mission_start"] = "Server down";
+        ToLevels(menu);
+        menu.OnPlayButtonPressed();
+        Assert.True(World.RunUntil(() => menu.errorScreen.gameObject.activeSelf, 15f));
+        Assert.Equal("Server down", menu.errorScreen.message.text);
+        w.Server.Refusals.Clear();
+        menu.errorScreen.OnRetryPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "LoadingScene", 15f));
+    }
+
+    [Fact]
+    public void GunUpgradesAreSentWhenLeavingTheUpgradeView()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(coins: 5);
+        ServerPreference.AddCash(150);
+        NewStoreScript store = menu.StorePrefab.GetComponent<NewStoreScript>();
+        Tap(menu, "OnPlayButtonPressed");
+        Tap(menu, "OnUpgradePressed");
+        Assert.True(Shown(menu.UpgradeSectionUpgradePanel));
+        store.OnUpgradePressed();
+        Assert.Equal("Level 2", store.damageLevel.text);
+        menu.OnBackButtonPressed();
+        Assert.True(World.RunUntil(() => menu.currentView == MainMenu.View.START2, 15f));
+        Assert.Equal(50, ServerPreference.GetCash());
+        Assert.Equal("Level 2", store.damageLevel.text);
+
+        Tap(menu, "OnUpgradePressed");
+        store.OnUpgradePressed();
+        menu.OnBackButtonPressed();
+        Assert.True(World.RunUntil(() => menu.currentView == MainMenu.View.START2, 15f));
+        Assert.Equal(50, ServerPreference.GetCash());
+        Assert.Equal("Level 2", store.damageLevel.text);
+
+        Tap(menu, "OnUpgradePressed");
+        store.OnStability(true);
+        for (int i = 0; i < 3; i++)
+        {
+            store.OnUpgradePressed();
+        }
+        menu.OnBackButtonPressed();
+        Assert.True(World.RunUntil(() => menu.currentView == MainMenu.View.START2, 15f));
+        Assert.Equal(5, ServerPreference.GetGold());
+        Assert.Equal("Level 1", store.stabilityLevel.text);
+    }
+
+    [Fact]
+    public void RefillCostsTenCoinsOrOpensTheInAppPanel()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(coins: 15, energy: 0.5f);
+        PlayerPrefs.SetFloat(HealthManager.HealthKey, 0.3f);
+        Tap(menu, "OnEnergyPressed");
+        menu.SendMessage("OnEnergyRefillPressed");
+        Assert.True(World.RunUntil(() => EnergyManager.EnergyPercentage == 1f, 15f));
+        Assert.Equal(5, ServerPreference.GetGold());
+        Assert.Equal("5", menu.coinCurrency.text);
+        Engine.Run(1f);
+        Assert.False(Shown(menu.Energy));
+        Tap(menu, "OnHealthPressed");
+        Tap(menu, "OnHealthRefillPressed");
+        Assert.True(Shown(menu.IAPScreen) && !Shown(menu.Health));
+        Assert.Equal(0.3f, HealthManager.HealthPercentage);
+    }
+
+    [Fact]
+    public void EnergyAndHealthBarsShowTheirValues()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(energy: 0.5f);
+        PlayerPrefs.SetFloat(HealthManager.HealthKey, 0.45f);
+        Engine.Run(1.1f);
+        Assert.Equal(new[] { true, true, false, false, false }, menu.energyBars.Select(b => b.activeSelf));
+        Assert.Equal(4, menu.healthBars.Count(b => b.activeSelf));
+        Assert.Equal("will increase in 5 minutes", menu.energyTime.text);
+        Assert.Equal("2", menu.mEnergyBar.valueText.text);
+    }
+
+    [Fact]
+    public void LeaderboardFromTheServerAndPlayGames()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        Assert.True(World.RunUntil(() => menu.position.text != string.Empty, 15f));
+        Assert.Equal("TOP\n1%", menu.position.text);
+        Tap(menu, "OnLeaderboardPressed");
+        LeaderboardViewHandler view = menu.Leaderboard.GetComponent<LeaderboardViewHandler>();
+        Assert.True(Shown(menu.Leaderboard));
+        Assert.Equal("1. Ironclad 210", view.rows[0].text);
+        Assert.Equal("You destroyed Raider's HQ", view.newsRows[0].text);
+        Assert.Equal("50", view.monthlyReward.text);
+
+        PlayGamesPlatform.Activate();
+        menu.OnLoginPressed();
+        Assert.False(menu.SigIn_Btn.activeSelf);
+        menu.OnAchievementsPressed();
+        Assert.Equal("achievements", PlayGamesPlatform.Instance.ShownUI);
+        Tap(menu, "OnMedalPress");
+        Assert.Equal("leaderboard", PlayGamesPlatform.Instance.ShownUI);
+    }
+
+    [Fact]
+    public void OptionsToggleAndPersist()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        AudioSource music = menu.BG.GetComponent<AudioSource>();
+        Assert.Equal("Sounds / On", menu.soundLabel.text);
+        Assert.True(music.isPlaying);
+        Tap(menu, "OnSoundsPressed");
+        Tap(menu, "OnMusicPressed");
+        Tap(menu, "OnNotificationPressed");
+        Assert.Equal("Sounds / Off", menu.soundLabel.text);
+        Assert.Equal("Notification / Off", menu.notificationLabel.text);
+        Assert.False(music.isPlaying);
+        Assert.False(PreferenceManager.getSoundStatus() || PreferenceManager.getMusicStatus() || PreferenceManager.getNotificationStatus());
+        Engine.LoadScene("MainMenu");
+        Engine.Run(1f);
+        menu = Object.FindObjectOfType<MainMenu>();
+        Assert.Equal("Music / Off", menu.musicLabel.text);
+        Tap(menu, "OnMusicPressed");
+        Assert.True(menu.BG.GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void ShopInAppRemoveAdsAndPlacements()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        Assert.Contains("main_menu", PlacementAds.AdNetwork.Shown);
+        Assert.Contains("main_menu_banner", BannerAds.Banner.Visible);
+        Tap(menu, "OnStoreButtonPressed");
+        Assert.Contains("store_open", PlacementAds.AdNetwork.Shown);
+        Tap(menu, "OnAdCashPressed");
+        Assert.True(Shown(menu.IAPScreen) && menu.IAPScreen.GetComponent<InAppPanel>().cashPage.activeSelf);
+        Key(KeyCode.Escape);
+        Assert.False(Shown(menu.IAPScreen));
+
+        Tap(menu, "OnRemoveAdsPressed");
+        Tap(menu, "OnRestorePressed");
+        Assert.False(PreferenceManager.AdsRemoved);
+        BillingStore.Pay(InAppHandler.AdRemovalProduct);
+        Tap(menu, "OnRestorePressed");
+        Assert.True(PreferenceManager.AdsRemoved);
+        menu.HideTapdaqMainMenuAd();
+        menu.ShowTapdaqMainMenuAd();
+        Assert.DoesNotContain("main_menu_banner", BannerAds.Banner.Visible);
+    }
+
+    [Fact]
+    public void CurrencyXpAndLevelUp()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(coins: 7, xp: 800, energy: 0.2f, levelUp: true);
+        ServerPreference.AddCash(300);
+        Assert.Equal("3", menu.levelNumber.text);
+        Assert.Equal(100f / 550f, menu.levelBar.localScale.x, 3);
+        Assert.True(Shown(menu.LevelUp));
+        Assert.Equal("3", menu.levelUpScreenVal.text);
+        Tap(menu, "OnLevelUpContinuePressed");
+        Assert.Equal("8", menu.coinCurrency.text);
+        Assert.Equal("300", menu.cashCurrency.text);
+        Assert.Equal(1f, EnergyManager.EnergyPercentage);
+        Assert.True(Shown(menu.RateUs) && !Shown(menu.LevelUp));
+    }
+
+    [Fact]
+    public void PauseSchedulesRemindersAndResumeCancelsThem()
+    {
+        using var w = new World(withServer: true);
+        Garage(energy: 0.9f);
+        AndroidJavaObject.Calls.Clear();
+        Engine.SetPaused(true);
+        var exit = AndroidJavaObject.Calls.Single(c => c.Method == "appExit");
+        Assert.InRange((int)exit.Args[0], 299000, 300000);
+        Engine.SetPaused(false);
+        Assert.Equal("StopService", AndroidJavaObject.Calls.Last().Method);
+        PreferenceManager.setNotificationStatus(false);
+        AndroidJavaObject.Calls.Clear();
+        Engine.SetPaused(true);
+        Assert.DoesNotContain(AndroidJavaObject.Calls, c => c.Method == "appExit");
+    }
+
+    [Fact]
+    public void OnlinePlayTutorialPointsToAttackAndIsRecorded()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(xp: 1300);
+        Tap(menu, "OnPlayButtonPressed");
+        Tap(menu, "OnBattleButtonPressed");
+        Assert.True(menu.PreOnlinePlayTutorial.gameObject.activeSelf);
+        Assert.True(menu.PreOnlinePlayTutorial.Pointer.activeSelf);
+        menu.OnOnlinePlayButtonPressed();
+        Engine.Run(1.5f);
+        Assert.True(menu.PreOnlinePlayTutorial.HandAnim.activeSelf && Shown(menu.OnlineBattle));
+        Assert.True(World.RunUntil(() => ServerPreference.GetTutorial() == 1, 15f));
+        Assert.Contains(w.Server.Calls, c => c.Action == "get_matches");
+        Assert.True(Object.FindObjectOfType<UTB_UIMatchMakingInfo>().Panel.GetComponent<UnityEngine.UI.Image>().sprite == Object.FindObjectOfType<UTB_UIMatchMakingInfo>().selectedState);
+        Engine.Run(1.1f);
+        Assert.Equal(new Vector3(-52f, -211f, -70f), menu.PreOnlinePlayTutorial.HandAnim.transform.localPosition);
+    }
+}

@@ -1,0 +1,130 @@
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+// Issue 5's jobs: the client's XORed transport with its timeout, and the background sync.
+public class ServerTests
+{
+    static string reply;
+    static bool received;
+
+    static void Send(MonoBehaviour caller, string action, object request)
+    {
+        reply = null;
+        UTB_DataTransmissionController.SendCallToServer(caller, action, UTB_JsonController.GetJSONFromObject(request), (ok, text) => { received = ok; reply = text; });
+    }
+
+    [Fact]
+    public void CallsPostXoredRequestsAndShowTheTimeoutUntilAReply()
+    {
+        using var w = new World(withServer: true);
+        UTB_DataTransmissionController transport = World.Add<UTB_DataTransmissionController>();
+        int shown = 0, hidden = 0;
+        UTB_DataTransmissionController.ShowTimeoutUI = () => shown++;
+        UTB_DataTransmissionController.HideTimeoutUI = () => hidden++;
+        UTB_ServerConstants.SessionID = "s-1";
+        Send(transport, "login", new UTB_LoginReqBO { name = "Ann", email = "ann@example.com" });
+        Assert.True(World.RunUntil(() => reply != null));
+        Assert.True(received);
+        Assert.Equal("Commander", (string)JObject.Parse(reply)["data"]["player_info"]["name"]);
+        ServerStandIn.GameServer.ReceivedCall call = w.Server.Calls.Last();
+        Assert.Equal(("login", "s-1"), (call.Action, call.SessionId));
+        Assert.Equal("Ann", (string)JObject.Parse(call.Request)["name"]);
+        Assert.Equal((0, 1), (shown, hidden));
+
+        // No reply for 15 s: the timeout shows; the late reply hides it.
+        w.Server.HoldReplies = true;
+        Send(transport, "sync", new UTB_SyncInfo());
+        Engine.Run(14.5f);
+        Assert.Equal(0, shown);
+        Engine.Run(1f);
+        Assert.Equal(1, shown);
+        w.Server.HoldReplies = false;
+        Assert.True(World.RunUntil(() => reply != null));
+        Assert.Equal(2, hidden);
+
+        // A scene load aborts the pending timeouts.
+        w.Server.HoldReplies = true;
+        Send(transport, "sync", new UTB_SyncInfo());
+        Engine.RegisterScene("Next", () => { });
+        Application.LoadLevel("Next");
+        Engine.Run(16f);
+        Assert.Equal(1, shown);
+        w.Server.HoldReplies = false;
+        Assert.True(World.RunUntil(() => reply != null));
+
+        // A refused connection reaches the callback as an error.
+        w.Server.Stop();
+        Send(transport, "sync", new UTB_SyncInfo());
+        Assert.True(World.RunUntil(() => reply != null));
+        Assert.False(received);
+    }
+
+    static void FreshSyncManager()
+    {
+        foreach (FieldInfo f in typeof(UTB_SyncManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+            f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : f.FieldType == typeof(int) ? (object)0 : null);
+    }
+
+    [Fact]
+    public void ChangesReachTheServerBySyncAndWaitWhileOneIsInFlight()
+    {
+        using var w = new World(withServer: true);
+        FreshSyncManager();
+        Engine.LoadScene(Scenes.First);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu", 30));
+        UTB_GameState state = Object.FindObjectOfType<UTB_GameState>();
+        JObject player = w.Server.Data.Player;
+        int cash = (int)player["current_cash"], gems = (int)player["gems"];
+        bool? outcome = null;
+        void Force() { outcome = null; state.ForceSync((ok, m) => outcome = ok); }
+
+        UTB_SyncManager.SetCashDeltaInSync(state, 100, 2);
+        UTB_SyncManager.SetGemsDeltaInSync(state, -5);
+        UTB_SyncManager.SetTutorialStateInSync(3);
+        UTB_SyncManager.SetEquipedTankIdInSync(12);
+        Force();
+        Assert.True(World.RunUntil(() => outcome != null));
+        Assert.True(outcome);
+        Assert.Equal((cash + 100, gems - 5, 3, 12), ((int)player["current_cash"], (int)player["gems"], (int)player["is_tutorial_completed"], (int)player["player_equiped_tank_id"]));
+
+        // A change made while a sync is in flight waits in the backup for the next one.
+        w.Server.HoldReplies = true;
+        UTB_SyncManager.SetCashDeltaInSync(state, 10, 2);
+        Force();
+        UTB_SyncManager.SetCashDeltaInSync(state, 5, 2);
+        w.Server.HoldReplies = false;
+        Assert.True(World.RunUntil(() => outcome != null));
+        Assert.Equal(cash + 110, (int)player["current_cash"]);
+        Force();
+        Assert.True(World.RunUntil(() => outcome != null));
+        Assert.Equal(cash + 115, (int)player["current_cash"]);
+
+        // A failed sync keeps its data for the next try.
+        w.Server.Refusals["sync"] = "busy";
+        UTB_SyncManager.SetCashDeltaInSync(state, 7, 2);
+        Force();
+        Assert.True(World.RunUntil(() => outcome != null));
+        Assert.False(outcome);
+        w.Server.Refusals.Clear();
+        Force();
+        Assert.True(World.RunUntil(() => outcome != null));
+        Assert.Equal(cash + 122, (int)player["current_cash"]);
+
+        // The timer loop syncs on its own, and so does the action limit.
+        UTB_SyncManager.SetCashDeltaInSync(state, 1, 2);
+        Assert.True(World.RunUntil(() => (int)player["current_cash"] == cash + 123, UTB_Constants.SYNC_TIME * 2));
+        int calls = w.Server.Calls.Count, actions = 0;
+        while (w.Server.Calls.Count == calls && actions < UTB_Constants.SYNC_MAX_ACTION_LIMIT)
+        {
+            UTB_SyncManager.SetGemsDeltaInSync(state, 1);
+            actions++;
+            World.RunUntil(() => w.Server.Calls.Count > calls, 0.2f);
+        }
+        Assert.True(World.RunUntil(() => (int)player["gems"] == gems - 5 + actions));
+        Assert.InRange(actions, 2, UTB_Constants.SYNC_MAX_ACTION_LIMIT);
+    }
+}

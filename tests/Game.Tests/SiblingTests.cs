@@ -1,0 +1,143 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+// Issue 14's jobs: the dragon AI of the garage's contract scene, the drone view, the e-mail login screen, the old HUD.
+public class SiblingTests
+{
+    static DragonsSceneBehaviour Dragons(bool storeTutorialShown = false)
+    {
+        PlayerPrefs.SetInt("StoreTutorialShown", storeTutorialShown ? 1 : 0);
+        Engine.LoadScene("DragonSceneContracts");
+        Engine.Step(0.03f);
+        return Object.FindObjectOfType<DragonsSceneBehaviour>();
+    }
+
+    static DragonController Dragon(string name)
+    {
+        return GameObject.Find(name).GetComponent<DragonController>();
+    }
+
+    static bool Playing(string sound)
+    {
+        return GameObject.Find("AudioContainer").transform.Find(sound).GetComponent<AudioSource>().isPlaying;
+    }
+
+    [Fact]
+    public void DragonsIdleDiveBiteAreHitAndDieInSlowMotionAndWin()
+    {
+        using var w = new World();
+        DragonsSceneBehaviour scene = Dragons();
+        DragonController ground = Dragon("GroundDragon"), flying = Dragon("FlyingDragon");
+        scene.controlScript.isZoomed = true;
+        Engine.Run(15.1f);
+        Assert.True(ground.anim.GetBool("GroundIdle1") && Playing("DragonIdle") || ground.anim.GetBool("GroundIdle2") && Playing("DragonScream"));
+
+        flying.SendMessage("DiveStart");
+        Assert.True(Constants.FlyingDragonAttackStart && flying.anim.GetBool("SwoopStart"));
+        Engine.Run(2.1f);
+        Assert.Equal(scene.slowMotionScale, Time.timeScale);
+        flying.SendMessage("StartAttack");
+        Engine.Run(3f);
+        Assert.True(Constants.isDeadByBite && flying.anim.GetBool("FlyAttack"));
+        Assert.Equal(1f, Time.timeScale);
+        flying.SendMessage("GotHit");
+        flying.SendMessage("PlayerHit");
+        System.Console.WriteLine("DBG " + Constants.isGameOver + " " + flying.isHit);
+        flying.SendMessage("DiveEnd");
+        System.Console.WriteLine("DBG " + Constants.isGameOver + " " + Constants.FlyingDragonAttackStart);
+        Assert.False(Constants.isGameOver || Constants.FlyingDragonAttackStart);
+
+        flying.PlayDeathAnim();
+        Assert.True(flying.isDead && flying.anim.GetBool("FallDown") && Playing("DragonScream"));
+        Assert.False(scene.LevelWinFailPrefab.activeSelf);
+        ground.PlayDeathAnim();
+        Engine.Step(0.03f);
+        Assert.Equal(scene.slowMotionScale, Time.timeScale);
+        Assert.True(ground.anim.GetBool("GroundDie") && !ground.GetComponent<NavMeshAgent>().enabled);
+        Assert.True(scene.LevelWinFailPrefab.activeSelf && !scene.controlScript.isZoomed && !Constants.isGameOver);
+    }
+
+    // A hit on one dragon alerts the other: the grounded one leaves its wander, closes in and burns the player;
+    // a dragon that dies after that does not turn the loss into a win.
+    [Fact]
+    public void AlertedGroundDragonChasesAndBurnsThePlayerForALoss()
+    {
+        using var w = new World();
+        DragonsSceneBehaviour scene = Dragons(storeTutorialShown: true);
+        DragonController ground = Dragon("GroundDragon"), flying = Dragon("FlyingDragon");
+        Engine.Run(1f);
+        Assert.True(ground.transform.position.z > 60f);
+
+        flying.SendMessage("GotHit");
+        Assert.True(World.RunUntil(() => ground.fire.isPlaying, 40));
+        Assert.True(Vector3.Distance(ground.transform.position, Vector3.zero) < ground.groundDistanceFromPlayerLim);
+        Assert.True(ground.anim.GetBool("GroundBreath") && Playing("DragonFire"));
+        Assert.True(World.RunUntil(() => scene.LevelWinFailPrefab.activeSelf, 5));
+        Assert.True(Constants.isGameOver && !ground.fire.isPlaying);
+
+        scene.LevelWinFailPrefab.SetActive(false);
+        flying.PlayDeathAnim();
+        ground.PlayDeathAnim();
+        Assert.False(scene.LevelWinFailPrefab.activeSelf);
+    }
+
+    [Fact]
+    public void DroneViewSwapsTheBinocularAndDronePanels()
+    {
+        using var w = new World();
+        UIHandler ui = World.Add<UIHandler>();
+        ui.DroneViewObj = new GameObject("DroneView");
+        ui.DroneViewControls = new GameObject("DroneControls");
+        ui.BinocularViewObj = new GameObject("BinocularView");
+        ui.BinocularViewControls = new GameObject("BinocularControls");
+        ui.BinocularView();
+        Assert.True(ui.BinocularViewObj.activeSelf && ui.BinocularViewControls.activeSelf);
+        Assert.False(ui.DroneViewObj.activeSelf || ui.DroneViewControls.activeSelf);
+        ui.DroneView();
+        Assert.True(ui.DroneViewObj.activeSelf && ui.DroneViewControls.activeSelf);
+        Assert.False(ui.BinocularViewObj.activeSelf || ui.BinocularViewControls.activeSelf);
+    }
+
+    [Fact]
+    public void EmailLoginGoogleButtonHidesItsScreen()
+    {
+        using var w = new World();
+        LoginWithEmail login = World.Add<LoginWithEmail>();
+        login.loginFbScreen = new GameObject("LoginScreen");
+        Engine.Step(0.03f);
+        login.OnGooglePressed();
+        Assert.False(login.loginFbScreen.activeSelf);
+    }
+
+    [Fact]
+    public void OldHudLowersBarsOnHitsOpensDialogsAndQuitsOnPause()
+    {
+        using var w = new World(withServer: true);
+        Engine.LoadScene(Scenes.First);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+        UTB_MainHud hud = Object.FindObjectOfType<UTB_MainHud>();
+        hud.OnBaseButtonPressed();
+        Assert.True(World.RunUntil(() => hud.BaseButtonsHud.activeSelf, 5));
+        HUDScript oldHud = Object.FindObjectOfType<HUDScript>();
+
+        oldHud.OnPlayerHit();
+        Assert.Equal(0.9f, oldHud.HealthBar.fillAmount, 3);
+        oldHud.onPlayerHit(30, 100);
+        Assert.Equal(0.6f, oldHud.HealthBar.fillAmount, 3);
+        oldHud.UpdateEnergyBar();
+        Assert.Equal(0.9f, oldHud.EnergyBar.fillAmount, 3);
+
+        oldHud.showHQInfoDailogue(Object.FindObjectOfType<UTB_HQController>().gameObject);
+        Assert.True(oldHud.hqinfo.gameObject.activeSelf);
+        UTB_ItemController item = Object.FindObjectsOfType<UTB_ItemController>().First(i => !i.IsWareHouse && i.GetItemInfo() != null);
+        oldHud.showunitInfoDailogue(item.gameObject);
+        Assert.True(oldHud.unitInfoDailogue.gameObject.activeSelf);
+        oldHud.OnBackPopupPressed();
+        Assert.False(oldHud.unitInfoDailogue.gameObject.activeSelf);
+
+        oldHud.OnPausePressed();
+        Assert.True(Engine.QuitRequested);
+    }
+}

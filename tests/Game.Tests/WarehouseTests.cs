@@ -1,0 +1,249 @@
+using System;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// The warehouse view of the "Menu" scene, reached from the start's login against the server stand-in.
+public class WarehouseTests
+{
+    static UTB_MainHud hud;
+    static UTB_WareHousetanks wh;
+
+    // Logs in from the first scene, waits for the menu and opens the warehouse as its button does.
+    static void OpenWarehouse(World w)
+    {
+        Engine.LoadScene(Scenes.First);
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu" && Object.FindObjectOfType<UTB_MainHud>() != null));
+        Engine.Run(0.5f);
+        hud = Object.FindObjectOfType<UTB_MainHud>();
+        wh = Object.FindObjectOfType<UTB_WareHousetanks>();
+        hud.EnableWHHud();
+    }
+
+    static JObject Item(World w, int id)
+    {
+        return w.Server.Data.Item(id);
+    }
+
+    static JObject StoreTank(World w, int id)
+    {
+        return w.Server.Data.StoreItem(id);
+    }
+
+    static string Message()
+    {
+        return hud.DialogController.MessageBox.activeSelf ? hud.DialogController.MessageText.text : null;
+    }
+
+    static UTB_ItemInfoBO Owned(int id)
+    {
+        return UTB_PlayerController.GetUserWHTanksList().Find(i => i.item_id == id);
+    }
+
+    [Fact]
+    public void MarketBrowsesAndBuysATank()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Items.Remove(Item(w, 12));
+        OpenWarehouse(w);
+        wh.OnMarketPressed();
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.Equal("1 / 3", wh.CountValue.text);
+        Assert.False(wh.buyButton.activeSelf);
+
+        wh.OnNextPressed();
+        Assert.Equal("MEDIUM TANK", wh.TankName.text);
+        Assert.Equal("0 / 2", wh.CountValue.text);
+        Assert.Equal("17", wh.Attackvalue.text);
+        Assert.Equal("1800", wh.BuyValue.text);
+        Assert.Equal(Color.white, wh.BuyValue.color);
+        Assert.True(wh.buyButton.activeSelf);
+
+        Object.FindObjectOfType<UTB_SoundManager>().tankBuyStart.clip.length = 5f;
+        wh.OnBuyButtonPressed();
+        Assert.Equal(700, UTB_PlayerController.getPlayerInfo().current_cash);
+        Assert.True(World.RunUntil(() => UTB_PlayerController.GetUserItemCountFromItemMetaId(102) == 1));
+        Assert.Equal(4, w.Server.Data.Items.Count);
+        Assert.True(Object.FindObjectOfType<UTB_SoundManager>().tankBuyStart.isPlaying);
+
+        wh.OnPrevPressed();
+        wh.OnNextPressed();
+        Assert.Equal("1 / 2", wh.CountValue.text);
+        Assert.Equal(Color.red, wh.BuyValue.color);
+    }
+
+    [Fact]
+    public void MarketRefusalsShowTheirMessages()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Items.Remove(Item(w, 12));
+        StoreTank(w, 102)["unlock_at_hq_level"] = 2;
+        OpenWarehouse(w);
+        wh.OnMarketPressed();
+        wh.OnNextPressed();
+        Assert.True(wh.BuyButtonDisable.activeSelf);
+        wh.OnBuyButtonPressed();
+        Assert.Equal("To buy this item, You need to upgrade your HeadQuarter to level 2", Message());
+
+        UTB_PlayerController.getPlayerInfo().hq_level = 2;
+        UTB_PlayerController.SetStoreItemsMaxCountList(new System.Collections.Generic.List<UTB_ItemsMaxCountBO> { new UTB_ItemsMaxCountBO { unit_id = 101, unit_max_count = 3 } });
+        wh.OnBuyButtonPressed();
+        Assert.Equal("Unfortunately max count for this tank is not correctly setup", Message());
+
+        UTB_PlayerController.getPlayerInfo().current_cash = 100;
+        hud.DialogController.OnMsgOkPressed();
+        wh.OnBuyButtonPressed();
+        Assert.Null(Message());
+        Engine.Run(1f);
+        Assert.DoesNotContain(w.Server.Calls, c => c.Action.Contains("add"));
+        Assert.Equal(100, UTB_PlayerController.getPlayerInfo().current_cash);
+    }
+
+    [Fact]
+    public void CollectionUpgradesATankThroughItsTimer()
+    {
+        using var w = new World(withServer: true);
+        OpenWarehouse(w);
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.Equal("LEVEL 1", wh.TankLevel.text);
+        Assert.Equal("+ 4", wh.AttackvalueNext.text);
+        Assert.Equal("+ 40", wh.ArmorValueNext.text);
+        Assert.Equal("500", wh.upgradeValue.text);
+        Assert.Equal("Time: 00:05:00", wh.upgradeTime.text);
+        wh.OnNextPressed();
+        Assert.Equal("MEDIUM TANK", wh.TankName.text);
+        Assert.Equal("+ 7", wh.AttackvalueNext.text);
+        wh.OnPrevPressed();
+
+        wh.OnUpgradeClick();
+        Assert.Equal(2000, UTB_PlayerController.getPlayerInfo().current_cash);
+        Assert.True(wh.UpgradingButton.activeSelf);
+        Assert.False(wh.UpgradeButton.activeSelf);
+        UTB_ItemController onMap = MapCopy(11);
+        Assert.True(onMap.IsItemUnderTimer);
+        Assert.True(World.RunUntil(() => wh.RushButton.activeSelf));
+        Assert.Equal("5", wh.RushValue.text);
+
+        Assert.True(World.RunUntil(() => wh.TankLevel.text == "LEVEL 2", 320f, 0.5f));
+        Assert.Equal(2, (int)Item(w, 11)["current_upgrade_level"]);
+        Assert.Equal(2, Owned(11).current_upgrade_level);
+        Assert.Equal(2, onMap.GetItemInfo().current_upgrade_level);
+        Assert.False(wh.UpgradingButton.activeSelf);
+    }
+
+    static UTB_ItemController MapCopy(int id)
+    {
+        foreach (GameObject unit in GameObject.FindGameObjectsWithTag("units"))
+        {
+            UTB_ItemController item = unit.GetComponentInParent<UTB_ItemController>();
+            if (!item.IsWareHouse && item.GetItemInfo() != null && item.GetItemInfo().item_id == id)
+            {
+                return item;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void RushEndsTheTimerForGemsOrOpensTheShop()
+    {
+        using var w = new World(withServer: true);
+        Item(w, 11)["timer_type"] = 2;
+        Item(w, 11)["remaining_time"] = 600;
+        OpenWarehouse(w);
+        Assert.True(wh.UpgradingButton.activeSelf);
+        Assert.Equal("10", wh.RushValue.text);
+
+        UTB_PlayerController.getPlayerInfo().gems = 5;
+        wh.OnRushPressed();
+        Assert.Equal("Not Enough Gems", Message());
+        Assert.True(hud.InAppDialog.gameObject.activeSelf);
+
+        UTB_PlayerController.getPlayerInfo().gems = 50;
+        wh.OnRushPressed();
+        Assert.True(World.RunUntil(() => !wh.UpgradingButton.activeSelf));
+        Assert.Equal("LEVEL 2", wh.TankLevel.text);
+        Assert.Equal(2, (int)Item(w, 11)["current_upgrade_level"]);
+        Assert.Equal(40, (int)w.Server.Data.Player["gems"]);
+    }
+
+    [Fact]
+    public void TheEndOfARepairBringsTheUpgradeButtonBack()
+    {
+        using var w = new World(withServer: true);
+        Item(w, 11)["timer_type"] = 3;
+        Item(w, 11)["remaining_time"] = 3;
+        OpenWarehouse(w);
+        Assert.True(wh.RepairingButton.activeSelf);
+        Assert.False(wh.UpgradeButton.activeSelf);
+        Assert.True(World.RunUntil(() => wh.UpgradeButton.activeSelf, 5f));
+        Assert.False(wh.RepairingButton.activeSelf);
+        Assert.Equal("Time: 00:05:00", wh.upgradeTime.text);
+    }
+
+    [Fact]
+    public void ATankAtMaxLevelShowsNoUpgrade()
+    {
+        using var w = new World(withServer: true);
+        Item(w, 12)["current_upgrade_level"] = 2;
+        OpenWarehouse(w);
+        wh.OnNextPressed();
+        Assert.Equal("LEVEL 2", wh.TankLevel.text);
+        Assert.False(wh.AttackNext.activeSelf);
+        Assert.False(wh.UpgradeButton.activeSelf);
+        Assert.False(wh.RushButton.activeSelf);
+    }
+
+    [Fact]
+    public void EquipReachesThePlayerOnceTheSyncAnswers()
+    {
+        using var w = new World(withServer: true);
+        OpenWarehouse(w);
+        Assert.True(wh.EuquipedButton.activeSelf);
+        wh.OnNextPressed();
+        Assert.True(wh.EuquipButton.activeSelf);
+        wh.OnEquipPressed();
+        Assert.True(wh.EuquipedButton.activeSelf);
+        Assert.Equal(11, UTB_PlayerController.getPlayerInfo().player_equiped_tank_id);
+        Assert.True(World.RunUntil(() => UTB_PlayerController.getPlayerInfo().player_equiped_tank_id == 12));
+        Assert.Equal(12, (int)w.Server.Data.Player["player_equiped_tank_id"]);
+    }
+
+    [Fact]
+    public void TutorialGuidesThroughTheWarehouseAndRecordsStepOne()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Player["is_tutorial_completed"] = 0;
+        Engine.LoadScene(Scenes.First);
+        Assert.True(World.RunUntil(() => Object.FindObjectOfType<UTB_ToturialWareHouse>() != null));
+        UTB_ToturialWareHouse tutorial = Object.FindObjectOfType<UTB_ToturialWareHouse>();
+        Assert.True(World.RunUntil(() => tutorial.showText.text.Length > 0));
+        Assert.True(tutorial.showText.text.Length < 5);
+        Assert.True(World.RunUntil(() => tutorial.showText.text.EndsWith("...!")));
+        Assert.True(tutorial.Assistant.activeSelf);
+
+        tutorial.OnNextPressed();
+        Assert.False(tutorial.Assistant.activeSelf);
+        Assert.True(tutorial.WareHouseFirstTime.activeSelf);
+        hud = Object.FindObjectOfType<UTB_MainHud>();
+        wh = Object.FindObjectOfType<UTB_WareHousetanks>();
+        hud.EnableWHHud();
+        Assert.True(tutorial.DownBlock.activeSelf);
+        Engine.Run(1.2f);
+        Assert.True(Vector3.Distance(new Vector3(-275f, -134f, 0f), tutorial.handAnim.transform.localPosition) < 0.01f);
+
+        tutorial.callAssistant2();
+        Assert.True(World.RunUntil(() => tutorial.showText2.text.StartsWith("You Can Upgrade") && tutorial.showText2.text.EndsWith("!!")));
+        tutorial.OnNextAssistant2();
+        Assert.True(tutorial.WHbackHand.activeSelf);
+        Assert.False(tutorial.handAnim.activeSelf);
+
+        wh.OnBackPressed();
+        Assert.True(tutorial.wareHouseBlock.activeSelf);
+        Assert.True(tutorial.MissionBlock.activeSelf);
+        Assert.Equal(1, UTB_Constants.Tutorial_Num);
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["is_tutorial_completed"] == 1 && tutorial.handAnim.activeSelf));
+    }
+}
