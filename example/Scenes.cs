@@ -143,15 +143,7 @@ public static class Scenes
             SoundManager();
         }
         new GameObject("Units");
-        GameObject tankSounds = new GameObject("Tank3DSoundManager");
-        Tank3DSoundManager tank3DSounds = tankSounds.AddComponent<Tank3DSoundManager>();
-        foreach (FieldInfo field in typeof(Tank3DSoundManager).GetFields())
-        {
-            if (field.FieldType == typeof(AudioSource))
-            {
-                field.SetValue(tank3DSounds, Sound(tankSounds, field.Name));
-            }
-        }
+        Tank3DSounds();
         GameObject ground = new GameObject("Ground");
         ground.tag = "plane";
         BoxCollider groundBox = ground.AddComponent<BoxCollider>();
@@ -258,15 +250,7 @@ public static class Scenes
         {
             SoundManager();
         }
-        GameObject tankSounds = new GameObject("Tank3DSoundManager");
-        Tank3DSoundManager tank3DSounds = tankSounds.AddComponent<Tank3DSoundManager>();
-        foreach (FieldInfo field in typeof(Tank3DSoundManager).GetFields())
-        {
-            if (field.FieldType == typeof(AudioSource))
-            {
-                field.SetValue(tank3DSounds, Sound(tankSounds, field.Name));
-            }
-        }
+        Tank3DSounds();
         GameObject ground = new GameObject("Ground");
         ground.tag = UTB_Constants.TAGS.PLANE;
         BoxCollider groundBox = ground.AddComponent<BoxCollider>();
@@ -292,7 +276,7 @@ public static class Scenes
         tankRocket.AddComponent<Rigidbody>().useGravity = false;
         tankRocket.AddComponent<RocketScript>().explosionParticle = Engine.Prefab("RocketExplosion");
         ConstantForce rocketForce = tankRocket.AddComponent<ConstantForce>();
-        GameObject enemy = DMEnemy("EnemyTank", "EnemyTank", true, false);
+        GameObject enemy = DMEnemy("EnemyTank", true, false);
         int enemies = n == 1 ? 3 : n;
         Transform[] tanks = new Transform[enemies];
         for (int i = 0; i < enemies; i++)
@@ -305,7 +289,7 @@ public static class Scenes
             RocketController rockets = tank.GetComponentInChildren<RocketController>();
             rockets.smoke = Engine.Prefab("Smoke");
             rockets.rocketConstant = rocketForce;
-            tank.GetComponentInChildren<SphereCollider>().radius = 40;
+            tank.GetComponentInChildren<SphereCollider>().radius = n == 1 ? 5 : 40;
             tanks[i] = tank.transform;
         }
         if (n > 1)
@@ -365,9 +349,9 @@ public static class Scenes
         levelObject.SetActive(true);
     }
 
-    // The first mission's tanks: the first two where the tutorial's turret turns (yaw 338 and 27.5) from
-    // the first encounter zone.
-    static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(18.5f, 0, 55.5f), new Vector3(0, 0, 100) };
+    // The first mission's tanks, slow to react: the first two where the tutorial's turret turns (yaw 338
+    // and 27.5) from the first encounter zone, the second near enough for the tutorial's raised aim.
+    static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(4.62f, 0, 28.87f), new Vector3(0, 0, 100) };
 
     // The battle tank as the mission drives it: joystick turret and tracks, aim ray and tutorial turning.
     static GameObject MissionTank(string name, GameObject shell)
@@ -377,6 +361,7 @@ public static class Scenes
         tank.IsPlayerControlTank = true;
         tank.EnableTankStrikeControlz = true;
         go.GetComponent<HealthController>().damage = 40;
+        go.GetComponent<Rigidbody>().mass = 2000;
         SingleJoyStickController stick = go.AddComponent<SingleJoyStickController>();
         stick.Tank = tank;
         stick.TankBody = go;
@@ -639,7 +624,7 @@ public static class Scenes
         Transform canvas = DMLevelBase();
         GameObject shell = Projectile("Shell");
         Object.Instantiate(PlayerTank("DMPlayerTank", shell), Vector3.zero, Quaternion.identity);
-        GameObject enemy = DMEnemy("DMEnemyTank", "EnemyTank", true, false);
+        GameObject enemy = DMEnemy("DMEnemyTank", true, false);
         for (int i = 0; i < 3; i++)
         {
             GameObject clone = Object.Instantiate(enemy, new Vector3(20 * i - 20, 0, 60), Quaternion.identity) as GameObject;
@@ -666,15 +651,21 @@ public static class Scenes
             tank.SetActive(false);
             dm.PlayerTanks[i] = tank.GetComponent<UTB_TankController>();
         }
-        dm.EnemyPrefebs = new[] { DMEnemy("Tank1", "EnemyTank", true, false), DMEnemy("Tank2", "EnemyTank", true, false),
-            DMEnemy("Tank3", "EnemyTank", true, false), DMEnemy("Tank4", "EnemyTank", true, false), SAMSite(),
-            DMEnemy("Jeep", "EnemyTank", false, false), DMEnemy("Boss", "EnemyTank", true, true), DMEnemy("Tower", "EnemyTank", true, false) };
+        dm.EnemyPrefebs = new[] { DMEnemy("Tank1", true, false), DMEnemy("Tank2", true, false),
+            DMEnemy("Tank3", true, false), DMEnemy("Tank4", true, false), SAMSite(),
+            DMEnemy("Jeep", false, false), DMEnemy("Boss", true, true), DMEnemy("Tower", true, false) };
         dm.SlidersList = new GameObject[8];
         for (int i = 0; i < dm.SlidersList.Length; i++)
         {
             dm.SlidersList[i] = Slider("HealthBar" + i, canvas);
         }
         dm.SAMTurretWarningDisc = Child("SAMWarningDisc", canvas);
+        dm.EnvironmentModes = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            dm.EnvironmentModes[i] = Child(((TS_DMRandomizerData.EnvironmentModes)(i + 1)) + "Light", manager.transform);
+            dm.EnvironmentModes[i].AddComponent<Light>();
+        }
         manager.SetActive(true);
     }
 
@@ -696,7 +687,7 @@ public static class Scenes
         return canvas;
     }
 
-    static GameObject DMEnemy(string name, string tag, bool isTank, bool isBoss)
+    static GameObject DMEnemy(string name, bool isTank, bool isBoss)
     {
         GameObject go = EnemyTank();
         go.name = name;
@@ -872,15 +863,7 @@ public static class Scenes
     {
         new GameObject("PlacementManager").AddComponent<UTB_PlacementManager>();
         new GameObject("Units");
-        GameObject tankSounds = new GameObject("Tank3DSoundManager");
-        Tank3DSoundManager tank3DSounds = tankSounds.AddComponent<Tank3DSoundManager>();
-        foreach (FieldInfo field in typeof(Tank3DSoundManager).GetFields())
-        {
-            if (field.FieldType == typeof(AudioSource))
-            {
-                field.SetValue(tank3DSounds, Sound(tankSounds, field.Name));
-            }
-        }
+        Tank3DSounds();
         GameObject ground = new GameObject("Ground");
         ground.tag = UTB_Constants.TAGS.PLANE;
         BoxCollider groundBox = ground.AddComponent<BoxCollider>();
@@ -1009,6 +992,20 @@ public static class Scenes
         GameObject tile = Engine.Prefab(name);
         Wire(tile.AddComponent<T>(), tile.transform);
         return tile;
+    }
+
+    // The Tank3D scripts' sound manager with one source per sound.
+    public static void Tank3DSounds()
+    {
+        GameObject tankSounds = new GameObject("Tank3DSoundManager");
+        Tank3DSoundManager tank3DSounds = tankSounds.AddComponent<Tank3DSoundManager>();
+        foreach (FieldInfo field in typeof(Tank3DSoundManager).GetFields())
+        {
+            if (field.FieldType == typeof(AudioSource))
+            {
+                field.SetValue(tank3DSounds, Sound(tankSounds, field.Name));
+            }
+        }
     }
 
     // The sound manager with one source per sound it plays, each with a blank clip.

@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Slides its object to one of the local positions set in the inspector.
-/// </summary>
+// Slides its object to one of the local positions set in the inspector.
 public class AnimateTweenUsingPositionArray : MonoBehaviour
 {
 	public Vector3[] position;

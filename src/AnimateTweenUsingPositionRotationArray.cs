@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Camera mover: tweens its local position and rotation (Euler) to one of the inspector's entries.
-/// </summary>
+// Camera mover: tweens its local position and rotation (Euler) to one of the inspector's entries.
 public class AnimateTweenUsingPositionRotationArray : MonoBehaviour
 {
 	public Vector3[] positionTarget;

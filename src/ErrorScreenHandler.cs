@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Error screen of the garage menu: a message and a Retry button that runs the failed step again.
-/// </summary>
+// Error screen of the garage menu: a message and a Retry button that runs the failed step again.
 public class ErrorScreenHandler : MonoBehaviour
 {
 	public Text message;

@@ -29,8 +29,10 @@ public class SingleJoyStickController : MonoBehaviour
 		soundManager.Stop(Tank3DSoundManager.Sound.TankMove);
 	}
 
+    // The turret keeps the heading it has when the stick takes over (a tutorial may have turned it).
     void OnEnable()
     { 
+        turretY = turret.transform.rotation.eulerAngles.y;
         if (GetJoyStick() != null)
         {
             GetJoyStick().JoystickMovedEvent += OnMove;

@@ -8,6 +8,8 @@ public class TS_DMRandomizerManager : MonoBehaviour
     public GameObject[] SlidersList;
     public GameObject SAMTurretWarningDisc;
     public GameObject Tank;
+    // The level's lighting for Day, Night, Dusk and Dawn, in the order of TS_DMRandomizerData.EnvironmentModes.
+    public GameObject[] EnvironmentModes;
 
     void Awake()
     {
@@ -24,6 +26,10 @@ public class TS_DMRandomizerManager : MonoBehaviour
 
     void ActivateEnvironmentMode()
     {
+        for (int i = 0; i < EnvironmentModes.Length; i++)
+        {
+            EnvironmentModes[i].SetActive(i == (int)DMData.EnvironmentMode - 1);
+        }
     }
 
     void ActivatePlayerTank()

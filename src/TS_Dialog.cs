@@ -1,8 +1,6 @@
 using UnityEngine;
 
-/// <summary>
-/// Base of the daily-mission and matchmaking dialogs: they slide in on open and the subclasses slide them out.
-/// </summary>
+// Base of the daily-mission and matchmaking dialogs: they slide in on open and the subclasses slide them out.
 public class TS_Dialog : MonoBehaviour
 {
 	public void OpenDialog()

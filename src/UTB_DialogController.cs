@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Opens the shared dialogs: the message box with its OK button and the daily-mission dialogs.
-/// </summary>
+// Opens the shared dialogs: the message box with its OK button and the daily-mission dialogs.
 public class UTB_DialogController : MonoBehaviour
 {
 	public GameObject MessageBox;

@@ -129,7 +129,9 @@ public class UTB_ItemController : MonoBehaviour
       this.GetItemCallManager().UpdateItemInventoryStatus(this.GetItemCallManager().GetInventoryReqBO(this.GetItemInfo()), new Action<bool, string>(this.OnInventoryResponse));
       UTB_InventoryManager.RemoveIItemFromInventory(this.GetItemInfo());
       UTB_InventoryManager.SetCurrentTanksOnMapCount(UTB_InventoryManager.GetCurrentTanksOnMapCount() + 1);
-      this.OnItemPlaced(this.GetItemInfo());
+      // The tank is spawned afresh, taking over a timer still running on its warehouse model.
+      UTB_PlayerController.getBaseController().getPlacementManager().InstantiatInventoryToMapItem(this.GetItemInfo());
+      Destroy(this.gameObject);
       return;
     }
     UTB_ItemInfoBO position = new UTB_ItemInfoBO();

@@ -291,8 +291,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			string armor = "" + (tankInfo.next_unit_info.max_health - tankInfo.max_health);
 			ArmorValueNext.text =  " + " +armor.ToString();
 			
-			// The reload delta is computed from max_health, not reload_time.
-			string reload = "" + (tankInfo.next_unit_info.max_health - tankInfo.max_health);
+			string reload = "" + (tankInfo.next_unit_info.reload_time - tankInfo.reload_time);
 			reloadTimeNext.text =  " + " +reload.ToString();
 			
 			

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Toast: shows a message for a few seconds, then hides itself.
-/// </summary>
+// Toast: shows a message for a few seconds, then hides itself.
 public class UTB_TemporaryMessageShow : MonoBehaviour
 {
 	public Text message;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// On the player tank: turns the tank's camera toward a tutorial target, so the player sees where to turn
-/// the turret: 1 the first enemy tank, 2 the next target (second tank in the mission, enemy cannon in battle).
+/// On the player tank: turns its turret and camera toward a tutorial target, 1 the first enemy tank, 2 the
+/// next target (second tank in the mission, enemy cannon in battle). The joystick rests during the turn.
 /// </summary>
 public class UTB_TouchCameraControl : MonoBehaviour {
 	public float RotateTime = 1f;
@@ -10,13 +10,29 @@ public class UTB_TouchCameraControl : MonoBehaviour {
 	public void CallRotateCannon(int targetNo)
 	{
 		Transform target = GetTarget(targetNo);
-		Transform pivot = GetComponent<UTB_TankController>().TargetCamera;
-		if (target == null || pivot == null)
+		UTB_TankController tank = GetComponent<UTB_TankController>();
+		if (target == null)
 		{
 			return;
 		}
-		Vector3 look = Quaternion.LookRotation(target.position - pivot.position).eulerAngles;
-		LeanTween.rotate(pivot.gameObject, new Vector3(pivot.eulerAngles.x, look.y, pivot.eulerAngles.z), RotateTime);
+		Vector3 look = Quaternion.LookRotation(target.position - tank.Turret.transform.position).eulerAngles;
+		SingleJoyStickController stick = GetComponent<SingleJoyStickController>();
+		bool stickOn = stick != null && stick.enabled;
+		if (stickOn)
+		{
+			stick.enabled = false;
+		}
+		if (tank.TargetCamera != null)
+		{
+			LeanTween.rotate(tank.TargetCamera.gameObject, new Vector3(tank.TargetCamera.eulerAngles.x, look.y, tank.TargetCamera.eulerAngles.z), RotateTime);
+		}
+		LeanTween.rotate(tank.Turret, new Vector3(tank.Turret.transform.eulerAngles.x, look.y, tank.Turret.transform.eulerAngles.z), RotateTime).setOnComplete(() =>
+		{
+			if (stickOn)
+			{
+				stick.enabled = true;
+			}
+		});
 	}
 
 	Transform GetTarget(int targetNo)

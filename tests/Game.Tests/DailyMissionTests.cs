@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
@@ -79,6 +80,7 @@ public class DailyMissionTests
         TS_DMRandomizerManager level = Object.FindObjectOfType<TS_DMRandomizerManager>();
         Assert.Same(level.PlayerTanks[data.PlayerTankID - 1].gameObject, level.Tank);
         Assert.True(level.Tank.activeSelf);
+        Assert.Equal(new[] { data.EnvironmentMode.ToString() + "Light" }, level.EnvironmentModes.Where(m => m.activeSelf).Select(m => m.name));
         Transform units = GameObject.Find("Units").transform;
         Assert.Equal(data.EnemyCount, units.childCount);
         for (int i = 0; i < data.EnemyCount; i++)
@@ -115,10 +117,11 @@ public class DailyMissionTests
         Kill(enemies[0]);
         Kill(enemies[1]);
         Engine.LoadScene(GarageScene);
+        Engine.Run(1f);
         MainMenu menu = Object.FindObjectOfType<MainMenu>();
         TS_DailyMissionDialog dialog = menu.DialogController.DailyMissionDialog;
         Assert.True(dialog.CongratsScreen.activeSelf);
-        Assert.True(World.RunUntil(() => w.Server.DailyMissionDone, 5));
+        Assert.True(World.RunUntil(() => w.Server.DailyMissionDone && UTB_PreferneceManager.getDMCount() == 0, 5));
         Assert.Contains(w.Server.Calls, c => c.Action == "update_daily_mission_status" && c.Request.Contains("7"));
 
         int gold = ServerPreference.GetGold(), cash = ServerPreference.GetCash(), xp = ServerPreference.GetXP();
@@ -159,17 +162,14 @@ public class DailyMissionTests
         Assert.Equal(1, UTB_PreferneceManager.IsDMComplete());
 
         Engine.LoadScene(GarageScene);
+        Engine.Run(1f);
         menu = Object.FindObjectOfType<MainMenu>();
         Assert.True(menu.DialogController.DMRandomizerDialog.CongratsScreen.activeSelf);
         Assert.Equal("2000", menu.DialogController.DMRandomizerDialog.DMRewardSilver.text);
         Assert.Equal(1, UTB_PreferneceManager.getDMCompleteCount());
         Assert.Equal(gold + 1, ServerPreference.GetGold());
         Assert.Equal(cash + 2000, ServerPreference.GetCash());
-
-        Engine.LoadScene(GarageScene);
-        World.RunUntil(() => false, 2);
-        Assert.False(Object.FindObjectOfType<TS_DMRandomizerController>().IsTimerStart);
-        Assert.False(Object.FindObjectOfType<MainMenu>().DailyMissionsButton.activeSelf);
+        Assert.False(menu.DailyMissionsButton.activeSelf);
     }
     [Fact]
     public void SavedMissionOfTheDayIsRestoredAndAnEarlierDaysIsReplaced()

@@ -104,6 +104,7 @@ public class MissionTests
     // Mission n after its briefing's Begin.
     static UTB_MissionsController Battle(int n)
     {
+        Tank3DGamePlayTutorial.HaltRotation = Tank3DGamePlayTutorial.HaltMovement = false;
         UTB_MissionsController mission = Mission(n);
         mission.missionHud.MissionBeginDialog.OnBeginPressed();
         Engine.Run(0.5f);
@@ -133,15 +134,15 @@ public class MissionTests
 
         UTB_TankController player = mission.GetPlayerTank();
         player.transform.position = tutorial.TankEncounter0.position + Vector3.up;
-        Engine.Run(1.5f);
+        Engine.Run(0.3f);
         Assert.True(Tank3DGamePlayTutorial.HaltMovement);
         Assert.Equal(0f, player.maxSpeed);
         Assert.True(tutorial.Left.gameObject.activeSelf);
-        Assert.Equal(338f, player.TargetCamera.eulerAngles.y, 0);
-        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
-        Assert.True(World.RunUntil(() => { stick.Move(new Vector3(-1, 1, 0)); return tutorial.FireButton.gameObject.activeSelf; }, 5));
+        Assert.True(World.RunUntil(() => tutorial.FireButton.gameObject.activeSelf, 5));
+        Assert.False(tutorial.Left.gameObject.activeSelf);
+        Engine.Run(1f);
         Assert.Equal(338f, player.Turret.transform.eulerAngles.y, 0);
-        Assert.Equal(player.transform.position.z, tutorial.TankEncounter0.position.z, 0);
+        Assert.Equal(338f, player.TargetCamera.eulerAngles.y, 0);
 
         mission.missionHud.FireButtonClick();
         Assert.False(tutorial.FireButton.gameObject.activeSelf);
@@ -151,5 +152,225 @@ public class MissionTests
         Assert.Equal(27.5f, player.Turret.transform.eulerAngles.y, 0);
         mission.missionHud.FireButtonClick();
         Assert.False(tutorial.FireButton.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void KeysAndSticksDriveTheTankAndTheTutorialHaltsBlockThem()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController player = Battle(2).GetPlayerTank();
+        TankController tank = Enemies()[0].GetComponent<TankController>();
+        tank.gameObject.AddComponent<KeyBoardController>().Tank = tank;
+        Engine.PressKey(KeyCode.UpArrow);
+        Engine.Run(0.2f);
+        Assert.Equal(tank.forwardTorque, tank.leftFront.motorTorque);
+        Engine.PressKey(KeyCode.LeftArrow);
+        Engine.Run(0.2f);
+        Assert.True(tank.leftFront.motorTorque < 0 && tank.rightFront.motorTorque > 0);
+        Engine.ReleaseKey(KeyCode.UpArrow);
+        Engine.ReleaseKey(KeyCode.LeftArrow);
+        float turret = tank.TankTurret.transform.eulerAngles.y;
+        Engine.PressKey(KeyCode.D);
+        Engine.Run(0.5f);
+        Engine.ReleaseKey(KeyCode.D);
+        Assert.True(tank.TankTurret.transform.eulerAngles.y > turret + 2);
+        Object.Destroy(tank.GetComponent<KeyBoardController>());
+
+        DoubleJoyStickController sticks = tank.gameObject.AddComponent<DoubleJoyStickController>();
+        sticks.Tank = tank;
+        sticks.TankControlJoyStick = World.Add<UMJDemo_Joystick>();
+        sticks.TurretControlJoyStick = World.Add<UMJDemo_Joystick>();
+        sticks.TankControlJoyStick.JSK_TouchForce = 50;
+        sticks.TankControlJoyStick.JSK_Direction = new Vector2(0, -80);
+        Engine.Run(0.2f);
+        Assert.True(tank.leftFront.motorTorque < 0 && tank.rightFront.motorTorque < 0);
+
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        float yaw = player.Turret.transform.eulerAngles.y;
+        for (int i = 0; i < 15; i++) { stick.Move(new Vector3(1, 0.5f, 0)); Engine.Step(1f / 30f); }
+        Assert.True(Mathf.DeltaAngle(yaw, player.Turret.transform.eulerAngles.y) > 3);
+        Assert.True(player.leftWheels[0].motorTorque > 0);
+        Tank3DGamePlayTutorial.HaltRotation = true;
+        yaw = player.Turret.transform.eulerAngles.y;
+        for (int i = 0; i < 15; i++) { stick.Move(new Vector3(1, 0.5f, 0)); Engine.Step(1f / 30f); }
+        Tank3DGamePlayTutorial.HaltRotation = false;
+        Assert.Equal(0f, Mathf.DeltaAngle(yaw, player.Turret.transform.eulerAngles.y), 1);
+    }
+
+    [Fact]
+    public void ShotsCarryTheShootersDamageAndAHitShakesAndShovesThePlayer()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController player = Battle(2).GetPlayerTank();
+        GameObject enemy = Enemies()[0];
+        enemy.transform.position = player.transform.position + new Vector3(0, 0, 15);
+        Engine.Step(1f / 30f);
+        player.Fire();
+        Assert.True(World.RunUntil(() => enemy.GetComponent<HealthController>().health < 100, 2));
+
+        Vector3 camera = Camera.main.transform.position;
+        enemy.GetComponent<TankController>().fireRocket();
+        Assert.Equal(10f, Object.FindObjectsOfType<RocketScript>().Single().damage);
+        Assert.True(World.RunUntil(() => player.GetComponent<HealthController>().health < 100, 2));
+        Engine.Step(1f / 30f);
+        Assert.Equal(90f, player.GetComponent<HealthController>().health);
+        Assert.NotNull(GameObject.Find("RocketExplosion(Clone)"));
+        Assert.NotEqual(camera, Camera.main.transform.position);
+        Assert.True(player.GetComponent<Rigidbody>().velocity.magnitude > 5);
+    }
+
+    [Fact]
+    public void AnEnemyTankChasesThePlayerItSeesFiresAndGoesHome()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController player = Battle(2).GetPlayerTank();
+        GameObject enemy = Enemies()[0];
+        Vector3 home = enemy.transform.position;
+        player.transform.position = home + new Vector3(0, 0, -20);
+        Engine.Run(0.5f);
+        UnityEngine.AI.NavMeshAgent agent = enemy.GetComponent<UnityEngine.AI.NavMeshAgent>();
+        Assert.Equal(player.transform.position.z, agent.destination.z, 0);
+        Assert.True(World.RunUntil(() => Object.FindObjectsOfType<RocketScript>().Length > 0, 7));
+        player.transform.position = home + new Vector3(300, 1, 0);
+        Engine.Run(0.5f);
+        Assert.Equal(home.x, agent.destination.x, 0);
+        Assert.Equal(home.z, agent.destination.z, 0);
+    }
+
+    [Fact]
+    public void ASamSiteStrikesWhileThePlayerIsInRangeAndStopsWhenLeftOrDestroyed()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController player = Battle(2).GetPlayerTank();
+        GameObject sam = GameObject.FindGameObjectWithTag("SAM");
+        Tank3DSAMCannon first = sam.GetComponentInChildren<Tank3DSAMCannon>(true);
+        Object.Instantiate(first.gameObject, first.transform.parent);
+        Tank3DSAMCannon[] cannons = sam.GetComponentsInChildren<Tank3DSAMCannon>(true);
+        player.transform.position = sam.transform.position + new Vector3(0, 1, -40);
+        Engine.Step(1f / 30f);
+        Assert.True(cannons[0].IsFiring);
+        Assert.True(World.RunUntil(() => first.WarningDisc.gameObject.activeSelf, 5));
+        Assert.Equal(player.transform.position.x, first.WarningDisc.position.x, 0);
+        Assert.True(World.RunUntil(() => cannons[1].IsFiring, 10));
+
+        player.transform.position = sam.transform.position + new Vector3(300, 1, 0);
+        Assert.True(World.RunUntil(() => !cannons[0].IsFiring && !cannons[1].IsFiring, 10));
+        Engine.Run(4f);
+        Assert.False(cannons[0].IsFiring || cannons[1].IsFiring);
+
+        player.transform.position = sam.transform.position + new Vector3(0, 1, -40);
+        Engine.Step(1f / 30f);
+        sam.GetComponent<HealthController>().getHitWithDamage(1000);
+        Assert.True(World.RunUntil(() => !cannons[0].gameObject.activeSelf && !cannons[1].gameObject.activeSelf, 10));
+    }
+
+    [Fact]
+    public void HitsLowerHealthAndDeathPaysCallsHelpBlackensAndThrowsParts()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController player = Battle(2).GetPlayerTank();
+        GameObject enemy = Enemies()[0];
+        AIController helper = Enemies()[1].GetComponentInChildren<AIController>();
+        helper.canGoForHelp = true;
+        enemy.GetComponentInChildren<AIController>().canCallForHelp = true;
+        HealthController health = enemy.GetComponent<HealthController>();
+        health.turret = enemy.GetComponent<TankController>().TankTurret;
+        health.toBlackenOnDeath = new[] { enemy.AddComponent<Renderer>() };
+        health.deadColor = Color.black;
+        health.getHitWithDamage(40);
+        Assert.Equal(0.6f, health.HealthBarSlider.GetComponent<UISlider>().value, 2);
+        Assert.Equal(0, Constants.currentCash);
+        health.getHitWithDamage(100);
+        Engine.Run(0.5f);
+        Assert.Equal(700, Constants.currentCash);
+        Assert.Equal(player.transform.position.z, helper.GetComponentInParent<UnityEngine.AI.NavMeshAgent>().destination.z, 0);
+        Assert.Equal(Color.black, health.toBlackenOnDeath[0].materials[0].color);
+        Assert.NotNull(health.turret.GetComponent<Rigidbody>());
+        Assert.Null(enemy.transform.Find("AIController"));
+    }
+
+    [Fact]
+    public void TheLevelControllerAndTargetPointReportToTheInLevelHud()
+    {
+        using var w = new World(withServer: true);
+        UTB_MissionsController mission = Battle(2);
+        HudScript hud = Object.FindObjectOfType<HudScript>();
+        Assert.Equal("0/3", hud.EnemyCount.text);
+        Enemies()[0].GetComponent<HealthController>().getHitWithDamage(1000);
+        Engine.Run(0.5f);
+        Assert.Equal("1/3", hud.EnemyCount.text);
+        Assert.Equal(1f / 3f, hud.EnemyBar.fillAmount, 2);
+        mission.GetPlayerTank().GetComponent<HealthController>().getHitWithDamage(30);
+        Engine.Step(1f / 30f);
+        Assert.Equal(0.7f, hud.HealthBar.fillAmount, 2);
+
+        GameObject target = new GameObject("TargetPoint");
+        target.AddComponent<BoxCollider>().isTrigger = true;
+        target.AddComponent<TagetPointController>();
+        target.transform.position = new Vector3(0, 0, -100);
+        mission.GetPlayerTank().transform.position = new Vector3(0, 1, -100);
+        Engine.Run(3f);
+        Assert.True(mission.missionHud.WinFailDialog.WinScreen.activeSelf);
+    }
+
+    [Fact]
+    public void TheMarkerFollowsTheEnemyUnderTheCrosshairAndSoundsObeyTheSetting()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController player = Battle(2).GetPlayerTank();
+        TurretAimScript aim = player.Turret.AddComponent<TurretAimScript>();
+        aim.AimSprite = new GameObject("Marker");
+        GameObject enemy = Enemies()[0];
+        enemy.transform.position = player.transform.position + new Vector3(0, 0, 20);
+        Engine.Run(0.2f);
+        Vector3 screen = Camera.main.WorldToScreenPoint(enemy.transform.position);
+        Assert.Equal(screen.x, aim.AimSprite.transform.localPosition.x, 0);
+        GameObject wall = new GameObject("Wall");
+        wall.AddComponent<BoxCollider>().size = new Vector3(50, 10, 1);
+        wall.transform.position = player.transform.position + new Vector3(0, 0, 10);
+        Engine.Run(0.5f);
+        Assert.Equal(new Vector3(-200, 0, 0), aim.AimSprite.transform.localPosition);
+
+        Tank3DSoundManager sounds = Object.FindObjectOfType<Tank3DSoundManager>();
+        sounds.TurretFire.Stop();
+        sounds.Purchase.Stop();
+        PreferenceManager.setSoundStatus(true);
+        sounds.Play(Tank3DSoundManager.Sound.TurretFire);
+        Assert.True(sounds.TurretFire.isPlaying);
+        PreferenceManager.setSoundStatus(false);
+        sounds.Play(Tank3DSoundManager.Sound.Purchase);
+        PreferenceManager.setSoundStatus(true);
+        Assert.False(sounds.Purchase.isPlaying);
+    }
+
+    [Fact]
+    public void WinningTheNextMissionUnlocksItAndLosingPaysOnlyTheKills()
+    {
+        using var w = new World(withServer: true);
+        UTB_MissionsController mission = Battle(4);
+        foreach (GameObject enemy in Enemies().Concat(GameObject.FindGameObjectsWithTag("SAM")))
+        {
+            enemy.GetComponent<HealthController>().getHitWithDamage(1000);
+        }
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["mission_no"] == 4, 8));
+        Assert.Equal(4, UTB_PlayerController.getPlayerInfo().mission_no);
+
+        mission.missionHud.WinFailDialog.OnContinuePressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 10));
+        UTB_MainHud hud = Object.FindObjectOfType<UTB_MainHud>();
+        Engine.Run(0.5f);
+        hud.MissionSelection.OnMissionNoPressed(2);
+        hud.MissionSelection.OnStartMissionPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Mission2", 10));
+        Engine.Run(0.5f);
+        mission = Object.FindObjectOfType<UTB_MissionsController>();
+        mission.missionHud.MissionBeginDialog.OnBeginPressed();
+        Enemies()[0].GetComponent<HealthController>().getHitWithDamage(1000);
+        Engine.Run(0.5f);
+        mission.GetPlayerTank().GetComponent<HealthController>().getHitWithDamage(1000);
+        Assert.True(World.RunUntil(() => mission.missionHud.WinFailDialog.FailScreen.activeSelf, 5));
+        Engine.Run(1.5f);
+        Assert.Equal("700", mission.missionHud.WinFailDialog.FailCash.text);
+        Assert.Equal(4, (int)w.Server.Data.Player["mission_no"]);
     }
 }

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Host;
@@ -63,17 +62,10 @@ public class ServerTests
         Assert.False(received);
     }
 
-    static void FreshSyncManager()
-    {
-        foreach (FieldInfo f in typeof(UTB_SyncManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-            f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : f.FieldType == typeof(int) ? (object)0 : null);
-    }
-
     [Fact]
     public void ChangesReachTheServerBySyncAndWaitWhileOneIsInFlight()
     {
         using var w = new World(withServer: true);
-        FreshSyncManager();
         Engine.LoadScene(Scenes.First);
         Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu", 30));
         UTB_GameState state = Object.FindObjectOfType<UTB_GameState>();

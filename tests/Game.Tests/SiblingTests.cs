@@ -6,8 +6,11 @@ using Xunit;
 // Issue 14's jobs: the dragon AI of the garage's contract scene, the drone view, the e-mail login screen, the old HUD.
 public class SiblingTests
 {
+    // A fresh play of the contract scene, as the garage starts it after Constants.reset().
     static DragonsSceneBehaviour Dragons(bool storeTutorialShown = false)
     {
+        Constants.reset();
+        Methods.isSoundEnabled = true;
         PlayerPrefs.SetInt("StoreTutorialShown", storeTutorialShown ? 1 : 0);
         Engine.LoadScene("DragonSceneContracts");
         Engine.Step(0.03f);
@@ -19,9 +22,9 @@ public class SiblingTests
         return GameObject.Find(name).GetComponent<DragonController>();
     }
 
-    static bool Playing(string sound)
+    static AudioSource Sound(string name)
     {
-        return GameObject.Find("AudioContainer").transform.Find(sound).GetComponent<AudioSource>().isPlaying;
+        return GameObject.Find("AudioContainer").transform.Find(name).GetComponent<AudioSource>();
     }
 
     [Fact]
@@ -32,7 +35,7 @@ public class SiblingTests
         DragonController ground = Dragon("GroundDragon"), flying = Dragon("FlyingDragon");
         scene.controlScript.isZoomed = true;
         Engine.Run(15.1f);
-        Assert.True(ground.anim.GetBool("GroundIdle1") && Playing("DragonIdle") || ground.anim.GetBool("GroundIdle2") && Playing("DragonScream"));
+        Assert.True(ground.anim.GetBool("GroundIdle1") && Sound("DragonIdle").isPlaying || ground.anim.GetBool("GroundIdle2") && Sound("DragonScream").isPlaying);
 
         flying.SendMessage("DiveStart");
         Assert.True(Constants.FlyingDragonAttackStart && flying.anim.GetBool("SwoopStart"));
@@ -44,13 +47,12 @@ public class SiblingTests
         Assert.Equal(1f, Time.timeScale);
         flying.SendMessage("GotHit");
         flying.SendMessage("PlayerHit");
-        System.Console.WriteLine("DBG " + Constants.isGameOver + " " + flying.isHit);
         flying.SendMessage("DiveEnd");
-        System.Console.WriteLine("DBG " + Constants.isGameOver + " " + Constants.FlyingDragonAttackStart);
         Assert.False(Constants.isGameOver || Constants.FlyingDragonAttackStart);
 
+        Sound("DragonScream").Stop();
         flying.PlayDeathAnim();
-        Assert.True(flying.isDead && flying.anim.GetBool("FallDown") && Playing("DragonScream"));
+        Assert.True(flying.isDead && flying.anim.GetBool("FallDown") && Sound("DragonScream").isPlaying);
         Assert.False(scene.LevelWinFailPrefab.activeSelf);
         ground.PlayDeathAnim();
         Engine.Step(0.03f);
@@ -73,7 +75,7 @@ public class SiblingTests
         flying.SendMessage("GotHit");
         Assert.True(World.RunUntil(() => ground.fire.isPlaying, 40));
         Assert.True(Vector3.Distance(ground.transform.position, Vector3.zero) < ground.groundDistanceFromPlayerLim);
-        Assert.True(ground.anim.GetBool("GroundBreath") && Playing("DragonFire"));
+        Assert.True(ground.anim.GetBool("GroundBreath") && Sound("DragonFire").isPlaying);
         Assert.True(World.RunUntil(() => scene.LevelWinFailPrefab.activeSelf, 5));
         Assert.True(Constants.isGameOver && !ground.fire.isPlaying);
 
@@ -115,6 +117,7 @@ public class SiblingTests
     public void OldHudLowersBarsOnHitsOpensDialogsAndQuitsOnPause()
     {
         using var w = new World(withServer: true);
+        UTB_DailogStack.ob.Clear();
         Engine.LoadScene(Scenes.First);
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
         UTB_MainHud hud = Object.FindObjectOfType<UTB_MainHud>();

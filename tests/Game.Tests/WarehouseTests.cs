@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Host;
@@ -12,7 +12,7 @@ public class WarehouseTests
     static UTB_WareHousetanks wh;
 
     // Logs in from the first scene, waits for the menu and opens the warehouse as its button does.
-    static void OpenWarehouse(World w)
+    static void OpenWarehouse()
     {
         Engine.LoadScene(Scenes.First);
         Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu" && Object.FindObjectOfType<UTB_MainHud>() != null));
@@ -20,16 +20,12 @@ public class WarehouseTests
         hud = Object.FindObjectOfType<UTB_MainHud>();
         wh = Object.FindObjectOfType<UTB_WareHousetanks>();
         hud.EnableWHHud();
+        Engine.Step(0.1f);
     }
 
     static JObject Item(World w, int id)
     {
         return w.Server.Data.Item(id);
-    }
-
-    static JObject StoreTank(World w, int id)
-    {
-        return w.Server.Data.StoreItem(id);
     }
 
     static string Message()
@@ -46,31 +42,30 @@ public class WarehouseTests
     public void MarketBrowsesAndBuysATank()
     {
         using var w = new World(withServer: true);
+        w.Server.Data.Items.Remove(Item(w, 11));
         w.Server.Data.Items.Remove(Item(w, 12));
-        OpenWarehouse(w);
+        OpenWarehouse();
         wh.OnMarketPressed();
         Assert.Equal("LIGHT TANK", wh.TankName.text);
-        Assert.Equal("1 / 3", wh.CountValue.text);
-        Assert.False(wh.buyButton.activeSelf);
-
-        wh.OnNextPressed();
-        Assert.Equal("MEDIUM TANK", wh.TankName.text);
-        Assert.Equal("0 / 2", wh.CountValue.text);
-        Assert.Equal("17", wh.Attackvalue.text);
-        Assert.Equal("1800", wh.BuyValue.text);
+        Assert.Equal("0 / 3", wh.CountValue.text);
+        Assert.Equal("10", wh.Attackvalue.text);
+        Assert.Equal("1000", wh.BuyValue.text);
         Assert.Equal(Color.white, wh.BuyValue.color);
         Assert.True(wh.buyButton.activeSelf);
 
         Object.FindObjectOfType<UTB_SoundManager>().tankBuyStart.clip.length = 5f;
         wh.OnBuyButtonPressed();
-        Assert.Equal(700, UTB_PlayerController.getPlayerInfo().current_cash);
-        Assert.True(World.RunUntil(() => UTB_PlayerController.GetUserItemCountFromItemMetaId(102) == 1));
-        Assert.Equal(4, w.Server.Data.Items.Count);
+        Assert.Equal(1500, UTB_PlayerController.getPlayerInfo().current_cash);
+        Assert.True(World.RunUntil(() => UTB_PlayerController.GetUserItemCountFromItemMetaId(101) == 1));
+        Assert.Equal(3, w.Server.Data.Items.Count);
         Assert.True(Object.FindObjectOfType<UTB_SoundManager>().tankBuyStart.isPlaying);
 
-        wh.OnPrevPressed();
+        wh.OnMarketPressed();
+        Assert.Equal("1 / 3", wh.CountValue.text);
+        Assert.False(wh.buyButton.activeSelf);
         wh.OnNextPressed();
-        Assert.Equal("1 / 2", wh.CountValue.text);
+        Assert.Equal("MEDIUM TANK", wh.TankName.text);
+        Assert.Equal("0 / 2", wh.CountValue.text);
         Assert.Equal(Color.red, wh.BuyValue.color);
     }
 
@@ -79,8 +74,8 @@ public class WarehouseTests
     {
         using var w = new World(withServer: true);
         w.Server.Data.Items.Remove(Item(w, 12));
-        StoreTank(w, 102)["unlock_at_hq_level"] = 2;
-        OpenWarehouse(w);
+        w.Server.Data.StoreItem(102)["unlock_at_hq_level"] = 2;
+        OpenWarehouse();
         wh.OnMarketPressed();
         wh.OnNextPressed();
         Assert.True(wh.BuyButtonDisable.activeSelf);
@@ -88,7 +83,7 @@ public class WarehouseTests
         Assert.Equal("To buy this item, You need to upgrade your HeadQuarter to level 2", Message());
 
         UTB_PlayerController.getPlayerInfo().hq_level = 2;
-        UTB_PlayerController.SetStoreItemsMaxCountList(new System.Collections.Generic.List<UTB_ItemsMaxCountBO> { new UTB_ItemsMaxCountBO { unit_id = 101, unit_max_count = 3 } });
+        UTB_PlayerController.SetStoreItemsMaxCountList(new List<UTB_ItemsMaxCountBO> { new UTB_ItemsMaxCountBO { unit_id = 101, unit_max_count = 3 } });
         wh.OnBuyButtonPressed();
         Assert.Equal("Unfortunately max count for this tank is not correctly setup", Message());
 
@@ -105,30 +100,31 @@ public class WarehouseTests
     public void CollectionUpgradesATankThroughItsTimer()
     {
         using var w = new World(withServer: true);
-        OpenWarehouse(w);
+        Item(w, 12)["is_on_map"] = 1;
+        Item(w, 12)["coordinate_z"] = -8;
+        OpenWarehouse();
         Assert.Equal("LIGHT TANK", wh.TankName.text);
         Assert.Equal("LEVEL 1", wh.TankLevel.text);
         Assert.Equal("+ 4", wh.AttackvalueNext.text);
         Assert.Equal("+ 40", wh.ArmorValueNext.text);
-        Assert.Equal("500", wh.upgradeValue.text);
-        Assert.Equal("Time: 00:05:00", wh.upgradeTime.text);
         wh.OnNextPressed();
         Assert.Equal("MEDIUM TANK", wh.TankName.text);
         Assert.Equal("+ 7", wh.AttackvalueNext.text);
-        wh.OnPrevPressed();
+        Assert.Equal("900", wh.upgradeValue.text);
+        Assert.Equal("Time: 00:10:00", wh.upgradeTime.text);
 
         wh.OnUpgradeClick();
-        Assert.Equal(2000, UTB_PlayerController.getPlayerInfo().current_cash);
+        Assert.Equal(1600, UTB_PlayerController.getPlayerInfo().current_cash);
         Assert.True(wh.UpgradingButton.activeSelf);
         Assert.False(wh.UpgradeButton.activeSelf);
-        UTB_ItemController onMap = MapCopy(11);
+        UTB_ItemController onMap = MapCopy(12);
         Assert.True(onMap.IsItemUnderTimer);
         Assert.True(World.RunUntil(() => wh.RushButton.activeSelf));
-        Assert.Equal("5", wh.RushValue.text);
+        Assert.Equal("10", wh.RushValue.text);
 
-        Assert.True(World.RunUntil(() => wh.TankLevel.text == "LEVEL 2", 320f, 0.5f));
-        Assert.Equal(2, (int)Item(w, 11)["current_upgrade_level"]);
-        Assert.Equal(2, Owned(11).current_upgrade_level);
+        Assert.True(World.RunUntil(() => wh.TankLevel.text == "LEVEL 2", 620f, 0.5f));
+        Assert.Equal(2, (int)Item(w, 12)["current_upgrade_level"]);
+        Assert.Equal(2, Owned(12).current_upgrade_level);
         Assert.Equal(2, onMap.GetItemInfo().current_upgrade_level);
         Assert.False(wh.UpgradingButton.activeSelf);
     }
@@ -152,7 +148,7 @@ public class WarehouseTests
         using var w = new World(withServer: true);
         Item(w, 11)["timer_type"] = 2;
         Item(w, 11)["remaining_time"] = 600;
-        OpenWarehouse(w);
+        OpenWarehouse();
         Assert.True(wh.UpgradingButton.activeSelf);
         Assert.Equal("10", wh.RushValue.text);
 
@@ -175,12 +171,14 @@ public class WarehouseTests
         using var w = new World(withServer: true);
         Item(w, 11)["timer_type"] = 3;
         Item(w, 11)["remaining_time"] = 3;
-        OpenWarehouse(w);
+        OpenWarehouse();
+        Object.FindObjectOfType<UTB_SoundManager>().TankRepairEnd.clip.length = 5f;
         Assert.True(wh.RepairingButton.activeSelf);
         Assert.False(wh.UpgradeButton.activeSelf);
         Assert.True(World.RunUntil(() => wh.UpgradeButton.activeSelf, 5f));
         Assert.False(wh.RepairingButton.activeSelf);
         Assert.Equal("Time: 00:05:00", wh.upgradeTime.text);
+        Assert.True(Object.FindObjectOfType<UTB_SoundManager>().TankRepairEnd.isPlaying);
     }
 
     [Fact]
@@ -188,7 +186,7 @@ public class WarehouseTests
     {
         using var w = new World(withServer: true);
         Item(w, 12)["current_upgrade_level"] = 2;
-        OpenWarehouse(w);
+        OpenWarehouse();
         wh.OnNextPressed();
         Assert.Equal("LEVEL 2", wh.TankLevel.text);
         Assert.False(wh.AttackNext.activeSelf);
@@ -200,7 +198,7 @@ public class WarehouseTests
     public void EquipReachesThePlayerOnceTheSyncAnswers()
     {
         using var w = new World(withServer: true);
-        OpenWarehouse(w);
+        OpenWarehouse();
         Assert.True(wh.EuquipedButton.activeSelf);
         wh.OnNextPressed();
         Assert.True(wh.EuquipButton.activeSelf);

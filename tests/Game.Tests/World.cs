@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Threading;
 using ServerStandIn;
 using UnityEngine;
@@ -13,6 +14,7 @@ public sealed class World : IDisposable
     public World(bool withServer = false)
     {
         Engine.Reset();
+        FreshTransport();
         if (withServer)
         {
             Server = new GameServer();
@@ -23,16 +25,27 @@ public sealed class World : IDisposable
         Scenes.Register();
     }
 
-    // Steps frames (with real time for the network to answer) until the condition holds or the
-    // game time runs out; returns the condition.
+    // Steps frames until the condition holds or the game time runs out; returns the condition. The
+    // game runs at four times real time, so the network has time to answer.
     public static bool RunUntil(Func<bool> done, float seconds = 20f, float dt = 1f / 30f)
     {
         for (float t = 0f; t < seconds && !done(); t += dt)
         {
             Engine.Step(dt);
-            Thread.Sleep(1);
+            Thread.Sleep((int)(dt * 250));
         }
         return done();
+    }
+
+    // As at a new start of the game: no server call pending and no sync queued or in flight.
+    static void FreshTransport()
+    {
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
+        typeof(UTB_DataTransmissionController).GetField("callCounter", statics).SetValue(null, 0);
+        foreach (FieldInfo f in typeof(UTB_SyncManager).GetFields(statics))
+        {
+            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        }
     }
 
     public static T Add<T>(string name = null) where T : Component
