@@ -42,6 +42,7 @@ public static class Scenes
 
         new GameObject("DataTransmissionController").AddComponent<UTB_DataTransmissionController>();
         new GameObject("InternetConnectionVerifier").AddComponent<UTB_InternetConnectionVerifier>();
+        new GameObject("UTB_GCMManager").AddComponent<UTB_GCMManager>();
         SoundManager();
         GameObject fuel = new GameObject("FuelServiceManager");
         fuel.tag = "FuelServiceManager";
@@ -175,22 +176,44 @@ public static class Scenes
         GameObject shell = Projectile("Shell");
         GameObject pod = Projectile("RocketsPodFire");
         pod.AddComponent<ForwardMove>();
+        pod.GetComponent<Rigidbody>().useGravity = false;
         GameObject stun = Projectile("StunGunFire");
+        stun.GetComponent<Rigidbody>().mass = 0.03f; // light: the launcher's push sends it off at 20 m/s
         stun.GetComponent<UTB_FireController>().Explosion = Engine.Prefab("StunExplosion");
+        Engine.RegisterResource("StunExplosion", stun.GetComponent<UTB_FireController>().Explosion);
         stun.GetComponent<UTB_FireController>().Explosion.AddComponent<StunGunFreezScript>();
         UTB_TowerFirePrefabs fires = new GameObject("TowerFires").AddComponent<UTB_TowerFirePrefabs>();
         fires.RocketsPodFire = pod;
         fires.StunGunFire = stun;
         fires.MiniRocket = Projectile("MiniRocket");
+        fires.TeslaFire = Engine.Prefab("TeslaFire");
+        LightningTargetHost bolt = fires.TeslaFire.AddComponent<LightningTargetHost>();
+        bolt.Host = Child("Host", fires.TeslaFire.transform);
+        bolt.Host.AddComponent<LighteningScript>();
+        bolt.Target = Child("Target", fires.TeslaFire.transform);
+        bolt.Target.AddComponent<SphereCollider>().isTrigger = true;
+        bolt.Target.AddComponent<UTB_FireController>();
+        fires.LaserFire = Engine.Prefab("LaserFire");
+        fires.LaserFire.AddComponent<csLaser2>().LaserHitEffect = Child("LaserHit", fires.LaserFire.transform);
+        fires.LaserFire.GetComponent<csLaser2>().LaserHitEffect.AddComponent<UTB_FireController>();
         GameObject rocket = Engine.Prefab("TowerRocket");
         rocket.AddComponent<SphereCollider>();
         rocket.AddComponent<Rigidbody>();
         rocket.AddComponent<RocketScript>().explosionParticle = Engine.Prefab("RocketExplosion");
         fires.Rocket = rocket.AddComponent<ConstantForce>();
-        new GameObject("TowerSmoke").AddComponent<UTB_TowerSmokePrefabs>().RocketsPodSmoke = Engine.Prefab("RocketsPodSmoke");
+        GameObject podSmoke = Engine.Prefab("RocketsPodSmoke");
+        podSmoke.AddComponent<ParticleSystem>();
+        Engine.RegisterResource("RocketsPodSmoke", podSmoke);
+        new GameObject("TowerSmoke").AddComponent<UTB_TowerSmokePrefabs>().RocketsPodSmoke = podSmoke;
 
         UTB_BattleBaseController battle = new GameObject("BattleBaseController").AddComponent<UTB_BattleBaseController>();
         GameObject enemyTank = EnemyTank();
+        RocketController enemyRockets = enemyTank.GetComponentInChildren<RocketController>();
+        enemyRockets.smoke = Engine.Prefab("Smoke");
+        enemyRockets.rocketConstant = fires.Rocket;
+        enemyRockets.damage = 10;
+        enemyTank.GetComponentInChildren<AIController>().BossRocketControllers = new RocketController[0];
+        enemyTank.GetComponentInChildren<AIController>().GetComponent<SphereCollider>().radius = 30;
         battle.OppoTanksPrefebRef = new GameObject[] { enemyTank, enemyTank, enemyTank, enemyTank, enemyTank };
         battle.OppoTanksHealthBarSliders = new GameObject[4];
         for (int i = 0; i < 4; i++)
@@ -204,8 +227,18 @@ public static class Scenes
         }
         Engine.RegisterResource("ItemsFinal/cannon", Tower("cannon", shell));
         Engine.RegisterResource("ItemsFinal/rocket_pod", Tower("rocket_pod", shell));
-        Engine.RegisterResource("BattleTanks/light_tank_1", PlayerTank("light_tank_1", shell));
-        Engine.RegisterResource("BattleTanks/medium_tank_1", PlayerTank("medium_tank_1", shell));
+        // Battle tanks: a tank's weight, wheels at the bottom so they grip the ground, the tutorial's turret turn.
+        foreach (string id in new[] { "light_tank_1", "medium_tank_1" })
+        {
+            GameObject tank = PlayerTank(id, shell);
+            tank.AddComponent<UTB_TouchCameraControl>();
+            tank.GetComponent<Rigidbody>().mass = 2000;
+            foreach (WheelCollider wheel in tank.GetComponentsInChildren<WheelCollider>())
+            {
+                wheel.transform.localPosition = new Vector3(0, -0.7f, 0);
+            }
+            Engine.RegisterResource("BattleTanks/" + id, tank);
+        }
 
         UTB_BattleHud hud = Child("BattleHud", canvas).AddComponent<UTB_BattleHud>();
         hud.PreBattle_TankIcons = Icons("PreBattleIcon", 3, hud.transform);
@@ -238,6 +271,21 @@ public static class Scenes
 
         HudScript result = Child("ResultHud", canvas).AddComponent<HudScript>();
         Wire(result, result.transform);
+
+        // The first battle's tutorial (it hides itself in later battles): bobbing hands, overlays, arrows, assistant.
+        UTB_BattleTutorial tutorial = Child("BattleTutorial", canvas).AddComponent<UTB_BattleTutorial>();
+        Wire(tutorial, tutorial.transform);
+        Object.DestroyImmediate(tutorial.Playertank);
+        Object.DestroyImmediate(tutorial.Turretobj);
+        foreach (GameObject hand in new[] { tutorial.HandAnimSelectTank, tutorial.HandAnimDeployTank, tutorial.HandAnimStart, tutorial.HandAnimFireOnWall, tutorial.HandAnimContinue })
+        {
+            hand.AddComponent<UTB_HandDepLoyMent>();
+        }
+        tutorial.ShowText.transform.SetParent(tutorial.Assistant.transform, false);
+        foreach (Transform arrow in new[] { tutorial.JoystickPressArrow, tutorial.Left, tutorial.Right })
+        {
+            arrow.gameObject.SetActive(false);
+        }
     }
 
     // "Mission"+n: the mission controller places the player's equipped tank (a "BattleTanks/" prefab driven
@@ -446,8 +494,8 @@ public static class Scenes
     {
         GameObject go = Engine.Prefab(name);
         go.tag = "Rocket";
-        go.AddComponent<SphereCollider>().isTrigger = true;
-        go.AddComponent<BoxCollider>().isTrigger = true;
+        // One trigger each: shells are spheres, tower fire is a box (the scripts enable those).
+        (name == "Shell" ? (Collider)go.AddComponent<SphereCollider>() : go.AddComponent<BoxCollider>()).isTrigger = true;
         go.AddComponent<Rigidbody>();
         go.AddComponent<UTB_FireController>();
         Engine.RegisterResource(name, go);
@@ -560,6 +608,7 @@ public static class Scenes
         item.ItemModel.AddComponent<UTB_ItemConflict>();
         GameObject turret = Child("Turret", item.ItemModel.transform);
         turret.AddComponent<Rotate>();
+        item.ItemModel.GetComponent<UTB_ItemConflict>().ColorModels = new Renderer[] { turret.AddComponent<MeshRenderer>() };
         UTB_RocketController muzzle = Child("Muzzle", turret.transform).AddComponent<UTB_RocketController>();
         muzzle.transform.localPosition = new Vector3(0, 3, 2);
         muzzle.prefab = shell;

@@ -104,7 +104,7 @@ public class RocketController1 : MonoBehaviour {
 			// Steering stops once the yaw has moved 150 degrees from the start, and the rocket
 			// then keeps flying straight, so a target passed is not circled forever. DeltaAngle
 			// returns a value between -180 and 180.
-			if (Mathf.DeltaAngle(initial, rocket.localEulerAngles.y) < 150)
+			if (Mathf.Abs(Mathf.DeltaAngle(initial, rocket.localEulerAngles.y)) < 150)
 			{
 				Quaternion targetRotation = Quaternion.LookRotation((target.position - rocket.position).normalized);
 				

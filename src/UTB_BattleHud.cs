@@ -364,8 +364,7 @@ public class UTB_BattleHud : MonoBehaviour
 	private void MoveAndHide(GameObject go)
 	{
 		Vector3 dest = new Vector3 (go.transform.localPosition.x , go.transform.localPosition.y +3 , go.transform.localPosition.z) ;
-		LeanTween.moveLocal (go,dest , 0.3f);
-		Invoke ("hide", 0.4f);
+		LeanTween.moveLocal (go,dest , 0.3f).setOnComplete ((obj) => hide (go));
 		
 	}
 	private void hide(GameObject go)

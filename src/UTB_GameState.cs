@@ -70,7 +70,7 @@ public class UTB_GameState : MonoBehaviour {
 	}
 	
 	void Init() {
-
+		UTB_GCMManager.InitGCMandGPS();
 		try{
 			UTB_GPGSManager.InitGPGS();
 		}catch(Exception){

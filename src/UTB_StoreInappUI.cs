@@ -46,11 +46,21 @@ public class UTB_StoreInappUI : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only logs the SKU and records an analytics event; setSubItemInfo must have run first, or
-	/// InAppInfo is null.
+	/// Buys the offer through the billing plug-in; a paid pack adds its gold (type 1) or gems.
+	/// setSubItemInfo must have run first, or InAppInfo is null.
 	/// </summary>
 	public void OnClick(){
 		UTB_CommonMethods.PrintMessageInLog ("INAPPS: Purchasing...ID = " + InAppInfo.product_sku);
 		UTB_GAController.DesignEvent ("MyBase:Store:Resources:Purchase");
+		Billing.BillingStore.Purchase (InAppInfo.product_sku, (bool paid) => {
+			if (paid && InAppInfo.type == 1) {
+				UTB_SyncManager.SetCashDeltaInSync (this, InAppInfo.count, (int)UTB_Constants.SYNC_CASH_TYPE.DEFAULT);
+				UTB_PlayerController.getPlayerInfo ().current_cash += InAppInfo.count;
+			} else if (paid) {
+				UTB_SyncManager.SetGemsDeltaInSync (this, InAppInfo.count);
+				UTB_PlayerController.getPlayerInfo ().gems += InAppInfo.count;
+			}
+			UTB_PlayerController.setPlayerInfo (UTB_PlayerController.getPlayerInfo ());
+		});
 	}
 }

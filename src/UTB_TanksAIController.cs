@@ -117,6 +117,13 @@ public class UTB_TanksAIController : MonoBehaviour {
     /// </summary>
     void SetTankProperties()
 	{
+		// Only an opponent's tank carries its item; a player's tank keeps the values it was given.
+		UTB_OpponentItemController item = TankObj.GetComponent<UTB_OpponentItemController> ();
+		if (item != null && item.GetItemInfo () != null) {
+			AgentSpeed = (int)item.GetItemInfo ().move_speed;
+			Range = item.GetItemInfo ().fire_range;
+			SetTowerFireRange (Range);
+		}
 	}
 	/// <summary>
 	/// Move tank to its original position

@@ -203,4 +203,84 @@ public class BattleTests
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
         Assert.Equal(UTB_Constants.SceneNames.BATTLE_BASE, UTB_SceneManager.LastScene);
     }
+
+    // Tower sub types with the damage a hit of theirs costs (the laser effect deals none itself).
+    static readonly (int sub, float damage)[] Weapons = { (1, 10), (2, 17), (4, 50), (5, 35), (6, 10), (7, 0) };
+
+    // Away from the base, the tank (held in place: hits knock it back) meets one tower of each sub type 15 m
+    // ahead; then it drives up to the base's tank, which chases it and fires. Destroyed towers sink black.
+    [Fact]
+    public void TowersAndTanksFireTheirWeaponsAndDestroyedUnitsExplodeBlackenAndSink()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController tank = StartFight(Battle());
+        HealthController health = tank.GetComponent<HealthController>();
+        health.health = 1000;
+        Object.FindObjectOfType<UTB_OpponentItemController>().GetComponent<UTB_HealthController>().UpdateHealth(10000);
+        tank.transform.position = new Vector3(100, 0, -100);
+        tank.GetComponent<Rigidbody>().isKinematic = true;
+        foreach ((int sub, float damage) in Weapons)
+        {
+            GameObject go = (GameObject)Object.Instantiate(Resources.Load("ItemsFinal/cannon"), tank.transform.position + new Vector3(0, 0, 15), Quaternion.identity);
+            UTB_OpponentItemController tower = go.GetComponent<UTB_OpponentItemController>();
+            tower.OnItemPlaced(new UTB_OpponentItemInfoBO { item_type = 2, item_sub_type = sub, current_upgrade_level = 1, fire_range = 10, fire_rate = 1 });
+            tower.EnableActiveBehaviour(true);
+            float before = health.health;
+            Engine.Run(2.5f);
+            Assert.Equal(180f, tower.AITower.Turret.transform.eulerAngles.y, 0);
+            Assert.Equal(before - damage, health.health);
+            tower.GetComponent<UTB_HealthController>().UpdateHealth(10000);
+            Engine.Step(0.1f);
+            Assert.True(tower.Explosion.activeSelf);
+            Assert.False(tower.AITower.gameObject.activeSelf);
+        }
+        Assert.Equal(13.3f, Object.FindObjectOfType<csLaser2>().NowLength, 1);
+        GameObject enemy = GameObject.FindGameObjectWithTag("EnemyTank");
+        tank.transform.position = enemy.transform.position + new Vector3(0, 0, -25);
+        float hp = health.health;
+        Engine.Run(6f);
+        Assert.True(Vector3.Distance(enemy.transform.position, tank.transform.position) < 10);
+        Assert.Equal(hp - 10, health.health);
+        Assert.All(Object.FindObjectsOfType<UTB_OpponentItemController>(), t =>
+        {
+            Assert.Equal(-3.5f, t.ItemCollider.transform.position.y, 1);
+            Assert.Equal(Color.black, t.ItemModel.GetComponent<UTB_ItemConflict>().ColorModels[0].material.color);
+        });
+    }
+
+    [Fact]
+    public void TheFirstBattleTutorialLeadsFromPickingATankToAimingAtTheEnemyTank()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Player["is_tutorial_completed"] = 3;
+        UTB_BattleHud hud = Battle();
+        UTB_BattleTutorial tutorial = Object.FindObjectOfType<UTB_BattleTutorial>();
+        Assert.True(tutorial.HandAnimSelectTank.activeSelf);
+        hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
+        Assert.True(tutorial.HandAnimDeployTank.activeSelf);
+        TapGround(new Vector3(0, 0, -35));
+        Engine.ReleaseMouse(0);
+        tutorial.OnDeployPressed();
+        Assert.True(tutorial.HandAnimStart.activeSelf);
+        hud.OnStartBattlePrssed();
+        tutorial.OnStartPressed();
+        UTB_TankController tank = Object.FindObjectOfType<UTB_BattleBaseController>().GetPlayerControlledTank();
+        Assert.False(tank.enabled);
+        Assert.True(World.RunUntil(() => tutorial.Assistant.activeSelf && tutorial.ShowText.text.StartsWith("This Is Enemy"), 4));
+        tutorial.OnNextPressed();
+        Assert.True(tutorial.HandAnimFireOnWall.activeSelf);
+        Assert.Equal(-35.24f, tank.transform.position.z, 1);
+        hud.FireButtonClick();
+        tutorial.RemoveFireHand();
+        Assert.True(World.RunUntil(() => tutorial.AssistantWallBreakFshow.activeSelf, 3));
+        tutorial.WallOkPressed();
+        Object.FindObjectOfType<CNJoystick>().Move(new Vector3(0, 1, 0));
+        Assert.True(World.RunUntil(() => tutorial.Left.gameObject.activeSelf, 8));
+        Assert.Equal(-24f, tank.transform.position.z, 0);
+        tank.Turret.transform.eulerAngles = new Vector3(0, 320, 0); // the player turns the turret left
+        Engine.Step(1f / 30f);
+        Assert.Equal(338f, tank.Turret.transform.eulerAngles.y, 0);
+        Assert.False(tutorial.Left.gameObject.activeSelf);
+        Assert.True(tutorial.HandAnimFireOnWall.activeSelf);
+    }
 }

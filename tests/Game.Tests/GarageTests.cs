@@ -294,6 +294,18 @@ public class GarageTests
     [Fact]
     public void PauseSchedulesRemindersAndResumeCancelsThem()
     {
+        using (new World(withServer: true))
+        {
+            // The base game's startup objects: the push plug-in's init, and on pause the timers' reminders.
+            Engine.SetPlatform(RuntimePlatform.Android);
+            Engine.LoadScene(Scenes.First);
+            Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+            Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "InitGCM");
+            AndroidJavaObject.Calls.Clear();
+            Engine.SetPaused(true);
+            Assert.Contains(UTB_Strings.PushMsgs.HQcash, PlayerPrefs.GetString(UTB_PushNotificationData.NotificationsKey));
+            Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "appExit" && (int)c.Args[0] == 1000);
+        }
         using var w = new World(withServer: true);
         Garage(energy: 0.9f);
         AndroidJavaObject.Calls.Clear();
@@ -318,6 +330,12 @@ public class GarageTests
         Assert.True(menu.PreOnlinePlayTutorial.gameObject.activeSelf);
         Assert.True(menu.PreOnlinePlayTutorial.Pointer.activeSelf);
         menu.OnOnlinePlayButtonPressed();
+        // The tutorial selects the first opponent 4 s after the press: the list has 4 s of real time to come.
+        for (float t = 0f; t < 3.5f && Object.FindObjectOfType<UTB_UIMatchMakingInfo>() == null; t += 0.05f)
+        {
+            Engine.Step(0.05f);
+            System.Threading.Thread.Sleep(50);
+        }
         Engine.Run(1.5f);
         Assert.True(menu.PreOnlinePlayTutorial.HandAnim.activeSelf && Shown(menu.OnlineBattle));
         Assert.True(World.RunUntil(() => ServerPreference.GetTutorial() == 1, 15f));

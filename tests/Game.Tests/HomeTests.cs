@@ -292,6 +292,13 @@ public class HomeTests
         Assert.Equal(2, offers.Length);
         Assert.Equal("PILE OF GOLD", inApps[0].name.text);
         Assert.Equal("1000", offers[0].TotalGems.text);
+        int cash = Player.current_cash, gems = Player.gems;
+        Billing.BillingStore.Initialize();
+        Billing.BillingStore.Pay("gold_small");
+        inApps[0].OnClick();
+        inApps[1].OnClick();
+        Billing.BillingStore.Reset();
+        Assert.Equal((cash + 1000, gems), (Player.current_cash, Player.gems));
         shop.CloseDialog();
 
         hud.EnergyDialog.OpenDialog();

@@ -238,6 +238,25 @@ public class MissionTests
     }
 
     [Fact]
+    public void ABossFiresItsLaunchersInTurn()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController player = Battle(2).GetPlayerTank();
+        GameObject model = Enemies()[0];
+        AIController ai = model.GetComponentInChildren<AIController>();
+        RocketController launcher = model.GetComponentInChildren<RocketController>();
+        ai.IsBoss = true;
+        ai.BossRocketControllers = new[] { launcher, Object.Instantiate(launcher.gameObject, launcher.transform.parent).GetComponent<RocketController>() };
+        RocketController[] launchers = Object.Instantiate(model, model.transform.position, model.transform.rotation).GetComponentInChildren<AIController>().BossRocketControllers;
+        Object.DestroyImmediate(model);
+        player.transform.position = launchers[0].transform.position + new Vector3(0, 0, -20);
+        Assert.True(World.RunUntil(() => launchers[0].transform.childCount == 1, 3));
+        Assert.Equal(0, launchers[1].transform.childCount);
+        Assert.True(World.RunUntil(() => launchers[1].transform.childCount == 1, 6));
+        Assert.Equal(1, launchers[0].transform.childCount);
+    }
+
+    [Fact]
     public void ASamSiteStrikesWhileThePlayerIsInRangeAndStopsWhenLeftOrDestroyed()
     {
         using var w = new World(withServer: true);

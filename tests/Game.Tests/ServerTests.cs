@@ -107,16 +107,22 @@ public class ServerTests
         Assert.Equal(cash + 122, (int)player["current_cash"]);
 
         // The timer loop syncs on its own, and so does the action limit.
+        // (ForceSync's callback stays stored: the timed sync reports to it too.)
+        outcome = null;
         UTB_SyncManager.SetCashDeltaInSync(state, 1, 2);
-        Assert.True(World.RunUntil(() => (int)player["current_cash"] == cash + 123, UTB_Constants.SYNC_TIME * 2));
-        int calls = w.Server.Calls.Count, actions = 0;
-        while (w.Server.Calls.Count == calls && actions < UTB_Constants.SYNC_MAX_ACTION_LIMIT)
-        {
+        Assert.True(World.RunUntil(() => outcome != null, UTB_Constants.SYNC_TIME * 2));
+        Assert.Equal(cash + 123, (int)player["current_cash"]);
+        int calls = w.Server.Calls.Count;
+        for (int i = 0; i < UTB_Constants.SYNC_MAX_ACTION_LIMIT; i++)
             UTB_SyncManager.SetGemsDeltaInSync(state, 1);
-            actions++;
-            World.RunUntil(() => w.Server.Calls.Count > calls, 0.2f);
-        }
-        Assert.True(World.RunUntil(() => (int)player["gems"] == gems - 5 + actions));
-        Assert.InRange(actions, 2, UTB_Constants.SYNC_MAX_ACTION_LIMIT);
+        Assert.True(World.RunUntil(() => (int)player["gems"] > gems - 5, 5f));
+        Assert.Equal(calls + 1, w.Server.Calls.Count);
+        // The actions recorded while that sync was in flight go with the next one.
+        Force();
+        Assert.True(World.RunUntil(() =>
+        {
+            if (outcome == false) Force(); // answered at once while the limit's sync is still in flight
+            return (int)player["gems"] == gems - 5 + UTB_Constants.SYNC_MAX_ACTION_LIMIT;
+        }));
     }
 }
