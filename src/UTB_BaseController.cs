@@ -112,11 +112,23 @@ public class UTB_BaseController : MonoBehaviour {
 	public static void Upgradetanks(UTB_ItemInfoBO info,System.Action<bool,string,UTB_ItemInfoBO> OnUpgradeItemResponsee)
 	{
 		UTB_ItemController itemController = new GameObject ().AddComponent<UTB_ItemController> ();
+		itemController.SetItemInfo (info);
+		itemController.OnTankUpgradeFromWarehouse (false, (success, message, item) => {
+			OnUpgradeItemResponsee (success, message, item);
+			Destroy (itemController.gameObject);
+		});
 	}
 
+	// Ends the upgrade of a tank whose timer ran out away from the warehouse; the inventory takes the new level.
 	public static void UpgradetanksAfterCall(UTB_ItemInfoBO info)
 	{
 		UTB_ItemController itemController = new GameObject ().AddComponent<UTB_ItemController> ();
+		itemController.SetItemInfo (info);
+		itemController.OnTankUpgradeFromWarehouse (true, (success, message, item) => {
+			if (success)
+				UTB_InventoryManager.UpdateIItemInInventory (item);
+			Destroy (itemController.gameObject);
+		});
 	}
 
 	public void GetMatchMakingData()

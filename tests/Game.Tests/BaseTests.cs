@@ -17,9 +17,7 @@ public class BaseTests : System.IDisposable
     static UTB_MainHud Base()
     {
         UTB_DailogStack.ob.Clear();
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
-        UTB_MainHud hud = Object.FindObjectOfType<UTB_MainHud>();
+        UTB_MainHud hud = World.StartGame();
         hud.OnBaseButtonPressed();
         Assert.True(World.RunUntil(() => hud.BaseButtonsHud.activeSelf, 5));
         return hud;
@@ -203,9 +201,18 @@ public class BaseTests : System.IDisposable
 
     static bool Synced()
     {
-        bool synced = false;
+        bool? synced = null;
         UTB_SyncManager.SyncData(HQ, (ok, message) => synced = ok);
-        return World.RunUntil(() => synced, 5);
+        // a sync already in flight (the timer's) answers at once with false: ask again once it is back
+        return World.RunUntil(() =>
+        {
+            if (synced == false)
+            {
+                synced = null;
+                UTB_SyncManager.SyncData(HQ, (ok, message) => synced = ok);
+            }
+            return synced == true;
+        }, 10);
     }
 
     // A press, moves and a release of the mouse over world points, as the base camera sees them.

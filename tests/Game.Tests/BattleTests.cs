@@ -10,8 +10,7 @@ public class BattleTests
     static UTB_BaseController Home()
     {
         ServerPreference.SetTutorial(1);
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+        World.StartGame();
         Engine.Run(0.2f);
         return UTB_PlayerController.getBaseController();
     }

@@ -298,8 +298,7 @@ public class GarageTests
         {
             // The base game's startup objects: the push plug-in's init, and on pause the timers' reminders.
             Engine.SetPlatform(RuntimePlatform.Android);
-            Engine.LoadScene(Scenes.First);
-            Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+            World.StartGame();
             Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "InitGCM");
             AndroidJavaObject.Calls.Clear();
             Engine.SetPaused(true);

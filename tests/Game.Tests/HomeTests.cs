@@ -11,8 +11,7 @@ public class HomeTests
     static UTB_MainHud Home(string scene = UTB_Constants.SceneNames.MENU)
     {
         UTB_DailogStack.ob.Clear();
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+        World.StartGame();
         if (scene != UTB_Constants.SceneNames.MENU)
         {
             UTB_SceneManager.OpenScene(scene);

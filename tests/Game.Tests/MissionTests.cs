@@ -10,10 +10,9 @@ public class MissionTests
     // Home scene after the splash and the login (the seeded player has done missions 1 to 3).
     static UTB_MainHud Home()
     {
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+        UTB_MainHud hud = World.StartGame();
         Engine.Run(0.2f);
-        return Object.FindObjectOfType<UTB_MainHud>();
+        return hud;
     }
 
     // Picks mission n in the picker, starts it and waits for its briefing.

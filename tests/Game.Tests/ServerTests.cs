@@ -66,8 +66,7 @@ public class ServerTests
     public void ChangesReachTheServerBySyncAndWaitWhileOneIsInFlight()
     {
         using var w = new World(withServer: true);
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu", 30));
+        World.StartGame();
         UTB_GameState state = Object.FindObjectOfType<UTB_GameState>();
         JObject player = w.Server.Data.Player;
         int cash = (int)player["current_cash"], gems = (int)player["gems"];

@@ -118,9 +118,7 @@ public class SiblingTests
     {
         using var w = new World(withServer: true);
         UTB_DailogStack.ob.Clear();
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
-        UTB_MainHud hud = Object.FindObjectOfType<UTB_MainHud>();
+        UTB_MainHud hud = World.StartGame();
         hud.OnBaseButtonPressed();
         Assert.True(World.RunUntil(() => hud.BaseButtonsHud.activeSelf, 5));
         HUDScript oldHud = Object.FindObjectOfType<HUDScript>();

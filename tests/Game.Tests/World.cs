@@ -4,6 +4,7 @@ using System.Threading;
 using ServerStandIn;
 using UnityEngine;
 using UnityEngine.Host;
+using Xunit;
 
 // Each test starts from a fresh engine world; with a server, the game's settings point at a stand-in
 // started in-process on a free port of this machine.
@@ -46,6 +47,14 @@ public sealed class World : IDisposable
         {
             f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
         }
+    }
+
+    // Starts the game as a player does: splash, login against the server stand-in, loading, home.
+    public static UTB_MainHud StartGame()
+    {
+        Engine.LoadScene(Scenes.First);
+        Assert.True(RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+        return UnityEngine.Object.FindObjectOfType<UTB_MainHud>();
     }
 
     public static T Add<T>(string name = null) where T : Component
