@@ -196,7 +196,7 @@ public class BattleTests
         Assert.Equal("360", hud.WinFailDialog.WinGold.text);
         Assert.Equal("20", hud.WinFailDialog.WinMedals.text);
         Assert.True(hud.WinFailDialog.troopsIcons[0].activeSelf);
-        Assert.Equal(2860, (int)w.Server.Data.Player["current_cash"]);
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["current_cash"] == 2860, 5));
         Assert.Equal(1440, (int)w.Server.Data.Opponent(2)["player_info"]["current_cash"]);
         hud.WinFailDialog.OnReturnHomePressed();
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
