@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using ServerStandIn;
 using UnityEngine;
@@ -15,7 +16,7 @@ public sealed class World : IDisposable
     public World(bool withServer = false)
     {
         Engine.Reset();
-        FreshTransport();
+        FreshStatics();
         if (withServer)
         {
             Server = new GameServer();
@@ -38,14 +39,29 @@ public sealed class World : IDisposable
         return done();
     }
 
-    // As at a new start of the game: no server call pending and no sync queued or in flight.
-    static void FreshTransport()
+    // As at a new start of the game: every static field of the game's scripts and of the plug-ins back at
+    // the value a new process gives it (default, then the type's own initialisers run again; a
+    // read-only collection is emptied).
+    static void FreshStatics()
     {
-        const BindingFlags statics = BindingFlags.Static | BindingFlags.NonPublic;
-        typeof(UTB_DataTransmissionController).GetField("callCounter", statics).SetValue(null, 0);
-        foreach (FieldInfo f in typeof(UTB_SyncManager).GetFields(statics))
+        const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        foreach (Assembly assembly in new[] { typeof(UTB_SyncManager).Assembly, typeof(LeanTween).Assembly })
         {
-            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            foreach (Type type in assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters || type.IsDefined(typeof(CompilerGeneratedAttribute), true)) continue;
+                foreach (FieldInfo f in type.GetFields(statics))
+                {
+                    if (f.IsLiteral) continue;
+                    if (f.IsInitOnly)
+                    {
+                        f.FieldType.GetMethod("Clear", Type.EmptyTypes)?.Invoke(f.GetValue(null), null);
+                        continue;
+                    }
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                }
+                type.TypeInitializer?.Invoke(null, null);
+            }
         }
     }
 
