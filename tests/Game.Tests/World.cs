@@ -40,9 +40,10 @@ public sealed class World : IDisposable
     }
 
     // As at a new start of the game: every static field of the game's scripts and of the plug-ins back at
-    // the value a new process gives it (default, then the type's own initialisers run again; a
-    // read-only collection is emptied).
-    static void FreshStatics()
+    // the value a new process gives it: default, then the type's static initialisers run again (called
+    // directly: reflection runs a type initializer only once). A read-only field is not assigned again
+    // (compiled code may hold its first value); a read-only collection is emptied.
+    static unsafe void FreshStatics()
     {
         const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         foreach (Assembly assembly in new[] { typeof(UTB_SyncManager).Assembly, typeof(LeanTween).Assembly })
@@ -50,17 +51,22 @@ public sealed class World : IDisposable
             foreach (Type type in assembly.GetTypes())
             {
                 if (type.ContainsGenericParameters || type.IsDefined(typeof(CompilerGeneratedAttribute), true)) continue;
+                bool readOnlyFields = false;
                 foreach (FieldInfo f in type.GetFields(statics))
                 {
                     if (f.IsLiteral) continue;
                     if (f.IsInitOnly)
                     {
+                        readOnlyFields = true;
                         f.FieldType.GetMethod("Clear", Type.EmptyTypes)?.Invoke(f.GetValue(null), null);
                         continue;
                     }
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
                 }
-                type.TypeInitializer?.Invoke(null, null);
+                if (type.TypeInitializer != null && !readOnlyFields)
+                {
+                    ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
+                }
             }
         }
     }
