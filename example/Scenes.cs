@@ -15,8 +15,8 @@ public static class Scenes
         Engine.RegisterScene(UTB_Constants.SceneNames.SPLASH, Splash);
         Engine.RegisterScene(UTB_Constants.SceneNames.LOADING, Loading);
         Engine.RegisterScene(UTB_Constants.SceneNames.MENU, Menu);
-        Engine.RegisterScene("MainMenu", Garage);
         Engine.RegisterScene("LoadingScene", GarageLoading);
+        Engine.RegisterScene("LevelScene1", Level);
         Engine.RegisterScene("DragonSceneContracts", DragonSceneContracts);
         Engine.RegisterScene(UTB_Constants.SceneNames.USERBASE, Menu);
         Engine.RegisterScene(UTB_Constants.SceneNames.BATTLE_BASE, BattleBase);
@@ -66,7 +66,7 @@ public static class Scenes
         loading.AddComponent<UTB_SwitchSceneScript>();
     }
 
-    // Home screen: the HUD with the player's data and the base controller.
+    // Home screen: the HUD with the player's data and the base controller, the opponent list and the garage menu.
     public static void Menu()
     {
         Transform canvas = Canvas();
@@ -105,7 +105,7 @@ public static class Scenes
         PlayerBase(hud, canvas);
         new GameObject("MenuScreenUIHandler").AddComponent<UTB_MenuScreenUIHandler>();
         new GameObject("BaseController").AddComponent<UTB_BaseController>();
-        MatchMaking(canvas);
+        Garage(hud, MatchMaking(canvas));
     }
 
     // The opponent list the match button opens, and its row prefab "MatchMaking".
@@ -1107,29 +1107,15 @@ public static class Scenes
         return source;
     }
 
-    // The garage menu of the missions (MainMenu): its sliding panels (position 0 shown, 1 hidden), texts,
-    // bars, the workshop with the gun model, door and tank, the tutorials, ads and the push handler.
-    public static void Garage()
+    // The garage menu of the missions (MainMenu) in the home scene: its sliding panels (position 0 shown, 1
+    // hidden), texts, bars, the workshop with the gun model, door and tank, the tutorials and ads; it shares
+    // the home HUD's dialog controller and opponent list, and the scene's tank sounds.
+    public static void Garage(UTB_MainHud hud, UTB_DialogMatchMaking matchMaking)
     {
-        if (Object.FindObjectOfType<UTB_DataTransmissionController>() == null)
-        {
-            new GameObject("DataTransmissionController").AddComponent<UTB_DataTransmissionController>();
-        }
         GameObject env = new GameObject("Environment");
         env.tag = Constants.T_ENV_LOCATOR;
         env.AddComponent<EnvironmentManager>().environment = new GameObject[] { Child("Sky", env.transform) };
         new GameObject("Tapdaq").AddComponent<TapdaqTest>();
-        Tank3DSoundManager sounds = new GameObject("Tank3DSoundManager").AddComponent<Tank3DSoundManager>();
-        foreach (FieldInfo field in typeof(Tank3DSoundManager).GetFields())
-        {
-            if (field.FieldType == typeof(AudioSource))
-            {
-                field.SetValue(sounds, Sound(sounds.gameObject, field.Name));
-            }
-        }
-        GameObject fuel = new GameObject("FuelServiceManager");
-        fuel.tag = "FuelServiceManager";
-        fuel.AddComponent<FuelPushServiceHandler>();
 
         GameObject root = new GameObject("MainMenu");
         MainMenu menu = root.AddComponent<MainMenu>();
@@ -1158,7 +1144,8 @@ public static class Scenes
         GarageWire(menu.PreOnlinePlayTutorial, menu.PreOnlinePlayTutorial.transform);
         menu.PreOnlinePlayTutorial.gameObject.SetActive(false);
         menu.anim = Child("Soldier", root.transform).AddComponent<Animator>();
-        menu.OnlineBattle = MatchMaking(root.transform).GetComponent<AnimateTweenUsingPositionArray>();
+        menu.OnlineBattle = matchMaking.GetComponent<AnimateTweenUsingPositionArray>();
+        menu.DialogController = hud.DialogController;
         DailyMissions(menu, root.transform);
         GarageWire(menu, root.transform);
         menu.BG.gameObject.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("Sounds/GarageMusic");
@@ -1232,6 +1219,97 @@ public static class Scenes
     public static void GarageLoading()
     {
         new GameObject("Loading").AddComponent<SwitchScreenScript>();
+    }
+
+    // "LevelScene1", the level the garage's Play opens (Selected_Level 1; -1 is the contract): the level's camera,
+    // HUD, controller and sounds (DMLevelBase), ground, the player's tank driven by keys and two sticks (the one-stick
+    // turret control is there, switched off) with its aim marker, three enemy tanks, a SAM site and the target point.
+    public static void Level()
+    {
+        Transform canvas = DMLevelBase();
+        GameObject camera = GameObject.FindWithTag("MainCamera");
+        camera.AddComponent<CameraEffects>().myCamera = camera;
+        camera.transform.position = new Vector3(0, 12, -30);
+        camera.transform.eulerAngles = new Vector3(15, 0, 0);
+        GameObject ground = new GameObject("Ground");
+        ground.tag = UTB_Constants.TAGS.PLANE;
+        BoxCollider groundBox = ground.AddComponent<BoxCollider>();
+        groundBox.size = new Vector3(400, 1, 400);
+        groundBox.center = new Vector3(0, -0.5f, 0);
+        GameObject rocket = Engine.Prefab("TankRocket");
+        rocket.AddComponent<SphereCollider>();
+        rocket.AddComponent<Rigidbody>().useGravity = false;
+        rocket.AddComponent<RocketScript>().explosionParticle = Engine.Prefab("RocketExplosion");
+        ConstantForce rocketForce = rocket.AddComponent<ConstantForce>();
+
+        TankController tank = Tank<TankController>("PlayerTank", UTB_Constants.TAGS.PLAYER);
+        GameObject player = tank.gameObject;
+        player.GetComponent<Rigidbody>().mass = 200;
+        player.GetComponent<HealthController>().damage = 50;
+        WheelCollider[] wheels = new WheelCollider[6];
+        for (int i = 0; i < wheels.Length; i++)
+        {
+            wheels[i] = Child("Wheel" + i, player.transform).AddComponent<WheelCollider>();
+            wheels[i].transform.localPosition = new Vector3(i < 3 ? -1.5f : 1.5f, -0.7f, 1.5f * (1 - i % 3));
+        }
+        tank.leftFront = wheels[0];
+        tank.leftMiddle = wheels[1];
+        tank.leftBack = wheels[2];
+        tank.rightFront = wheels[3];
+        tank.rightMiddle = wheels[4];
+        tank.rightBack = wheels[5];
+        tank.rightTires = new GameObject[0];
+        tank.leftTires = new GameObject[0];
+        tank.TankTurret = Child("Turret", player.transform);
+        tank.TankTurret.AddComponent<BoxCollider>();
+        tank.rocketController = player.GetComponentInChildren<RocketController>();
+        tank.rocketController.transform.SetParent(tank.TankTurret.transform, false);
+        tank.rocketController.transform.localPosition = new Vector3(0, 1, 3);
+        tank.rocketController.smoke = Engine.Prefab("Smoke");
+        tank.rocketController.rocketConstant = rocketForce;
+        DoubleJoyStickController sticks = player.AddComponent<DoubleJoyStickController>();
+        sticks.Tank = tank;
+        sticks.TankControlJoyStick = Child("TankJoyStick", canvas).AddComponent<UMJDemo_Joystick>();
+        sticks.TurretControlJoyStick = Child("TurretJoyStick", canvas).AddComponent<UMJDemo_Joystick>();
+        player.AddComponent<KeyBoardController>().Tank = tank;
+        SingleJoyStickController stick = player.AddComponent<SingleJoyStickController>();
+        stick.joystick = Child("JoyStick", canvas).AddComponent<CNJoystick>();
+        stick.TankBody = player;
+        stick.turret = tank.TankTurret;
+        stick.enabled = false;
+        TurretAimScript aim = Child("Aim", tank.TankTurret.transform).AddComponent<TurretAimScript>();
+        aim.transform.localPosition = new Vector3(0, 1, 3);
+        aim.RayPos = aim.gameObject;
+        aim.AimSprite = Picture("AimSprite", "Aim", canvas).gameObject;
+        Object.Instantiate(player, new Vector3(0, 1, 0), Quaternion.identity);
+
+        GameObject enemy = DMEnemy("EnemyTank", true, false);
+        enemy.GetComponentInChildren<RocketController>().smoke = Engine.Prefab("Smoke");
+        enemy.GetComponentInChildren<RocketController>().rocketConstant = rocketForce;
+        enemy.GetComponentInChildren<SphereCollider>().radius = 30;
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject clone = Object.Instantiate(enemy, new Vector3(30 * i - 30, 1, 60), Quaternion.Euler(0, 180, 0)) as GameObject;
+            clone.GetComponent<HealthController>().HealthBarSlider = Slider("EnemyHealth" + i, canvas);
+        }
+        GameObject sam = Object.Instantiate(SAMSite(), new Vector3(0, 0, 120), Quaternion.identity) as GameObject;
+        sam.GetComponent<HealthController>().HealthBarSlider = Slider("SAMHealth", canvas);
+        sam.GetComponentInChildren<SphereCollider>().radius = 60;
+        Tank3DSAMCannon cannon = sam.GetComponentInChildren<Tank3DSAMCannon>(true);
+        cannon.BulletPrefab = rocket;
+        cannon.ShootHeight = 20;
+        cannon.LaunchSpeed = 20;
+        cannon.StrikeSpeed = 40;
+        cannon.TimeBetweenFire = 2;
+        cannon.WarningDisc = Child("WarningDisc", sam.transform).transform;
+        cannon.WarningDisc.gameObject.AddComponent<Renderer>();
+        cannon.WarningDisc.gameObject.SetActive(false);
+        GameObject target = new GameObject("TargetPoint");
+        target.layer = 2;
+        target.transform.position = new Vector3(0, 1, 160);
+        target.AddComponent<BoxCollider>().isTrigger = true;
+        target.GetComponent<BoxCollider>().size = new Vector3(40, 4, 4);
+        target.AddComponent<TagetPointController>();
     }
 
     // Gives each unset public field of a garage script an object named after it: panels slide between

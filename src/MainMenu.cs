@@ -600,7 +600,8 @@ public class MainMenu : MonoBehaviour
                 isIAPView = false;
                 IAPScreen.MoveToPostion(1, false, 0f);
             }
-            else
+            // On the start view the home HUD beside the menu owns Back (UTB_MainHud.BackHandling).
+            else if (currentView != View.START || FindObjectOfType<UTB_MainHud>() == null)
             {
                 OnBackButtonPressed();
             }
@@ -637,6 +638,10 @@ public class MainMenu : MonoBehaviour
         Main2.MoveToPostion(1, false, 0f);
         GunsModel.MoveToPostion(1, false, 0f);
         CategoryUpgradeSection.MoveToPostion(1, false, 0f);
+        currentView = View.STOREMAIN;
+        StoreTitle.MoveToPostion(0, false, 0.5f);
+        StoreCategoryBottom.MoveToPostion(0, false, 0.5f);
+        OffersButtons.MoveToPostion(0, false, 0.5f);
     }
 
     private void OnUpgradePressed()

@@ -14,9 +14,15 @@ public class ServerPreference
         return PlayerPrefs.GetInt(XPKey, 0);
     }
 
+    // A rise of the level from PreferenceManager.getXP_LEVEL raises the menu's level-up screen.
     public static void AddXP(int xp)
     {
+        int level = PreferenceManager.getXP_LEVEL();
         PlayerPrefs.SetInt(XPKey, GetXP() + xp);
+        if (PreferenceManager.getXP_LEVEL() > level)
+        {
+            Constants.ShouldShowLevelUp = true;
+        }
     }
 
     public static int GetMEDAL()

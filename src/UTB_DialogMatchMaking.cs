@@ -166,7 +166,9 @@ public class UTB_DialogMatchMaking : TS_Dialog
         base.CloseDialog();
         UTB_GAController.DesignEvent("PlayOnline:Cancel");
         this.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(1, false, 0.05f);
-        FindObjectOfType<MainMenu>().OnBackButtonPressed();
+        // Opened from the garage's Play Online, the garage steps back too; opened from the base, the list just closes.
+        if (FindObjectOfType<MainMenu>().currentView == MainMenu.View.ONLINEPLAY)
+            FindObjectOfType<MainMenu>().OnBackButtonPressed();
         PlayClickSound();
     }
 

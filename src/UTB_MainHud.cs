@@ -134,6 +134,10 @@ public class UTB_MainHud : MonoBehaviour {
 
 	private void BackHandling(){
 		if (Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Space)) {
+			// While a garage view is open, MainMenu steps back itself.
+			if (FindObjectOfType<MainMenu>() != null && !FindObjectOfType<MainMenu>().IsStartScreen()) {
+				return;
+			}
 			OnButtonPressedSound();
 			light.SetActive(true);
 			if (DialogController != null) {

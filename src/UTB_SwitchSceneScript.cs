@@ -24,8 +24,10 @@ public class UTB_SwitchSceneScript : MonoBehaviour {
                 return UTB_Constants.SCENES.BATTLE_BASE;
             case UTB_Constants.SceneNames.MISSIONS:
                 return UTB_Constants.SCENES.MISSIONS;
+            case UTB_Constants.SceneNames.MENU:
+                return UTB_Constants.SCENES.USERBASE; // the home scene, also loaded as "UserBase"
         }
-        // The other names are their SCENES value in capitals: "Menu" is MENU, "Mission3" is MISSION3.
+        // The other names are their SCENES value in capitals: "Mission3" is MISSION3.
         UTB_Constants.SCENES value;
         if (System.Enum.TryParse(scene.ToUpper(), out value))
         {

@@ -68,6 +68,16 @@ public class HudScript : MonoBehaviour {
 		MedalText.text = medals + string.Empty;
 	}
 
+	// The button of the level-complete and game-over panels: the level's cash is paid and the garage menu
+	// opens through the loading scene on its garage view.
+	public void OnMenuPressed()
+	{
+		ServerPreference.AddCash(Constants.currentCash);
+		Constants.isComingFromGameplay = true;
+		Constants.FromNextOrMenu = true;
+		UTB_SceneManager.OpenScene(UTB_Constants.SceneNames.MENU);
+	}
+
 	void ShowPanel(bool won)
 	{
 		LevelCompletePanel.SetActive(won);
