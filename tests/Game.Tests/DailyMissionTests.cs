@@ -6,13 +6,14 @@ using Xunit;
 // Issue 13's jobs: the day's level/random mission and the counter mission, their dialogs and levels.
 public class DailyMissionTests
 {
-    const string GarageScene = "MainMenu";
+    const string GarageScene = UTB_Constants.SceneNames.MENU;
 
+    // The garage is in the home scene: the first time through the start, then loaded again.
     static MainMenu OpenGarage(int completed = 0)
     {
         ServerPreference.AddXP(3200);
         UTB_PreferneceManager.setDMCompleteCount(completed);
-        Engine.LoadScene(GarageScene);
+        if (Application.loadedLevelName == GarageScene) Engine.LoadScene(GarageScene); else World.StartGame();
         Assert.True(World.RunUntil(() => Object.FindObjectOfType<TS_DMRandomizerController>().IsTimerStart && TS_DailyMissionsController.Instance.IsTimerStart, 30));
         return Object.FindObjectOfType<MainMenu>();
     }
@@ -212,7 +213,7 @@ public class DailyMissionTests
         w.Server.Refusals["get_daily_mission"] = "No mission today";
         UTB_PreferneceManager.setDMCount(3);
         UTB_PreferneceManager.setDMRandomizedData("{\"DMID\":7,\"IsRandomized\":0,\"dm_level\":1}");
-        Engine.LoadScene(GarageScene);
+        World.StartGame();
         Assert.True(World.RunUntil(() => UTB_PreferneceManager.getDMCount() == 0 && UTB_PreferneceManager.getDMandomizedData() == string.Empty, 10));
         Assert.False(Object.FindObjectOfType<MainMenu>().DailyMissionsButton.activeSelf);
     }

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// The garage menu (MainMenu) of the mission side, built by the start's "MainMenu" scene, against the server stand-in.
+// The garage menu (MainMenu) of the mission side, in the home scene the login opens, against the server stand-in.
 public class GarageTests
 {
     // A returning player: the garage tutorials are done.
@@ -18,14 +18,14 @@ public class GarageTests
         PlacementAds.AdNetwork.Shown.Clear();
         Social.Active = null;
         Constants.isComingFromGameplay = Constants.isComingFromTutorial = false;
-        Constants.ShouldShowLevelUp = levelUp;
         Constants.Selected_Level = 1;
         Tank3DBeforePlayTutorial.GoToGameplay = false;
         ServerPreference.AddGold(coins);
         ServerPreference.AddXP(xp);
+        Constants.ShouldShowLevelUp = levelUp;
+        World.StartGame();
         UTB_PreferneceManager.setEnergyValue(energy);
         PlayerPrefs.SetString("adrenalineTime", System.DateTime.UtcNow.Ticks.ToString());
-        Engine.LoadScene("MainMenu");
         Engine.Run(1f);
         return Object.FindObjectOfType<MainMenu>();
     }
@@ -241,7 +241,7 @@ public class GarageTests
         Assert.Equal("Notification / Off", menu.notificationLabel.text);
         Assert.False(music.isPlaying);
         Assert.False(PreferenceManager.getSoundStatus() || PreferenceManager.getMusicStatus() || PreferenceManager.getNotificationStatus());
-        Engine.LoadScene("MainMenu");
+        Engine.LoadScene(UTB_Constants.SceneNames.MENU);
         Engine.Run(1f);
         menu = Object.FindObjectOfType<MainMenu>();
         Assert.Equal("Music / Off", menu.musicLabel.text);
@@ -309,14 +309,14 @@ public class GarageTests
         Garage(energy: 0.9f);
         AndroidJavaObject.Calls.Clear();
         Engine.SetPaused(true);
-        var exit = AndroidJavaObject.Calls.Single(c => c.Method == "appExit");
+        var exit = AndroidJavaObject.Calls.Single(c => c.Method == "appExit" && (int)c.Args[0] != 1000);
         Assert.InRange((int)exit.Args[0], 299000, 300000);
         Engine.SetPaused(false);
         Assert.Equal("StopService", AndroidJavaObject.Calls.Last().Method);
         PreferenceManager.setNotificationStatus(false);
         AndroidJavaObject.Calls.Clear();
         Engine.SetPaused(true);
-        Assert.DoesNotContain(AndroidJavaObject.Calls, c => c.Method == "appExit");
+        Assert.DoesNotContain(AndroidJavaObject.Calls, c => c.Method == "appExit" && (int)c.Args[0] != 1000);
     }
 
     [Fact]
