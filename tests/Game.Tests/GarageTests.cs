@@ -343,4 +343,158 @@ public class GarageTests
         Engine.Run(1.1f);
         Assert.Equal(new Vector3(-52f, -211f, -70f), menu.PreOnlinePlayTutorial.HandAnim.transform.localPosition);
     }
+    // Issue 17's jobs: the garage beside the home HUD, Back, the garage's level, the way back and the store.
+    static UTB_UIMatchMakingInfo FirstOpponent()
+    {
+        Assert.True(World.RunUntil(() => Object.FindObjectOfType<UTB_UIMatchMakingInfo>() != null, 15f));
+        return Object.FindObjectOfType<UTB_UIMatchMakingInfo>();
+    }
+
+    [Fact]
+    public void PlayOnlineInTheHomeSceneCancelsAndAttacksIntoTheBattle()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(xp: 1300);
+        ServerPreference.SetTutorial(1);
+        Assert.Same(Object.FindObjectOfType<UTB_MainHud>().DialogController, menu.DialogController);
+        Tap(menu, "OnPlayButtonPressed");
+        Tap(menu, "OnBattleButtonPressed");
+        menu.OnOnlinePlayButtonPressed();
+        UTB_DialogMatchMaking list = menu.OnlineBattle.GetComponent<UTB_DialogMatchMaking>();
+        FirstOpponent();
+        list.CloseDialog();
+        Engine.Run(1f);
+        Assert.Equal(MainMenu.View.ONOFFLINEPLAY, menu.currentView);
+        Assert.False(Shown(menu.OnlineBattle));
+        menu.OnOnlinePlayButtonPressed();
+        Engine.Run(0.5f);
+        FirstOpponent().OnPanelClick();
+        list.OnAttackPressed();
+        Assert.True(World.RunUntil(() => w.Server.Calls.Any(c => c.Action == "get_target_base"), 15f));
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.BATTLE_BASE, 20f));
+    }
+
+    [Fact]
+    public void CancelOnTheBasesOpponentListOnlyClosesIt()
+    {
+        using var w = new World(withServer: true);
+        Garage();
+        UTB_MainHud hud = Object.FindObjectOfType<UTB_MainHud>();
+        hud.OnBaseButtonPressed();
+        Engine.Run(2.5f);
+        hud.OnGetMatchesButtonPressed();
+        FirstOpponent();
+        UTB_DialogMatchMaking.getUTB_DialogMatchMaking().CloseDialog();
+        Engine.Run(1f);
+        Assert.False(Engine.QuitRequested);
+        Assert.True(hud.BaseButtonsHud.activeSelf);
+        Assert.False(Shown(UTB_DialogMatchMaking.getUTB_DialogMatchMaking().GetComponent<AnimateTweenUsingPositionArray>()));
+    }
+
+    [Fact]
+    public void BackOnTheHomeScreenStepsOutOfTheBaseAndTheWarehouseAndTheGarageOnce()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        UTB_MainHud hud = Object.FindObjectOfType<UTB_MainHud>();
+        hud.OnBaseButtonPressed();
+        Engine.Run(2.5f);
+        Assert.True(hud.BaseButtonsHud.activeSelf);
+        Key(KeyCode.Escape);
+        Engine.Run(1f);
+        Assert.True(hud.MenuButtonsHud.activeSelf && !hud.BaseButtonsHud.activeSelf);
+        hud.EnableWHHud();
+        Key(KeyCode.Escape);
+        Engine.Run(1f);
+        Assert.True(hud.MenuButtonsHud.activeSelf);
+        Tap(menu, "OnPlayButtonPressed");
+        Key(KeyCode.Escape);
+        Assert.Equal(MainMenu.View.START, menu.currentView);
+        Assert.True(hud.MenuButtonsHud.activeSelf);
+        Assert.False(Engine.QuitRequested);
+    }
+
+    static MainMenu PlayLevel(MainMenu menu)
+    {
+        ToLevels(menu);
+        menu.OnPlayButtonPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "LevelScene1", 20f));
+        Engine.Run(0.5f);
+        return menu;
+    }
+
+    [Fact]
+    public void TheGaragesLevelHoldsTheTankDrivenByKeysAndSticksAmongItsEnemies()
+    {
+        using var w = new World(withServer: true);
+        PlayLevel(Garage());
+        GameObject player = GameObject.FindGameObjectWithTag(UTB_Constants.TAGS.PLAYER);
+        TankController tank = player.GetComponent<TankController>();
+        Assert.Equal("0/4", Object.FindObjectOfType<HudScript>().EnemyCount.text);
+        float z = player.transform.position.z;
+        Engine.PressKey(KeyCode.UpArrow);
+        Engine.Run(1.5f);
+        Engine.ReleaseKey(KeyCode.UpArrow);
+        Assert.True(player.transform.position.z > z + 0.5f);
+        UMJDemo_Joystick stick = player.GetComponent<DoubleJoyStickController>().TurretControlJoyStick;
+        stick.JSK_TouchForce = 50;
+        stick.JSK_Direction = new Vector2(50, 0);
+        Engine.Run(0.5f);
+        Assert.InRange(tank.TankTurret.transform.localEulerAngles.y, 1f, 10f);
+    }
+
+    [Fact]
+    public void TheLevelsEndPanelReturnsToTheGarageWithTheKillsCashAndTheMissionsTimer()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(xp: 3200);
+        ServerPreference.SetTutorial(1);
+        PlayLevel(menu);
+        int cash = ServerPreference.GetCash();
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("EnemyTank").Concat(GameObject.FindGameObjectsWithTag("SAM")))
+        {
+            enemy.GetComponent<HealthController>().getHitWithDamage(1000);
+        }
+        Engine.Run(0.5f);
+        HudScript hud = Object.FindObjectOfType<HudScript>();
+        Assert.True(hud.LevelCompletePanel.activeSelf);
+        hud.OnMenuPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 10f));
+        Engine.Run(1.5f);
+        menu = Object.FindObjectOfType<MainMenu>();
+        Assert.Equal(cash + 4 * 700, ServerPreference.GetCash());
+        Assert.Equal((cash + 4 * 700).ToString(), menu.cashCurrency.text);
+        Assert.Equal(MainMenu.View.START2, menu.currentView);
+        Assert.StartsWith("11:", menu.DMTimerText.text);
+    }
+
+    [Fact]
+    public void XpThatRaisesTheLevelShowsTheLevelUpScreen()
+    {
+        using var w = new World(withServer: true);
+        Garage(xp: 250);
+        ServerPreference.AddXP(40);
+        Assert.False(Constants.ShouldShowLevelUp);
+        ServerPreference.AddXP(10);
+        Assert.True(Constants.ShouldShowLevelUp);
+        Engine.LoadScene(UTB_Constants.SceneNames.MENU);
+        Engine.Run(1f);
+        MainMenu menu = Object.FindObjectOfType<MainMenu>();
+        Assert.True(Shown(menu.LevelUp));
+        Assert.Equal("2", menu.levelUpScreenVal.text);
+    }
+
+    [Fact]
+    public void StoreButtonBringsTheStoreInAndBackTakesItOut()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage();
+        Tap(menu, "OnPlayButtonPressed");
+        Tap(menu, "OnStoreButtonPressed");
+        Assert.Equal(MainMenu.View.STOREMAIN, menu.currentView);
+        Assert.True(Shown(menu.StoreTitle) && Shown(menu.StoreCategoryBottom) && Shown(menu.OffersButtons) && !Shown(menu.Main2));
+        Key(KeyCode.Escape);
+        Assert.Equal(MainMenu.View.START2, menu.currentView);
+        Assert.True(!Shown(menu.StoreTitle) && Shown(menu.Main2));
+    }
 }

@@ -20,7 +20,7 @@ public class StartTests
         Engine.Run(0.3f, 0.05f);
         Assert.False(loading.LoadingImages[0].activeSelf);
         Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu", 10));
-        Assert.Equal(UTB_Constants.SCENES.MENU, UTB_Constants.CurrentScene);
+        Assert.Equal(UTB_Constants.SCENES.USERBASE, UTB_Constants.CurrentScene);
         Assert.Equal("Commander", UTB_PlayerController.getPlayerInfo().name);
         Assert.Equal(2500, UTB_PlayerController.getPlayerInfo().current_cash);
         Assert.Equal("login", w.Server.Calls[0].Action);
