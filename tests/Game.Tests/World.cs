@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using ServerStandIn;
@@ -60,9 +61,19 @@ public sealed class World : IDisposable
                     }
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
                 }
-                type.TypeInitializer?.Invoke(null, null);
+                if (type.TypeInitializer != null) RunInitializer(type.TypeInitializer);
             }
         }
+    }
+
+    // Invoking a type initializer by reflection does nothing once it has run: call it from emitted code.
+    static void RunInitializer(ConstructorInfo initializer)
+    {
+        DynamicMethod method = new DynamicMethod("Initializer", null, Type.EmptyTypes, initializer.Module, true);
+        ILGenerator il = method.GetILGenerator();
+        il.Emit(OpCodes.Call, initializer);
+        il.Emit(OpCodes.Ret);
+        method.Invoke(null, null);
     }
 
     // Starts the game as a player does: splash, login against the server stand-in, loading, home.
