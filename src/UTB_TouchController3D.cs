@@ -260,8 +260,10 @@ public class UTB_TouchController3D : MonoBehaviour {
 				isPopupOpened = true;
 				UTB_Constants.isplane =	false;
 			}
-			else if(toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemInfo() != null && toDragLocal.GetComponentInParent<UTB_ItemController>().IsItemUnderYesNo)
+			else if(toDragLocal.GetComponentInParent<UTB_ItemController>().IsItemUnderYesNo)
 			{
+				// An item under yes/no, bought or from the inventory, is the one being placed.
+				isSameItem = true;
 				isPopupOpened = true;
 				UTB_Constants.isplane =	false;
 			}

@@ -258,6 +258,25 @@ public class BaseTests : System.IDisposable
     }
 
     [Fact]
+    public void ABoughtItemDragsAfterAnEarlierSelection()
+    {
+        using var w = new World(withServer: true);
+        UTB_MainHud hud = Base();
+        Drag(new Vector3(-16, 1, 12));
+        hud.OpenStoreDialog();
+        Engine.Step(0.1f);
+        hud.StoreDialog.towerName.GetComponent<UTB_StoreCategory>().onClick();
+        hud.StoreDialog.scrollParent.GetComponentsInChildren<UTB_StoreItemUI>()[0].OnClick();
+        Engine.Step(0.1f);
+        UTB_ItemController placed = Object.FindObjectsOfType<UTB_ItemController>().Single(i => i.IsItemUnderYesNo);
+        Drag(new Vector3(0, 1, 0), new Vector3(0, 0, -5), new Vector3(0, 0, -10));
+        Assert.True(Vector3.Distance(new Vector3(0, 0, -10), placed.transform.position) < 0.01f);
+        placed.GetComponentInChildren<UTB_PlacementControls>().OnYesPressed();
+        Assert.True(World.RunUntil(() => w.Server.Data.Item(15) != null, 5));
+        Assert.Equal(-10f, (float)w.Server.Data.Item(15)["coordinate_z"], 2);
+    }
+
+    [Fact]
     public void HqEarnsAQuarterOfItsIncomeEachQuarterAndATapCollectsIt()
     {
         using var w = new World(withServer: true);
