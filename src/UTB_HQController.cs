@@ -133,6 +133,8 @@ public class UTB_HQController : MonoBehaviour
   public void SetHQInfo(UTB_HQInfoBO info)
   {
     this.HQInfo = info;
+    // What needs the HQ's level (store locks, item upgrades) reads the player's.
+    UTB_PlayerController.getPlayerInfo().hq_level = info.current_upgrade_level;
     this.setModelAccordingToLevel(info.current_upgrade_level);
   }
 

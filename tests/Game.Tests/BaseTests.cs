@@ -349,6 +349,30 @@ public class BaseTests : System.IDisposable
     }
 
     [Fact]
+    public void WhatNeedsTheHqLevelFollowsItsUpgrade()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Hq["upgrade_time"] = 3;
+        w.Server.Data.Player["current_cash"] = 5000;
+        UTB_MainHud hud = Base();
+        UTB_HQPopup popup = Object.FindObjectOfType<UTB_HQPopup>();
+        HQ.OnUnitTapped();
+        popup.OnUpgradePressed();
+        popup.hqDialog.OnUpgradeClick();
+        Assert.True(World.RunUntil(() => HQ.GetHQInfo().current_upgrade_level == 2, 10));
+
+        UTB_ItemPopup items = Object.FindObjectOfType<UTB_ItemPopup>();
+        Item(13).OnItemTapped();
+        items.OnUpgradePressed();
+        items.itemUpgrad.OnUpgradeClick();
+        Assert.True(Item(13).IsItemUnderTimer);
+        hud.OpenStoreDialog();
+        Engine.Step(0.1f);
+        hud.StoreDialog.towerName.GetComponent<UTB_StoreCategory>().onClick();
+        Assert.False(hud.StoreDialog.scrollParent.GetComponentsInChildren<UTB_StoreItemUI>()[1].lockObject.activeSelf);
+    }
+
+    [Fact]
     public void ItemPopupUpgradesWithCashAndRushesWithGems()
     {
         using var w = new World(withServer: true);
