@@ -340,6 +340,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                                 if (UsertankState.item_id == info.item_id)
                                 {
                                     UTB_InventoryManager.UpdateIItemInInventory(item);
+                                    break;
                                 }
                             }
                         }
@@ -1209,6 +1210,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                                 if (UsertankState.item_id == info.item_id)
                                 {
                                     UTB_InventoryManager.UpdateIItemInInventory(item);
+                                    break;
                                 }
                             }
                         }

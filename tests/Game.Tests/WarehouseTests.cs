@@ -129,6 +129,22 @@ public class WarehouseTests
         Assert.False(wh.UpgradingButton.activeSelf);
     }
 
+    [Fact]
+    public void AStoredTankUpgradesAndRushes()
+    {
+        using var w = new World(withServer: true);
+        OpenWarehouse();
+        wh.OnNextPressed();
+        Assert.Equal("MEDIUM TANK", wh.TankName.text);
+        wh.OnUpgradeClick();
+        Assert.True(wh.UpgradingButton.activeSelf);
+        Assert.True(World.RunUntil(() => wh.RushButton.activeSelf));
+        wh.OnRushPressed();
+        Assert.True(World.RunUntil(() => wh.TankLevel.text == "LEVEL 2"));
+        Assert.Equal(2, (int)Item(w, 12)["current_upgrade_level"]);
+        Assert.Equal(2, UTB_InventoryManager.GetInventoryList().Find(i => i.item_id == 12).current_upgrade_level);
+    }
+
     static UTB_ItemController MapCopy(int id)
     {
         foreach (GameObject unit in GameObject.FindGameObjectsWithTag("units"))
