@@ -141,6 +141,7 @@ public class UTB_HQUpgradeDialogue : UTB_Dialog {
 				
                 HQConroller.setTimer(HQConroller.GetHQInfo().upgrade_time, Upgraded);
 				istimer = true;
+                HQConroller.GetHQCallManager().UpgradeItemCall(HQConroller.GetHQCallManager().getUpgradeHQData(false, HQConroller.GetHQInfo()), HQConroller.OnUpgradeHQResponse);
              
              }
         }
@@ -165,9 +166,11 @@ public class UTB_HQUpgradeDialogue : UTB_Dialog {
     }
     public void OnRushClick()
     {
-        if (UTB_PlayerController.getPlayerInfo().gems >= HQConroller.GetHQInfo().upgrade_rush_mul_factor)
+        if (UTB_PlayerController.getPlayerInfo().gems >= UTB_CommonMethods.GetRushCostFromTime(time))
         {
             HQConroller.getItemTimer().isTimerStart = false;
+            HQConroller.GetHQCallManager().RushCall(HQConroller.GetHQCallManager().GetRushRequestBO(HQConroller.GetHQInfo(), UTB_Constants.TIMER_TYPE.Upgrade, time), HQConroller.OnRushItemResponse);
+            HQConroller.RushSuccess(HQConroller.GetHQInfo());
             Upgraded();
         }
     }

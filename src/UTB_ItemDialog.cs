@@ -133,6 +133,9 @@ public class UTB_ItemDialog : UTB_Dialog {
                         // Synced from the controller's timer just started rather than assumed.
                         Updatedtime = unitConroller.getItemTimer().Timee;
 						istimer = true;
+                        unitConroller.GetItemCallManager().UpgradeItemCall(unitConroller.GetItemCallManager().getUpgradeItemData(false, iteminfo), unitConroller.OnUpgradeItemResponse);
+                        unitConroller.UpgradeItemSuccess(iteminfo.next_unit_info);
+                        unitConroller.isupgradeItemFirstCall = true;
 
                     }
                 }
@@ -142,9 +145,12 @@ public class UTB_ItemDialog : UTB_Dialog {
     public void OnRushClick()
     {
         UTB_PlayerInfoBO player = UTB_PlayerController.getPlayerInfo();
-        // Only checks gems against the rush factor; no gems are deducted here before completing.
-        if (player.gems >= unitConroller.GetItemInfo().rush_multiplying_factor)
+        // The gems go once the server answers the rush call.
+        if (player.gems >= UTB_CommonMethods.GetRushCostFromTime(Updatedtime))
         {
+            unitConroller.getItemTimer().isTimerStart = false;
+            unitConroller.GetItemCallManager().RushCall(unitConroller.GetItemCallManager().GetRushRequestBO(unitConroller.GetItemInfo(), UTB_Constants.TIMER_TYPE.Upgrade, Updatedtime), unitConroller.OnRushItemResponse);
+            unitConroller.RushSuccess(unitConroller.GetItemInfo().next_unit_info);
             upgraded();
         }
         

@@ -421,12 +421,15 @@ public class BaseTests : System.IDisposable
         hqDialog.OnUpgradeClick();
         Assert.Equal(3000, Player.current_cash);
         Assert.True(hqDialog.unitRush.activeSelf);
+        Assert.True(World.RunUntil(() => HQ.IsItemUnderTimer, 5));
         Engine.Run(1f);
         Assert.True(HQ.getItemTimer().isTimerStart);
-        Assert.StartsWith("09 : 59", hqDialog.timer.text);
+        Assert.StartsWith("09 : 5", hqDialog.timer.text);
         hqDialog.OnRushClick();
         Assert.False(hqDialog.gameObject.activeSelf);
         Assert.False(HQ.getItemTimer().isTimerStart);
+        Assert.True(World.RunUntil(() => HQ.GetHQInfo().current_upgrade_level == 2 && Player.gems == 40, 5));
+        Assert.Equal(40, (int)w.Server.Data.Player["gems"]);
 
         oldHud.showunitInfoDailogue(Item(14).gameObject);
         UTB_ItemDialog unitDialog = oldHud.unitInfoDailogue;
@@ -435,8 +438,12 @@ public class BaseTests : System.IDisposable
         Assert.Equal(2400, Player.current_cash);
         Engine.Run(1f);
         Assert.StartsWith("04 : 59", unitDialog.UnitTimer.text);
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Item(14)["timer_type"] == 2, 5));
         unitDialog.OnRushClick();
         Assert.False(unitDialog.gameObject.activeSelf);
+        Assert.Equal(2, Item(14).GetItemInfo().current_upgrade_level);
+        Assert.True(World.RunUntil(() => Player.gems == 35, 5));
+        Assert.Equal(2, (int)w.Server.Data.Item(14)["current_upgrade_level"]);
     }
 
     [Fact]
