@@ -258,6 +258,25 @@ public class BaseTests : System.IDisposable
     }
 
     [Fact]
+    public void ABoughtItemDragsAfterAnEarlierSelection()
+    {
+        using var w = new World(withServer: true);
+        UTB_MainHud hud = Base();
+        Drag(new Vector3(-16, 1, 12));
+        hud.OpenStoreDialog();
+        Engine.Step(0.1f);
+        hud.StoreDialog.towerName.GetComponent<UTB_StoreCategory>().onClick();
+        hud.StoreDialog.scrollParent.GetComponentsInChildren<UTB_StoreItemUI>()[0].OnClick();
+        Engine.Step(0.1f);
+        UTB_ItemController placed = Object.FindObjectsOfType<UTB_ItemController>().Single(i => i.IsItemUnderYesNo);
+        Drag(new Vector3(0, 1, 0), new Vector3(0, 0, -5), new Vector3(0, 0, -10));
+        Assert.True(Vector3.Distance(new Vector3(0, 0, -10), placed.transform.position) < 0.01f);
+        placed.GetComponentInChildren<UTB_PlacementControls>().OnYesPressed();
+        Assert.True(World.RunUntil(() => w.Server.Data.Item(15) != null, 5));
+        Assert.Equal(-10f, (float)w.Server.Data.Item(15)["coordinate_z"], 2);
+    }
+
+    [Fact]
     public void HqEarnsAQuarterOfItsIncomeEachQuarterAndATapCollectsIt()
     {
         using var w = new World(withServer: true);
@@ -330,6 +349,30 @@ public class BaseTests : System.IDisposable
     }
 
     [Fact]
+    public void WhatNeedsTheHqLevelFollowsItsUpgrade()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Hq["upgrade_time"] = 3;
+        w.Server.Data.Player["current_cash"] = 5000;
+        UTB_MainHud hud = Base();
+        UTB_HQPopup popup = Object.FindObjectOfType<UTB_HQPopup>();
+        HQ.OnUnitTapped();
+        popup.OnUpgradePressed();
+        popup.hqDialog.OnUpgradeClick();
+        Assert.True(World.RunUntil(() => HQ.GetHQInfo().current_upgrade_level == 2, 10));
+
+        UTB_ItemPopup items = Object.FindObjectOfType<UTB_ItemPopup>();
+        Item(13).OnItemTapped();
+        items.OnUpgradePressed();
+        items.itemUpgrad.OnUpgradeClick();
+        Assert.True(Item(13).IsItemUnderTimer);
+        hud.OpenStoreDialog();
+        Engine.Step(0.1f);
+        hud.StoreDialog.towerName.GetComponent<UTB_StoreCategory>().onClick();
+        Assert.False(hud.StoreDialog.scrollParent.GetComponentsInChildren<UTB_StoreItemUI>()[1].lockObject.activeSelf);
+    }
+
+    [Fact]
     public void ItemPopupUpgradesWithCashAndRushesWithGems()
     {
         using var w = new World(withServer: true);
@@ -378,12 +421,15 @@ public class BaseTests : System.IDisposable
         hqDialog.OnUpgradeClick();
         Assert.Equal(3000, Player.current_cash);
         Assert.True(hqDialog.unitRush.activeSelf);
+        Assert.True(World.RunUntil(() => HQ.IsItemUnderTimer, 5));
         Engine.Run(1f);
         Assert.True(HQ.getItemTimer().isTimerStart);
-        Assert.StartsWith("09 : 59", hqDialog.timer.text);
+        Assert.StartsWith("09 : 5", hqDialog.timer.text);
         hqDialog.OnRushClick();
         Assert.False(hqDialog.gameObject.activeSelf);
         Assert.False(HQ.getItemTimer().isTimerStart);
+        Assert.True(World.RunUntil(() => HQ.GetHQInfo().current_upgrade_level == 2 && Player.gems == 40, 5));
+        Assert.Equal(40, (int)w.Server.Data.Player["gems"]);
 
         oldHud.showunitInfoDailogue(Item(14).gameObject);
         UTB_ItemDialog unitDialog = oldHud.unitInfoDailogue;
@@ -392,8 +438,12 @@ public class BaseTests : System.IDisposable
         Assert.Equal(2400, Player.current_cash);
         Engine.Run(1f);
         Assert.StartsWith("04 : 59", unitDialog.UnitTimer.text);
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Item(14)["timer_type"] == 2, 5));
         unitDialog.OnRushClick();
         Assert.False(unitDialog.gameObject.activeSelf);
+        Assert.Equal(2, Item(14).GetItemInfo().current_upgrade_level);
+        Assert.True(World.RunUntil(() => Player.gems == 35, 5));
+        Assert.Equal(2, (int)w.Server.Data.Item(14)["current_upgrade_level"]);
     }
 
     [Fact]
