@@ -33,6 +33,11 @@ public class UTB_BaseController : MonoBehaviour {
 		}
 
 		GPlusLoginHandling();
+		if (UTB_PlayerController.LevelUpReward != null) {
+			getHud().OpenLevelUpDialog(UTB_PlayerController.LevelUpReward);
+			UTB_PlayerController.getPlayerInfo().player_level++;
+			UTB_PlayerController.LevelUpReward = null;
+		}
 		UpdateUserHudInfo();
 
 		// Coming back from an attack shows the base HUD rather than the menu HUD.

@@ -499,6 +499,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 			if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS) {
 				UTB_PlayerController.getPlayerInfo ().current_cash = info.current_cash;
 				UTB_PlayerController.getPlayerInfo ().medals = info.medals;
+				UTB_PlayerController.SetResultLevel (info);
 			}
 		});
 		getBattleHud ().ShowResultDialog (battle_result == 1, Mathf.Abs (pInfo.cash_delta), Mathf.Abs (pInfo.medal_delta), pInfo.achieved_percentage, PlayerDeployedItems);

@@ -64,5 +64,9 @@ public class UTB_LevelUp : UTB_Dialog {
 		UTB_Constants.isDailogue = true;
 		UTB_Constants.isDailogueOpen = false;
 		this.gameObject.SetActive (false);
+		// The dialog the popup covered (the mission picker after a mission) comes back.
+		if (UTB_DailogStack.ob.Count > 0 && UTB_DailogStack.ob.Peek () != null) {
+			UTB_DailogStack.ob.Pop ().SetActive (true);
+		}
 	}
 }

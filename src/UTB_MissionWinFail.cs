@@ -42,7 +42,14 @@ public class UTB_MissionWinFail : MonoBehaviour {
 		}
 		UTB_SyncManager.SetCashDeltaInSync(this, cash, (int)UTB_Constants.SYNC_CASH_TYPE.DEFAULT);
 		UTB_SyncManager.SetXpDeltaInSync(this, xp);
-		UTB_ServerCallsController.MissionResult(this, new UTB_MissionResultRequestBO(missionNo, info.mission_required_energy, status), (code, message) => {});
+		// The XP is synced first, so the result's answer carries the level it lifts; the kept game state
+		// waits for both answers, as Continue may leave the scene first.
+		MonoBehaviour state = UTB_PlayerController.getGameState();
+		UTB_SyncManager.SyncData(state, (synced, m) => UTB_ServerCallsController.MissionResult(state, new UTB_MissionResultRequestBO(missionNo, info.mission_required_energy, status), (code, message, player) => {
+			if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS) {
+				UTB_PlayerController.SetResultLevel(player);
+			}
+		}));
 	}
 
 	void PlaySound(UTB_SoundManager.Sound sound)

@@ -280,6 +280,28 @@ public class UTB_PlayerController {
 		return  PlayerInfo;
 	}
 	
+	// The level-up of a mission's or battle's result, shown when the home screen opens.
+	public static UTB_RewardInfoBO LevelUpReward;
+
+	/// <summary>
+	/// Takes a result's XP, level and rank from the server's answer. A higher level waits one below for
+	/// the home screen, as UTB_LevelUp shows the level plus one.
+	/// </summary>
+	public static void SetResultLevel (UTB_PlayerInfoBO info)
+	{
+		if (info.player_level > PlayerInfo.player_level) {
+			LevelUpReward = new UTB_RewardInfoBO ();
+			LevelUpReward.is_level_up = 1;
+			LevelUpReward.is_rankup = info.rank > PlayerInfo.rank ? 1 : 0;
+			LevelUpReward.rank_id = info.rank;
+			info.player_level--;
+		}
+		PlayerInfo.player_level = info.player_level;
+		PlayerInfo.current_xp = info.current_xp;
+		PlayerInfo.max_xp = info.max_xp;
+		PlayerInfo.rank = info.rank;
+	}
+
 	public static void setPlayerInfo (UTB_PlayerInfoBO info)
 	{
 		PlayerInfo = info;

@@ -115,10 +115,10 @@ public class UTB_ServerCallsController
         });
     }
 
-    // background call: the mission's result, its energy and, when won, the player's new mission_no
-    public static void MissionResult(MonoBehaviour caller, UTB_MissionResultRequestBO request, Action<UTB_ServerConstants.ResponceStatusCodes, string> callback)
+    // background call: the mission's result, its energy and, when won, the player's new mission_no; the reply is the player after it
+    public static void MissionResult(MonoBehaviour caller, UTB_MissionResultRequestBO request, Action<UTB_ServerConstants.ResponceStatusCodes, string, UTB_PlayerInfoBO> callback)
     {
-        SendCall(caller, "mission_result", request, true, (code, message, data) => callback(code, message));
+        SendCall(caller, "mission_result", request, true, (code, message, data) => callback(code, message, Read<UTB_PlayerInfoBO>(code, data, "player_info")));
     }
 
     // the placed or bought item, with its id and placement timer

@@ -25,6 +25,18 @@ namespace ServerStandIn
             Items = (JArray)Seed["user_items"].DeepClone();
         }
 
+        // XP past its level's max_xp lifts the player to the next of player_levels, with that level's max_xp and rank.
+        public void LevelUp()
+        {
+            JArray levels = (JArray)Seed["player_levels"];
+            int level = (int)Player["player_level"];
+            for (; level < levels.Count && (int)Player["current_xp"] >= (int)levels[level - 1]["max_xp"]; level++)
+                Player["current_xp"] = (int)Player["current_xp"] - (int)levels[level - 1]["max_xp"];
+            Player["player_level"] = level;
+            Player["max_xp"] = levels[level - 1]["max_xp"];
+            Player["rank"] = levels[level - 1]["rank"];
+        }
+
         public JObject Item(int itemId)
         {
             foreach (JObject item in Items)

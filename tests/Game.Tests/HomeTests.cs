@@ -194,23 +194,34 @@ public class HomeTests
         Assert.Equal("Commander", (string)w.Server.Data.Player["name"]);
     }
 
+    // Mission 1 (+200 XP) lifts the seeded player (120 of 300 XP, level 3) to level 4 and rank 3.
     [Fact]
-    public void LevelUpShowsTheNewLevelAndARankUp()
+    public void AResultThatLiftsTheLevelShowsThePopupBackHome()
     {
         using var w = new World(withServer: true);
         UTB_MainHud hud = Home();
-        hud.OpenLevelUpDialog(new UTB_RewardInfoBO { is_level_up = 1, is_rankup = 1, rank_id = 3 });
-        UTB_LevelUp dialog = hud.LevelUpDialog;
-        Assert.True(dialog.gameObject.activeSelf);
-        Assert.Equal("4", dialog.Level.text);
-        Assert.True(dialog.RankArea.activeSelf);
-        Assert.Equal("You Have Been promoted to PFC", dialog.RankDesc.text);
-        Assert.Equal("RankUp/3", dialog.rankImage.sprite.name);
-        dialog.OnContPressed();
-        Assert.False(dialog.gameObject.activeSelf);
-
-        hud.OpenLevelUpDialog(new UTB_RewardInfoBO { is_level_up = 1 });
-        Assert.False(dialog.RankArea.activeSelf);
+        hud.OpenMissionSelectionScreen();
+        hud.MissionSelection.OnMissionNoPressed(1);
+        hud.MissionSelection.OnStartMissionPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Mission1", 10));
+        Engine.Run(0.5f);
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("EnemyTank").Concat(GameObject.FindGameObjectsWithTag("SAM")))
+            enemy.GetComponent<HealthController>().getHitWithDamage(1000);
+        UTB_MissionWinFail result = Object.FindObjectOfType<UTB_MissionHud>().WinFailDialog;
+        Assert.True(World.RunUntil(() => result.WinScreen.activeSelf, 10));
+        Assert.True(World.RunUntil(() => UTB_PlayerController.LevelUpReward != null, 5));
+        result.OnContinuePressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 10));
+        Engine.Run(0.2f);
+        hud = Object.FindObjectOfType<UTB_MainHud>();
+        Assert.True(hud.LevelUpDialog.gameObject.activeSelf);
+        Assert.Equal("4", hud.LevelUpDialog.Level.text);
+        Assert.Equal("You Have Been promoted to PFC", hud.LevelUpDialog.RankDesc.text);
+        Assert.Equal("4", hud.level_text.text);
+        Assert.Equal(20f / 400f, hud.xp_bar.fillAmount, 3);
+        Assert.Equal(4, (int)w.Server.Data.Player["player_level"]);
+        hud.LevelUpDialog.OnContPressed();
+        Assert.True(hud.MissionSelection.gameObject.activeSelf);
     }
 
     [Fact]

@@ -97,6 +97,7 @@ public class MissionTests
         hud.WinFailDialog.OnContinuePressed();
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 10));
         Engine.Run(0.5f);
+        Object.FindObjectOfType<UTB_MainHud>().LevelUpDialog.OnContPressed(); // the level-up popup covers the picker
         Assert.True(Object.FindObjectOfType<UTB_MainHud>().MissionSelection.gameObject.activeSelf);
     }
 

@@ -61,6 +61,7 @@ namespace ServerStandIn
                 ["achieved_percentage"] = player["achieved_percentage"], ["cash_win"] = player["cash_delta"],
                 ["medal_win"] = player["medal_delta"], ["date_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["is_revenge"] = 0,
             });
+            Data.LevelUp();
             return new JObject { ["player_info"] = Data.Player.DeepClone() };
         }
     }

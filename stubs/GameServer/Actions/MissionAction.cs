@@ -1,4 +1,4 @@
-// Stand-in of the game's server: "mission_result" takes the mission's energy and, on a win, raises the player's mission_no.
+// Stand-in of the game's server: "mission_result" takes the mission's energy and, on a win, raises the player's mission_no; the synced XP lifts the level.
 using Newtonsoft.Json.Linq;
 
 namespace ServerStandIn
@@ -13,6 +13,7 @@ namespace ServerStandIn
             AddTo(Data.Player, "current_energy", -(int)request["required_mission_energy"]);
             if ((int)request["mission_status"] == 1 && missionNo > (int)Data.Player["mission_no"])
                 Data.Player["mission_no"] = missionNo;
+            Data.LevelUp();
             return new JObject { ["player_info"] = Data.Player.DeepClone() };
         }
     }
