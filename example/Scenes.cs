@@ -816,6 +816,16 @@ public static class Scenes
         hud.LevelUpDialog.RankDesc = Label("RankDesc", "", hud.LevelUpDialog.RankArea.transform);
         hud.LevelUpDialog.StarArea = Child("StarArea", hud.LevelUpDialog.transform);
 
+        // The news list the News button fills, and its row prefabs "AttackPanel" and "MsgPanel".
+        hud.NewsDialog = Dialog<UTB_Dialog>("NewsDialog", canvas);
+        GameObject attackRow = Engine.Prefab("AttackPanel");
+        Wire(attackRow.AddComponent<UTB_AttackPanelUI>(), attackRow.transform);
+        attackRow.GetComponent<UTB_AttackPanelUI>().revenge = Child("Revenge", attackRow.transform).AddComponent<Button>();
+        Engine.RegisterResource("AttackPanel", attackRow);
+        GameObject msgRow = Engine.Prefab("MsgPanel");
+        Wire(msgRow.AddComponent<UTB_MsgPanelUI>(), msgRow.transform);
+        Engine.RegisterResource("MsgPanel", msgRow);
+
         hud.ChangeNameDialog = Dialog<UTB_ChangeNameDialog>("ChangeNameDialog", canvas);
         hud.ChangeNameDialog.input = Child("Input", hud.ChangeNameDialog.transform).AddComponent<InputField>();
         hud.ChangeNameDialog.BottomMessage = Label("BottomMessage", "", hud.ChangeNameDialog.transform);

@@ -165,8 +165,36 @@ public class UTB_BaseController : MonoBehaviour {
 		UTB_ServerCallsController.GetNews (this, (code, message) => {
 			if (code == UTB_ServerConstants.ResponceStatusCodes.FAILURE) {
 				getHud ().DialogController.showMsg(message);
+			} else if (code == UTB_ServerConstants.ResponceStatusCodes.SUCCESS) {
+				ShowNews ();
 			}
 		});
+	}
+
+	// One "AttackPanel" row per offensive and defensive news and one "MsgPanel" row per message, in place of the last ones.
+	private void ShowNews()
+	{
+		Transform list = getHud ().NewsDialog.transform;
+		foreach (Transform row in list) {
+			Destroy (row.gameObject);
+		}
+		foreach (UTB_NewsBO news in UTB_PlayerController.getOffenseivList ()) {
+			NewsRow ("AttackPanel", list).GetComponent<UTB_AttackPanelUI> ().SetPanelInfo (news, true);
+		}
+		foreach (UTB_NewsBO news in UTB_PlayerController.getDefenseivList ()) {
+			NewsRow ("AttackPanel", list).GetComponent<UTB_AttackPanelUI> ().SetPanelInfo (news, false);
+		}
+		foreach (UTB_NewsMessageBO news in UTB_PlayerController.getMsgsList ()) {
+			NewsRow ("MsgPanel", list).GetComponent<UTB_MsgPanelUI> ().SetPanelInfo (news);
+		}
+		getHud ().NewsDialog.OpenDialog ();
+	}
+
+	private GameObject NewsRow(string prefab, Transform list)
+	{
+		GameObject row = (GameObject)Instantiate (Resources.Load (prefab, typeof(GameObject)));
+		row.transform.SetParent (list, false);
+		return row;
 	}
 
 

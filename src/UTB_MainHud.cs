@@ -16,6 +16,7 @@ public class UTB_MainHud : MonoBehaviour {
 	public UTB_StoreDialogue StoreDialog;
 	public UTB_GetEnergy EnergyDialog;
 	public UTB_LevelUp LevelUpDialog;
+	public UTB_Dialog NewsDialog; // holds one row per news
 	public UTB_ChangeNameDialog ChangeNameDialog;
 	public UTB_ForceUpdateDialog ForceUpdateDialog;
 	public UTB_GoldBuyOfferDialog GoldBuyDialog;

@@ -244,47 +244,22 @@ public class HomeTests
     }
 
     [Fact]
-    public void NewsArriveFromTheServerAndRowsHideUsedRevenge()
+    public void NewsListsARowPerNewsAndRevengeFromARowAttacks()
     {
         using var w = new World(withServer: true);
         UTB_MainHud hud = Home();
-        w.Server.Data.Seed["news"]["messages"][0]["heading"] = "Season two";
         hud.OnNewsPressed();
-        Assert.True(World.RunUntil(() => UTB_PlayerController.getMsgsList()[0].heading == "Season two"));
-        Assert.Equal("Raider", UTB_PlayerController.getOffenseivList()[0].opponent_player_name);
-        UTB_NewsBO attack = UTB_PlayerController.getDefenseivList()[0];
-
-        UTB_MsgPanelUI msg = World.Add<UTB_MsgPanelUI>();
-        msg.Name = Scenes.Label("Name", "", msg.transform);
-        msg.Timee = Scenes.Label("Time", "", msg.transform);
-        msg.Msg = Scenes.Label("Msg", "", msg.transform);
-        msg.SetPanelInfo(UTB_PlayerController.getMsgsList()[0]);
-        Assert.Equal("Season two", msg.Name.text);
-
-        UTB_AttackPanelUI row = Row();
-        row.SetPanelInfo(attack, false);
-        Assert.Equal("Ironclad", row.Name.text);
-        Assert.Equal("300", row.GoldCOunt.text);
-        Assert.True(row.WIn.activeSelf);
-        Assert.True(row.revenge.gameObject.activeSelf);
-        row.OnRevengePressed();
-        Assert.True(World.RunUntil(() => w.Server.Calls.ToArray().Any(c => c.Action == "get_target_base")));
-        UTB_AttackPanelUI again = Row();
-        again.SetPanelInfo(attack, false);
-        Assert.False(again.revenge.gameObject.activeSelf);
-    }
-
-    static UTB_AttackPanelUI Row()
-    {
-        UTB_AttackPanelUI row = World.Add<UTB_AttackPanelUI>();
-        foreach (string field in new[] { "Name", "Timee", "MedalCount", "GoldCOunt", "WInCount", "LoseCount" })
-        {
-            typeof(UTB_AttackPanelUI).GetField(field).SetValue(row, Scenes.Label(field, "", row.transform));
-        }
-        row.WIn = Scenes.Child("Win", row.transform);
-        row.Lose = Scenes.Child("Lose", row.transform);
-        row.revenge = Scenes.Child("Revenge", row.transform).AddComponent<UnityEngine.UI.Button>();
-        return row;
+        Assert.True(World.RunUntil(() => hud.NewsDialog.gameObject.activeSelf));
+        UTB_AttackPanelUI[] rows = hud.NewsDialog.GetComponentsInChildren<UTB_AttackPanelUI>();
+        Assert.Equal(new[] { "Raider", "Ironclad" }, rows.Select(r => r.Name.text));
+        Assert.False(rows[0].revenge.gameObject.activeSelf);
+        Assert.True(rows[1].revenge.gameObject.activeSelf);
+        Assert.Equal("Welcome", hud.NewsDialog.GetComponentInChildren<UTB_MsgPanelUI>().Name.text);
+        rows[1].OnRevengePressed();
+        hud.OnNewsPressed();
+        Assert.True(World.RunUntil(() => !hud.NewsDialog.GetComponentsInChildren<UTB_AttackPanelUI>()[1].revenge.gameObject.activeSelf, 2));
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.BATTLE_BASE, 10));
+        Assert.Equal(3, UTB_BattleBaseController.getOpponentPlayerInfo().id);
     }
 
     [Fact]
