@@ -194,23 +194,34 @@ public class HomeTests
         Assert.Equal("Commander", (string)w.Server.Data.Player["name"]);
     }
 
+    // Mission 1 (+200 XP) lifts the seeded player (120 of 300 XP, level 3) to level 4 and rank 3.
     [Fact]
-    public void LevelUpShowsTheNewLevelAndARankUp()
+    public void AResultThatLiftsTheLevelShowsThePopupBackHome()
     {
         using var w = new World(withServer: true);
         UTB_MainHud hud = Home();
-        hud.OpenLevelUpDialog(new UTB_RewardInfoBO { is_level_up = 1, is_rankup = 1, rank_id = 3 });
-        UTB_LevelUp dialog = hud.LevelUpDialog;
-        Assert.True(dialog.gameObject.activeSelf);
-        Assert.Equal("4", dialog.Level.text);
-        Assert.True(dialog.RankArea.activeSelf);
-        Assert.Equal("You Have Been promoted to PFC", dialog.RankDesc.text);
-        Assert.Equal("RankUp/3", dialog.rankImage.sprite.name);
-        dialog.OnContPressed();
-        Assert.False(dialog.gameObject.activeSelf);
-
-        hud.OpenLevelUpDialog(new UTB_RewardInfoBO { is_level_up = 1 });
-        Assert.False(dialog.RankArea.activeSelf);
+        hud.OpenMissionSelectionScreen();
+        hud.MissionSelection.OnMissionNoPressed(1);
+        hud.MissionSelection.OnStartMissionPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Mission1", 10));
+        Engine.Run(0.5f);
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("EnemyTank").Concat(GameObject.FindGameObjectsWithTag("SAM")))
+            enemy.GetComponent<HealthController>().getHitWithDamage(1000);
+        UTB_MissionWinFail result = Object.FindObjectOfType<UTB_MissionHud>().WinFailDialog;
+        Assert.True(World.RunUntil(() => result.WinScreen.activeSelf, 10));
+        Assert.True(World.RunUntil(() => UTB_PlayerController.LevelUpReward != null, 5));
+        result.OnContinuePressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 10));
+        Engine.Run(0.2f);
+        hud = Object.FindObjectOfType<UTB_MainHud>();
+        Assert.True(hud.LevelUpDialog.gameObject.activeSelf);
+        Assert.Equal("4", hud.LevelUpDialog.Level.text);
+        Assert.Equal("You Have Been promoted to PFC", hud.LevelUpDialog.RankDesc.text);
+        Assert.Equal("4", hud.level_text.text);
+        Assert.Equal(20f / 400f, hud.xp_bar.fillAmount, 3);
+        Assert.Equal(4, (int)w.Server.Data.Player["player_level"]);
+        hud.LevelUpDialog.OnContPressed();
+        Assert.True(hud.MissionSelection.gameObject.activeSelf);
     }
 
     [Fact]
@@ -233,47 +244,22 @@ public class HomeTests
     }
 
     [Fact]
-    public void NewsArriveFromTheServerAndRowsHideUsedRevenge()
+    public void NewsListsARowPerNewsAndRevengeFromARowAttacks()
     {
         using var w = new World(withServer: true);
         UTB_MainHud hud = Home();
-        w.Server.Data.Seed["news"]["messages"][0]["heading"] = "Season two";
         hud.OnNewsPressed();
-        Assert.True(World.RunUntil(() => UTB_PlayerController.getMsgsList()[0].heading == "Season two"));
-        Assert.Equal("Raider", UTB_PlayerController.getOffenseivList()[0].opponent_player_name);
-        UTB_NewsBO attack = UTB_PlayerController.getDefenseivList()[0];
-
-        UTB_MsgPanelUI msg = World.Add<UTB_MsgPanelUI>();
-        msg.Name = Scenes.Label("Name", "", msg.transform);
-        msg.Timee = Scenes.Label("Time", "", msg.transform);
-        msg.Msg = Scenes.Label("Msg", "", msg.transform);
-        msg.SetPanelInfo(UTB_PlayerController.getMsgsList()[0]);
-        Assert.Equal("Season two", msg.Name.text);
-
-        UTB_AttackPanelUI row = Row();
-        row.SetPanelInfo(attack, false);
-        Assert.Equal("Ironclad", row.Name.text);
-        Assert.Equal("300", row.GoldCOunt.text);
-        Assert.True(row.WIn.activeSelf);
-        Assert.True(row.revenge.gameObject.activeSelf);
-        row.OnRevengePressed();
-        Assert.True(World.RunUntil(() => w.Server.Calls.ToArray().Any(c => c.Action == "get_target_base")));
-        UTB_AttackPanelUI again = Row();
-        again.SetPanelInfo(attack, false);
-        Assert.False(again.revenge.gameObject.activeSelf);
-    }
-
-    static UTB_AttackPanelUI Row()
-    {
-        UTB_AttackPanelUI row = World.Add<UTB_AttackPanelUI>();
-        foreach (string field in new[] { "Name", "Timee", "MedalCount", "GoldCOunt", "WInCount", "LoseCount" })
-        {
-            typeof(UTB_AttackPanelUI).GetField(field).SetValue(row, Scenes.Label(field, "", row.transform));
-        }
-        row.WIn = Scenes.Child("Win", row.transform);
-        row.Lose = Scenes.Child("Lose", row.transform);
-        row.revenge = Scenes.Child("Revenge", row.transform).AddComponent<UnityEngine.UI.Button>();
-        return row;
+        Assert.True(World.RunUntil(() => hud.NewsDialog.gameObject.activeSelf));
+        UTB_AttackPanelUI[] rows = hud.NewsDialog.GetComponentsInChildren<UTB_AttackPanelUI>();
+        Assert.Equal(new[] { "Raider", "Ironclad" }, rows.Select(r => r.Name.text));
+        Assert.False(rows[0].revenge.gameObject.activeSelf);
+        Assert.True(rows[1].revenge.gameObject.activeSelf);
+        Assert.Equal("Welcome", hud.NewsDialog.GetComponentInChildren<UTB_MsgPanelUI>().Name.text);
+        rows[1].OnRevengePressed();
+        hud.OnNewsPressed();
+        Assert.True(World.RunUntil(() => !hud.NewsDialog.GetComponentsInChildren<UTB_AttackPanelUI>()[1].revenge.gameObject.activeSelf, 2));
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.BATTLE_BASE, 10));
+        Assert.Equal(3, UTB_BattleBaseController.getOpponentPlayerInfo().id);
     }
 
     [Fact]
