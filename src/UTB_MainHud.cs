@@ -82,6 +82,11 @@ public class UTB_MainHud : MonoBehaviour {
 	void Start(){
 		PlayerCash = UTB_PlayerController.getPlayerInfo ().current_cash;
 		MaXCASH = UTB_PlayerController.getPlayerInfo ().max_cash;
+		// A call left unanswered 15 s shows the timeout message in the message box; the answer hides it.
+		UTB_DataTransmissionController.ShowTimeoutUI = () => DialogController.showMsg (UTB_Strings.Messages.Responce_ServerTimedOut);
+		UTB_DataTransmissionController.HideTimeoutUI = () => {
+			if (DialogController.MessageText.text == UTB_Strings.Messages.Responce_ServerTimedOut) DialogController.OnMsgOkPressed ();
+		};
 
 		if (PreferenceManager.getMusicStatus() && BGMusic != null) {
 			BGMusic.Play ();
@@ -130,6 +135,10 @@ public class UTB_MainHud : MonoBehaviour {
 		if (UTB_Constants.Tutorial_Num >= UTB_Constants.TUTORIAL_STEPS_MAX_COUNT) {
 			BackHandling();
 		}
+	}
+
+	void OnDestroy(){
+		UTB_DataTransmissionController.ShowTimeoutUI = UTB_DataTransmissionController.HideTimeoutUI = () => { };
 	}
 
 	private void BackHandling(){
