@@ -13,9 +13,11 @@ public class UTB_PushNotificationData
         UTB_HQInfoBO hq = UTB_PlayerController.getHQInfo();
         if (hq != null && PreferenceManager.getNotificationStatus())
         {
-            if (hq.remaining_time > 0)
+            UTB_HQController hqUnit = Object.FindObjectOfType<UTB_HQController>();
+            int hqLeft = hqUnit != null ? (int)hqUnit.getPlacementTimer().GetCurrentTimerValue() : hq.remaining_time;
+            if (hqLeft > 0)
             {
-                Add(list, hq.remaining_time, UTB_Strings.PushMsgs.HQupgraded + hq.hq_name);
+                Add(list, hqLeft, UTB_Strings.PushMsgs.HQupgraded + hq.hq_name);
             }
             if (hq.cash_gain_timer > 0)
             {
@@ -23,14 +25,30 @@ public class UTB_PushNotificationData
             }
             foreach (UTB_ItemInfoBO item in hq.user_items)
             {
-                if (item.remaining_time > 0)
+                int left = TimeLeft(item);
+                if (left > 0)
                 {
-                    Add(list, item.remaining_time, GetMessage(item) + item.name);
+                    Add(list, left, GetMessage(item) + item.name);
                 }
             }
         }
         PlayerPrefs.SetString(NotificationsKey, UTB_JsonController.GetJSONFromObject(list));
         PlayerPrefs.Save();
+    }
+
+    // The time left on the item's running timer (on the map or in the warehouse), or the server's time
+    // when no unit of it is shown (away from the home scene).
+    static int TimeLeft(UTB_ItemInfoBO item)
+    {
+        float left = -1f;
+        foreach (UTB_ItemController unit in Object.FindObjectsOfType<UTB_ItemController>())
+        {
+            if (unit.GetItemInfo() != null && unit.GetItemInfo().item_id == item.item_id)
+            {
+                left = Mathf.Max(left, unit.IsWareHouse ? unit.GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue() : unit.getCurrentTimer().GetCurrentTimerValue());
+            }
+        }
+        return left < 0f ? item.remaining_time : (int)left;
     }
 
     static string GetMessage(UTB_ItemInfoBO item)
