@@ -122,6 +122,7 @@ public static class Scenes
         dialog.loadingAnim.loading = Label("LoadingText", "", dialog.loadingAnim.transform);
         dialog.loadingAnim.LoadingImages = new GameObject[] { Picture("LoadingImage", "Loading/0", dialog.loadingAnim.transform).gameObject };
         dialog.message = Label("Message", "No opponents found", dialog.transform);
+        dialog.message.gameObject.SetActive(false);
         dialog.InternetMessage = Child("InternetMessage", dialog.transform);
         dialog.SelectOpponentText = Child("SelectOpponent", dialog.transform);
         GameObject row = Engine.Prefab("MatchMaking");
@@ -256,6 +257,7 @@ public static class Scenes
         hud.showmsg.message = Label("MessageText", "", hud.showmsg.transform);
         hud.BattleMusic = Sound(hud.gameObject, "BattleMusic");
         hud.Fade = Picture("Fade", "Fade", hud.transform).gameObject.AddComponent<UTB_FadeInout>();
+        hud.Fade.GetComponent<Image>().color = Color.clear;
         hud.WinFailDialog = Child("WinFail", hud.transform).AddComponent<UTB_BattleWinFail>();
         hud.WinFailDialog.troopsIcons = Icons("TroopIcon", 4, hud.WinFailDialog.transform);
         hud.WinFailDialog.troopsIconsLost = Icons("TroopIconLost", 4, hud.WinFailDialog.transform);
@@ -829,6 +831,7 @@ public static class Scenes
         hud.GoldBuyDialog.message = Label("Message", "", hud.GoldBuyDialog.transform);
 
         hud.Fade = Picture("Fade", "Fade", canvas).gameObject.AddComponent<UTB_FadeInout>();
+        hud.Fade.GetComponent<Image>().color = Color.clear;
         UTB_CameraController cameras = new GameObject("Cameras").AddComponent<UTB_CameraController>();
         cameras.MenuCamera = Child("MenuCamera", cameras.transform);
         cameras.MenuCamera.AddComponent<Camera>();
@@ -1102,8 +1105,15 @@ public static class Scenes
 
     public static AudioSource Sound(GameObject owner, string name)
     {
-        AudioSource source = Child(name, owner.transform).AddComponent<AudioSource>();
+        AudioSource source = Quiet(Child(name, owner.transform).AddComponent<AudioSource>());
         source.clip = Resources.Load<AudioClip>("Sounds/" + name);
+        return source;
+    }
+
+    // A source that plays only when the game's code plays it (music stays off when set off).
+    static AudioSource Quiet(AudioSource source)
+    {
+        source.playOnAwake = false;
         return source;
     }
 
@@ -1161,7 +1171,7 @@ public static class Scenes
         menu.OnlineBattle = MatchMaking(root.transform).GetComponent<AnimateTweenUsingPositionArray>();
         DailyMissions(menu, root.transform);
         GarageWire(menu, root.transform);
-        menu.BG.gameObject.AddComponent<AudioSource>().clip = Resources.Load<AudioClip>("Sounds/GarageMusic");
+        Quiet(menu.BG.gameObject.AddComponent<AudioSource>()).clip = Resources.Load<AudioClip>("Sounds/GarageMusic");
         menu.IAPScreen.gameObject.AddComponent<InAppPanel>();
         GarageWire(menu.IAPScreen.GetComponent<InAppPanel>(), menu.IAPScreen.transform);
         menu.IAPScreen.GetComponent<InAppPanel>().cashProducts = new string[] { "cash_pack_1" };
