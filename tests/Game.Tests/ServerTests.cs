@@ -25,7 +25,7 @@ public class ServerTests
         UTB_DataTransmissionController.ShowTimeoutUI = () => shown++;
         UTB_DataTransmissionController.HideTimeoutUI = () => hidden++;
         UTB_ServerConstants.SessionID = "s-1";
-        Send(transport, "login", new UTB_LoginReqBO { name = "Ann", email = "ann@example.com" });
+        Send(transport, "login", new UTB_LoginReqBO { name = "Ann", email = "ann@example.com", build_number = 1 });
         Assert.True(World.RunUntil(() => reply != null));
         Assert.True(received);
         Assert.Equal("Commander", (string)JObject.Parse(reply)["data"]["player_info"]["name"]);

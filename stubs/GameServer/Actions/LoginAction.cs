@@ -1,4 +1,5 @@
-// Stand-in of the game's server: "login" answers the seeded player with a new session id.
+// Stand-in of the game's server: "login" answers the seeded player with a new session id; a build older than
+// game_settings' min_build_number is refused.
 using System;
 using Newtonsoft.Json.Linq;
 
@@ -8,6 +9,8 @@ namespace ServerStandIn
     {
         JToken Login(JToken request, string sessionId)
         {
+            if ((int)request["build_number"] < (int)Data.Seed["game_settings"]["min_build_number"])
+                throw new Refused("This version of the game is out of date: please update it to play.");
             string session = Guid.NewGuid().ToString("N");
             Data.Sessions.Add(session);
             return new JObject
