@@ -130,6 +130,10 @@ public class UTB_LoginManager : MonoBehaviour
         if (code != UTB_ServerConstants.ResponceStatusCodes.SUCCESS)
         {
             UTB_CommonMethods.PrintError(message);
+            if (code == UTB_ServerConstants.ResponceStatusCodes.FAILURE)
+            {
+                forceupdate.OpenDialog(message);
+            }
             return;
         }
         UTB_PlayerController.setPlayerInfo(response.player_info);
@@ -182,15 +186,15 @@ public class UTB_LoginManager : MonoBehaviour
 
 
         string PrefrenceEmail = UTB_PreferneceManager.GetEmailFromPref();
-        // An email saved in prefs takes priority over the one read from Google. A Google email is
-        // saved only if it contains "@", but it is sent either way.
+        // An email saved in prefs takes priority over the one read from Google. Only a Google email
+        // containing "@" is saved; the placeholder is sent but never kept as the player's.
         if ( PrefrenceEmail!= null && PrefrenceEmail.Trim() != string.Empty && PrefrenceEmail.Length>0)
         {
             request.email = PrefrenceEmail;
         }
         else
         {
-            if(email != null && email.Trim() != string.Empty && email.Contains("@"))
+            if(email != null && email.Trim() != string.Empty && email.Contains("@") && email == UTB_GPGSManager.GetEmail())
             {
                 UTB_PreferneceManager.SetEmailToPref(email);
             }
