@@ -288,7 +288,7 @@ public class HomeTests
         UTB_StoreInappUI[] inApps = shop.content.GetComponentsInChildren<UTB_StoreInappUI>();
         UTB_StoreGameOffersUI[] offers = shop.content.GetComponentsInChildren<UTB_StoreGameOffersUI>();
         Assert.Equal(2, inApps.Length);
-        Assert.Equal(2, offers.Length);
+        Assert.Single(offers);
         Assert.Equal("PILE OF GOLD", inApps[0].name.text);
         Assert.Equal("1000", offers[0].TotalGems.text);
         int cash = Player.current_cash, gems = Player.gems;
@@ -366,5 +366,48 @@ public class HomeTests
         AudioSource played = UTB_SoundController.PlaySound(UTB_SoundController.Sounds.BATTLE_HORN);
         Assert.Same(horn.GetComponent<AudioSource>(), played);
         Assert.Single(UTB_SoundController.IsPlaying(UTB_SoundController.Sounds.BATTLE_HORN));
+    }
+
+    [Fact]
+    public void AnUnansweredCallShowsTheTimeoutMessageUntilTheAnswer()
+    {
+        using var w = new World(withServer: true);
+        UTB_MainHud hud = Home();
+        GameObject box = hud.DialogController.MessageBox;
+        w.Server.HoldReplies = true;
+        hud.OnNewsPressed();
+        Engine.Run(14.5f);
+        Assert.False(box.activeSelf);
+        Engine.Run(1f);
+        Assert.True(box.activeSelf);
+        Assert.Equal(UTB_Strings.Messages.Responce_ServerTimedOut, hud.DialogController.MessageText.text);
+        w.Server.HoldReplies = false;
+        Assert.True(World.RunUntil(() => !box.activeSelf, 5));
+    }
+
+    [Fact]
+    public void RemindersTakeTheTimeLeftOnTheRunningTimersAtPause()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Item(13)["timer_type"] = 2;
+        w.Server.Data.Item(13)["remaining_time"] = 137;
+        Home();
+        Engine.Run(20f);
+        UTB_ItemController item = Object.FindObjectsOfType<UTB_ItemController>().Single(i => !i.IsWareHouse && i.GetItemInfo().item_id == 13);
+        Engine.SetPaused(true);
+        JToken reminder = JArray.Parse(PlayerPrefs.GetString(UTB_PushNotificationData.NotificationsKey)).Single(r => (string)r["message"] != UTB_Strings.PushMsgs.HQcash);
+        Assert.Equal((int)item.getCurrentTimer().GetCurrentTimerValue(), (int)reminder["remaining_time"]);
+        Assert.InRange((int)reminder["remaining_time"], 110, 117);
+    }
+
+    [Fact]
+    public void WithMusicOffTheHomeStartsSilentUncoveredAndWithoutTheEmptyListMessage()
+    {
+        using var w = new World(withServer: true);
+        PreferenceManager.setMusicStatus(false);
+        UTB_MainHud hud = Home();
+        Assert.DoesNotContain(Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying);
+        Assert.Equal(0f, hud.Fade.GetComponent<UnityEngine.UI.Image>().color.a);
+        Assert.False(UTB_DialogMatchMaking.getUTB_DialogMatchMaking().message.gameObject.activeSelf);
     }
 }

@@ -98,4 +98,39 @@ public class StartTests
         Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu", 5));
         Assert.Equal("Splash", UTB_SceneManager.LastScene);
     }
+
+    [Fact]
+    public void AFirstStartSignsInWithGoogleAndTheNextLoginSendsAndKeepsThatEmail()
+    {
+        using var w = new World(withServer: true);
+        System.Environment.SetEnvironmentVariable("GPGS_USER_EMAIL", "driver@example.org");
+        try
+        {
+            World.StartGame();
+            Assert.True(World.RunUntil(() => w.Server.Calls.Count(c => c.Action == "login") == 2));
+            string[] emails = w.Server.Calls.Where(c => c.Action == "login").Select(c => (string)JObject.Parse(c.Request)["email"]).ToArray();
+            Assert.Equal("driver@example.org", emails[1]);
+            Assert.NotEqual(emails[1], emails[0]);
+            Assert.Equal("driver@example.org", UTB_PreferneceManager.GetEmailFromPref());
+            Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu" && Object.FindObjectOfType<UTB_MainHud>() != null, 10));
+            Engine.Run(2f);
+            Assert.Equal(2, w.Server.Calls.Count(c => c.Action == "login"));
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GPGS_USER_EMAIL", null);
+        }
+    }
+
+    [Fact]
+    public void ARefusedLoginShowsTheServersMessageOnTheSplash()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Seed["game_settings"]["min_build_number"] = 2;
+        Engine.LoadScene(Scenes.First);
+        UTB_LoginManager login = null;
+        Assert.True(World.RunUntil(() => (login = Object.FindObjectOfType<UTB_LoginManager>()) != null && login.forceupdate.gameObject.activeSelf));
+        Assert.Equal("This version of the game is out of date: please update it to play.", login.forceupdate.t_message.text);
+        Assert.Equal("Splash", Application.loadedLevelName);
+    }
 }

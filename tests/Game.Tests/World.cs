@@ -71,11 +71,12 @@ public sealed class World : IDisposable
         }
     }
 
-    // Starts the game as a player does: splash, login against the server stand-in, loading, home.
+    // Starts the game as a player does: splash, login against the server stand-in, loading, home; there the
+    // first start signs in with Google, and the login with that e-mail opens home again.
     public static UTB_MainHud StartGame()
     {
         Engine.LoadScene(Scenes.First);
-        Assert.True(RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 30));
+        Assert.True(RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU && UTB_SceneManager.LastScene == UTB_Constants.SceneNames.MENU, 30));
         return UnityEngine.Object.FindObjectOfType<UTB_MainHud>();
     }
 
