@@ -14,8 +14,7 @@ public class WarehouseTests
     // Logs in from the first scene, waits for the menu and opens the warehouse as its button does.
     static void OpenWarehouse()
     {
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Menu" && Object.FindObjectOfType<UTB_MainHud>() != null));
+        World.StartGame();
         Engine.Run(0.5f);
         hud = Object.FindObjectOfType<UTB_MainHud>();
         wh = Object.FindObjectOfType<UTB_WareHousetanks>();
@@ -214,8 +213,7 @@ public class WarehouseTests
     {
         using var w = new World(withServer: true);
         w.Server.Data.Player["is_tutorial_completed"] = 0;
-        Engine.LoadScene(Scenes.First);
-        Assert.True(World.RunUntil(() => Object.FindObjectOfType<UTB_ToturialWareHouse>() != null));
+        World.StartGame();
         UTB_ToturialWareHouse tutorial = Object.FindObjectOfType<UTB_ToturialWareHouse>();
         Assert.True(World.RunUntil(() => tutorial.showText.text.Length > 0));
         Assert.True(tutorial.showText.text.Length < 5);
