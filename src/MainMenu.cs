@@ -225,6 +225,16 @@ public class MainMenu : MonoBehaviour
         {
             DisableDailyMission();
         }
+        // The home scene also opens again after a login or a battle: the daily mission's entry follows its controller.
+        else if (!Constants.isComingFromGameplay)
+        {
+            TS_DMRandomizerController dm = GameObject.FindObjectOfType<TS_DMRandomizerController>();
+            DisableDailyMission();
+            if (dm != null && dm.IsTimerStart)
+            {
+                EnableDailyMissionsUI(dm);
+            }
+        }
 
         // When returning from gameplay, the menu opens straight on the garage (START2). The camera
         // is snapped to its first target and the door is marked as played, so the intro is not

@@ -22,8 +22,12 @@ public class GarageTests
         Tank3DBeforePlayTutorial.GoToGameplay = false;
         ServerPreference.AddGold(coins);
         ServerPreference.AddXP(xp);
-        Constants.ShouldShowLevelUp = levelUp;
         World.StartGame();
+        if (levelUp)
+        {
+            Constants.ShouldShowLevelUp = true;
+            Engine.LoadScene(UTB_Constants.SceneNames.MENU);
+        }
         UTB_PreferneceManager.setEnergyValue(energy);
         PlayerPrefs.SetString("adrenalineTime", System.DateTime.UtcNow.Ticks.ToString());
         Engine.Run(1f);

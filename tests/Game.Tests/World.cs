@@ -77,6 +77,7 @@ public sealed class World : IDisposable
     {
         Engine.LoadScene(Scenes.First);
         Assert.True(RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU && UTB_SceneManager.LastScene == UTB_Constants.SceneNames.MENU, 30));
+        Engine.Step(1f / 30f); // the home scene's scripts start
         return UnityEngine.Object.FindObjectOfType<UTB_MainHud>();
     }
 
