@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using ServerStandIn;
@@ -60,9 +61,19 @@ public sealed class World : IDisposable
                     }
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
                 }
-                type.TypeInitializer?.Invoke(null, null);
+                if (type.TypeInitializer != null) Rerun(type.TypeInitializer);
             }
         }
+    }
+
+    // Runs a type initializer again: reflection's Invoke of it does nothing once the type is initialised.
+    static void Rerun(ConstructorInfo initializer)
+    {
+        DynamicMethod call = new DynamicMethod("Rerun", null, Type.EmptyTypes, initializer.Module, true);
+        ILGenerator il = call.GetILGenerator();
+        il.Emit(OpCodes.Call, initializer);
+        il.Emit(OpCodes.Ret);
+        call.Invoke(null, null);
     }
 
     // Starts the game as a player does: splash, login against the server stand-in, loading, home.
