@@ -250,8 +250,9 @@ public class UTB_BattleHud : MonoBehaviour
 		// scored, otherwise the player returns home.
 		if(startBattleButton.activeSelf)
 		{
-			GetBattleController ().AnalyseBattleResult ();
+			// The battle timer stops first; the result's coroutine starts on this HUD.
 			StopAllCoroutines();
+			GetBattleController ().AnalyseBattleResult ();
 		}
 		else
 		{

@@ -203,6 +203,20 @@ public class BattleTests
         Assert.Equal(UTB_Constants.SceneNames.BATTLE_BASE, UTB_SceneManager.LastScene);
     }
 
+    [Fact]
+    public void EndBattleShowsTheResultPanelWithItsReturnHome()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        StartFight(hud);
+        hud.OnEndBattlePrssed();
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.failScreen.activeSelf, 5));
+        Assert.False(hud.WinFailDialog.WinScreen.activeSelf);
+        Assert.True(World.RunUntil(() => w.Server.Calls.Any(c => c.Action == "battle_result"), 5));
+        hud.WinFailDialog.OnReturnHomePressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
+    }
+
     // Tower sub types with the damage a hit of theirs costs (the laser effect deals none itself).
     static readonly (int sub, float damage)[] Weapons = { (1, 10), (2, 17), (4, 50), (5, 35), (6, 10), (7, 0) };
 
