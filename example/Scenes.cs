@@ -596,6 +596,7 @@ public static class Scenes
     {
         GameObject go = Engine.Prefab(name);
         go.AddComponent<UTB_ItemController>();
+        go.AddComponent<AudioSource>(); // the hit sound of the shells that strike it
         Child("Collision", go.transform).AddComponent<UTB_CollisionDetection>();
         go.AddComponent<UTB_HealthController>();
         UTB_OpponentItemController item = go.AddComponent<UTB_OpponentItemController>();

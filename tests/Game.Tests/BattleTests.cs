@@ -217,6 +217,22 @@ public class BattleTests
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
     }
 
+    [Fact]
+    public void TheTanksShellDamagesTheTowerItIsFiredAt()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        UTB_OpponentItemController tower = Object.FindObjectsOfType<UTB_OpponentItemController>().Single(t => t.GetItemInfo().item_type == 2);
+        hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
+        TapGround(new Vector3(tower.transform.position.x, 0, -5));
+        Engine.ReleaseMouse(0);
+        hud.OnStartBattlePrssed();
+        Engine.Step(1f / 30f);
+        float health = tower.GetItemInfo().current_health;
+        hud.FireButtonClick();
+        Assert.True(World.RunUntil(() => tower.GetItemInfo().current_health < health, 3));
+    }
+
     // Tower sub types with the damage a hit of theirs costs (the laser effect deals none itself).
     static readonly (int sub, float damage)[] Weapons = { (1, 10), (2, 17), (4, 50), (5, 35), (6, 10), (7, 0) };
 
