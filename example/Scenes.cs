@@ -227,10 +227,19 @@ public static class Scenes
         }
         Engine.RegisterResource("ItemsFinal/cannon", Tower("cannon", shell));
         Engine.RegisterResource("ItemsFinal/rocket_pod", Tower("rocket_pod", shell));
-        // Battle tanks: a tank's weight, wheels at the bottom so they grip the ground, the tutorial's turret turn.
+        // Battle tanks: a tank's weight, wheels at the bottom so they grip the ground, the tutorial's turret turn,
+        // joystick turret and tracks, aim ray.
         foreach (string id in new[] { "light_tank_1", "medium_tank_1" })
         {
             GameObject tank = PlayerTank(id, shell);
+            UTB_TankController controller = tank.GetComponent<UTB_TankController>();
+            controller.EnableTankStrikeControlz = true;
+            SingleJoyStickController stick = tank.AddComponent<SingleJoyStickController>();
+            stick.Tank = controller;
+            stick.TankBody = tank;
+            stick.turret = controller.Turret;
+            UTB_TurretAimScript aim = Child("Aim", controller.Turret.transform).AddComponent<UTB_TurretAimScript>();
+            aim.RayPos = aim.gameObject;
             tank.AddComponent<UTB_TouchCameraControl>();
             tank.GetComponent<Rigidbody>().mass = 2000;
             foreach (WheelCollider wheel in tank.GetComponentsInChildren<WheelCollider>())
@@ -260,6 +269,10 @@ public static class Scenes
         hud.WinFailDialog.troopsIcons = Icons("TroopIcon", 4, hud.WinFailDialog.transform);
         hud.WinFailDialog.troopsIconsLost = Icons("TroopIconLost", 4, hud.WinFailDialog.transform);
         Wire(hud.WinFailDialog, hud.WinFailDialog.transform);
+        // The aim marker that the turret's aim ray puts on a target, shown with the fight's controls.
+        hud.AimController = Picture("AimSprite", "Aim", hud.transform).gameObject;
+        hud.AimController.tag = "Aim";
+        hud.AimController.SetActive(false);
         Wire(hud, hud.transform);
         hud.DuringBattleView.SetActive(true);
         hud.endBattlebutton.transform.SetParent(hud.DuringBattleView.transform, false);

@@ -455,14 +455,17 @@ public class UTB_TankController : MonoBehaviour
         return this.IsPlayerControlTank;
     }
 
-    // Only the controlled tank follows the joystick.
+    // Only the controlled tank follows the joystick, its turret stick too (enabled again, it finds the
+    // joystick that shows once the battle starts).
     public void SetPlayerControlledTank(bool status)
     {
         ReSetPlayerControlledTank(status);
         EnablejoyStickEvents(false);
+        EnableTouchCameraController(false);
         if (status)
         {
             EnablejoyStickEvents(true);
+            EnableTouchCameraController(true);
         }
     }
 

@@ -233,6 +233,32 @@ public class BattleTests
         Assert.True(World.RunUntil(() => tower.GetItemInfo().current_health < health, 3));
     }
 
+    // The stick held right turns the turret 15 degrees a second onto the tower, where the aim marker shows;
+    // held forward, the hull turns after the turret.
+    [Fact]
+    public void TheStickTurnsTheTurretOntoATargetAndTheHullFollowsIt()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        UTB_TankController tank = StartFight(hud);
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        Assert.Equal(-1000f, hud.AimController.transform.position.x);
+        for (int i = 0; i < 17; i++)
+        {
+            stick.Move(new Vector3(1, 0, 0));
+            Engine.Step(1f / 30f);
+        }
+        Assert.InRange(tank.Turret.transform.eulerAngles.y, 6.5f, 9.5f);
+        Assert.True(hud.AimController.activeSelf);
+        Assert.Equal(new Vector3(15, 0, 0), hud.AimController.transform.localPosition);
+        for (int i = 0; i < 60; i++)
+        {
+            stick.Move(new Vector3(0, 1, 0));
+            Engine.Step(1f / 30f);
+        }
+        Assert.InRange(tank.transform.eulerAngles.y, 6.5f, 9.5f);
+    }
+
     // Tower sub types with the damage a hit of theirs costs (the laser effect deals none itself).
     static readonly (int sub, float damage)[] Weapons = { (1, 10), (2, 17), (4, 50), (5, 35), (6, 10), (7, 0) };
 
