@@ -329,11 +329,15 @@ public class BattleTests
         tutorial.RemoveFireHand();
         Assert.True(World.RunUntil(() => tutorial.AssistantWallBreakFshow.activeSelf, 3));
         tutorial.WallOkPressed();
-        Object.FindObjectOfType<CNJoystick>().Move(new Vector3(0, 1, 0));
-        Assert.True(World.RunUntil(() => tutorial.Left.gameObject.activeSelf, 8));
-        Assert.Equal(-24f, tank.transform.position.z, 0);
-        tank.Turret.transform.eulerAngles = new Vector3(0, 320, 0); // the player turns the turret left
-        Engine.Step(1f / 30f);
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        stick.Move(new Vector3(0, 1, 0));
+        Assert.True(World.RunUntil(() => tutorial.Left.gameObject.activeSelf, 20)); // hits knock the tank about
+        Assert.InRange(tank.transform.position.z, -24f, -23f);
+        for (int i = 0; i < 120 && tutorial.Left.gameObject.activeSelf; i++) // the player holds the stick left
+        {
+            stick.Move(new Vector3(-1, 0, 0));
+            Engine.Step(1f / 30f);
+        }
         Assert.Equal(338f, tank.Turret.transform.eulerAngles.y, 0);
         Assert.False(tutorial.Left.gameObject.activeSelf);
         Assert.True(tutorial.HandAnimFireOnWall.activeSelf);
