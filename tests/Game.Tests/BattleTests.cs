@@ -203,6 +203,62 @@ public class BattleTests
         Assert.Equal(UTB_Constants.SceneNames.BATTLE_BASE, UTB_SceneManager.LastScene);
     }
 
+    [Fact]
+    public void EndBattleShowsTheResultPanelWithItsReturnHome()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        StartFight(hud);
+        hud.OnEndBattlePrssed();
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.failScreen.activeSelf, 5));
+        Assert.False(hud.WinFailDialog.WinScreen.activeSelf);
+        Assert.True(World.RunUntil(() => w.Server.Calls.Any(c => c.Action == "battle_result"), 5));
+        hud.WinFailDialog.OnReturnHomePressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
+    }
+
+    [Fact]
+    public void TheTanksShellDamagesTheTowerItIsFiredAt()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        UTB_OpponentItemController tower = Object.FindObjectsOfType<UTB_OpponentItemController>().Single(t => t.GetItemInfo().item_type == 2);
+        hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
+        TapGround(new Vector3(tower.transform.position.x, 0, -5));
+        Engine.ReleaseMouse(0);
+        hud.OnStartBattlePrssed();
+        Engine.Step(1f / 30f);
+        float health = tower.GetItemInfo().current_health;
+        hud.FireButtonClick();
+        Assert.True(World.RunUntil(() => tower.GetItemInfo().current_health < health, 3));
+    }
+
+    // The stick held right turns the turret 15 degrees a second onto the tower, where the aim marker shows;
+    // held forward, the hull turns after the turret.
+    [Fact]
+    public void TheStickTurnsTheTurretOntoATargetAndTheHullFollowsIt()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        UTB_TankController tank = StartFight(hud);
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        Assert.Equal(-1000f, hud.AimController.transform.position.x);
+        for (int i = 0; i < 17; i++)
+        {
+            stick.Move(new Vector3(1, 0, 0));
+            Engine.Step(1f / 30f);
+        }
+        Assert.InRange(tank.Turret.transform.eulerAngles.y, 6.5f, 9.5f);
+        Assert.True(hud.AimController.activeSelf);
+        Assert.Equal(new Vector3(15, 0, 0), hud.AimController.transform.localPosition);
+        for (int i = 0; i < 60; i++)
+        {
+            stick.Move(new Vector3(0, 1, 0));
+            Engine.Step(1f / 30f);
+        }
+        Assert.InRange(tank.transform.eulerAngles.y, 6.5f, 9.5f);
+    }
+
     // Tower sub types with the damage a hit of theirs costs (the laser effect deals none itself).
     static readonly (int sub, float damage)[] Weapons = { (1, 10), (2, 17), (4, 50), (5, 35), (6, 10), (7, 0) };
 
@@ -273,11 +329,15 @@ public class BattleTests
         tutorial.RemoveFireHand();
         Assert.True(World.RunUntil(() => tutorial.AssistantWallBreakFshow.activeSelf, 3));
         tutorial.WallOkPressed();
-        Object.FindObjectOfType<CNJoystick>().Move(new Vector3(0, 1, 0));
-        Assert.True(World.RunUntil(() => tutorial.Left.gameObject.activeSelf, 8));
-        Assert.Equal(-24f, tank.transform.position.z, 0);
-        tank.Turret.transform.eulerAngles = new Vector3(0, 320, 0); // the player turns the turret left
-        Engine.Step(1f / 30f);
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        stick.Move(new Vector3(0, 1, 0));
+        Assert.True(World.RunUntil(() => tutorial.Left.gameObject.activeSelf, 20)); // hits knock the tank about
+        Assert.InRange(tank.transform.position.z, -24f, -23f);
+        for (int i = 0; i < 120 && tutorial.Left.gameObject.activeSelf; i++) // the player holds the stick left
+        {
+            stick.Move(new Vector3(-1, 0, 0));
+            Engine.Step(1f / 30f);
+        }
         Assert.Equal(338f, tank.Turret.transform.eulerAngles.y, 0);
         Assert.False(tutorial.Left.gameObject.activeSelf);
         Assert.True(tutorial.HandAnimFireOnWall.activeSelf);
