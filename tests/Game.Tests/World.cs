@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using ServerStandIn;
@@ -60,9 +61,21 @@ public sealed class World : IDisposable
                     }
                     f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
                 }
-                type.TypeInitializer?.Invoke(null, null);
+                RunTypeInitializer(type);
             }
         }
+    }
+
+    // Runs the type's static initialisers again: reflection's Invoke of a type initialiser that has run
+    // already does nothing on this runtime, a call of it from emitted code does.
+    static void RunTypeInitializer(Type type)
+    {
+        if (type.TypeInitializer == null) return;
+        DynamicMethod again = new DynamicMethod("Again", null, Type.EmptyTypes, type.Module, true);
+        ILGenerator il = again.GetILGenerator();
+        il.Emit(OpCodes.Call, type.TypeInitializer);
+        il.Emit(OpCodes.Ret);
+        again.Invoke(null, null);
     }
 
     // Starts the game as a player does: splash, login against the server stand-in, loading, home.
