@@ -299,11 +299,7 @@ public static class Scenes
             SoundManager();
         }
         Tank3DSounds();
-        GameObject ground = new GameObject("Ground");
-        ground.tag = UTB_Constants.TAGS.PLANE;
-        BoxCollider groundBox = ground.AddComponent<BoxCollider>();
-        groundBox.size = new Vector3(400, 1, 400);
-        groundBox.center = new Vector3(0, -0.5f, 0);
+        Ground();
         GameObject camera = new GameObject("GameplayCamera");
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraEffects>().myCamera = camera;
@@ -311,7 +307,7 @@ public static class Scenes
         camera.transform.position = new Vector3(0, 12, -30);
         camera.transform.eulerAngles = new Vector3(15, 0, 0);
         new GameObject("PlacementManager").AddComponent<UTB_PlacementManager>();
-        GameObject shell = Projectile("Shell");
+        GameObject shell = Shell();
         foreach (string id in new[] { "light_tank_1", "medium_tank_1" })
         {
             Engine.RegisterResource("BattleTanks/" + id, MissionTank(id, shell));
@@ -319,11 +315,6 @@ public static class Scenes
         GameObject aim = Picture("AimSprite", "Aim", canvas).gameObject;
         aim.tag = "Aim";
 
-        GameObject tankRocket = Engine.Prefab("TankRocket");
-        tankRocket.AddComponent<SphereCollider>();
-        tankRocket.AddComponent<Rigidbody>().useGravity = false;
-        tankRocket.AddComponent<RocketScript>().explosionParticle = Engine.Prefab("RocketExplosion");
-        ConstantForce rocketForce = tankRocket.AddComponent<ConstantForce>();
         GameObject enemy = DMEnemy("EnemyTank", true, false);
         int enemies = n == 1 ? 3 : n;
         Transform[] tanks = new Transform[enemies];
@@ -334,9 +325,7 @@ public static class Scenes
             HealthController health = tank.GetComponent<HealthController>();
             health.HealthBarSlider = Slider("EnemyHealth" + i, canvas);
             health.damage = 10;
-            RocketController rockets = tank.GetComponentInChildren<RocketController>();
-            rockets.smoke = Engine.Prefab("Smoke");
-            rockets.rocketConstant = rocketForce;
+            health.health = n == 1 ? 40 : 100;
             tank.GetComponentInChildren<SphereCollider>().radius = n == 1 ? 5 : 40;
             tanks[i] = tank.transform;
         }
@@ -344,16 +333,6 @@ public static class Scenes
         {
             GameObject sam = Object.Instantiate(SAMSite(), new Vector3(0, 0, 120), Quaternion.identity) as GameObject;
             sam.GetComponent<HealthController>().HealthBarSlider = Slider("SAMHealth", canvas);
-            sam.GetComponentInChildren<SphereCollider>().radius = 60;
-            Tank3DSAMCannon cannon = sam.GetComponentInChildren<Tank3DSAMCannon>(true);
-            cannon.BulletPrefab = tankRocket;
-            cannon.ShootHeight = 20;
-            cannon.LaunchSpeed = 20;
-            cannon.StrikeSpeed = 40;
-            cannon.TimeBetweenFire = 2;
-            cannon.WarningDisc = Child("WarningDisc", sam.transform).transform;
-            cannon.WarningDisc.gameObject.AddComponent<Renderer>();
-            cannon.WarningDisc.gameObject.SetActive(false);
         }
 
         HudScript levelHud = Child("LevelHud", canvas).AddComponent<HudScript>();
@@ -397,9 +376,41 @@ public static class Scenes
         levelObject.SetActive(true);
     }
 
-    // The first mission's tanks, slow to react: the first two where the tutorial's turret turns (yaw 338
+    // The first mission's tanks, slow to react and falling to one shot: the first two where the tutorial's turret turns (yaw 338
     // and 27.5) from the first encounter zone, the second near enough for the tutorial's raised aim.
     static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(4.62f, 0, 28.87f), new Vector3(0, 0, 100) };
+
+    // The level's ground: a wide plane whose top is at y 0.
+    static void Ground()
+    {
+        GameObject ground = new GameObject("Ground");
+        ground.tag = UTB_Constants.TAGS.PLANE;
+        BoxCollider groundBox = ground.AddComponent<BoxCollider>();
+        groundBox.size = new Vector3(400, 1, 400);
+        groundBox.center = new Vector3(0, -0.5f, 0);
+    }
+
+    // The tanks' shell, with the explosion it leaves where it strikes (pooled, back in the pool after a second).
+    static GameObject Shell()
+    {
+        GameObject shell = Projectile("Shell");
+        GameObject explosion = Engine.Prefab("ShellExplosion");
+        explosion.AddComponent<ParticleSystem>();
+        explosion.AddComponent<UTB_DestroyAfterForPool>().destroyDelay = 1;
+        Engine.RegisterResource(explosion.name, explosion);
+        shell.GetComponent<UTB_FireController>().Explosion = explosion;
+        return shell;
+    }
+
+    // The enemies' rocket (tanks and SAM sites): pushed by its constant force, it explodes on what it strikes.
+    static ConstantForce TankRocket()
+    {
+        GameObject rocket = Engine.Prefab("TankRocket");
+        rocket.AddComponent<SphereCollider>();
+        rocket.AddComponent<Rigidbody>().useGravity = false;
+        rocket.AddComponent<RocketScript>().explosionParticle = Engine.Prefab("RocketExplosion");
+        return rocket.AddComponent<ConstantForce>();
+    }
 
     // The battle tank as the mission drives it: joystick turret and tracks, aim ray and tutorial turning.
     static GameObject MissionTank(string name, GameObject shell)
@@ -418,6 +429,9 @@ public static class Scenes
         tank.TargetCamera = Child("CameraPivot", go.transform).transform;
         UTB_TurretAimScript aim = Child("Aim", tank.Turret.transform).AddComponent<UTB_TurretAimScript>();
         aim.RayPos = aim.gameObject;
+        // The gun: the muzzle rises with the aim the tutorial raises.
+        aim.gameObject.AddComponent<BoxCollider>();
+        go.GetComponentInChildren<UTB_RocketController>().transform.SetParent(aim.transform, false);
         return go;
     }
 
@@ -527,6 +541,7 @@ public static class Scenes
         GameObject go = tank.gameObject;
         tank.leftWheels = new[] { Child("LeftFront", go.transform).AddComponent<WheelCollider>(), Child("LeftBack", go.transform).AddComponent<WheelCollider>() };
         tank.rightWheels = new[] { Child("RightFront", go.transform).AddComponent<WheelCollider>(), Child("RightBack", go.transform).AddComponent<WheelCollider>() };
+        LowerWheels(go);
         tank.leftMiddle = tank.leftWheels[0];
         tank.rightMiddle = tank.rightWheels[0];
         tank.rightTires = new GameObject[0];
@@ -537,8 +552,9 @@ public static class Scenes
         tank.Body = go.transform.Find("Body");
         tank.Turret = Child("Turret", go.transform);
         tank.rocketController = go.GetComponentInChildren<RocketController>();
-        UTB_RocketController muzzle = Child("Muzzle", go.transform).AddComponent<UTB_RocketController>();
-        muzzle.transform.localPosition = new Vector3(0, 1, 3);
+        tank.Turret.AddComponent<BoxCollider>();
+        UTB_RocketController muzzle = Child("Muzzle", tank.Turret.transform).AddComponent<UTB_RocketController>();
+        muzzle.transform.localPosition = new Vector3(0, 1, 3.5f);
         muzzle.prefab = shell;
         muzzle.ignoreCollisions = new GameObject[0];
         UTB_TanksAIController ai = Child("AI", go.transform).AddComponent<UTB_TanksAIController>();
@@ -551,12 +567,22 @@ public static class Scenes
         return go;
     }
 
+    // Wheels near the hull's bottom, so their probe reaches the ground and they grip.
+    static void LowerWheels(GameObject tank)
+    {
+        foreach (WheelCollider wheel in tank.GetComponentsInChildren<WheelCollider>())
+        {
+            wheel.transform.localPosition = new Vector3(0, -0.6f, 0);
+        }
+    }
+
     static GameObject EnemyTank()
     {
         TankController tank = Tank<TankController>("EnemyTank", "EnemyTank");
         GameObject go = tank.gameObject;
         tank.leftFront = tank.leftMiddle = tank.leftBack = Child("LeftWheel", go.transform).AddComponent<WheelCollider>();
         tank.rightFront = tank.rightMiddle = tank.rightBack = Child("RightWheel", go.transform).AddComponent<WheelCollider>();
+        LowerWheels(go);
         tank.rightTires = new GameObject[0];
         tank.leftTires = new GameObject[0];
         tank.TankTurret = Child("Turret", go.transform);
@@ -671,8 +697,8 @@ public static class Scenes
     public static void DMLevel()
     {
         Transform canvas = DMLevelBase();
-        GameObject shell = Projectile("Shell");
-        Object.Instantiate(PlayerTank("DMPlayerTank", shell), Vector3.zero, Quaternion.identity);
+        UTB_TankController player = DMPlayerTank("DMPlayerTank", Shell());
+        canvas.Find("FireButton").GetComponent<Button>().onClick.AddListener(player.Fire);
         GameObject enemy = DMEnemy("DMEnemyTank", true, false);
         for (int i = 0; i < 3; i++)
         {
@@ -689,17 +715,17 @@ public static class Scenes
     public static void DMRandomizerLevel()
     {
         Transform canvas = DMLevelBase();
-        GameObject shell = Projectile("Shell");
+        GameObject shell = Shell();
         GameObject manager = new GameObject("DMRandomizerManager");
         manager.SetActive(false);
         TS_DMRandomizerManager dm = manager.AddComponent<TS_DMRandomizerManager>();
         dm.PlayerTanks = new UTB_TankController[5];
         for (int i = 0; i < 5; i++)
         {
-            GameObject tank = Object.Instantiate(PlayerTank("DMPlayerTank" + (i + 1), shell), Vector3.zero, Quaternion.identity) as GameObject;
-            tank.SetActive(false);
-            dm.PlayerTanks[i] = tank.GetComponent<UTB_TankController>();
+            dm.PlayerTanks[i] = DMPlayerTank("DMPlayerTank" + (i + 1), shell);
+            dm.PlayerTanks[i].gameObject.SetActive(false);
         }
+        canvas.Find("FireButton").GetComponent<Button>().onClick.AddListener(() => dm.Tank.GetComponent<UTB_TankController>().Fire());
         dm.EnemyPrefebs = new[] { DMEnemy("Tank1", true, false), DMEnemy("Tank2", true, false),
             DMEnemy("Tank3", true, false), DMEnemy("Tank4", true, false), SAMSite(),
             DMEnemy("Jeep", false, false), DMEnemy("Boss", true, true), DMEnemy("Tower", true, false) };
@@ -709,6 +735,8 @@ public static class Scenes
             dm.SlidersList[i] = Slider("HealthBar" + i, canvas);
         }
         dm.SAMTurretWarningDisc = Child("SAMWarningDisc", canvas);
+        dm.SAMTurretWarningDisc.AddComponent<Renderer>();
+        dm.SAMTurretWarningDisc.SetActive(false);
         dm.EnvironmentModes = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
@@ -718,15 +746,22 @@ public static class Scenes
         manager.SetActive(true);
     }
 
-    // Camera, units parent, tank sounds and the level's HUD with its enemy count.
+    // Ground, camera, units parent, sounds, the stick and the Fire button, and the level's HUD with its enemy count.
     static Transform DMLevelBase()
     {
         Transform canvas = Canvas();
+        Ground();
         GameObject camera = new GameObject("MainCamera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         new GameObject("Units");
-        new GameObject("Tank3DSoundManager").AddComponent<Tank3DSoundManager>();
+        if (Object.FindObjectOfType<UTB_SoundManager>() == null)
+        {
+            SoundManager();
+        }
+        Tank3DSounds();
+        Child("JoyStick", canvas).AddComponent<CNJoystick>();
+        Child("FireButton", canvas).AddComponent<Button>();
         HudScript hud = Child("Hud", canvas).AddComponent<HudScript>();
         Wire(hud, canvas);
         GameObject level = new GameObject("LevelController");
@@ -734,6 +769,19 @@ public static class Scenes
         typeof(Tank3DLevelController).GetField("hudscript", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(level.AddComponent<Tank3DLevelController>(), hud);
         level.SetActive(true);
         return canvas;
+    }
+
+    // The player's tank of a daily-mission level, placed: the stick drives it and turns its turret.
+    static UTB_TankController DMPlayerTank(string name, GameObject shell)
+    {
+        GameObject prefab = PlayerTank(name, shell);
+        prefab.GetComponent<Rigidbody>().mass = 2000;
+        UTB_TankController tank = prefab.GetComponent<UTB_TankController>();
+        SingleJoyStickController stick = prefab.AddComponent<SingleJoyStickController>();
+        stick.Tank = tank;
+        stick.TankBody = prefab;
+        stick.turret = tank.Turret;
+        return (Object.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<UTB_TankController>();
     }
 
     static GameObject DMEnemy(string name, bool isTank, bool isBoss)
@@ -744,28 +792,51 @@ public static class Scenes
         ai.BossRocketControllers = new RocketController[0];
         ai.IsTank = isTank;
         ai.IsBoss = isBoss;
+        go.GetComponent<Rigidbody>().mass = 2000;
+        go.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 15;
+        RocketController rockets = go.GetComponentInChildren<RocketController>();
+        rockets.smoke = Engine.Prefab("Smoke");
+        rockets.rocketConstant = TankRocket();
         return go;
     }
 
-    // A SAM site: health, trigger of its controller and one cannon that fires while the player is near.
+    // A SAM site: health, a box as high as the shells fly, the trigger of its controller and two cannons
+    // above the box that fire in turn while the player is near, with the disc that marks their strike.
     static GameObject SAMSite()
     {
         GameObject go = Engine.Prefab("SAMTurret");
         go.tag = "SAM";
-        go.AddComponent<BoxCollider>();
+        BoxCollider box = go.AddComponent<BoxCollider>();
+        box.size = new Vector3(4, 4, 4);
+        box.center = new Vector3(0, 2, 0);
         HealthController health = go.AddComponent<HealthController>();
         health.explosionParticle = Engine.Prefab("SAMExplosion");
         health.toBlackenOnDeath = new Renderer[0];
         health.ObjectsToDisable = new GameObject[0];
         GameObject site = Child("SAMController", go.transform);
-        site.AddComponent<SphereCollider>().isTrigger = true;
+        SphereCollider range = site.AddComponent<SphereCollider>();
+        range.isTrigger = true;
+        range.radius = 60;
         site.layer = 2;
         site.AddComponent<Tank3DSAMController>();
-        Tank3DSAMCannon cannon = Child("Cannon", site.transform).AddComponent<Tank3DSAMCannon>();
-        cannon.enabled = false;
-        cannon.Barrel = Child("Barrel", cannon.transform);
-        cannon.BulletPrefab = Engine.Prefab("SAMRocket");
-        cannon.FireEffect = Engine.Prefab("SAMFire");
+        GameObject disc = Child("WarningDisc", go.transform);
+        disc.AddComponent<Renderer>();
+        disc.SetActive(false);
+        GameObject rocket = TankRocket().gameObject;
+        for (int i = 0; i < 2; i++)
+        {
+            Tank3DSAMCannon cannon = Child("Cannon" + i, site.transform).AddComponent<Tank3DSAMCannon>();
+            cannon.transform.localPosition = new Vector3(2 * i - 1, 5, 0);
+            cannon.enabled = false;
+            cannon.Barrel = Child("Barrel", cannon.transform);
+            cannon.BulletPrefab = rocket;
+            cannon.FireEffect = Engine.Prefab("SAMFire");
+            cannon.ShootHeight = 20;
+            cannon.LaunchSpeed = 20;
+            cannon.StrikeSpeed = 40;
+            cannon.TimeBetweenFire = 2;
+            cannon.WarningDisc = disc.transform;
+        }
         return go;
     }
 

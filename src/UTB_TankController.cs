@@ -390,8 +390,8 @@ public class UTB_TankController : MonoBehaviour
 			torque = curve.Evaluate(Mathf.Abs(vel)) * forwardRatio * wheelTorque * factor;
 
 
-        // Brakes with the full wheelTorque when there is no input or the speed limit has been
-        // reached.
+        // Brakes with the full wheelTorque, the motor off, when there is no input or the speed
+        // limit has been reached.
         if (forwardRatio != 0 && Mathf.Abs(vel) < maxSpeed)
         {
             foreach (WheelCollider wheel in leftWheels)
@@ -410,10 +410,12 @@ public class UTB_TankController : MonoBehaviour
             foreach (WheelCollider wheel in leftWheels)
             {
                 wheel.brakeTorque = wheelTorque;
+                wheel.motorTorque = 0;
             }
             foreach (WheelCollider wheel in rightWheels)
             {
                 wheel.brakeTorque = wheelTorque;
+                wheel.motorTorque = 0;
             }
         }
     }

@@ -115,6 +115,90 @@ public class MissionTests
         return GameObject.FindGameObjectsWithTag("EnemyTank");
     }
 
+    // The player's play: the stick turns the turret onto the nearest target left and drives toward it while
+    // it is out of range (on at a SAM site, whose rockets strike where the tank was), Fire shoots while the
+    // turret is on it. True once every target is destroyed.
+    internal static bool Fight(UTB_TankController player, GameObject[] targets, System.Action fire, float seconds = 120)
+    {
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        HealthController[] healths = targets.Select(t => t.GetComponent<HealthController>()).ToArray();
+        for (float t = 0; t < seconds && healths.Any(h => h.health > 0); t += 1f / 30f)
+        {
+            HealthController target = healths.Where(h => h.health > 0).OrderBy(h => (h.transform.position - player.transform.position).magnitude).First();
+            Vector3 to = target.transform.position - player.Turret.transform.position;
+            float off = Mathf.DeltaAngle(player.Turret.transform.eulerAngles.y, Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg);
+            bool drive = target.CompareTag("SAM") ? to.magnitude > 10 : to.magnitude > 40 && player.GetComponent<Rigidbody>().velocity.magnitude < 4;
+            stick.Move(new Vector3(Mathf.Clamp(off / 3, -1, 1), Mathf.Abs(off) < 5 && drive ? 1 : 0, 0));
+            if (Mathf.Abs(off) < 2 && to.magnitude < 25) fire();
+            Engine.Step(1f / 30f);
+        }
+        stick.Lift();
+        return healths.All(h => h.health <= 0);
+    }
+
+    [Fact]
+    public void MissionTwoIsDrivenByTheStickAndKeysAndWonByFire()
+    {
+        using var w = new World(withServer: true);
+        UTB_MissionsController mission = Battle(2);
+        UTB_TankController player = mission.GetPlayerTank();
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        for (int i = 0; i < 60; i++) { stick.Move(Vector3.up); Engine.Step(1f / 30f); }
+        stick.Lift();
+        Assert.InRange(player.transform.position.z, 2.5f, 5f);
+        Engine.Run(3f);
+        // The keys drive where the game runs in the editor.
+        Engine.SetPlatform(RuntimePlatform.WindowsEditor);
+        float z = player.transform.position.z;
+        Engine.PressKey(KeyCode.W);
+        Engine.Run(2f);
+        Engine.ReleaseKey(KeyCode.W);
+        Assert.True(player.transform.position.z > z + 2.5f);
+        Engine.Run(4f);
+        z = player.transform.position.z;
+        Engine.PressKey(KeyCode.S);
+        Engine.Run(2f);
+        Engine.ReleaseKey(KeyCode.S);
+        Assert.True(player.transform.position.z < z - 1.5f);
+        Engine.SetPlatform(RuntimePlatform.WindowsPlayer);
+
+        GameObject[] targets = Enemies().Concat(GameObject.FindGameObjectsWithTag("SAM")).ToArray();
+        Assert.True(Fight(player, targets, mission.missionHud.FireButtonClick), player.GetComponent<HealthController>().health + " " + string.Join(",", targets.Select(t => t.GetComponent<HealthController>().health)));
+        Assert.True(World.RunUntil(() => mission.missionHud.WinFailDialog.WinCash.text == "4100", 8));
+        Assert.True(mission.missionHud.WinFailDialog.WinScreen.activeSelf);
+    }
+
+    [Fact]
+    public void TheFirstMissionTutorialIsPlayedToItsEndByTheStickAndFire()
+    {
+        using var w = new World(withServer: true);
+        Home();
+        UTB_PlayerController.getPlayerInfo().is_tutorial_completed = 1;
+        UTB_Constants.Tutorial_Num = 1;
+        UTB_SceneManager.OpenScene("Mission1");
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Mission1", 10));
+        Engine.Run(0.5f);
+        UTB_MissionsController mission = Object.FindObjectOfType<UTB_MissionsController>();
+        Tank3DGamePlayTutorial tutorial = Object.FindObjectOfType<Tank3DGamePlayTutorial>();
+        mission.missionHud.MissionBeginDialog.OnBeginPressed();
+        UTB_TankController player = mission.GetPlayerTank();
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        // As the hint shows: the stick pushed a little drives the tank to the first stop.
+        Assert.True(World.RunUntil(() => { stick.Move(new Vector3(0, 0.4f, 0)); return Tank3DGamePlayTutorial.HaltMovement; }, 20));
+        stick.Lift();
+        Assert.True(World.RunUntil(() => tutorial.FireButton.gameObject.activeSelf, 5));
+        Engine.Run(1f);
+        HealthController tank1 = tutorial.Tank1.GetComponent<HealthController>(), tank2 = tutorial.Tank2.GetComponent<HealthController>();
+        mission.missionHud.FireButtonClick();
+        Assert.True(World.RunUntil(() => tank1.health <= 0, 3));
+        Assert.True(World.RunUntil(() => tutorial.Right.gameObject.activeSelf, 6));
+        Assert.True(World.RunUntil(() => tutorial.FireButton.gameObject.activeSelf, 8));
+        Engine.Run(1f);
+        mission.missionHud.FireButtonClick();
+        Assert.False(tutorial.FireButton.gameObject.activeSelf);
+        Assert.True(World.RunUntil(() => tank2.health <= 0, 3));
+    }
+
     [Fact]
     public void TheFirstMissionTutorialStopsTheTankAndLeadsTheTurretFromTargetToTarget()
     {
@@ -262,7 +346,6 @@ public class MissionTests
         UTB_TankController player = Battle(2).GetPlayerTank();
         GameObject sam = GameObject.FindGameObjectWithTag("SAM");
         Tank3DSAMCannon first = sam.GetComponentInChildren<Tank3DSAMCannon>(true);
-        Object.Instantiate(first.gameObject, first.transform.parent);
         Tank3DSAMCannon[] cannons = sam.GetComponentsInChildren<Tank3DSAMCannon>(true);
         player.transform.position = sam.transform.position + new Vector3(0, 1, -40);
         Engine.Step(1f / 30f);
