@@ -665,9 +665,9 @@ public static class Scenes
         GameObject random = new GameObject("DMRandomizerController");
         random.SetActive(false);
         TS_DMRandomizerController controller = random.AddComponent<TS_DMRandomizerController>();
-        controller.Env1PositionsParent = SpawnPoints("Env1Positions", random.transform, 0);
-        controller.Env2PositionsParent = SpawnPoints("Env2Positions", random.transform, 100);
-        controller.Env3PositionsParent = SpawnPoints("Env3Positions", random.transform, 200);
+        controller.Env1PositionsParent = SpawnPoints("Env1Positions", random.transform, 40);
+        controller.Env2PositionsParent = SpawnPoints("Env2Positions", random.transform, 50);
+        controller.Env3PositionsParent = SpawnPoints("Env3Positions", random.transform, 60);
         random.SetActive(true);
         new GameObject("DailyMissionsController").AddComponent<TS_DailyMissionsController>();
     }
@@ -681,13 +681,13 @@ public static class Scenes
         return dialog;
     }
 
-    // Eight spawn points of a random mission's environment, 10 apart from x.
-    static GameObject SpawnPoints(string name, Transform parent, float x)
+    // Eight spawn points of a random mission's environment, 10 apart across the ground at the distance z.
+    static GameObject SpawnPoints(string name, Transform parent, float z)
     {
         GameObject points = Child(name, parent);
         for (int i = 0; i < 8; i++)
         {
-            Child("Point" + i, points.transform).transform.position = new Vector3(x + 10 * i, 0, 30);
+            Child("Point" + i, points.transform).transform.position = new Vector3(10 * i - 35, 0, z);
         }
         return points;
     }
@@ -754,6 +754,7 @@ public static class Scenes
         GameObject camera = new GameObject("MainCamera");
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
+        camera.AddComponent<CameraEffects>().myCamera = camera;
         new GameObject("Units");
         if (Object.FindObjectOfType<UTB_SoundManager>() == null)
         {
@@ -792,6 +793,7 @@ public static class Scenes
         ai.BossRocketControllers = new RocketController[0];
         ai.IsTank = isTank;
         ai.IsBoss = isBoss;
+        ai.GetComponent<SphereCollider>().radius = 40;
         go.GetComponent<Rigidbody>().mass = 2000;
         go.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 15;
         RocketController rockets = go.GetComponentInChildren<RocketController>();

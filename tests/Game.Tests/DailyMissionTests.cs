@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Host;
+using UnityEngine.UI;
 using Xunit;
 
 // Issue 13's jobs: the day's level/random mission and the counter mission, their dialogs and levels.
@@ -21,6 +22,46 @@ public class DailyMissionTests
     {
         unit.GetComponent<HealthController>().getHitWithDamage(1000);
         Engine.Run(0.3f);
+    }
+
+    // From the start to the garage's daily mission, Let's Go, and the level played by the stick and the Fire
+    // button until its enemies are destroyed. Returns the level's HUD.
+    static HudScript PlayTodaysMission(int completed, string level)
+    {
+        World.StartGame();
+        // The day's draw made repeatable: with this seed a random level holds three tanks.
+        Random.InitState(3);
+        MainMenu menu = OpenGarage(completed);
+        menu.OnDailyMissionPress();
+        menu.DialogController.DMRandomizerDialog.OnLetsGoPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName.StartsWith(level), 10));
+        Engine.Run(0.5f);
+        UTB_TankController player = GameObject.FindGameObjectWithTag("PlayerTank").GetComponent<UTB_TankController>();
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyTank").Concat(GameObject.FindGameObjectsWithTag("SAM")).ToArray();
+        Button fire = GameObject.Find("FireButton").GetComponent<Button>();
+        Assert.True(MissionTests.Fight(player, enemies, fire.onClick.Invoke));
+        Engine.Run(0.5f);
+        return Object.FindObjectOfType<HudScript>();
+    }
+
+    [Fact]
+    public void TheDaysTimedLevelIsWonByPlayAndItsKillsCount()
+    {
+        using var w = new World(withServer: true);
+        HudScript hud = PlayTodaysMission(0, "DMScene1");
+        Assert.True(hud.LevelCompletePanel.activeSelf);
+        Assert.True(Object.FindObjectOfType<TS_TimerController>().RemainingTime > 0);
+        Assert.Equal(1, UTB_PreferneceManager.IsDMComplete());
+        Assert.Equal(3, UTB_PreferneceManager.getDMCount());
+    }
+
+    [Fact]
+    public void ARandomLevelIsWonByPlay()
+    {
+        using var w = new World(withServer: true);
+        HudScript hud = PlayTodaysMission(11, "DMRandomizerE");
+        Assert.True(hud.LevelCompletePanel.activeSelf);
+        Assert.Equal(1, UTB_PreferneceManager.IsDMComplete());
     }
 
     [Fact]
