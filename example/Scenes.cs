@@ -376,8 +376,9 @@ public static class Scenes
         levelObject.SetActive(true);
     }
 
-    // The first mission's tanks, slow to react and falling to one shot: the first two where the tutorial's turret turns (yaw 338
-    // and 27.5) from the first encounter zone, the second near enough for the tutorial's raised aim.
+    // The first mission's tanks, slow to react and falling to one shot: the first two where the tutorial's
+    // turret turns (yaw 338 and 27.5) from the first encounter zone, the second near enough for the
+    // tutorial's raised aim.
     static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(4.62f, 0, 28.87f), new Vector3(0, 0, 100) };
 
     // The level's ground: a wide plane whose top is at y 0.
@@ -692,8 +693,8 @@ public static class Scenes
         return points;
     }
 
-    // A regular daily-mission level: the player's tank, three enemy tanks, the level's HUD and count,
-    // and the mission's countdown.
+    // A regular daily-mission level: the player's tank that the Fire button fires, three enemy tanks, the
+    // level's HUD and count, and the mission's countdown.
     public static void DMLevel()
     {
         Transform canvas = DMLevelBase();
@@ -725,6 +726,7 @@ public static class Scenes
             dm.PlayerTanks[i] = DMPlayerTank("DMPlayerTank" + (i + 1), shell);
             dm.PlayerTanks[i].gameObject.SetActive(false);
         }
+        // Fire fires the tank that the manager brings out.
         canvas.Find("FireButton").GetComponent<Button>().onClick.AddListener(() => dm.Tank.GetComponent<UTB_TankController>().Fire());
         dm.EnemyPrefebs = new[] { DMEnemy("Tank1", true, false), DMEnemy("Tank2", true, false),
             DMEnemy("Tank3", true, false), DMEnemy("Tank4", true, false), SAMSite(),
