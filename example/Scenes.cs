@@ -1337,14 +1337,8 @@ public static class Scenes
     {
         Transform canvas = DMLevelBase();
         GameObject camera = GameObject.FindWithTag("MainCamera");
-        camera.AddComponent<CameraEffects>().myCamera = camera;
         camera.transform.position = new Vector3(0, 12, -30);
         camera.transform.eulerAngles = new Vector3(15, 0, 0);
-        GameObject ground = new GameObject("Ground");
-        ground.tag = UTB_Constants.TAGS.PLANE;
-        BoxCollider groundBox = ground.AddComponent<BoxCollider>();
-        groundBox.size = new Vector3(400, 1, 400);
-        groundBox.center = new Vector3(0, -0.5f, 0);
         GameObject rocket = Engine.Prefab("TankRocket");
         rocket.AddComponent<SphereCollider>();
         rocket.AddComponent<Rigidbody>().useGravity = false;
@@ -1382,7 +1376,7 @@ public static class Scenes
         sticks.TurretControlJoyStick = Child("TurretJoyStick", canvas).AddComponent<UMJDemo_Joystick>();
         player.AddComponent<KeyBoardController>().Tank = tank;
         SingleJoyStickController stick = player.AddComponent<SingleJoyStickController>();
-        stick.joystick = Child("JoyStick", canvas).AddComponent<CNJoystick>();
+        stick.joystick = canvas.Find("JoyStick").GetComponent<CNJoystick>();
         stick.TankBody = player;
         stick.turret = tank.TankTurret;
         stick.enabled = false;
@@ -1403,16 +1397,6 @@ public static class Scenes
         }
         GameObject sam = Object.Instantiate(SAMSite(), new Vector3(0, 0, 120), Quaternion.identity) as GameObject;
         sam.GetComponent<HealthController>().HealthBarSlider = Slider("SAMHealth", canvas);
-        sam.GetComponentInChildren<SphereCollider>().radius = 60;
-        Tank3DSAMCannon cannon = sam.GetComponentInChildren<Tank3DSAMCannon>(true);
-        cannon.BulletPrefab = rocket;
-        cannon.ShootHeight = 20;
-        cannon.LaunchSpeed = 20;
-        cannon.StrikeSpeed = 40;
-        cannon.TimeBetweenFire = 2;
-        cannon.WarningDisc = Child("WarningDisc", sam.transform).transform;
-        cannon.WarningDisc.gameObject.AddComponent<Renderer>();
-        cannon.WarningDisc.gameObject.SetActive(false);
         GameObject target = new GameObject("TargetPoint");
         target.layer = 2;
         target.transform.position = new Vector3(0, 1, 160);
