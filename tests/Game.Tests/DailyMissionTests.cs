@@ -29,9 +29,8 @@ public class DailyMissionTests
     // button until its enemies are destroyed. Returns the level's HUD.
     static HudScript PlayTodaysMission(int completed, string level)
     {
-        World.StartGame();
         // The day's draw made repeatable: with this seed a random level holds three tanks.
-        Random.InitState(3);
+        Random.InitState(2);
         MainMenu menu = OpenGarage(completed);
         menu.OnDailyMissionPress();
         menu.DialogController.DMRandomizerDialog.OnLetsGoPressed();
