@@ -169,10 +169,9 @@ public class MissionTests
         Assert.True(mission.missionHud.WinFailDialog.WinScreen.activeSelf);
     }
 
-    [Fact]
-    public void TheFirstMissionTutorialIsPlayedToItsEndByTheStickAndFire()
+    // From the home screen to Mission1 with the tutorial at its first step, begun.
+    static UTB_MissionsController BeginTheFirstMissionTutorial()
     {
-        using var w = new World(withServer: true);
         Home();
         UTB_PlayerController.getPlayerInfo().is_tutorial_completed = 1;
         UTB_Constants.Tutorial_Num = 1;
@@ -180,8 +179,16 @@ public class MissionTests
         Assert.True(World.RunUntil(() => Application.loadedLevelName == "Mission1", 10));
         Engine.Run(0.5f);
         UTB_MissionsController mission = Object.FindObjectOfType<UTB_MissionsController>();
-        Tank3DGamePlayTutorial tutorial = Object.FindObjectOfType<Tank3DGamePlayTutorial>();
         mission.missionHud.MissionBeginDialog.OnBeginPressed();
+        return mission;
+    }
+
+    [Fact]
+    public void TheFirstMissionTutorialIsPlayedToItsEndByTheStickAndFire()
+    {
+        using var w = new World(withServer: true);
+        UTB_MissionsController mission = BeginTheFirstMissionTutorial();
+        Tank3DGamePlayTutorial tutorial = Object.FindObjectOfType<Tank3DGamePlayTutorial>();
         UTB_TankController player = mission.GetPlayerTank();
         CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
         // As the hint shows: the stick pushed a little drives the tank to the first stop.
@@ -204,15 +211,8 @@ public class MissionTests
     public void TheFirstMissionTutorialStopsTheTankAndLeadsTheTurretFromTargetToTarget()
     {
         using var w = new World(withServer: true);
-        Home();
-        UTB_PlayerController.getPlayerInfo().is_tutorial_completed = 1;
-        UTB_Constants.Tutorial_Num = 1;
-        UTB_SceneManager.OpenScene("Mission1");
-        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Mission1", 10));
-        Engine.Run(0.5f);
-        UTB_MissionsController mission = Object.FindObjectOfType<UTB_MissionsController>();
+        UTB_MissionsController mission = BeginTheFirstMissionTutorial();
         Tank3DGamePlayTutorial tutorial = Object.FindObjectOfType<Tank3DGamePlayTutorial>();
-        mission.missionHud.MissionBeginDialog.OnBeginPressed();
         Assert.False(tutorial.MissionStartHand.activeSelf);
         Assert.True(tutorial.JoystickPressArrow.gameObject.activeSelf);
 
