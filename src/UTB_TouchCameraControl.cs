@@ -42,7 +42,7 @@ public class UTB_TouchCameraControl : MonoBehaviour {
 		{
 			return targetNo == 1 ? tutorial.Tank1 : tutorial.Tank2;
 		}
-		GameObject target = GameObject.FindGameObjectWithTag(targetNo == 1 ? UTB_Constants.TAGS.BATTLE_ENEMY_TANK : UTB_Constants.TAGS.UNIT);
+		GameObject target = GameObject.FindGameObjectWithTag(targetNo == 1 ? UTB_Constants.TAGS.ENEMY : UTB_Constants.TAGS.UNIT);
 		return target != null ? target.transform : null;
 	}
 }

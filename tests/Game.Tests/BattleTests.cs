@@ -148,10 +148,10 @@ public class BattleTests
         Assert.DoesNotContain(w.Server.Calls, c => c.Action == "battle_result");
     }
     // Places the first tank of the list at a point and starts the fight.
-    static UTB_TankController StartFight(UTB_BattleHud hud)
+    static UTB_TankController StartFight(UTB_BattleHud hud, float x = 0)
     {
         hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
-        TapGround(new Vector3(0, 0, -30));
+        TapGround(new Vector3(x, 0, -30));
         Engine.ReleaseMouse(0);
         hud.OnStartBattlePrssed();
         Engine.Step(1f / 30f);
@@ -240,7 +240,7 @@ public class BattleTests
     {
         using var w = new World(withServer: true);
         UTB_BattleHud hud = Battle();
-        UTB_TankController tank = StartFight(hud);
+        UTB_TankController tank = StartFight(hud, -4);
         CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
         Assert.Equal(-1000f, hud.AimController.transform.position.x);
         for (int i = 0; i < 17; i++)
