@@ -303,8 +303,10 @@ public class BattleTests
         });
     }
 
+    // The first battle (Raider's base, laid out for the tutorial's fixed angles) from the first hand to the
+    // result: each step is a tap of the handler its hand points at, or the stick and Fire.
     [Fact]
-    public void TheFirstBattleTutorialLeadsFromPickingATankToAimingAtTheEnemyTank()
+    public void TheFirstBattleTutorialLeadsFromPickingATankToItsResult()
     {
         using var w = new World(withServer: true);
         w.Server.Data.Player["is_tutorial_completed"] = 3;
@@ -333,13 +335,45 @@ public class BattleTests
         stick.Move(new Vector3(0, 1, 0));
         Assert.True(World.RunUntil(() => tutorial.Left.gameObject.activeSelf, 20)); // hits knock the tank about
         Assert.InRange(tank.transform.position.z, -24f, -23f);
-        for (int i = 0; i < 120 && tutorial.Left.gameObject.activeSelf; i++) // the player holds the stick left
+        Turn(stick, -1, tutorial.Left);
+        Assert.Equal(338f, tank.Turret.transform.eulerAngles.y, 0);
+        Assert.True(tutorial.HandAnimFireOnWall.activeSelf);
+        // The enemy tank, then the cannon: the turn toward it stops short of the window, the player turns right.
+        hud.FireButtonClick();
+        tutorial.DestroyEnemyCannon();
+        Assert.True(World.RunUntil(() => tutorial.AssistantTankDestroy.activeSelf, 3));
+        Assert.False(tutorial.HandAnimFireOnWall.activeSelf);
+        tutorial.TankOkPressed();
+        Assert.True(tutorial.Right.gameObject.activeSelf);
+        Turn(stick, 1, tutorial.Right);
+        Assert.Equal(11f, tank.Turret.transform.eulerAngles.y, 0);
+        Assert.True(tutorial.HandAnimFireOnWall.activeSelf);
+        UTB_OpponentItemController cannon = Object.FindObjectOfType<UTB_OpponentItemController>();
+        Assert.True(World.RunUntil(() => { hud.FireButtonClick(); return cannon.GetItemInfo().current_health <= 0; }, 40));
+        // On to the HQ: the tank drives to the second stop and turns left onto it.
+        tutorial.DestroyEnemyHQ();
+        Assert.True(World.RunUntil(() => { stick.Move(new Vector3(0, 1, 0)); return tutorial.Left.gameObject.activeSelf; }, 20));
+        Turn(stick, -1, tutorial.Left);
+        Assert.Equal(338f, tank.Turret.transform.eulerAngles.y, 0);
+        UTB_OpponentHQController hq = Object.FindObjectOfType<UTB_OpponentHQController>();
+        hud.FireButtonClick();
+        Assert.True(World.RunUntil(() => hq.GetHQInfo().current_health < hq.GetHQInfo().max_health, 3));
+        tutorial.ContinueTutorial();
+        Assert.True(World.RunUntil(() => tutorial.HandAnimContinue.activeSelf, 5));
+        hud.OnEndBattlePrssed();
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.WinScreen.activeSelf, 5));
+        Assert.Equal(4, UTB_Constants.Tutorial_Num);
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["is_tutorial_completed"] == 4, 5));
+    }
+
+    // The player holds the stick to one side while the tutorial's turn hint shows.
+    static void Turn(CNJoystick stick, float x, Transform hint)
+    {
+        for (int i = 0; i < 120 && hint.gameObject.activeSelf; i++)
         {
-            stick.Move(new Vector3(-1, 0, 0));
+            stick.Move(new Vector3(x, 0, 0));
             Engine.Step(1f / 30f);
         }
-        Assert.Equal(338f, tank.Turret.transform.eulerAngles.y, 0);
-        Assert.False(tutorial.Left.gameObject.activeSelf);
-        Assert.True(tutorial.HandAnimFireOnWall.activeSelf);
+        Assert.False(hint.gameObject.activeSelf);
     }
 }
