@@ -102,6 +102,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	public void DeployTank(UTB_ItemInfoBO item, Vector3 pos){
 		PlayerDeployedItems.Add (item);
 		AddTankToBattleByUser (getPlacementManager ().DeployPlayerBattleTank (item, pos).GetComponent<UTB_TankController> ());
+		PlayerDeployedTanks [PlayerDeployedTanks.Count - 1].GetComponent<HealthController> ().health = item.current_health;
 	}
 
 	/// <summary>

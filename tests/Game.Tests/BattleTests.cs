@@ -353,6 +353,7 @@ public class BattleTests
         // On to the HQ: the tank drives to the second stop and turns left onto it.
         tutorial.DestroyEnemyHQ();
         Assert.True(World.RunUntil(() => { stick.Move(new Vector3(0, 1, 0)); return tutorial.Left.gameObject.activeSelf; }, 20));
+        Assert.InRange(tank.transform.position.y, 0.9f, 1.1f); // on its body: the tutorial's tank outlives the hits
         Turn(stick, -1, tutorial.Left);
         Assert.Equal(338f, tank.Turret.transform.eulerAngles.y, 0);
         UTB_OpponentHQController hq = Object.FindObjectOfType<UTB_OpponentHQController>();
