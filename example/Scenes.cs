@@ -783,6 +783,9 @@ public static class Scenes
         Child("FireButton", canvas).AddComponent<Button>();
         HudScript hud = Child("Hud", canvas).AddComponent<HudScript>();
         Wire(hud, canvas);
+        // The end panels' button back to the garage.
+        Child("MenuButton", hud.LevelCompletePanel.transform).AddComponent<Button>().onClick.AddListener(hud.OnMenuPressed);
+        Child("MenuButton", hud.GameOverPanel.transform).AddComponent<Button>().onClick.AddListener(hud.OnMenuPressed);
         GameObject level = new GameObject("LevelController");
         level.SetActive(false);
         typeof(Tank3DLevelController).GetField("hudscript", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(level.AddComponent<Tank3DLevelController>(), hud);

@@ -462,7 +462,7 @@ public class GarageTests
         Engine.Run(0.5f);
         HudScript hud = Object.FindObjectOfType<HudScript>();
         Assert.True(hud.LevelCompletePanel.activeSelf);
-        hud.OnMenuPressed();
+        hud.LevelCompletePanel.GetComponentInChildren<UnityEngine.UI.Button>(true).onClick.Invoke();
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.MENU, 10f));
         Engine.Run(1.5f);
         menu = Object.FindObjectOfType<MainMenu>();
