@@ -235,10 +235,7 @@ public static class Scenes
             GameObject tank = PlayerTank(id, shell);
             UTB_TankController controller = tank.GetComponent<UTB_TankController>();
             controller.EnableTankStrikeControlz = true;
-            SingleJoyStickController stick = tank.AddComponent<SingleJoyStickController>();
-            stick.Tank = controller;
-            stick.TankBody = tank;
-            stick.turret = controller.Turret;
+            Stick(tank);
             UTB_TurretAimScript aim = Child("Aim", controller.Turret.transform).AddComponent<UTB_TurretAimScript>();
             aim.RayPos = aim.gameObject;
             tank.AddComponent<UTB_TouchCameraControl>();
@@ -437,10 +434,7 @@ public static class Scenes
         tank.EnableTankStrikeControlz = true;
         go.GetComponent<HealthController>().damage = 40;
         go.GetComponent<Rigidbody>().mass = 2000;
-        SingleJoyStickController stick = go.AddComponent<SingleJoyStickController>();
-        stick.Tank = tank;
-        stick.TankBody = go;
-        stick.turret = tank.Turret;
+        Stick(go);
         go.AddComponent<UTB_TouchCameraControl>();
         tank.TargetCamera = Child("CameraPivot", go.transform).transform;
         UTB_TurretAimScript aim = Child("Aim", tank.Turret.transform).AddComponent<UTB_TurretAimScript>();
@@ -581,6 +575,16 @@ public static class Scenes
         ai.Turret = tank.Turret;
         ai.Range = 20;
         return go;
+    }
+
+    // The stick that drives the tank and turns its turret.
+    static void Stick(GameObject go)
+    {
+        UTB_TankController tank = go.GetComponent<UTB_TankController>();
+        SingleJoyStickController stick = go.AddComponent<SingleJoyStickController>();
+        stick.Tank = tank;
+        stick.TankBody = go;
+        stick.turret = tank.Turret;
     }
 
     // Wheels near the hull's bottom, so their probe reaches the ground and they grip.
@@ -798,11 +802,7 @@ public static class Scenes
     {
         GameObject prefab = PlayerTank(name, shell);
         prefab.GetComponent<Rigidbody>().mass = 2000;
-        UTB_TankController tank = prefab.GetComponent<UTB_TankController>();
-        SingleJoyStickController stick = prefab.AddComponent<SingleJoyStickController>();
-        stick.Tank = tank;
-        stick.TankBody = prefab;
-        stick.turret = tank.Turret;
+        Stick(prefab);
         return (Object.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<UTB_TankController>();
     }
 
@@ -1151,27 +1151,23 @@ public static class Scenes
     // The Tank3D scripts' sound manager with one source per sound.
     public static void Tank3DSounds()
     {
-        GameObject tankSounds = new GameObject("Tank3DSoundManager");
-        Tank3DSoundManager tank3DSounds = tankSounds.AddComponent<Tank3DSoundManager>();
-        foreach (FieldInfo field in typeof(Tank3DSoundManager).GetFields())
-        {
-            if (field.FieldType == typeof(AudioSource))
-            {
-                field.SetValue(tank3DSounds, Sound(tankSounds, field.Name));
-            }
-        }
+        Sources(new GameObject("Tank3DSoundManager").AddComponent<Tank3DSoundManager>());
     }
 
     // The sound manager with one source per sound it plays, each with a blank clip.
     public static UTB_SoundManager SoundManager()
     {
-        GameObject go = new GameObject("SoundManager");
-        UTB_SoundManager manager = go.AddComponent<UTB_SoundManager>();
-        foreach (FieldInfo field in typeof(UTB_SoundManager).GetFields())
+        return Sources(new GameObject("SoundManager").AddComponent<UTB_SoundManager>());
+    }
+
+    // Gives each AudioSource field of the manager a source of its own, named after the field.
+    static T Sources<T>(T manager) where T : MonoBehaviour
+    {
+        foreach (FieldInfo field in typeof(T).GetFields())
         {
             if (field.FieldType == typeof(AudioSource))
             {
-                field.SetValue(manager, Sound(go, field.Name));
+                field.SetValue(manager, Sound(manager.gameObject, field.Name));
             }
         }
         return manager;
@@ -1342,11 +1338,7 @@ public static class Scenes
         GameObject camera = GameObject.FindWithTag("MainCamera");
         camera.transform.position = new Vector3(0, 12, -30);
         camera.transform.eulerAngles = new Vector3(15, 0, 0);
-        GameObject rocket = Engine.Prefab("TankRocket");
-        rocket.AddComponent<SphereCollider>();
-        rocket.AddComponent<Rigidbody>().useGravity = false;
-        rocket.AddComponent<RocketScript>().explosionParticle = Engine.Prefab("RocketExplosion");
-        ConstantForce rocketForce = rocket.AddComponent<ConstantForce>();
+        ConstantForce rocketForce = TankRocket();
 
         TankController tank = Tank<TankController>("PlayerTank", UTB_Constants.TAGS.PLAYER);
         GameObject player = tank.gameObject;
@@ -1390,8 +1382,6 @@ public static class Scenes
         Object.Instantiate(player, new Vector3(0, 1, 0), Quaternion.identity);
 
         GameObject enemy = DMEnemy("EnemyTank", true, false);
-        enemy.GetComponentInChildren<RocketController>().smoke = Engine.Prefab("Smoke");
-        enemy.GetComponentInChildren<RocketController>().rocketConstant = rocketForce;
         enemy.GetComponentInChildren<SphereCollider>().radius = 30;
         for (int i = 0; i < 3; i++)
         {

@@ -101,8 +101,9 @@ public class UTB_BattleBaseController : MonoBehaviour {
 
 	public void DeployTank(UTB_ItemInfoBO item, Vector3 pos){
 		PlayerDeployedItems.Add (item);
-		AddTankToBattleByUser (getPlacementManager ().DeployPlayerBattleTank (item, pos).GetComponent<UTB_TankController> ());
-		PlayerDeployedTanks [PlayerDeployedTanks.Count - 1].GetComponent<HealthController> ().health = item.current_health;
+		UTB_TankController tank = getPlacementManager ().DeployPlayerBattleTank (item, pos).GetComponent<UTB_TankController> ();
+		AddTankToBattleByUser (tank);
+		tank.GetComponent<HealthController> ().health = item.current_health;
 	}
 
 	/// <summary>
