@@ -610,10 +610,14 @@ public class MainMenu : MonoBehaviour
                 isIAPView = false;
                 IAPScreen.MoveToPostion(1, false, 0f);
             }
-            // On the start view the home HUD beside the menu owns Back (UTB_MainHud.BackHandling).
+            // On the plain start view the home HUD beside the menu takes Back.
             else if (currentView != View.START || FindObjectOfType<UTB_MainHud>() == null)
             {
                 OnBackButtonPressed();
+            }
+            else
+            {
+                FindObjectOfType<UTB_MainHud>().BackHandling();
             }
         }
     }

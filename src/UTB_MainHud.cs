@@ -131,9 +131,8 @@ public class UTB_MainHud : MonoBehaviour {
 	}
 
 	void Update(){
-		// Escape and Space are ignored until every tutorial step is done, so the guided flow
-		// cannot be skipped.
-		if (UTB_Constants.Tutorial_Num >= UTB_Constants.TUTORIAL_STEPS_MAX_COUNT) {
+		// Beside the garage menu, MainMenu reads the key first and hands it on from its plain start view.
+		if ((Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Space)) && FindObjectOfType<MainMenu>() == null) {
 			BackHandling();
 		}
 	}
@@ -142,12 +141,10 @@ public class UTB_MainHud : MonoBehaviour {
 		UTB_DataTransmissionController.ShowTimeoutUI = UTB_DataTransmissionController.HideTimeoutUI = () => { };
 	}
 
-	private void BackHandling(){
-		if (Input.GetKeyUp(KeyCode.Escape) || Input.GetKeyUp(KeyCode.Space)) {
-			// While a garage view is open, MainMenu steps back itself.
-			if (FindObjectOfType<MainMenu>() != null && !FindObjectOfType<MainMenu>().IsStartScreen()) {
-				return;
-			}
+	public void BackHandling(){
+		// Escape and Space are ignored until every tutorial step is done, so the guided flow
+		// cannot be skipped.
+		if (UTB_Constants.Tutorial_Num >= UTB_Constants.TUTORIAL_STEPS_MAX_COUNT) {
 			OnButtonPressedSound();
 			light.SetActive(true);
 			if (DialogController != null) {

@@ -296,6 +296,24 @@ public class GarageTests
     }
 
     [Fact]
+    public void BackOnTheStartViewClosesAnOverlayOrWaitsForTheLevelUpBeforeItQuits()
+    {
+        using var w = new World(withServer: true);
+        MainMenu menu = Garage(levelUp: true);
+        Assert.True(Shown(menu.LevelUp));
+        Key(KeyCode.Escape);
+        Assert.True(Shown(menu.LevelUp) && !Engine.QuitRequested);
+        Tap(menu, "OnLevelUpContinuePressed");
+        Tap(menu, "OnLeaderboardPressed");
+        Assert.True(Shown(menu.Leaderboard));
+        Key(KeyCode.Escape);
+        Assert.False(Shown(menu.Leaderboard));
+        Assert.False(Engine.QuitRequested);
+        Key(KeyCode.Escape);
+        Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
     public void PauseSchedulesRemindersAndResumeCancelsThem()
     {
         using (new World(withServer: true))
