@@ -390,8 +390,8 @@ public static class Scenes
 
     // The first mission's tanks, slow to react and falling to one shot: the first two where the tutorial's
     // turret turns (yaw 338 and 27.5) from the first encounter zone, the second near enough for the
-    // tutorial's raised aim.
-    static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(4.62f, 0, 28.87f), new Vector3(0, 0, 100) };
+    // tutorial's raised aim, the third beyond it on the same line, where that aim's shell comes down.
+    static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(4.62f, 0, 28.87f), new Vector3(22, 0, 64) };
 
     // The level's ground: a wide plane whose top is at y 0.
     static void Ground()
@@ -811,7 +811,6 @@ public static class Scenes
         GameObject go = EnemyTank();
         go.name = name;
         AIController ai = go.GetComponentInChildren<AIController>();
-        ai.BossRocketControllers = new RocketController[0];
         ai.IsTank = isTank;
         ai.IsBoss = isBoss;
         ai.GetComponent<SphereCollider>().radius = 40;
@@ -820,6 +819,13 @@ public static class Scenes
         RocketController rockets = go.GetComponentInChildren<RocketController>();
         rockets.smoke = Engine.Prefab("Smoke");
         rockets.rocketConstant = TankRocket();
+        // A boss carries two launchers, one on each side of its turret, that it fires in turn.
+        ai.BossRocketControllers = new RocketController[isBoss ? 2 : 0];
+        for (int i = 0; i < ai.BossRocketControllers.Length; i++)
+        {
+            ai.BossRocketControllers[i] = (Object.Instantiate(rockets.gameObject, ai.turret.transform) as GameObject).GetComponent<RocketController>();
+            ai.BossRocketControllers[i].transform.localPosition = new Vector3(2 * i - 1, 0.5f, 1);
+        }
         return go;
     }
 
@@ -1330,7 +1336,7 @@ public static class Scenes
     }
 
     // "LevelScene1", the level the garage's Play opens (Selected_Level 1; -1 is the contract): the level's camera,
-    // HUD, controller and sounds (DMLevelBase), ground, the player's tank driven by keys and two sticks (the one-stick
+    // HUD, controller and sounds (DMLevelBase), ground, the player's tank that Fire fires, driven by keys and two sticks (the one-stick
     // turret control is there, switched off) with its aim marker, three enemy tanks, a SAM site and the target point.
     public static void Level()
     {
@@ -1379,7 +1385,8 @@ public static class Scenes
         aim.transform.localPosition = new Vector3(0, 1, 3);
         aim.RayPos = aim.gameObject;
         aim.AimSprite = Picture("AimSprite", "Aim", canvas).gameObject;
-        Object.Instantiate(player, new Vector3(0, 1, 0), Quaternion.identity);
+        GameObject placed = Object.Instantiate(player, new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
+        canvas.Find("FireButton").GetComponent<Button>().onClick.AddListener(placed.GetComponent<TankController>().fireRocket);
 
         GameObject enemy = DMEnemy("EnemyTank", true, false);
         enemy.GetComponentInChildren<SphereCollider>().radius = 30;

@@ -30,18 +30,41 @@ public class DailyMissionTests
     static HudScript PlayTodaysMission(int completed, string level)
     {
         // The day's draw made repeatable: with this seed a random level holds three tanks.
-        Random.InitState(2);
-        MainMenu menu = OpenGarage(completed);
-        menu.OnDailyMissionPress();
-        menu.DialogController.DMRandomizerDialog.OnLetsGoPressed();
-        Assert.True(World.RunUntil(() => Application.loadedLevelName.StartsWith(level), 10));
-        Engine.Run(0.5f);
-        UTB_TankController player = GameObject.FindGameObjectWithTag("PlayerTank").GetComponent<UTB_TankController>();
+        UTB_TankController player = OpenTodaysLevel(completed, level, 2);
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyTank").Concat(GameObject.FindGameObjectsWithTag("SAM")).ToArray();
         Button fire = GameObject.Find("FireButton").GetComponent<Button>();
         Assert.True(MissionTests.Fight(player, enemies, fire.onClick.Invoke));
         Engine.Run(0.5f);
         return Object.FindObjectOfType<HudScript>();
+    }
+
+    // From the start to the garage's daily mission and Let's Go; the day's draw follows the seed. Returns the
+    // player's tank in the level.
+    static UTB_TankController OpenTodaysLevel(int completed, string level, int seed)
+    {
+        Random.InitState(seed);
+        MainMenu menu = OpenGarage(completed);
+        menu.OnDailyMissionPress();
+        menu.DialogController.DMRandomizerDialog.OnLetsGoPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName.StartsWith(level), 10));
+        Engine.Run(0.5f);
+        return GameObject.FindGameObjectWithTag("PlayerTank").GetComponent<UTB_TankController>();
+    }
+
+    [Fact]
+    public void ARandomLevelsBossFiresItsLaunchersInTurnAtAPlayerInRange()
+    {
+        using var w = new World(withServer: true);
+        // With this seed the random level holds a boss.
+        UTB_TankController player = OpenTodaysLevel(11, "DMRandomizerE", 9);
+        AIController boss = Object.FindObjectsOfType<AIController>().Single(ai => ai.IsBoss);
+        RocketController[] launchers = boss.BossRocketControllers;
+        Assert.Equal(2, launchers.Length);
+        player.transform.position = boss.transform.position + new Vector3(0, 0, 20);
+        Assert.True(World.RunUntil(() => launchers[0].transform.childCount == 1, 3));
+        Assert.Equal(0, launchers[1].transform.childCount);
+        Assert.True(World.RunUntil(() => launchers[1].transform.childCount == 1, 6));
+        Assert.Equal(1, launchers[0].transform.childCount);
     }
 
     [Fact]

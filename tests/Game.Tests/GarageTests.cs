@@ -453,6 +453,11 @@ public class GarageTests
         GameObject player = GameObject.FindGameObjectWithTag(UTB_Constants.TAGS.PLAYER);
         TankController tank = player.GetComponent<TankController>();
         Assert.Equal("0/4", Object.FindObjectOfType<HudScript>().EnemyCount.text);
+        // The on-screen Fire button fires the tank's rocket at the enemy ahead.
+        HealthController ahead = GameObject.FindGameObjectsWithTag("EnemyTank").Single(e => Mathf.Abs(e.transform.position.x) < 1).GetComponent<HealthController>();
+        float health = ahead.health;
+        GameObject.Find("FireButton").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Assert.True(World.RunUntil(() => ahead.health < health, 5));
         float z = player.transform.position.z;
         Engine.PressKey(KeyCode.UpArrow);
         Engine.Run(1.5f);

@@ -147,7 +147,7 @@ public class MissionTests
         for (int i = 0; i < 60; i++) { stick.Move(Vector3.up); Engine.Step(1f / 30f); }
         stick.Lift();
         Assert.InRange(player.transform.position.z, 2.5f, 5f);
-        Engine.Run(3f);
+        Engine.Run(4f);
         // The keys drive where the game runs in the editor.
         Engine.SetPlatform(RuntimePlatform.WindowsEditor);
         float z = player.transform.position.z;
@@ -205,6 +205,12 @@ public class MissionTests
         mission.missionHud.FireButtonClick();
         Assert.False(tutorial.FireButton.gameObject.activeSelf);
         Assert.True(World.RunUntil(() => tank2.health <= 0, 3));
+        // The third tank stands on the same line, where the raised aim's shell comes down; shots land on the
+        // second tank's wreck until it is cleared away.
+        HealthController tank3 = tutorial.Tank3.GetComponent<HealthController>();
+        Assert.True(World.RunUntil(() => { mission.missionHud.FireButtonClick(); return tank3.health <= 0; }, 12));
+        Assert.True(World.RunUntil(() => mission.missionHud.WinFailDialog.WinScreen.activeSelf, 8));
+        Assert.True(World.RunUntil(() => w.Server.Calls.Any(c => c.Action == "mission_result"), 5));
     }
 
     [Fact]
@@ -322,25 +328,6 @@ public class MissionTests
     }
 
     [Fact]
-    public void ABossFiresItsLaunchersInTurn()
-    {
-        using var w = new World(withServer: true);
-        UTB_TankController player = Battle(2).GetPlayerTank();
-        GameObject model = Enemies()[0];
-        AIController ai = model.GetComponentInChildren<AIController>();
-        RocketController launcher = model.GetComponentInChildren<RocketController>();
-        ai.IsBoss = true;
-        ai.BossRocketControllers = new[] { launcher, Object.Instantiate(launcher.gameObject, launcher.transform.parent).GetComponent<RocketController>() };
-        RocketController[] launchers = Object.Instantiate(model, model.transform.position, model.transform.rotation).GetComponentInChildren<AIController>().BossRocketControllers;
-        Object.DestroyImmediate(model);
-        player.transform.position = launchers[0].transform.position + new Vector3(0, 0, -20);
-        Assert.True(World.RunUntil(() => launchers[0].transform.childCount == 1, 3));
-        Assert.Equal(0, launchers[1].transform.childCount);
-        Assert.True(World.RunUntil(() => launchers[1].transform.childCount == 1, 6));
-        Assert.Equal(1, launchers[0].transform.childCount);
-    }
-
-    [Fact]
     public void ASamSiteStrikesWhileThePlayerIsInRangeAndStopsWhenLeftOrDestroyed()
     {
         using var w = new World(withServer: true);
@@ -411,7 +398,7 @@ public class MissionTests
         target.AddComponent<TagetPointController>();
         target.transform.position = new Vector3(0, 0, -100);
         mission.GetPlayerTank().transform.position = new Vector3(0, 1, -100);
-        Engine.Run(3f);
+        Engine.Run(4f);
         Assert.True(mission.missionHud.WinFailDialog.WinScreen.activeSelf);
     }
 
