@@ -147,7 +147,7 @@ public class MissionTests
         for (int i = 0; i < 60; i++) { stick.Move(Vector3.up); Engine.Step(1f / 30f); }
         stick.Lift();
         Assert.InRange(player.transform.position.z, 2.5f, 5f);
-        Engine.Run(4f);
+        Engine.Run(3f);
         // The keys drive where the game runs in the editor.
         Engine.SetPlatform(RuntimePlatform.WindowsEditor);
         float z = player.transform.position.z;
@@ -398,7 +398,7 @@ public class MissionTests
         target.AddComponent<TagetPointController>();
         target.transform.position = new Vector3(0, 0, -100);
         mission.GetPlayerTank().transform.position = new Vector3(0, 1, -100);
-        Engine.Run(4f);
+        Engine.Run(3f);
         Assert.True(mission.missionHud.WinFailDialog.WinScreen.activeSelf);
     }
 
