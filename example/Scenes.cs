@@ -391,7 +391,7 @@ public static class Scenes
     // The first mission's tanks, slow to react and falling to one shot: the first two where the tutorial's
     // turret turns (yaw 338 and 27.5) from the first encounter zone, the second near enough for the
     // tutorial's raised aim, the third beyond it on the same line, where that aim's shell comes down.
-    static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(4.62f, 0, 28.87f), new Vector3(22, 0, 64) };
+    static readonly Vector3[] TutorialTanks = { new Vector3(-15, 0, 57), new Vector3(4.62f, 0, 28.87f), new Vector3(18.5f, 0, 66) };
 
     // The level's ground: a wide plane whose top is at y 0.
     static void Ground()
@@ -434,6 +434,10 @@ public static class Scenes
         tank.EnableTankStrikeControlz = true;
         go.GetComponent<HealthController>().damage = 40;
         go.GetComponent<Rigidbody>().mass = 2000;
+        // Its brakes (the full wheelTorque) hold four times its pull from rest, and the pull fades out at
+        // 5 m/s: halted by the tutorial, it stops within two metres whatever the push.
+        tank.wheelTorque = 1600;
+        tank.curve = AnimationCurve.Linear(0, 0.25f, 5, 0);
         Stick(go);
         go.AddComponent<UTB_TouchCameraControl>();
         tank.TargetCamera = Child("CameraPivot", go.transform).transform;

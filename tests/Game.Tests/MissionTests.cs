@@ -191,8 +191,8 @@ public class MissionTests
         Tank3DGamePlayTutorial tutorial = Object.FindObjectOfType<Tank3DGamePlayTutorial>();
         UTB_TankController player = mission.GetPlayerTank();
         CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
-        // As the hint shows: the stick pushed a little drives the tank to the first stop.
-        Assert.True(World.RunUntil(() => { stick.Move(new Vector3(0, 0.4f, 0)); return Tank3DGamePlayTutorial.HaltMovement; }, 20));
+        // The stick pushed all the way drives the tank to the first stop, where it halts before the second tank.
+        Assert.True(World.RunUntil(() => { stick.Move(new Vector3(0, 1, 0)); return Tank3DGamePlayTutorial.HaltMovement; }, 20));
         stick.Lift();
         Assert.True(World.RunUntil(() => tutorial.FireButton.gameObject.activeSelf, 5));
         Engine.Run(1f);
