@@ -117,7 +117,6 @@ public class DragonController : MonoBehaviour
     {
         if (anim != null)
         {
-            Constants.isDeadByBite = true;
             if (isFireBreather)
             {
                 isFirring = true;
@@ -126,6 +125,7 @@ public class DragonController : MonoBehaviour
             }
             else
             {
+                Constants.isDeadByBite = true;
                 StartCoroutine(AttackAfterDelay());
             }
         }

@@ -166,8 +166,8 @@ public class HUDScript : MonoBehaviour
 
 		Debug.Log(hp.ToString());
 
-		// The ratio is subtracted from the current fill and does not replace it.
-		HealthBar.fillAmount -= hp;
+		// The ratio replaces the current fill.
+		HealthBar.fillAmount = hp;
 
     }
 		

@@ -61,6 +61,21 @@ public class SiblingTests
         Assert.True(scene.LevelWinFailPrefab.activeSelf && !scene.controlScript.isZoomed && !Constants.isGameOver);
     }
 
+    // A fire-breathing dragon's dive burns the player: the loss is not put down to a bite.
+    [Fact]
+    public void AFireBreathersDiveBurnsThePlayerForALossByFire()
+    {
+        using var w = new World();
+        DragonsSceneBehaviour scene = Dragons();
+        DragonController flying = Dragon("FlyingDragon");
+        flying.isFireBreather = true;
+        flying.SendMessage("DiveStart");
+        flying.SendMessage("StartAttack");
+        Assert.True(World.RunUntil(() => scene.LevelWinFailPrefab.activeSelf, 5));
+        Assert.True(Constants.isGameOver && flying.anim.GetBool("FlyBreath"));
+        Assert.False(Constants.isDeadByBite);
+    }
+
     // A hit on one dragon alerts the other: the grounded one leaves its wander, closes in and burns the player;
     // a dragon that dies after that does not turn the loss into a win.
     [Fact]
@@ -125,8 +140,9 @@ public class SiblingTests
 
         oldHud.OnPlayerHit();
         Assert.Equal(0.9f, oldHud.HealthBar.fillAmount, 3);
-        oldHud.onPlayerHit(30, 100);
-        Assert.Equal(0.6f, oldHud.HealthBar.fillAmount, 3);
+        oldHud.onPlayerHit(70, 100);
+        oldHud.onPlayerHit(50, 100);
+        Assert.Equal(0.5f, oldHud.HealthBar.fillAmount, 3);
         oldHud.UpdateEnergyBar();
         Assert.Equal(0.9f, oldHud.EnergyBar.fillAmount, 3);
 
