@@ -68,7 +68,7 @@ public class HealthController : MonoBehaviour
 		health -= damage;
 
 		// 플레이어가 아닌 경우 체력바 반영
-		if (!this.gameObject.CompareTag ("PlayerTank")) 
+		if (!this.gameObject.CompareTag ("PlayerTank") && HealthBarSlider != null) 
 		{
 			HealthBarSlider.GetComponent<UISlider> ().value = (health) / totalHealth;
 		}

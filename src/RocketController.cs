@@ -71,9 +71,8 @@ public class RocketController : MonoBehaviour
 	
 		public void fireBullets ()
 		{
-				// Sets speed to 20 permanently for this controller, so a later fire() also
-				// launches at 20 instead of 100.
-				rocketSpeed = 20.0f;
+				// Bullets fly at 20; the rockets' speed of a later fire() stays as it was.
+				float rocketSpeed = 20.0f;
 				rocketPrefab = (ConstantForce)Instantiate (rocketConstant, transform.position, transform.rotation);
 				rocketPrefab.relativeForce = new Vector3 (0.0f, 0.0f, rocketSpeed);
 		

@@ -81,7 +81,8 @@ public class Tank3DSAMCannon : MonoBehaviour {
                     rocket.transform.Translate(rocket.transform.forward * LaunchSpeed*Time.deltaTime, Space.World);
                     yield return new WaitForEndOfFrame();
                 }
-                rocket.transform.LookAt(Player);
+                if (rocket != null)
+                    rocket.transform.LookAt(Player);
             }
             // Enable Target Disc 
             if (Player != null)

@@ -61,6 +61,10 @@ public class TurretAimScript : MonoBehaviour {
 				}
 				
 			}
+		} else if (targetRetireTime > resetTime) {
+			// A ray that hits nothing hides the marker the same way.
+			targetRetireTime = 0.0f;
+			isTargeted = false;
 		}
 		
 		//if target isTargeted is true then place the sprites at the collider id's position
@@ -137,6 +141,9 @@ public void TargetTank(Transform tank)
 					}
 					
 				}
+			} else if (targetRetireTime > resetTime) {
+				targetRetireTime	= 0.0f;
+				isTargeted 			= false;
 			}
 			
 			//if target isTargeted is true then place the sprites at the collider id's position

@@ -307,6 +307,12 @@ public class MissionTests
         Assert.NotNull(GameObject.Find("RocketExplosion(Clone)"));
         Assert.NotEqual(camera, Camera.main.transform.position);
         Assert.True(player.GetComponent<Rigidbody>().velocity.magnitude > 5);
+
+        // Bullets fly at their own speed; a rocket fired after them keeps the rockets' 100.
+        RocketController rockets = enemy.GetComponentInChildren<RocketController>();
+        rockets.fireBullets();
+        rockets.fire();
+        Assert.Contains(Object.FindObjectsOfType<RocketScript>(), r => r.GetComponent<Rigidbody>().velocity.magnitude > 90);
     }
 
     [Fact]
@@ -376,6 +382,13 @@ public class MissionTests
         Assert.Equal(Color.black, health.toBlackenOnDeath[0].materials[0].color);
         Assert.NotNull(health.turret.GetComponent<Rigidbody>());
         Assert.Null(enemy.transform.Find("AIController"));
+
+        // A unit without a health bar takes its hits and dies all the same.
+        HealthController sam = GameObject.FindGameObjectWithTag("SAM").GetComponent<HealthController>();
+        sam.HealthBarSlider = null;
+        sam.getHitWithDamage(1000);
+        Engine.Run(0.5f);
+        Assert.Equal(1400, Constants.currentCash);
     }
 
     [Fact]
@@ -414,6 +427,12 @@ public class MissionTests
         Engine.Run(0.2f);
         Vector3 screen = Camera.main.WorldToScreenPoint(enemy.transform.position);
         Assert.Equal(screen.x, aim.AimSprite.transform.localPosition.x, 0);
+        player.transform.position += new Vector3(100, 0, 0);
+        Engine.Run(0.5f);
+        Assert.Equal(new Vector3(-200, 0, 0), aim.AimSprite.transform.localPosition);
+        player.transform.position -= new Vector3(100, 0, 0);
+        Engine.Run(0.2f);
+        Assert.NotEqual(new Vector3(-200, 0, 0), aim.AimSprite.transform.localPosition);
         GameObject wall = new GameObject("Wall");
         wall.AddComponent<BoxCollider>().size = new Vector3(50, 10, 1);
         wall.transform.position = player.transform.position + new Vector3(0, 0, 10);
