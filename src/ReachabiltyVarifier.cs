@@ -84,7 +84,7 @@ public class ReachabiltyVarifier : MonoBehaviour {
 	{
 		//pinging frequently to check connectivity 
         float startTime = Time.timeSinceLevelLoad;
-		Ping ping = new Ping(ipAdress);
+		ping = new Ping(ipAdress);
         while (true)
         {
             
@@ -143,6 +143,13 @@ public class ReachabiltyVarifier : MonoBehaviour {
 	{
 	}
 
+	// The outstanding ping goes with the checking coroutine.
+	void OnDestroy()
+	{
+		if (ping != null)
+			ping.DestroyPing();
+	}
+
 
 
 
@@ -160,8 +167,10 @@ public class ReachabiltyVarifier : MonoBehaviour {
 	private void ShowConnectivityStatus(string message, bool isConnected)
 	{
 
-		// Hiding only follows a connected status. An offline status stays visible, although
-		// nothing shown here moves it back to showPosition.
+		// Hiding only follows a connected status. Going offline after that moves the banner back
+		// to showPosition.
+		if (isconected && !isConnected)
+			LeanTween.move(gameObject, showPosition, 1);
 		isconected=isConnected;
 		statusConnected.SetActive(isConnected);
 		statusDisconnected.SetActive(!isConnected);

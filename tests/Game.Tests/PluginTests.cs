@@ -161,6 +161,7 @@ public class PluginTests
             banner.statusConnected = new GameObject("Connected");
             banner.statusDisconnected = new GameObject("Disconnected");
             banner.hidePosition = new Vector3(0, 50, 0);
+            banner.showPosition = new Vector3(0, 10, 0);
         });
         return banner;
     }
@@ -179,5 +180,7 @@ public class PluginTests
         Engine.Step(0.1f);
         Assert.Equal("WIFI Disconnected.", banner.statusText.text);
         Assert.True(banner.statusDisconnected.activeSelf);
+        Engine.Run(1.1f);
+        Assert.Equal(new Vector3(0, 10, 0), banner.transform.position);
     }
 }
