@@ -42,6 +42,7 @@ public class FuelPushServiceHandler : MonoBehaviour
                     }
 
                    fuelPushMessageClass.CallStatic("appExit",timeToNotify,172800,-100,PushTimeTwoDayLoadIsEnabled,-100,-100); 
+                   fuelPushMessageClass.Dispose();
 				
 				}
 				}
@@ -60,6 +61,7 @@ public class FuelPushServiceHandler : MonoBehaviour
 			using (var act = actClass.GetStatic<AndroidJavaObject>("currentActivity")) {
 				AndroidJavaClass fuelPushMessageClass = new AndroidJavaClass ("com.velmevo.fuelPushManager.MainActivity");
 				fuelPushMessageClass.CallStatic ("StopService");
+				fuelPushMessageClass.Dispose ();
 			
             } 
         }

@@ -1414,11 +1414,13 @@ public class MainMenu : MonoBehaviour
 
     private void OnEnergyRefillCanceled()
     {
+        isEnergyView = false;
         Energy.MoveToPostion(1, false, 0f);
     }
 
     private void OnHealthRefillCanceled()
     {
+        isHealthView = false;
         Health.MoveToPostion(1, false, 0f);
     }
 

@@ -35,10 +35,12 @@ public class Missile: MonoBehaviour
     }
 
     private void OnTriggerEnter(Collider collider) {
-        // Any tagged enemy triggers the explosion, which is placed at the target's position.
+        // Any tagged enemy triggers the explosion, which is placed at the target's position, or at
+        // the touched enemy's once the target is gone.
         if (collider.gameObject.tag == "Enemy")
         {
-            Instantiate (explosion, target.transform.position, target.transform.rotation);
+            Transform at = target ? target : collider.transform;
+            Instantiate (explosion, at.position, at.rotation);
             target = null;
             Destroy(this.gameObject);   
         }

@@ -32,8 +32,8 @@ public class RocketScript1 : MonoBehaviour {
 	}
 	private void KillObject()
 	{
-		// Emission stops and the animator is set to auto-destruct, so any existing smoke fades out
-		// on its own.
+		// Emission stops, the animator is set to auto-destruct and the children are let go, so any
+		// existing smoke fades out on its own.
 		ParticleEmitter emitter = gameObject.GetComponentInChildren<ParticleEmitter>();
 		if (emitter != null)
 			emitter.emit = false;
@@ -44,6 +44,7 @@ public class RocketScript1 : MonoBehaviour {
 
 		if (gameObject.transform.FindChild("RocketLevel08") != null)
 			Destroy(gameObject.transform.FindChild("RocketLevel08").gameObject);
+		gameObject.transform.DetachChildren();
 		Destroy(gameObject);
 	}
 }
