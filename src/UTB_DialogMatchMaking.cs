@@ -174,9 +174,12 @@ public class UTB_DialogMatchMaking : TS_Dialog
 
     /// <summary>
     /// Iterates backwards so that indices stay valid while children are queued for destruction.
+    /// The selection goes with the rows.
     /// </summary>
     public void ClearParent()
     {
+        SelectedPlayer = null;
+        SelectedRow = null;
         int j = scrollParent.transform.childCount;
         for (int i = j - 1; i >= 0; i--)
         {
@@ -193,14 +196,14 @@ public class UTB_DialogMatchMaking : TS_Dialog
     public void OnAttackPressed()
     {
         PlayClickSound();
-        // In the tutorial, this also closes the dialog; IsTutorial is cleared only after that
-        // close, so the first close is still blocked.
+        // In the tutorial, this also closes the dialog; IsTutorial is cleared first, so that close
+        // is not blocked.
         if (FindObjectOfType<Tank3DBeforeOnlinePlayTutorial>() != null)
         {
             UTB_GAController.DesignEvent("PlayOnline:Tutorial:AttackPressed");
             FindObjectOfType<Tank3DBeforeOnlinePlayTutorial>().removeHand();
-            CloseDialog();
             IsTutorial = false;
+            CloseDialog();
         }
 
         // Nothing happens without a selected opponent; lack of energy opens the energy screen
@@ -252,8 +255,8 @@ public class UTB_DialogMatchMaking : TS_Dialog
     }
 
     /// <summary>
-    /// Blocks repeated refresh presses until SetMatchmakingData runs; a failed or missing response
-    /// leaves it set.
+    /// Blocks repeated refresh presses until SetMatchmakingData runs or the request fails or gets
+    /// no response.
     /// </summary>
     private bool isRefreshing = false;
     public void OnRefreshPressed()
@@ -307,9 +310,11 @@ public class UTB_DialogMatchMaking : TS_Dialog
                     break;
                 case UTB_ServerConstants.ResponceStatusCodes.FAILURE:
                     //error
-                    break;
                 case UTB_ServerConstants.ResponceStatusCodes.NO_RESPONSE:
-                    //no responce
+                    //no responce: the spinner stops and Refresh can be pressed again
+                    isRefreshing = false;
+                    loadingAnim.IsLoading = false;
+                    loadingAnim.gameObject.SetActive(false);
                     break;
             }
         });

@@ -68,6 +68,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void ARefreshWithoutAnAnswerStopsTheSpinnerAndCanBePressedAgain()
+    {
+        using var w = new World(withServer: true);
+        Home();
+        UTB_DialogMatchMaking dialog = UTB_DialogMatchMaking.getUTB_DialogMatchMaking();
+        dialog.gameObject.SetActive(true);
+        w.Server.Stop();
+        dialog.OnRefreshPressed();
+        Assert.True(World.RunUntil(() => !dialog.loadingAnim.gameObject.activeSelf, 5));
+        w.Server.Start(w.Server.Port);
+        dialog.OnRefreshPressed();
+        Assert.True(World.RunUntil(() => Rows().Length == 2, 5));
+    }
+
+    [Fact]
     public void ClickingARowMarksItAndUnmarksThePreviousOne()
     {
         using var w = new World(withServer: true);
