@@ -52,7 +52,7 @@ public class UTB_ChangeNameDialog : UTB_Dialog
 		}
 
 		string Validationcheck = isValidName(EnteredName);
-		// isValidName returns empty when valid; a non-empty message is not shown.
+		// isValidName returns empty when valid; a non-empty message is shown at the bottom.
 		if (Validationcheck.Trim().Equals(string.Empty))
 		{
 			message.text = "Are you sure you want to change your base name as \"" + EnteredName + "\"";
@@ -60,6 +60,7 @@ public class UTB_ChangeNameDialog : UTB_Dialog
 		}
 		else
 		{
+			BottomMessage.text = Validationcheck;
 		}
 	}
 

@@ -151,10 +151,10 @@ public class UTB_SoundController : MonoBehaviour
 
 	/// <summary>
 	/// A random source from the name's list is played; time below zero keeps the current playback
-	/// position. Returns null for an unregistered name.
+	/// position. Returns null for an unregistered name or one with no sources left.
 	/// </summary>
 	public static AudioSource PlaySound(Sounds sound, float time = -1) {
-        if (instance.soundObjects.ContainsKey(sound.ToString()))
+        if (instance.soundObjects.ContainsKey(sound.ToString()) && instance.soundObjects[sound.ToString()].Count > 0)
         {
             AudioSource audio = GetRandomAudioFromList(instance.soundObjects[sound.ToString()]);
             
@@ -169,7 +169,7 @@ public class UTB_SoundController : MonoBehaviour
     }
     public static void PlaySoundOneShot(Sounds sound)
     {
-        if (instance.soundObjects.ContainsKey(sound.ToString()))
+        if (instance.soundObjects.ContainsKey(sound.ToString()) && instance.soundObjects[sound.ToString()].Count > 0)
         {
             AudioSource audio = GetRandomAudioFromList(instance.soundObjects[sound.ToString()]);
             audio.PlayOneShot(audio.clip);
@@ -201,8 +201,8 @@ public class UTB_SoundController : MonoBehaviour
     }
 
     /// <summary>
-    /// An empty list throws here, since Range(0, 0) returns 0; this happens once every source of a
-    /// name has been unregistered.
+    /// An empty list would throw here, since Range(0, 0) returns 0, so the callers skip a name whose
+    /// sources have all been unregistered.
     /// </summary>
     static AudioSource GetRandomAudioFromList(List<AudioSource> list) { 
        

@@ -94,8 +94,8 @@ public class UTB_SyncManager
         }
 
         GetPlayerStatsFromSync().cash_delta += val;
-        // cash_delta_type is summed, not replaced, so two calls with types 1 and 2 store 3.
-        GetPlayerStatsFromSync().cash_delta_type += cashType;
+        // cash_delta_type is a type code, so the latest change's type replaces the earlier one.
+        GetPlayerStatsFromSync().cash_delta_type = cashType;
         // a action was performed
 		UpdateSyncActionCounter ();
 
@@ -293,9 +293,8 @@ public class UTB_SyncManager
         {
             if (Ref == null)
             {
-                // MonoBehaviour is created with new instead of AddComponent, so this instance is
-                // not attached to a GameObject.
-                Ref = new MonoBehaviour();
+                // the transport's own object lives across scenes and can run the coroutine
+                Ref = Object.FindObjectOfType<UTB_DataTransmissionController>();
             }
             // need ref to start coroutine
             mono = Ref;

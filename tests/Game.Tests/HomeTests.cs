@@ -162,6 +162,10 @@ public class HomeTests
         dialog.input.text = "Big Tank!";
         dialog.OnContinuePressed();
         Assert.False(dialog.VerificationDialog.activeSelf);
+        Assert.Equal("You can use only Letters and Numbers. No space or special character allowed", dialog.BottomMessage.text);
+        dialog.input.text = "Tan";
+        dialog.OnContinuePressed();
+        Assert.Equal("Name length is too short. Please enter name minimum of 4 characters", dialog.BottomMessage.text);
         dialog.input.text = "Tanker99";
         dialog.OnContinuePressed();
         Assert.True(dialog.VerificationDialog.activeSelf);
@@ -323,6 +327,19 @@ public class HomeTests
     }
 
     [Fact]
+    public void HqCashAndGoldBoughtInOneSyncSendTheLatestCashType()
+    {
+        using var w = new World(withServer: true);
+        UTB_MainHud hud = Home();
+        Object.FindObjectOfType<UTB_HQController>().OnCashCollectedByPlayer();
+        hud.GoldBuyDialog.OpenDialog(1000);
+        hud.GoldBuyDialog.onBuyOfferPressed();
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["current_cash"] == 3650));
+        JToken stats = JObject.Parse(w.Server.Calls.Last(c => c.Action == "sync").Request)["player_info"];
+        Assert.Equal((int)UTB_Constants.SYNC_CASH_TYPE.FROM_GAME_OFFER, (int)stats["cash_delta_type"]);
+    }
+
+    [Fact]
     public void SoundsPlayUnlessSwitchedOffAndRegisteredSourcesAreFound()
     {
         using var w = new World();
@@ -352,6 +369,8 @@ public class HomeTests
         AudioSource played = UTB_SoundController.PlaySound(UTB_SoundController.Sounds.BATTLE_HORN);
         Assert.Same(horn.GetComponent<AudioSource>(), played);
         Assert.Single(UTB_SoundController.IsPlaying(UTB_SoundController.Sounds.BATTLE_HORN));
+        horn.SetActive(false);
+        Assert.Null(UTB_SoundController.PlaySound(UTB_SoundController.Sounds.BATTLE_HORN));
     }
 
     [Fact]
