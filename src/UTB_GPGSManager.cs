@@ -46,7 +46,7 @@ public class UTB_GPGSManager
     /// <param name="playerCheckStatusCallback">Player check status callback.</param>
     public static void SignIn(Action<bool> playerCheckStatusCallback)
     {
-        // UnityException is caught and ignored, so in that case the callback is never called.
+        // A UnityException counts as a failed sign-in.
         try
         {
 			if (!GooglePlayGames.PlayGamesPlatform.Instance.localUser.authenticated) 
@@ -69,6 +69,7 @@ public class UTB_GPGSManager
 			}}
         catch (UnityException)
         {
+            playerCheckStatusCallback(false);
         }
 
     }

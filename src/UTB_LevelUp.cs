@@ -11,6 +11,12 @@ public class UTB_LevelUp : UTB_Dialog {
 	public Text RankDesc;
 	public GameObject RankArea;
 	public GameObject StarArea;
+	Vector3 starPosition;
+
+	void Awake()
+	{
+		starPosition = StarArea.transform.localPosition;
+	}
 
 	/// <summary>
 	/// info must be set first, so this is reached only through OpenDialog(reward).
@@ -28,6 +34,7 @@ public class UTB_LevelUp : UTB_Dialog {
 		Level.text = str;
 		if (info.is_rankup == 1) {
 			RankArea.SetActive (true);
+			StarArea.transform.localPosition = starPosition;
 			rankImage.gameObject.SetActive (true);
 			rankImage.sprite = Resources.Load ("RankUp/" + info.rank_id, typeof(Sprite)) as Sprite;
 			RankDesc.gameObject.SetActive (true);
@@ -36,7 +43,7 @@ public class UTB_LevelUp : UTB_Dialog {
 			rankImage.gameObject.SetActive (false);
 			RankDesc.gameObject.SetActive (false);
 			RankArea.SetActive (false);
-			// Without a rank area, the stars are moved to y = -15; nothing here moves them back.
+			// Without a rank area, the stars are moved to y = -15; a rank-up puts them back.
 			StarArea.transform.localPosition = new Vector3(StarArea.transform.localPosition.x,-15,StarArea.transform.localPosition.z);
 		}
 	}

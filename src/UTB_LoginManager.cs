@@ -41,7 +41,7 @@ public class UTB_LoginManager : MonoBehaviour
 
     public UTB_ForceUpdateDialog forceupdate;
     public Text version;
-    public string Version = "Version: ";
+    public string Version = string.Empty;
     /// <summary>
     /// Static so other scripts can see while the Google popup is showing. It is cleared 5 s after
     /// any sign-in result, or at once if SignIn throws.
@@ -54,8 +54,6 @@ public class UTB_LoginManager : MonoBehaviour
         // Kept across scene loads so the email polling coroutine and the delayed popup reset still
         // run after the scene changes.
         DontDestroyOnLoad(gameObject);
-        // Version already holds the "Version: " prefix by default, so with the default value the
-        // label shows the prefix twice.
         version.text = "Version: "+Version;
     }
 

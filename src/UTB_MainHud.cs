@@ -208,7 +208,7 @@ public class UTB_MainHud : MonoBehaviour {
 	/// <summary>
 	/// Animates the cash text and bar only when the shown value changes. The first matching call
 	/// animates from 0. A raised cap with unchanged cash re-animates to the new ratio and stores
-	/// the cap.
+	/// the cap; a cash change stores the cap too.
 	/// </summary>
 	public void UpdateCash(int current_cash, int max_cash){
 		if(current_cash != PlayerCash && isCashEqual){
@@ -224,6 +224,7 @@ public class UTB_MainHud : MonoBehaviour {
 				StartCoroutine(CashFillBar(cash_bar,current_cash,max_cash));
 				PlayerCash = current_cash;
 			}
+			MaXCASH = max_cash;
 		}else if(current_cash == PlayerCash && !isCashEqual){
 			UTB_Constants.AnimateText(this,cash_text,0, current_cash,1f);
 			cash_bar.fillAmount = 0;
