@@ -11,6 +11,7 @@ namespace UnityEngine.Host
 		public static void PressMouse(int button) => Input.PressMouse(button);
 		public static void ReleaseMouse(int button) => Input.ReleaseMouse(button);
 		public static void SetTouches(params Touch[] touches) => Input.SetTouches(touches);
+		public static void SetPointerOverUI(bool over) => UnityEngine.EventSystems.EventSystem.pointerOverUI = over;
 		public static void SetAxis(string axisName, float value) => Input.SetAxis(axisName, value);
 		public static void UsePlayerPrefsFile(string path) => PlayerPrefs.UseFile(path);
 		public static void SetPlatform(RuntimePlatform platform) => Application.platformValue = platform;
@@ -37,6 +38,7 @@ namespace UnityEngine
 			AudioListener.pause = false;
 			Social.Active = null;
 			UnityEngine.EventSystems.EventSystem.current = null;
+			UnityEngine.EventSystems.EventSystem.pointerOverUI = false;
 			AndroidJavaObject.Calls.Clear();
 			lock (Debug.Lines) Debug.Lines.Clear();
 		}

@@ -36,8 +36,11 @@ namespace UnityEngine.EventSystems
 			set => instance = value;
 		}
 
-		public bool IsPointerOverGameObject() => false;
-		public bool IsPointerOverGameObject(int pointerId) => false;
+		// Whether the pointer (mouse or any touch) is over a UI element: set by the host, false by default.
+		internal static bool pointerOverUI;
+
+		public bool IsPointerOverGameObject() => pointerOverUI;
+		public bool IsPointerOverGameObject(int pointerId) => pointerOverUI;
 	}
 }
 
