@@ -235,6 +235,7 @@ public class BaseTests : System.IDisposable
     public void DraggingMovesAStructureAndAnOverlapSnapsItBack()
     {
         using var w = new World(withServer: true);
+        w.Server.Data.Item(11)["coordinate_x"] = 0;
         Base();
         UTB_ItemController cannon = Item(14);
         Drag(new Vector3(6, 1, -4));
@@ -246,6 +247,10 @@ public class BaseTests : System.IDisposable
         Drag(new Vector3(14, 1, -14), new Vector3(6, 0, 0.5f));
         Assert.False(cannon.IsUnitPlaceable);
         Assert.Equal(Color.red, cannon.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>().material.color);
+        // over the tank and the other cannon, then off the tank only
+        Drag(new Vector3(6, 1, 0.5f), new Vector3(3, 0, 0.5f), new Vector3(5, 0, 0.5f));
+        Assert.True(Vector3.Distance(new Vector3(5, 0, 0.5f), cannon.transform.position) < 0.01f);
+        Assert.False(cannon.IsUnitPlaceable);
         Drag(new Vector3(0, 0, -20));
         Assert.True(Vector3.Distance(new Vector3(14, 0, -14), cannon.transform.position) < 0.01f);
         Assert.True(cannon.IsUnitPlaceable);
