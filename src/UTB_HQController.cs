@@ -196,6 +196,9 @@ public class UTB_HQController : MonoBehaviour
       if (item != null)
         UTB_GAController.DesignEvent("MyBase:HQ:Upgrade:" + item.hq_name);
     }
+    // A refused finish call clears the flag too, so the next upgrade's reply starts its timer.
+    else
+      this.isHqPreUpgradeCall = false;
   }
 
   private void UpgradeHqSuccess(UTB_HQInfoBO item)

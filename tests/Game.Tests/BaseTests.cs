@@ -340,12 +340,23 @@ public class BaseTests : System.IDisposable
     {
         using var w = new World(withServer: true);
         w.Server.Data.Hq["upgrade_time"] = 3;
+        w.Server.Data.Player["current_cash"] = 5000;
         Base();
         UTB_HQPopup popup = Object.FindObjectOfType<UTB_HQPopup>();
-        HQ.OnUnitTapped();
-        popup.OnUpgradePressed();
-        popup.hqDialog.OnUpgradeClick();
-        Assert.True(World.RunUntil(() => HQ.IsItemUnderTimer, 5));
+        void Upgrade()
+        {
+            HQ.OnUnitTapped();
+            popup.OnUpgradePressed();
+            popup.hqDialog.OnUpgradeClick();
+            Assert.True(World.RunUntil(() => HQ.IsItemUnderTimer, 5));
+        }
+        // a refused end leaves no timer; the next upgrade starts one again
+        Upgrade();
+        w.Server.Refusals["upgrade_hq"] = "Server down";
+        Assert.True(World.RunUntil(() => w.Server.Calls.Count(c => c.Action == "upgrade_hq") == 2, 8));
+        w.Server.Refusals.Clear();
+        Assert.False(World.RunUntil(() => HQ.IsItemUnderTimer, 1));
+        Upgrade();
         Assert.Equal(1, HQ.GetHQInfo().current_upgrade_level);
         Assert.True(World.RunUntil(() => HQ.GetHQInfo().current_upgrade_level == 2, 8));
         Assert.False(HQ.IsItemUnderTimer);
