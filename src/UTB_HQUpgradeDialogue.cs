@@ -43,7 +43,7 @@ public class UTB_HQUpgradeDialogue : UTB_Dialog {
 
         if (istimer)
         {
-            // Counts down only while open; the remaining time is written back to the HQ info on
+            // Counts down only while open; the remaining time is written back to the HQ's timer on
             // close.
             time -= Time.deltaTime;
 
@@ -150,8 +150,9 @@ public class UTB_HQUpgradeDialogue : UTB_Dialog {
     public void CloseDialog()
     {
         base.CloseDialog();
-        // Saves the countdown so reopening can resume from it.
-        HQConroller.GetHQInfo().upgrade_time = time;
+        // Saves the countdown in the HQ's timer so reopening can resume from it; the upgrade time
+        // stays the full duration.
+        HQConroller.getItemTimer().Timee = time;
         this.gameObject.SetActive(false);
         UTB_Constants.isDailogueOpen = false;
         UTB_Constants.isDailogue = true;

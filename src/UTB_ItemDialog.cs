@@ -54,8 +54,9 @@ public class UTB_ItemDialog : UTB_Dialog {
     public void CloseDialog()
     {
         base.CloseDialog();
-        // The countdown is written back as the unit's upgrade time so a reopen continues from it.
-        unitConroller.GetItemInfo().upgrade_time = Updatedtime;
+        // The countdown is written back to the unit's timer, which a reopen continues from; the
+        // upgrade time stays the full duration.
+        unitConroller.getItemTimer().Timee = Updatedtime;
         this.gameObject.SetActive(false);
         UTB_Constants.isDailogueOpen = false;
         UTB_Constants.isDailogue = true;

@@ -441,6 +441,9 @@ public class BaseTests : System.IDisposable
         Engine.Run(1f);
         Assert.True(HQ.getItemTimer().isTimerStart);
         Assert.StartsWith("09 : 5", hqDialog.timer.text);
+        hqDialog.CloseDialog();
+        oldHud.showHQInfoDailogue(HQ.gameObject);
+        Assert.Equal("600", hqDialog.upgradeTime.text);
         hqDialog.OnRushClick();
         Assert.False(hqDialog.gameObject.activeSelf);
         Assert.False(HQ.getItemTimer().isTimerStart);
@@ -450,6 +453,8 @@ public class BaseTests : System.IDisposable
         oldHud.showunitInfoDailogue(Item(14).gameObject);
         UTB_ItemDialog unitDialog = oldHud.unitInfoDailogue;
         Assert.Equal("Cannon", unitDialog.UnitName.text);
+        unitDialog.CloseDialog();
+        oldHud.showunitInfoDailogue(Item(14).gameObject);
         unitDialog.OnUpgradeClick();
         Assert.Equal(2400, Player.current_cash);
         Engine.Run(1f);
