@@ -67,6 +67,7 @@ public class UTB_ItemInfoDialog : UTB_Dialog {
 		if(tankInfo.item_sub_type == 1 && tankInfo.item_type == 3)
 		{
 			AttackValue.text = "" + tankInfo.attack;
+			ArmorValue.text = "" + tankInfo.max_health;
 			reArmCost.text = "" + tankInfo.rearm_cost;
 			rearmObject.SetActive (true);
 			armorObject.SetActive (true);
@@ -75,6 +76,7 @@ public class UTB_ItemInfoDialog : UTB_Dialog {
 		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == 3)
 		{
 			AttackValue.text = "" + tankInfo.attack;
+			ArmorValue.text = "" + tankInfo.max_health;
 			reArmCost.text = "" + tankInfo.rearm_cost;
 			rearmObject.SetActive (true);
 			armorObject.SetActive (true);

@@ -392,6 +392,7 @@ public class BaseTests : System.IDisposable
     public void ItemPopupUpgradesWithCashAndRushesWithGems()
     {
         using var w = new World(withServer: true);
+        w.Server.Data.Items.Add(JObject.FromObject(new { item_id = 15, store_meta_id = 301, current_upgrade_level = 1, hq_id = 1, coordinate_x = 12, coordinate_y = 0, coordinate_z = 12, is_on_map = 1, timer_type = 0, remaining_time = 0, is_destroy = 0 }));
         Base();
         UTB_ItemPopup popup = Object.FindObjectOfType<UTB_ItemPopup>();
         Item(14).OnItemTapped();
@@ -399,6 +400,10 @@ public class BaseTests : System.IDisposable
         Assert.Equal("600", popup.upgradeCost.text);
         popup.OnInfoPressed();
         Assert.True(popup.itemDialog.gameObject.activeSelf);
+        popup.itemDialog.CloseDialog();
+        Item(15).OnItemTapped();
+        popup.OnInfoPressed();
+        Assert.Equal("1", popup.itemDialog.ArmorValue.text);
         popup.itemDialog.CloseDialog();
         Item(11).OnItemTapped();
         popup.OnInfoPressed();
