@@ -43,16 +43,16 @@ public class UTB_TouchController3D : MonoBehaviour {
 				if(Input.touches == null || Input.touches.Length<=0)
 					return;
 				// Touches that start over a UI element are ignored so that taps on UI controls do
-				// not also select structures.
-				if (!UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) 	//used for handling toggle in IOS 8 devices 
+				// not also select structures; a touch holding a structure still ends over one.
+				if (isBase || !UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) 	//used for handling toggle in IOS 8 devices 
 				{
 					TouchHandling();
 				}
              
 			}
-			// Mouse handling also runs on Android, so events from touches reported as mouse input
-			// go through both paths.
-			MouseHandling();
+			// Android reports touches as mouse input too, so the mouse is handled only elsewhere.
+			else
+				MouseHandling();
 		}
 	}
 
@@ -61,7 +61,7 @@ public class UTB_TouchController3D : MonoBehaviour {
 	/// </summary>
 	private void TouchHandling()
 	{
-		if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) 	//used for handling toggle in IOS 8 devices 
+		if (!isBase && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) 	//used for handling toggle in IOS 8 devices 
 			return;
 		if(Application.platform == RuntimePlatform.Android)
 		{
@@ -88,16 +88,20 @@ public class UTB_TouchController3D : MonoBehaviour {
 					{
 						toDrag = hit.transform;
 						// While a yes/no decision is pending, only the unit under that decision
-						// can be picked, and the HQ never can.
+						// can be picked, and the HQ never can: the release then has nothing picked.
 						if(UTB_Constants.IsAnyDecisonPending)
 						{	
 							if(toDrag.gameObject.tag == "units")
 							{
 								if(!toDrag.GetComponentInParent<UTB_ItemController>().IsItemUnderYesNo)
+								{
+									toDrag = null;
 									return;	
+								}
 							}
 							else if(toDrag.gameObject.tag == "HQ")
 							{
+								toDrag = null;
 								return;
 							}
 						}
@@ -162,6 +166,9 @@ public class UTB_TouchController3D : MonoBehaviour {
 				OnTouchPhaseEnd();
 			
 		}
+		// A press that picked a structure still ends when released over a UI element.
+		else if (Input.GetMouseButtonUp (0) && isBase)
+			OnTouchPhaseEnd();
 	}
 	
 	/// <summary>
@@ -183,15 +190,21 @@ public class UTB_TouchController3D : MonoBehaviour {
 				if(hit.collider.tag == "units" || hit.collider.tag == "HQ")
 				{
 					toDrag = hit.transform;
+					// While a yes/no decision is pending the release has nothing picked, unless
+					// this is the unit under that decision.
 					if(UTB_Constants.IsAnyDecisonPending)
 					{
 						if(toDrag.gameObject.tag=="units")
 						{
 							if(!toDrag.GetComponentInParent<UTB_ItemController>().IsItemUnderYesNo)
+							{
+								toDrag = null;
 								return;							
+							}
 						}
 						else if(toDrag.gameObject.tag=="HQ")
 						{
+							toDrag = null;
 							return;
 						}
 

@@ -224,6 +224,12 @@ public class UTB_TouchController3D1 : MonoBehaviour
             }
 
         }
+        // A press that picked a unit or the HQ still ends when released over a HUD element, so its
+        // collider comes back on.
+        else if (Input.GetMouseButtonUp(0) && isBase)
+        {
+            OnTouchPhaseEnd();
+        }
 
 
     }

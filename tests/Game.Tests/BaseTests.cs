@@ -218,6 +218,12 @@ public class BaseTests : System.IDisposable
     // A press, moves and a release of the mouse over world points, as the base camera sees them.
     static void Drag(params Vector3[] points)
     {
+        Drag(false, points);
+    }
+
+    // The same, the release made over a HUD element when releaseOverHud.
+    static void Drag(bool releaseOverHud, params Vector3[] points)
+    {
         Engine.SetMouse(Camera.main.WorldToScreenPoint(points[0]));
         Engine.PressMouse(0);
         Engine.Step(0.05f);
@@ -226,8 +232,27 @@ public class BaseTests : System.IDisposable
             Engine.SetMouse(Camera.main.WorldToScreenPoint(point));
             Engine.Step(0.05f);
         }
+        Engine.SetPointerOverUI(releaseOverHud);
         Engine.ReleaseMouse(0);
         Engine.Step(0.05f);
+        Engine.SetPointerOverUI(false);
+        Engine.Step(0.05f);
+    }
+
+    // A finger's touch over world points on Android, which the device also reports as the mouse.
+    static void Swipe(params Vector3[] points)
+    {
+        for (int i = 0; i <= points.Length; i++)
+        {
+            Vector3 screen = Camera.main.WorldToScreenPoint(points[Mathf.Min(i, points.Length - 1)]);
+            Engine.SetTouches(new Touch { position = screen, phase = i == 0 ? TouchPhase.Began : i == points.Length ? TouchPhase.Ended : TouchPhase.Moved });
+            Engine.SetMouse(screen);
+            if (i == 0)
+                Engine.PressMouse(0);
+            if (i == points.Length)
+                Engine.ReleaseMouse(0);
+            Engine.Step(0.05f);
+        }
         Engine.Step(0.05f);
     }
 
@@ -256,7 +281,7 @@ public class BaseTests : System.IDisposable
         Assert.True(cannon.IsUnitPlaceable);
 
         Drag(new Vector3(-16, 1, 12));
-        Drag(new Vector3(-16, 1, 12), new Vector3(-20, 0, 16));
+        Drag(true, new Vector3(-16, 1, 12), new Vector3(-20, 0, 16));
         Assert.Equal(-20f, HQ.GetHQInfo().coordinate_x, 2);
         Assert.True(Synced());
         Assert.True(World.RunUntil(() => Mathf.Abs((float)w.Server.Data.Hq["coordinate_x"] + 20f) < 0.01f && Mathf.Abs((float)w.Server.Data.Item(14)["coordinate_x"] - 14f) < 0.01f, 5));
@@ -274,11 +299,32 @@ public class BaseTests : System.IDisposable
         hud.StoreDialog.scrollParent.GetComponentsInChildren<UTB_StoreItemUI>()[0].OnClick();
         Engine.Step(0.1f);
         UTB_ItemController placed = Object.FindObjectsOfType<UTB_ItemController>().Single(i => i.IsItemUnderYesNo);
+        // while it waits for yes/no, a tap on another unit or the HQ picks nothing
+        Object.FindObjectOfType<UTB_HQPopup>().CloseDialog();
+        Drag(new Vector3(6, 1, -4));
+        Drag(new Vector3(-16, 1, 12));
+        Assert.False(Object.FindObjectOfType<UTB_ItemPopup>().IsOpened);
+        Assert.False(Object.FindObjectOfType<UTB_HQPopup>().IsOpened);
         Drag(new Vector3(0, 1, 0), new Vector3(0, 0, -5), new Vector3(0, 0, -10));
         Assert.True(Vector3.Distance(new Vector3(0, 0, -10), placed.transform.position) < 0.01f);
         placed.GetComponentInChildren<UTB_PlacementControls>().OnYesPressed();
         Assert.True(World.RunUntil(() => w.Server.Data.Item(15) != null, 5));
         Assert.Equal(-10f, (float)w.Server.Data.Item(15)["coordinate_z"], 2);
+    }
+
+    [Fact]
+    public void OnAndroidATouchSelectsAndDragsTheHqOnce()
+    {
+        using var w = new World(withServer: true);
+        Base();
+        Engine.SetPlatform(RuntimePlatform.Android);
+        UTB_HQPopup popup = Object.FindObjectOfType<UTB_HQPopup>();
+        Swipe(new Vector3(-16, 1, 12));
+        Assert.True(popup.IsOpened);
+        popup.CloseDialog();
+        Swipe(new Vector3(-16, 1, 12), new Vector3(-18, 0, 14), new Vector3(-20, 0, 16));
+        Assert.Equal(-20f, HQ.GetHQInfo().coordinate_x, 2);
+        Assert.False(popup.IsOpened);
     }
 
     [Fact]
@@ -483,6 +529,11 @@ public class BaseTests : System.IDisposable
         Drag(new Vector3(6, 1, -4));
         Drag(new Vector3(6, 1, -4), new Vector3(10, 0, -10), new Vector3(14, 0, -14));
         Assert.Equal(14f, Item(14).GetItemInfo().coordinate_x, 2);
+        // a release over the HUD ends the drag too, and the next tap picks the HQ
+        Drag(true, new Vector3(14, 1, -14), new Vector3(10, 0, -12));
+        Assert.Equal(10f, Item(14).GetItemInfo().coordinate_x, 2);
+        Drag(new Vector3(-16, 1, 12));
+        Assert.True(Object.FindObjectOfType<UTB_HQPopup>().IsOpened);
 
         first.enabled = false;
         World.Add<UTB_TouchController3D1_1>().mainHud = hud;
