@@ -167,8 +167,10 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			
 			string armorCost = "" + (tankInfo.next_unit_info.rearm_cost - tankInfo.rearm_cost);
 			reArmCostNext.text =  " + " +armorCost.ToString();
+			ArmorValueNext.text =  " + " + (tankInfo.next_unit_info.max_health - tankInfo.max_health);
 			
 			AttackValue.text = "" + tankInfo.attack;
+			ArmorValue.text = "" + tankInfo.max_health;
 			reArmCost.text = "" + tankInfo.rearm_cost;
 			rearmObject.SetActive (true);
 			armorObject.SetActive (true);
@@ -185,8 +187,10 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			
 			string armorCost = "" + (tankInfo.next_unit_info.rearm_cost - tankInfo.rearm_cost);
 			reArmCostNext.text =  " + " +armorCost.ToString();
+			ArmorValueNext.text =  " + " + (tankInfo.next_unit_info.max_health - tankInfo.max_health);
 			
 			AttackValue.text = "" + tankInfo.attack;
+			ArmorValue.text = "" + tankInfo.max_health;
 			reArmCost.text = "" + tankInfo.rearm_cost;
 			rearmObject.SetActive (true);
 			armorObject.SetActive (true);
