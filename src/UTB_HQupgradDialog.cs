@@ -125,8 +125,8 @@ public class UTB_HQupgradDialog :UTB_Dialog {
 
         //setting item for unlocked items
         UnlockItems = HQInfo.next_unlock_items;
-        // With no unlock items the old children are not cleared, so a previous preview's items
-        // remain.
+        // The previous preview's items go first, also when this level unlocks none.
+        ClearParent();
         if (HQInfo.next_unlock_items != null && HQInfo.next_unlock_items.Count >0) {
             float width = Scroller.getScollerWidth(HQInfo.next_unlock_items.Count, PanelWidth, margen);
             RectTransform pannelRect = content.transform.GetComponent<RectTransform>();
@@ -136,8 +136,6 @@ public class UTB_HQupgradDialog :UTB_Dialog {
             // further right.
             float posX = (width / 2 * -1) + 50;
             itemposition = new Vector3(posX, 0, 0);
-
-            ClearParent();
 
             foreach (UTB_UnlockedItemBO item in UnlockItems)
             {
