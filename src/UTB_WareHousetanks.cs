@@ -768,8 +768,8 @@ public class UTB_WareHousetanks : MonoBehaviour
         }
 
         /// <summary>
-        /// Opens Collection directly on a tank picked from the map. The match is by GameObject name
-        /// against the spawned models. When several match, the last one is shown.
+        /// Opens Collection directly on a tank picked from the map. The match is by item id against
+        /// the spawned models, so only the picked tank is shown even when others share its prefab.
         /// </summary>
         public void UpgradeTankFromMap(GameObject TankForUpgrade)
         {
@@ -786,7 +786,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                 }
                 for (int i = 0; i < userWarehouseItems.Count; i++)
                 {
-                    if (TankForUpgrade.name == userWarehouseItems[i].name)
+                    if (TankForUpgrade.GetComponent<UTB_ItemController>().GetItemInfo().item_id == userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo().item_id)
                     {
                     indexcollection = i;
                         InstantiateCollectionTanks(indexcollection);

@@ -197,6 +197,27 @@ public class WarehouseTests
     }
 
     [Fact]
+    public void ATankOpenedFromTheMapIsTheOneShown()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Items.Add(new JObject { ["item_id"] = 15, ["store_meta_id"] = 101, ["current_upgrade_level"] = 2, ["hq_id"] = 1, ["coordinate_x"] = -6, ["coordinate_y"] = 0, ["coordinate_z"] = -4, ["is_on_map"] = 1, ["timer_type"] = 0, ["remaining_time"] = 0, ["is_destroy"] = 0 });
+        hud = World.StartGame();
+        Engine.Run(0.5f);
+        wh = Object.FindObjectOfType<UTB_WareHousetanks>();
+        hud.OpenWarehouseDialog(MapCopy(11).gameObject);
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.Equal("LEVEL 1", wh.TankLevel.text);
+        Assert.Equal(wh.FrontTransform.position, Model(11).transform.position);
+        Assert.Equal(wh.SideTransform.position, Model(15).transform.position);
+    }
+
+    // The warehouse's model of an owned tank.
+    static UTB_ItemController Model(int id)
+    {
+        return System.Array.Find(Object.FindObjectsOfType<UTB_ItemController>(), item => item.IsWareHouse && item.GetItemInfo().item_id == id);
+    }
+
+    [Fact]
     public void ATankAtMaxLevelShowsNoUpgrade()
     {
         using var w = new World(withServer: true);
