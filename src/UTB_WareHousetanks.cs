@@ -48,9 +48,9 @@ public class UTB_WareHousetanks : MonoBehaviour
         public bool IS_IN_FRONT = false;
         public GameObject ChildGO;
         /// <summary>
-        /// Set while an upgrade or recovery timer is running for the current tank. While it is set,
-        /// UpdateStatepanelCollection hides the upgrade controls even after the local
-        /// remaining_time has dropped to 1 or below.
+        /// Set while an upgrade or recovery timer is running for the current tank, as its model's
+        /// IsItemUnderTimer says. While it is set, UpdateStatepanelCollection hides the upgrade
+        /// controls even after the local remaining_time has dropped to 1 or below.
         /// </summary>
         bool IstimerServer;
         public GameObject UpgradeAnim, TankChangeAnim;
@@ -143,6 +143,8 @@ public class UTB_WareHousetanks : MonoBehaviour
                     if (userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo().timer_type == 2)
                     {//Upgrade Timer
                         userWarehouseItems[i].GetComponent<UTB_WareHouseShowTimer>().
+                            setInfo(userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo());
+                        userWarehouseItems[i].GetComponent<UTB_WareHouseShowTimer>().
                             SetTime(userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo().remaining_time, OnUpgradeTimeFinished);
                         userWarehouseItems[i].GetComponent<UTB_ItemController>().IsItemUnderTimer = true;
                         IstimerServer = true;
@@ -168,12 +170,17 @@ public class UTB_WareHousetanks : MonoBehaviour
         }
 
         /// <summary>
-        /// Ends a repair. The upgrade button always comes back, and when the HQ level is below
+        /// Ends the repair of the tank whose info is passed. When that tank is the one shown, the
+        /// upgrade button always comes back, and when the HQ level is below
         /// required_hq_level_to_upgrade the disabled overlay is also shown on top of it.
         /// </summary>
         void RecoveryTimerFinish(UTB_ItemInfoBO info)
         {
             FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TankRepairEnd);
+            int index = userWarehouseItems.FindIndex(tank => tank.GetComponent<UTB_ItemController>().GetItemInfo().item_id == info.item_id);
+            userWarehouseItems[index].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
+            if (IsShownTank(index))
+            {
             RepairingButton.SetActive(false);
             UpgradingButton.SetActive(false);
             UpgradeAnim.SetActive(false);           
@@ -190,6 +197,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             SetColorAccordingTo(upgradeValue, info.upgrade_cost, UTB_PlayerController.getPlayerInfo().current_cash);
             upgradeValue.text = info.upgrade_cost.ToString();
             upgradeTime.text = "Time: " + UTB_CommonMethods.GetTimeFromSecends((int)info.upgrade_time);
+            }
             // Zeroing the time puts this item back on the no-timer side of the more-than-1-second
             // checks.
             info.remaining_time = 0;
@@ -942,6 +950,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             UTB_ItemInfoBO info = itemController.GetItemInfo();
             GameObject Obj1 = userWarehouseItems[indexcollection];
             UTB_WareHouseShowTimer warehouseTimer = Obj1.GetComponent<UTB_WareHouseShowTimer>();
+            IstimerServer = itemController.IsItemUnderTimer;
             // A running timer shows the Upgrading or Repairing label, the rush button and its gem
             // cost, and hides the upgrade button.
             if (info.remaining_time > 1)
@@ -1042,8 +1051,9 @@ public class UTB_WareHousetanks : MonoBehaviour
                     pInfo.current_cash = pInfo.current_cash - (int)UsertankState.upgrade_cost;
                     UTB_PlayerController.getHud().UpdateCash(pInfo.current_cash, pInfo.max_cash);
 
-                    userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().OnTankUpgradeFromWarehouse(false, OnUpgradeItemResponsee);
-                    UpgradeResponseSuccess(UsertankState.next_unit_info);
+                    int index = indexcollection;
+                    userWarehouseItems[index].GetComponent<UTB_ItemController>().OnTankUpgradeFromWarehouse(false, (success, message, item) => OnUpgradeItemResponsee(success, message, item, index));
+                    UpgradeResponseSuccess(UsertankState.next_unit_info, index);
                     isPreUpgradeCall = true;
                     RushButton.SetActive(false);
                 }
@@ -1068,21 +1078,24 @@ public class UTB_WareHousetanks : MonoBehaviour
 
         /// <summary>
         /// Handles both the start reply and the completion reply, since OnUpgradeTimeFinished calls
-        /// the same request with true. A start reply that was already applied only brings back the
-        /// rush button.
+        /// the same request with true. index is the tank the request was sent for. A start reply
+        /// that was already applied only brings back the rush button.
         /// </summary>
-        public void OnUpgradeItemResponsee(bool success, string message, UTB_ItemInfoBO item)
+        public void OnUpgradeItemResponsee(bool success, string message, UTB_ItemInfoBO item, int index)
         {
             if (success)
             {
                 if(!isPreUpgradeCall)
                 {
-                    UpgradeResponseSuccess(item);
+                    UpgradeResponseSuccess(item, index);
                 }
                 else
                 {
                     isPreUpgradeCall = false;
-                    RushButton.SetActive(true);
+                    if (IsShownTank(index))
+                    {
+                        RushButton.SetActive(true);
+                    }
                 }
 
                 if (item != null)
@@ -1094,80 +1107,93 @@ public class UTB_WareHousetanks : MonoBehaviour
             {
                 // The failure rollback runs before the message, so the panel shows the restored
                 // state.
-                UpgradeResponseFailure(item);
+                UpgradeResponseFailure(item, index);
                 FindObjectOfType<UTB_DialogController>().showMsg(message);
-                UpgradeButton.SetActive(true);
+                if (IsShownTank(index))
+                {
+                    UpgradeButton.SetActive(true);
+                }
             }
         }
 
         /// <summary>
-        /// Toggles on IsItemUnderTimer. With no timer running, this starts the upgrade timer from
-        /// upgrade_time. With a timer running, this completes it and adopts the item passed in.
+        /// Toggles on IsItemUnderTimer of the tank at index. With no timer running, this starts the
+        /// upgrade timer from upgrade_time. With a timer running, this completes it and adopts the
+        /// item passed in; the panel follows only when that tank is the one shown.
         /// </summary>
-        void UpgradeResponseSuccess(UTB_ItemInfoBO item)
+        void UpgradeResponseSuccess(UTB_ItemInfoBO item, int index)
         {
-            if(!userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer)
+            if(!userWarehouseItems[index].GetComponent<UTB_ItemController>().IsItemUnderTimer)
             {
                 FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TankUpgradeStart);
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer = true;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.Upgrade;
-                userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().IsItemUnderTimer = true;
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.Upgrade;
+                userWarehouseItems[index].GetComponent<UTB_WareHouseShowTimer>().
+                           setInfo(userWarehouseItems[index].GetComponent<UTB_ItemController>().GetItemInfo());
+                userWarehouseItems[index].GetComponent<UTB_WareHouseShowTimer>().
                            SetTime(UsertankState.upgrade_time, OnUpgradeTimeFinished);
                 // Both the panel state and the model's info get the full upgrade time, so that
                 // their more-than-1-second checks agree.
                 UsertankState.remaining_time = (int)UsertankState.upgrade_time;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().remaining_time = (int)UsertankState.upgrade_time;
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().GetItemInfo().remaining_time = (int)UsertankState.upgrade_time;
                 isTimer = true;
                 IstimerServer = true;
-                StartTimerForMapTank(item);
+                StartTimerForMapTank(item, index);
                 UpdateStatepanelCollection(UsertankState);
             }
             else
             {
                 FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TankUpgradeEnd);
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().SetItemInfo(item);
-                isTimer = false;
-                IstimerServer = false;
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().SetItemInfo(item);
                 if (item != null)
                 {
                     item.remaining_time = 0;
                 }
 
-                StartTimerForMapTank(item);
-                UpdateStatepanelCollection(item);
+                StartTimerForMapTank(item, index);
+                if (IsShownTank(index))
+                {
+                    isTimer = false;
+                    IstimerServer = false;
+                    UpdateStatepanelCollection(item);
+                }
             }            
         }
 
         
         /// <summary>
-        /// Undoes the optimistic change. A started timer is cancelled, and otherwise the model's
-        /// info goes back to the last panel state. The deducted cash is not restored here.
+        /// Undoes the optimistic change on the tank at index. A started timer is cancelled, and
+        /// otherwise the shown model's info goes back to the last panel state. The deducted cash
+        /// is not restored here.
         /// </summary>
-        void UpgradeResponseFailure(UTB_ItemInfoBO item)
+        void UpgradeResponseFailure(UTB_ItemInfoBO item, int index)
         {
-            if (userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer)
+            if (userWarehouseItems[index].GetComponent<UTB_ItemController>().IsItemUnderTimer)
             {
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.None;
-                userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().OnTimeFinish();
-                UsertankState.remaining_time = 0;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().remaining_time = 0;
-                isTimer = false;
-                IstimerServer = false;
-                StartTimerForMapTank(null);
-                UpdateStatepanelCollection(UsertankState);
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.None;
+                userWarehouseItems[index].GetComponent<UTB_WareHouseShowTimer>().OnTimeFinish();
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().GetItemInfo().remaining_time = 0;
+                StartTimerForMapTank(null, index);
+                if (IsShownTank(index))
+                {
+                    UsertankState.remaining_time = 0;
+                    isTimer = false;
+                    IstimerServer = false;
+                    UpdateStatepanelCollection(UsertankState);
+                }
             }
-            else
+            else if (IsShownTank(index))
             {
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
-                userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().SetItemInfo(UsertankState);
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().IsItemUnderTimer = false;
+                userWarehouseItems[index].GetComponent<UTB_ItemController>().SetItemInfo(UsertankState);
                 isTimer = false;
                 IstimerServer = false;
                 if (item != null)
                 {
                     item.remaining_time = 0;
-                    StartTimerForMapTank(item);
+                    StartTimerForMapTank(item, index);
                 }
                 UpdateStatepanelCollection(UsertankState);
             }
@@ -1175,11 +1201,12 @@ public class UTB_WareHousetanks : MonoBehaviour
         }
 
         /// <summary>
-        /// Passes upgrade timer changes to the map copy of this tank. A null item cancels the
-        /// copy's timer. A non-null item only reaches copies whose is_on_map is 1.
+        /// Passes upgrade timer changes to the map copy of the tank at index. A null item cancels
+        /// the copy's timer. A non-null item only reaches copies whose is_on_map is 1.
         /// </summary>
-        void StartTimerForMapTank(UTB_ItemInfoBO item)
+        void StartTimerForMapTank(UTB_ItemInfoBO item, int index)
         {
+            int itemId = userWarehouseItems[index].GetComponent<UTB_ItemController>().GetItemInfo().item_id;
             GameObject[] Tanks = GameObject.FindGameObjectsWithTag("units");
             for (int i = 0; i < Tanks.Length; i++)
             {
@@ -1187,7 +1214,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                 {
                     if (!Tanks[i].GetComponentInParent<UTB_ItemController>().IsWareHouse)
                     {
-                        if (UsertankState.item_id == Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_id)
+                        if (itemId == Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_id)
                         {
                             if (item == null)
                             {
@@ -1207,7 +1234,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                             List<UTB_ItemInfoBO> mInventory = UTB_InventoryManager.GetInventoryList();
                             foreach (UTB_ItemInfoBO info in mInventory)
                             {
-                                if (UsertankState.item_id == info.item_id)
+                                if (itemId == info.item_id)
                                 {
                                     UTB_InventoryManager.UpdateIItemInInventory(item);
                                     break;
@@ -1221,14 +1248,26 @@ public class UTB_WareHousetanks : MonoBehaviour
         }
 
         /// <summary>
-        /// Local timer end: asks the server to complete the upgrade. The reply goes through
-        /// OnUpgradeItemResponsee.
+        /// True when the tank at index is the one the Collection panel shows.
         /// </summary>
-        void OnUpgradeTimeFinished()
+        bool IsShownTank(int index)
         {
-            isTimer = false;
-            timer.text = string.Empty;
-            userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().OnTankUpgradeFromWarehouse(true, OnUpgradeItemResponsee);
+            return index == indexcollection && !IsMarketPressed;
+        }
+
+        /// <summary>
+        /// Local timer end of the tank whose info is passed: asks the server to complete that
+        /// tank's upgrade, whichever tank is shown. The reply goes through OnUpgradeItemResponsee.
+        /// </summary>
+        void OnUpgradeTimeFinished(UTB_ItemInfoBO info)
+        {
+            int index = userWarehouseItems.FindIndex(tank => tank.GetComponent<UTB_ItemController>().GetItemInfo().item_id == info.item_id);
+            if (IsShownTank(index))
+            {
+                isTimer = false;
+                timer.text = string.Empty;
+            }
+            userWarehouseItems[index].GetComponent<UTB_ItemController>().OnTankUpgradeFromWarehouse(true, (success, message, item) => OnUpgradeItemResponsee(success, message, item, index));
         }
 
         /// <summary>

@@ -181,6 +181,27 @@ public class WarehouseTests
     }
 
     [Fact]
+    public void AnotherTanksTimerLeavesTheShownTankAloneAndEndsOnItsOwnTank()
+    {
+        using var w = new World(withServer: true);
+        Item(w, 12)["timer_type"] = 2;
+        Item(w, 12)["remaining_time"] = 3;
+        OpenWarehouse();
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.True(wh.UpgradeButton.activeSelf);
+
+        Assert.True(World.RunUntil(() => Owned(12).current_upgrade_level == 2, 10f));
+        Assert.Equal(2, (int)Item(w, 12)["current_upgrade_level"]);
+        Assert.Null(Message());
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.Equal("LEVEL 1", wh.TankLevel.text);
+        Assert.True(wh.UpgradeButton.activeSelf);
+        wh.OnNextPressed();
+        Assert.Equal("LEVEL 2", wh.TankLevel.text);
+        Assert.False(wh.UpgradingButton.activeSelf);
+    }
+
+    [Fact]
     public void TheEndOfARepairBringsTheUpgradeButtonBack()
     {
         using var w = new World(withServer: true);
@@ -194,6 +215,10 @@ public class WarehouseTests
         Assert.False(wh.RepairingButton.activeSelf);
         Assert.Equal("Time: 00:05:00", wh.upgradeTime.text);
         Assert.True(Object.FindObjectOfType<UTB_SoundManager>().TankRepairEnd.isPlaying);
+
+        wh.OnUpgradeClick();
+        Assert.Equal("LEVEL 1", wh.TankLevel.text);
+        Assert.True(wh.UpgradingButton.activeSelf);
     }
 
     [Fact]
