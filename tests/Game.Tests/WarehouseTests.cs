@@ -181,6 +181,27 @@ public class WarehouseTests
     }
 
     [Fact]
+    public void AnotherTanksTimerLeavesTheShownTankAloneAndEndsOnItsOwnTank()
+    {
+        using var w = new World(withServer: true);
+        Item(w, 12)["timer_type"] = 2;
+        Item(w, 12)["remaining_time"] = 3;
+        OpenWarehouse();
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.True(wh.UpgradeButton.activeSelf);
+
+        Assert.True(World.RunUntil(() => Owned(12).current_upgrade_level == 2, 10f));
+        Assert.Equal(2, (int)Item(w, 12)["current_upgrade_level"]);
+        Assert.Null(Message());
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.Equal("LEVEL 1", wh.TankLevel.text);
+        Assert.True(wh.UpgradeButton.activeSelf);
+        wh.OnNextPressed();
+        Assert.Equal("LEVEL 2", wh.TankLevel.text);
+        Assert.False(wh.UpgradingButton.activeSelf);
+    }
+
+    [Fact]
     public void TheEndOfARepairBringsTheUpgradeButtonBack()
     {
         using var w = new World(withServer: true);
@@ -194,6 +215,31 @@ public class WarehouseTests
         Assert.False(wh.RepairingButton.activeSelf);
         Assert.Equal("Time: 00:05:00", wh.upgradeTime.text);
         Assert.True(Object.FindObjectOfType<UTB_SoundManager>().TankRepairEnd.isPlaying);
+
+        wh.OnUpgradeClick();
+        Assert.Equal("LEVEL 1", wh.TankLevel.text);
+        Assert.True(wh.UpgradingButton.activeSelf);
+    }
+
+    [Fact]
+    public void ATankOpenedFromTheMapIsTheOneShown()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Items.Add(new JObject { ["item_id"] = 15, ["store_meta_id"] = 101, ["current_upgrade_level"] = 2, ["hq_id"] = 1, ["coordinate_x"] = -6, ["coordinate_y"] = 0, ["coordinate_z"] = -4, ["is_on_map"] = 1, ["timer_type"] = 0, ["remaining_time"] = 0, ["is_destroy"] = 0 });
+        hud = World.StartGame();
+        Engine.Run(0.5f);
+        wh = Object.FindObjectOfType<UTB_WareHousetanks>();
+        hud.OpenWarehouseDialog(MapCopy(11).gameObject);
+        Assert.Equal("LIGHT TANK", wh.TankName.text);
+        Assert.Equal("LEVEL 1", wh.TankLevel.text);
+        Assert.Equal(wh.FrontTransform.position, Model(11).transform.position);
+        Assert.Equal(wh.SideTransform.position, Model(15).transform.position);
+    }
+
+    // The warehouse's model of an owned tank.
+    static UTB_ItemController Model(int id)
+    {
+        return System.Array.Find(Object.FindObjectsOfType<UTB_ItemController>(), item => item.IsWareHouse && item.GetItemInfo().item_id == id);
     }
 
     [Fact]
