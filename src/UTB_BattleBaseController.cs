@@ -210,9 +210,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		if(hq != null && hq.GetHQInfo().current_health <= 0)
 		{
 			battleWon = 1;	
-			// Overwritten below: when all tanks are down, PlayerPercentage is set to 30 instead of
-			// added to.
-			PlayerPercentage = 50;	
+			// The HQ's 50 is added once below, after the unit shares.
 			IsHDDes = true;
 		}
 		
@@ -317,11 +315,11 @@ public class UTB_BattleBaseController : MonoBehaviour {
 			// The opponent loses exactly what the player gains.
 			oBalInfo.current_cash = -pBalInfo.current_cash;
 
-			pBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes);
+			pBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes, true);
 			oBalInfo.medals = -pBalInfo.medals;
 		} else {
 			oBalInfo.current_cash = (int)GetUserGainGold (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes);
-			oBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes);
+			oBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes, false);
 
 			// On a loss the player's cash delta stays 0 and only medals are lost.
 			pBalInfo.medals = -oBalInfo.medals;
@@ -346,10 +344,10 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Full-kill bonuses only: 30 for all tanks, 20 for all towers, 50 for the HQ. A score of 0
-	/// also pays the full amount, which goes to the opponent on a loss.
+	/// Full-kill bonuses only: 30 for all tanks, 20 for all towers, 50 for the HQ. On a loss a score
+	/// of 0 also pays the full amount, which goes to the opponent; on a win it pays nothing.
 	/// </summary>
-	private float GetUserRewardMedal(int total_tanks, int total_tower, int des_tanks, int des_towers, bool is_hq_des)
+	private float GetUserRewardMedal(int total_tanks, int total_tower, int des_tanks, int des_towers, bool is_hq_des, bool is_won)
 	{
 		float medalReward = 0;
 		float totalScore = 0;
@@ -374,7 +372,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 
 		if (totalScore == 100) {
 			medalReward = (BattleInfo.available_medals);			// 100%
-		} else if (totalScore == 0) {
+		} else if (totalScore == 0 && !is_won) {
 			medalReward = (BattleInfo.available_medals);			// 100% -- Loosing You get reward for Opponent
 		} else {
 			// For example, 40 available medals with score 50 gives 40 / 100 * 50 = 20.
@@ -408,8 +406,8 @@ public class UTB_BattleBaseController : MonoBehaviour {
 			{
 				totalScore += 30f;
 			}else{
-				// Integer division: any partial kill gives 0 here, so only full clears add points.
-				int scr = des_tanks / total_tanks * 100;
+				// A partial kill adds its share, e.g. 1 of 2 tanks gives 15 of the 30 points.
+				float scr = (float)des_tanks / total_tanks * 100;
 				totalScore += scr / 100 * 30;
 			}
 		}
@@ -419,7 +417,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 			{
 				totalScore += 20f;
 			}else{
-				int scr = des_towers / total_tower * 100;
+				float scr = (float)des_towers / total_tower * 100;
 				totalScore += scr / 100 * 20;
 			}
 		}

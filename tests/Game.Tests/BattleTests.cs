@@ -203,6 +203,39 @@ public class BattleTests
         Assert.Equal(UTB_Constants.SceneNames.BATTLE_BASE, UTB_SceneManager.LastScene);
     }
 
+    // Only the HQ down scores its 50 percent once, with its half of the gold and medals.
+    [Fact]
+    public void DestroyingOnlyTheHQScoresItsHalf()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        StartFight(hud);
+        Object.FindObjectOfType<UTB_OpponentHQController>().GetComponent<UTB_HealthController>().UpdateHealth(10000);
+        hud.OnEndBattlePrssed();
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.WinScreen.activeSelf, 5));
+        Engine.Run(1.5f);
+        Assert.Equal("50", hud.WinFailDialog.percentage.text);
+        Assert.Equal("180", hud.WinFailDialog.WinGold.text);
+        Assert.Equal("10", hud.WinFailDialog.WinMedals.text);
+    }
+
+    // One of two towers down wins partly: half the towers' 20 points of the gold and no medals.
+    [Fact]
+    public void APartialWinPaysItsShareOfTheGoldAndNoMedals()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle(3);
+        StartFight(hud);
+        Object.FindObjectsOfType<UTB_OpponentItemController>().First(t => t.GetItemInfo().item_type == 2).GetComponent<UTB_HealthController>().UpdateHealth(10000);
+        hud.OnEndBattlePrssed();
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.WinScreen.activeSelf, 5));
+        Engine.Run(1.5f);
+        Assert.Equal("84", hud.WinFailDialog.WinGold.text);
+        Assert.Equal("0", hud.WinFailDialog.WinMedals.text);
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["current_cash"] == 2584, 5));
+        Assert.Equal(120, (int)w.Server.Data.Player["medals"]);
+    }
+
     [Fact]
     public void EndBattleShowsTheResultPanelWithItsReturnHome()
     {
