@@ -237,7 +237,8 @@ public class UTB_BattleHud : MonoBehaviour
 		}
 		GetBattleController().ChangePlayerControlledTank(Tank_No);
 		UpdatePostBattleTankIconOnSwap(GetBattleController().GetPlayerDeployedTanks());
-		// Swapping tanks resets the fire cooldown to full.
+		// Swapping tanks resets the fire cooldown to full; the old cooldown stops.
+		StopCoroutine("Fire");
 		FireFiller.fillAmount = 1;
 		CanFire = true;
 	}
@@ -386,7 +387,7 @@ public class UTB_BattleHud : MonoBehaviour
 		if(CanFire)
 		{
 			CanFire = false;
-			StartCoroutine(Fire());
+			StartCoroutine("Fire");
 		}
 	}
 	

@@ -84,8 +84,8 @@ public class UTB_BattleWinFail : MonoBehaviour {
 			}
 		} else {
 			HideAllItems ();
-			// Shows the win-panel message even when the battle was lost.
-			troopExpandedMsg.gameObject.SetActive (true);
+			// Shows the message of the panel that is open.
+			(isWin ? troopExpandedMsg : troopExpandedMsgLost).gameObject.SetActive (true);
 		}
 	}
 
