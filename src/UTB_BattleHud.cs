@@ -636,7 +636,9 @@ public class UTB_BattleHud : MonoBehaviour
 		{
 			this.Radar.SetActive(false);
 		}
-		
+		// The battle is over: its timer stops and its controls hide, so it is not scored again.
+		StopAllCoroutines();
+		OnBattleEnds();
 		StartCoroutine(SHowResult(IsWin,cash,medal,percentage,list));
 	}
 	

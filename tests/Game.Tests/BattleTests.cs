@@ -181,10 +181,33 @@ public class BattleTests
         Assert.False(hud.JoyStickView.activeSelf);
     }
 
+    // With two tanks placed, each icon shows its own tank's picture, and a swap moves the pictures with the tanks.
+    [Fact]
+    public void TheTankIconsShowTheirTanksAndFollowASwap()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Hq["current_upgrade_level"] = 2;
+        UTB_BattleHud hud = Battle();
+        UnityEngine.UI.Button[] rows = hud.content.GetComponentsInChildren<UnityEngine.UI.Button>();
+        rows[0].onClick.Invoke();
+        TapGround(new Vector3(10, 0, -30));
+        Engine.ReleaseMouse(0);
+        Engine.Step(1f / 30f);
+        StartFight(hud, -10);
+        UnityEngine.UI.Image selected = hud.SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>().icon;
+        UnityEngine.UI.Image other = hud.PostBattle_TankIcons[0].GetComponent<UnityEngine.UI.Image>();
+        Assert.Equal("BattleHudTankIcons/light_tank_1", selected.sprite.name);
+        Assert.Equal("BattleHudTankIcons/medium_tank_1", other.sprite.name);
+        hud.UserTank2Pressed();
+        Assert.Equal("BattleHudTankIcons/medium_tank_1", selected.sprite.name);
+        Assert.Equal("BattleHudTankIcons/light_tank_1", other.sprite.name);
+    }
+
     [Fact]
     public void DestroyingTheWholeBaseWinsItsGoldAndMedalsAndReturnsHome()
     {
         using var w = new World(withServer: true);
+        w.Server.Data.Seed["battle_info"]["battle_time"] = 15;
         UTB_BattleHud hud = Battle();
         StartFight(hud);
         foreach (UTB_OpponentItemController tower in Object.FindObjectsOfType<UTB_OpponentItemController>())
@@ -198,6 +221,10 @@ public class BattleTests
         Assert.True(hud.WinFailDialog.troopsIcons[0].activeSelf);
         Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["current_cash"] == 2860, 5));
         Assert.Equal(1440, (int)w.Server.Data.Opponent(2)["player_info"]["current_cash"]);
+        // The battle's time running out on the result panel scores it no second time.
+        Assert.False(hud.endBattlebutton.activeSelf);
+        World.RunUntil(() => w.Server.Calls.Count(c => c.Action == "battle_result") > 1, 15);
+        Assert.Single(w.Server.Calls, c => c.Action == "battle_result");
         hud.WinFailDialog.OnReturnHomePressed();
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
         Assert.Equal(UTB_Constants.SceneNames.BATTLE_BASE, UTB_SceneManager.LastScene);
