@@ -196,10 +196,33 @@ public class BattleTests
         Assert.False(hud.JoyStickView.activeSelf);
     }
 
+    // With two tanks placed, each icon shows its own tank's picture, and a swap moves the pictures with the tanks.
+    [Fact]
+    public void TheTankIconsShowTheirTanksAndFollowASwap()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Hq["current_upgrade_level"] = 2;
+        UTB_BattleHud hud = Battle();
+        UnityEngine.UI.Button[] rows = hud.content.GetComponentsInChildren<UnityEngine.UI.Button>();
+        rows[0].onClick.Invoke();
+        TapGround(new Vector3(10, 0, -30));
+        Engine.ReleaseMouse(0);
+        Engine.Step(1f / 30f);
+        StartFight(hud, -10);
+        UnityEngine.UI.Image selected = hud.SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>().icon;
+        UnityEngine.UI.Image other = hud.PostBattle_TankIcons[0].GetComponent<UnityEngine.UI.Image>();
+        Assert.Equal("BattleHudTankIcons/light_tank_1", selected.sprite.name);
+        Assert.Equal("BattleHudTankIcons/medium_tank_1", other.sprite.name);
+        hud.UserTank2Pressed();
+        Assert.Equal("BattleHudTankIcons/medium_tank_1", selected.sprite.name);
+        Assert.Equal("BattleHudTankIcons/light_tank_1", other.sprite.name);
+    }
+
     [Fact]
     public void DestroyingTheWholeBaseWinsItsGoldAndMedalsAndReturnsHome()
     {
         using var w = new World(withServer: true);
+        w.Server.Data.Seed["battle_info"]["battle_time"] = 15;
         UTB_BattleHud hud = Battle();
         StartFight(hud);
         foreach (UTB_OpponentItemController tower in Object.FindObjectsOfType<UTB_OpponentItemController>())
@@ -213,9 +236,46 @@ public class BattleTests
         Assert.True(hud.WinFailDialog.troopsIcons[0].activeSelf);
         Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["current_cash"] == 2860, 5));
         Assert.Equal(1440, (int)w.Server.Data.Opponent(2)["player_info"]["current_cash"]);
+        // The battle's time running out on the result panel scores it no second time.
+        Assert.False(hud.endBattlebutton.activeSelf);
+        World.RunUntil(() => w.Server.Calls.Count(c => c.Action == "battle_result") > 1, 15);
+        Assert.Single(w.Server.Calls, c => c.Action == "battle_result");
         hud.WinFailDialog.OnReturnHomePressed();
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 5));
         Assert.Equal(UTB_Constants.SceneNames.BATTLE_BASE, UTB_SceneManager.LastScene);
+    }
+
+    // Only the HQ down scores its 50 percent once, with its half of the gold and medals.
+    [Fact]
+    public void DestroyingOnlyTheHQScoresItsHalf()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle();
+        StartFight(hud);
+        Object.FindObjectOfType<UTB_OpponentHQController>().GetComponent<UTB_HealthController>().UpdateHealth(10000);
+        hud.OnEndBattlePrssed();
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.WinScreen.activeSelf, 5));
+        Engine.Run(1.5f);
+        Assert.Equal("50", hud.WinFailDialog.percentage.text);
+        Assert.Equal("180", hud.WinFailDialog.WinGold.text);
+        Assert.Equal("10", hud.WinFailDialog.WinMedals.text);
+    }
+
+    // One of two towers down wins partly: half the towers' 20 points of the gold and no medals.
+    [Fact]
+    public void APartialWinPaysItsShareOfTheGoldAndNoMedals()
+    {
+        using var w = new World(withServer: true);
+        UTB_BattleHud hud = Battle(3);
+        StartFight(hud);
+        Object.FindObjectsOfType<UTB_OpponentItemController>().First(t => t.GetItemInfo().item_type == 2).GetComponent<UTB_HealthController>().UpdateHealth(10000);
+        hud.OnEndBattlePrssed();
+        Assert.True(World.RunUntil(() => hud.WinFailDialog.WinScreen.activeSelf, 5));
+        Engine.Run(1.5f);
+        Assert.Equal("84", hud.WinFailDialog.WinGold.text);
+        Assert.Equal("0", hud.WinFailDialog.WinMedals.text);
+        Assert.True(World.RunUntil(() => (int)w.Server.Data.Player["current_cash"] == 2584, 5));
+        Assert.Equal(120, (int)w.Server.Data.Player["medals"]);
     }
 
     [Fact]
