@@ -3,7 +3,8 @@ using System.Collections;
 using System;
 
 /// <summary>
-/// Projectile that damages walls and HQs on contact and removes itself after timeOut seconds.
+/// Projectile that damages walls and HQs on contact, then pushes the bodies around it away and
+/// removes itself; one that hits nothing removes itself after timeOut seconds.
 /// </summary>
 public class UTB_Rocket : MonoBehaviour {
 
@@ -40,6 +41,7 @@ public class UTB_Rocket : MonoBehaviour {
 
 		// The effect is aligned so its down axis follows the first contact normal.
 		Instantiate(explosionParticle, transform.position, Quaternion.FromToRotation(Vector3.down, collision.contacts[0].normal));
+		StartCoroutine(CreateExplosion(transform.position));
 	}
 
 	IEnumerator CreateExplosion(Vector3 explosionPos)

@@ -334,13 +334,13 @@ public class UTB_RocketController : MonoBehaviour {
 	}
   
     public void fireBullets() {
-        // This permanently lowers rocketSpeed to 20 for every later fire call on this controller.
-        rocketSpeed= 20;
+        // Bullets fly at 20; rocketSpeed stays as it is for the other fire calls.
+        float bulletSpeed= 20;
 		rocketPrefab = (ConstantForce) Instantiate(rocketConstant, transform.position, transform.rotation);
-		rocketPrefab.relativeForce = new Vector3(0,0,rocketSpeed);
+		rocketPrefab.relativeForce = new Vector3(0,0,bulletSpeed);
 		float XX = Mathf.Sin(transform.rotation.eulerAngles.y* 3.14f/180) ;
 		float ZZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180) ;
-		rocketPrefab.GetComponent<Rigidbody>().velocity = new Vector3(XX*rocketSpeed,0,ZZ * rocketSpeed);
+		rocketPrefab.GetComponent<Rigidbody>().velocity = new Vector3(XX*bulletSpeed,0,ZZ * bulletSpeed);
 		rocket = (UTB_Rocket) rocketPrefab.gameObject.GetComponent<UTB_Rocket>();
         rocket.damage = damage;
 		Physics.IgnoreCollision (rocketPrefab.GetComponent<Collider>(), ignoreCollision.GetComponent<Collider>());
