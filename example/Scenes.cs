@@ -578,6 +578,7 @@ public static class Scenes
         ai.TankController = tank;
         ai.Turret = tank.Turret;
         ai.Range = 20;
+        ai.GetComponent<SphereCollider>().radius = ai.Range * 2; // its reach, twice its range as an opponent tank's
         return go;
     }
 

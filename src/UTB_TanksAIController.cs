@@ -32,6 +32,8 @@ public class UTB_TanksAIController : MonoBehaviour {
 
 	//Store Current Under Attack by Enemy Target... When In Attack Mode
 	private GameObject CurrentUnderAttackTarger;
+	// True while a turn of the turret runs; its end picks the next target itself.
+	private bool isTurning;
 	// Use this for initialization
 	void Start () 
 	{
@@ -308,18 +310,23 @@ public class UTB_TanksAIController : MonoBehaviour {
     void MoveTurret(GameObject other)
 	{
 		
-		if (other != null && Turret != null) {
+		if (other != null && Turret != null && !isTurning) {
 
+			isTurning = true;
 			float time = 2;
 			// Only yaw is kept, so the turret turns flat even when the target is higher or lower.
 			Quaternion targetRotation = Quaternion.LookRotation(other.gameObject.transform.position - Turret.transform.position);
 			targetRotation = Quaternion.Euler (0, targetRotation.eulerAngles.y, 0);
 			// Each finished one-second turn fires and starts another turn, so aiming repeats until
-			// no live target remains.
+			// no live target remains or this tank is destroyed. A call during a turn starts none:
+			// the turn's end aims at the target chosen by then.
 			LeanTween.rotate(Turret.gameObject, targetRotation.eulerAngles,1f).setOnComplete( (object obj) => 
 				{
+					isTurning = false;
+					if(TankController.IsDestoyed)
+						return;
 					Fire();
-					if(CurrentUnderAttackTarger != null)
+					if(CurrentUnderAttackTarger != null && !CurrentUnderAttackTarger.GetComponent<UTB_TankController>().IsDestoyed)
 						MoveTurret(CurrentUnderAttackTarger);
 					else
 						StopAndFireTowardTarget();

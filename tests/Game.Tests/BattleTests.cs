@@ -303,6 +303,31 @@ public class BattleTests
         });
     }
 
+    // With the HQ's second slot, the second tank placed fights by itself and shells the base (once in five
+    // seconds); destroyed just before its next shot, it fires no more.
+    [Fact]
+    public void ASecondTankShellsTheBaseByItselfUntilItIsDestroyed()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Hq["current_upgrade_level"] = 2;
+        UTB_BattleHud hud = Battle();
+        UnityEngine.UI.Button[] rows = hud.content.GetComponentsInChildren<UnityEngine.UI.Button>();
+        rows[0].onClick.Invoke();
+        TapGround(new Vector3(-40, 0, -30));
+        Engine.ReleaseMouse(0);
+        Engine.Step(1f / 30f);
+        rows[1].onClick.Invoke();
+        TapGround(new Vector3(0, 0, -10));
+        Engine.ReleaseMouse(0);
+        hud.OnStartBattlePrssed();
+        UTB_TankController second = Object.FindObjectOfType<UTB_BattleBaseController>().GetPlayerDeployedTanks()[1];
+        System.Func<bool> shelling = () => Object.FindObjectsOfType<UTB_FireController>().Any(f => f.Sender == second.gameObject);
+        Assert.True(World.RunUntil(shelling, 5));
+        Engine.Run(4f);
+        second.GetComponent<HealthController>().getHitWithDamage(100000);
+        Assert.False(World.RunUntil(shelling, 4));
+    }
+
     // The first battle (Raider's base, laid out for the tutorial's fixed angles) from the first hand to the
     // result: each step is a tap of the handler its hand points at, or the stick and Fire.
     [Fact]
