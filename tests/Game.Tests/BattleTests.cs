@@ -259,6 +259,22 @@ public class BattleTests
         Assert.InRange(tank.transform.eulerAngles.y, 6.5f, 9.5f);
     }
 
+    // Let go after a drive, the stick's tank brakes to a halt: its wheels no longer drive against the brakes.
+    [Fact]
+    public void LettingGoOfTheStickBrakesTheTankToAHalt()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController tank = StartFight(Battle());
+        tank.transform.position = new Vector3(100, 1, -100); // away from the base's fire
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        stick.Move(new Vector3(0, 1, 0));
+        Engine.Run(2f);
+        Assert.True(tank.GetComponent<Rigidbody>().velocity.magnitude > 2);
+        stick.Lift();
+        Engine.Run(3f);
+        Assert.True(tank.GetComponent<Rigidbody>().velocity.magnitude < 0.1f);
+    }
+
     // Tower sub types with the damage a hit of theirs costs (the laser effect deals none itself).
     static readonly (int sub, float damage)[] Weapons = { (1, 10), (2, 17), (4, 50), (5, 35), (6, 10), (7, 0) };
 
