@@ -318,12 +318,12 @@ public class UTB_TanksAIController : MonoBehaviour {
 			Quaternion targetRotation = Quaternion.LookRotation(other.gameObject.transform.position - Turret.transform.position);
 			targetRotation = Quaternion.Euler (0, targetRotation.eulerAngles.y, 0);
 			// Each finished one-second turn fires and starts another turn, so aiming repeats until
-			// no live target remains or this tank is destroyed. A call during a turn starts none:
-			// the turn's end aims at the target chosen by then.
+			// no live target remains or this tank is destroyed or driven by the player. A call during
+			// a turn starts none: the turn's end aims at the target chosen by then.
 			LeanTween.rotate(Turret.gameObject, targetRotation.eulerAngles,1f).setOnComplete( (object obj) => 
 				{
 					isTurning = false;
-					if(TankController.IsDestoyed)
+					if(TankController.IsDestoyed || TankController.IsPlayerControlledTank())
 						return;
 					Fire();
 					if(CurrentUnderAttackTarger != null && !CurrentUnderAttackTarger.GetComponent<UTB_TankController>().IsDestoyed)

@@ -320,9 +320,9 @@ public class BattleTests
     }
 
     // With the HQ's second slot, the second tank placed fights by itself and shells the base (once in five
-    // seconds); destroyed just before its next shot, it fires no more.
-    [Fact]
-    public void ASecondTankShellsTheBaseByItselfUntilItIsDestroyed()
+    // seconds); destroyed or taken over by the player just before its next shot, it fires no more by itself.
+    [Theory, InlineData(false), InlineData(true)]
+    public void ASecondTankShellsTheBaseByItselfUntilItIsDestroyedOrTakenOver(bool takeOver)
     {
         using var w = new World(withServer: true);
         w.Server.Data.Hq["current_upgrade_level"] = 2;
@@ -340,7 +340,10 @@ public class BattleTests
         System.Func<bool> shelling = () => Object.FindObjectsOfType<UTB_FireController>().Any(f => f.Sender == second.gameObject);
         Assert.True(World.RunUntil(shelling, 5));
         Engine.Run(4f);
-        second.GetComponent<HealthController>().getHitWithDamage(100000);
+        if (takeOver)
+            hud.UserTank2Pressed();
+        else
+            second.GetComponent<HealthController>().getHitWithDamage(100000);
         Assert.False(World.RunUntil(shelling, 4));
     }
 
