@@ -334,6 +334,22 @@ public class BattleTests
         Assert.InRange(tank.transform.eulerAngles.y, 6.5f, 9.5f);
     }
 
+    // Let go after a drive, the stick's tank brakes to a halt: its wheels no longer drive against the brakes.
+    [Fact]
+    public void LettingGoOfTheStickBrakesTheTankToAHalt()
+    {
+        using var w = new World(withServer: true);
+        UTB_TankController tank = StartFight(Battle());
+        tank.transform.position = new Vector3(100, 1, -100); // away from the base's fire
+        CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
+        stick.Move(new Vector3(0, 1, 0));
+        Engine.Run(2f);
+        Assert.True(tank.GetComponent<Rigidbody>().velocity.magnitude > 2);
+        stick.Lift();
+        Engine.Run(3f);
+        Assert.True(tank.GetComponent<Rigidbody>().velocity.magnitude < 0.1f);
+    }
+
     // Tower sub types with the damage a hit of theirs costs (the laser effect deals none itself).
     static readonly (int sub, float damage)[] Weapons = { (1, 10), (2, 17), (4, 50), (5, 35), (6, 10), (7, 0) };
 
@@ -376,6 +392,34 @@ public class BattleTests
             Assert.Equal(-3.5f, t.ItemCollider.transform.position.y, 1);
             Assert.Equal(Color.black, t.ItemModel.GetComponent<UTB_ItemConflict>().ColorModels[0].material.color);
         });
+    }
+
+    // With the HQ's second slot, the second tank placed fights by itself and shells the base (once in five
+    // seconds); destroyed or taken over by the player just before its next shot, it fires no more by itself.
+    [Theory, InlineData(false), InlineData(true)]
+    public void ASecondTankShellsTheBaseByItselfUntilItIsDestroyedOrTakenOver(bool takeOver)
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Hq["current_upgrade_level"] = 2;
+        UTB_BattleHud hud = Battle();
+        UnityEngine.UI.Button[] rows = hud.content.GetComponentsInChildren<UnityEngine.UI.Button>();
+        rows[0].onClick.Invoke();
+        TapGround(new Vector3(-40, 0, -30));
+        Engine.ReleaseMouse(0);
+        Engine.Step(1f / 30f);
+        rows[1].onClick.Invoke();
+        TapGround(new Vector3(0, 0, -10));
+        Engine.ReleaseMouse(0);
+        hud.OnStartBattlePrssed();
+        UTB_TankController second = Object.FindObjectOfType<UTB_BattleBaseController>().GetPlayerDeployedTanks()[1];
+        System.Func<bool> shelling = () => Object.FindObjectsOfType<UTB_FireController>().Any(f => f.Sender == second.gameObject);
+        Assert.True(World.RunUntil(shelling, 5));
+        Engine.Run(4f);
+        if (takeOver)
+            hud.UserTank2Pressed();
+        else
+            second.GetComponent<HealthController>().getHitWithDamage(100000);
+        Assert.False(World.RunUntil(shelling, 4));
     }
 
     // The first battle (Raider's base, laid out for the tutorial's fixed angles) from the first hand to the
