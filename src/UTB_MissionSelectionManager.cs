@@ -29,11 +29,11 @@ public class UTB_MissionSelectionManager : UTB_Dialog
     {
         Missions = MissionsParent.GetComponentsInChildren<UTB_MissionDetail>();
         // mission_no is used as the highest unlocked mission. The next mission, mission_no + 1, is
-        // shown as the default selection.
+        // shown as the default selection, or the last mission once every mission is done.
         CURRENT_MAX_UNLOCK_MISSION = UTB_PlayerController.getPlayerInfo().mission_no;
         CURRENT_EQUIPED_TANK_ID = UTB_PlayerController.getPlayerInfo().player_equiped_tank_id;
         LevelsUIUpdate(Missions, CURRENT_MAX_UNLOCK_MISSION);
-        UpdateUI(CURRENT_MAX_UNLOCK_MISSION+1);
+        UpdateUI(Mathf.Min(CURRENT_MAX_UNLOCK_MISSION+1, Missions.Length));
     }
 
     public void OpenDialog()
@@ -144,10 +144,10 @@ public class UTB_MissionSelectionManager : UTB_Dialog
     {
         UTB_PlayerController.getHud().OnButtonPressedSound();
         // 0 means the player never pressed a mission, so the next mission after the highest
-        // unlocked one starts.
+        // unlocked one starts, or the last mission once every mission is done.
         if (MissionNum == 0)
         {
-            StartMission(CURRENT_MAX_UNLOCK_MISSION + 1);
+            StartMission(Mathf.Min(CURRENT_MAX_UNLOCK_MISSION + 1, Missions.Length));
         }
         else
         {

@@ -52,6 +52,26 @@ public class MissionTests
     }
 
     [Fact]
+    public void WithEveryMissionDoneThePickerSelectsTheLastAndMovesToAnother()
+    {
+        using var w = new World(withServer: true);
+        w.Server.Data.Player["mission_no"] = Scenes.Missions;
+        UTB_MainHud hud = Home();
+        hud.OpenMissionSelectionScreen();
+        Engine.Step(0.1f);
+        UTB_MissionSelectionManager picker = hud.MissionSelection;
+        UTB_MissionDetail[] missions = picker.MissionsParent.GetComponentsInChildren<UTB_MissionDetail>();
+        Assert.Equal("3000", picker.XP.text);
+        picker.OnMissionNoPressed(3);
+        Assert.True(missions[2].MaxSelectedUnlockedState.activeSelf);
+        Assert.Equal("600", picker.XP.text);
+        picker.OnMissionNoPressed(Scenes.Missions);
+        Assert.False(missions[2].MaxSelectedUnlockedState.activeSelf);
+        picker.OnStartMissionPressed();
+        Assert.True(World.RunUntil(() => Application.loadedLevelName == "Mission" + Scenes.Missions, 10));
+    }
+
+    [Fact]
     public void AMissionBriefsFightsAndEndsWithItsRewards()
     {
         using var w = new World(withServer: true);
