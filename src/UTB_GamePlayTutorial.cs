@@ -159,7 +159,7 @@ public class UTB_GamePlayTutorial : MonoBehaviour {
     public void OnEnemyTankDetected(bool status, GameObject deectedTank)
     {
         // Only the first enemy counts while it exists; aiming at any other tank clears
-        // isTutorialDone and returns.
+        // isTutorialDone and returns. A lost target (status false) changes nothing.
         if (status && Tank1 != null)
         {
 
@@ -183,14 +183,17 @@ public class UTB_GamePlayTutorial : MonoBehaviour {
             // land.
             Tank1.gameObject.GetComponent<BoxCollider>().size = sizee;
         }
-        else
+        else if (status)
         {
             FireButton.gameObject.SetActive(true);
             ButtonFire.gameObject.SetActive(true);
             Right.gameObject.SetActive(false);
             GetPlayertank().GetComponent<UTB_TankController>().EnableTouchCameraController(false);
             Vector3 sizee = new Vector3(10, 10, 10);
-            Tank2.gameObject.GetComponent<BoxCollider>().size = sizee;
+            if (Tank2)
+            {
+                Tank2.gameObject.GetComponent<BoxCollider>().size = sizee;
+            }
         }
     }
 
@@ -207,9 +210,12 @@ public class UTB_GamePlayTutorial : MonoBehaviour {
     IEnumerator OnFirstFireDetected()
     {
         // The 4 second wait gives the first shot time to land before the collider is turned off
-        // and the right-turn hint starts.
+        // (if the tank is not gone already) and the right-turn hint starts.
         yield return new WaitForSeconds(4f);
-        Tank1.gameObject.GetComponent<BoxCollider>().enabled = false;
+        if (Tank1)
+        {
+            Tank1.gameObject.GetComponent<BoxCollider>().enabled = false;
+        }
         GetPlayertank().GetComponent<UTB_TankController>().EnableTouchCameraController(true);
         GetPlayertank().GetComponent<UTB_TankController>().maxSpeed = 0;
         Right.gameObject.SetActive(true);
@@ -342,15 +348,14 @@ public class UTB_GamePlayTutorial : MonoBehaviour {
 
     public void Tank1Detected()
     {
-        // Snaps yaw to 338 degrees. The x and z values come from quaternion components, not
-        // angles.
-        GetPlayertankTurret().transform.eulerAngles = new Vector3(GetPlayertankTurret().transform.rotation.x, 338, GetPlayertankTurret().transform.rotation.z);
+        // Snaps yaw to 338 degrees, keeping pitch and roll.
+        GetPlayertankTurret().transform.eulerAngles = new Vector3(GetPlayertankTurret().transform.eulerAngles.x, 338, GetPlayertankTurret().transform.eulerAngles.z);
     }
 
 
     public void Tank2Detected()
     {
-        GetPlayertankTurret().transform.eulerAngles = new Vector3(GetPlayertankTurret().transform.rotation.x, 27.5f, GetPlayertankTurret().transform.rotation.z);
+        GetPlayertankTurret().transform.eulerAngles = new Vector3(GetPlayertankTurret().transform.eulerAngles.x, 27.5f, GetPlayertankTurret().transform.eulerAngles.z);
     }
 
     void Update()

@@ -82,7 +82,9 @@ public class UTB_MissionHud : MonoBehaviour {
 	}
 	
 	public void OnEndMission(){
-		FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.ButtonPressed);
+		if (FindObjectOfType<UTB_SoundManager>() != null) {
+			FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.ButtonPressed);
+		}
 		endBattlebutton.SetActive(false);
 		getMissionController().EndBattle();
 	}

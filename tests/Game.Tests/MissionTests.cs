@@ -234,6 +234,18 @@ public class MissionTests
     }
 
     [Fact]
+    public void TheFirstMissionTutorialLeavesItsHintsAsTheyAreWhenTheAimLosesItsTarget()
+    {
+        using var w = new World(withServer: true);
+        BeginTheFirstMissionTutorial();
+        Tank3DGamePlayTutorial tutorial = Object.FindObjectOfType<Tank3DGamePlayTutorial>();
+        Vector3 size = tutorial.Tank2.GetComponent<BoxCollider>().size;
+        UTB_TurretAimScript.OnTankEnemyTank(false, tutorial.Tank1.gameObject);
+        Assert.False(tutorial.FireButton.gameObject.activeSelf);
+        Assert.Equal(size, tutorial.Tank2.GetComponent<BoxCollider>().size);
+    }
+
+    [Fact]
     public void TheFirstMissionTutorialStopsTheTankAndLeadsTheTurretFromTargetToTarget()
     {
         using var w = new World(withServer: true);
