@@ -162,12 +162,18 @@ public class BattleTests
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 40));
         Assert.DoesNotContain(w.Server.Calls, c => c.Action == "battle_result");
     }
+    // Picks the tank of a row of the list and places it where the ground is tapped.
+    static void Place(UTB_BattleHud hud, int row, Vector3 point)
+    {
+        hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[row].onClick.Invoke();
+        TapGround(point);
+        Engine.ReleaseMouse(0);
+    }
+
     // Places the first tank of the list at a point and starts the fight.
     static UTB_TankController StartFight(UTB_BattleHud hud, float x = 0)
     {
-        hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
-        TapGround(new Vector3(x, 0, -30));
-        Engine.ReleaseMouse(0);
+        Place(hud, 0, new Vector3(x, 0, -30));
         hud.OnStartBattlePrssed();
         Engine.Step(1f / 30f);
         return Object.FindObjectOfType<UTB_BattleBaseController>().GetPlayerControlledTank();
@@ -203,10 +209,7 @@ public class BattleTests
         using var w = new World(withServer: true);
         w.Server.Data.Hq["current_upgrade_level"] = 2;
         UTB_BattleHud hud = Battle();
-        UnityEngine.UI.Button[] rows = hud.content.GetComponentsInChildren<UnityEngine.UI.Button>();
-        rows[0].onClick.Invoke();
-        TapGround(new Vector3(10, 0, -30));
-        Engine.ReleaseMouse(0);
+        Place(hud, 0, new Vector3(10, 0, -30));
         Engine.Step(1f / 30f);
         StartFight(hud, -10);
         UnityEngine.UI.Image selected = hud.SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>().icon;
@@ -298,9 +301,7 @@ public class BattleTests
         using var w = new World(withServer: true);
         UTB_BattleHud hud = Battle();
         UTB_OpponentItemController tower = Object.FindObjectsOfType<UTB_OpponentItemController>().Single(t => t.GetItemInfo().item_type == 2);
-        hud.content.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
-        TapGround(new Vector3(tower.transform.position.x, 0, -5));
-        Engine.ReleaseMouse(0);
+        Place(hud, 0, new Vector3(tower.transform.position.x, 0, -5));
         hud.OnStartBattlePrssed();
         Engine.Step(1f / 30f);
         float health = tower.GetItemInfo().current_health;
