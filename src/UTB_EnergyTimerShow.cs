@@ -11,7 +11,7 @@ public class UTB_EnergyTimerShow : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		playerInfo = playerInfo = UTB_PlayerController.getPlayerInfo();
+		playerInfo = UTB_PlayerController.getPlayerInfo();
 	}
 	
 	// Update is called once per frame
