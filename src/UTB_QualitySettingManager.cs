@@ -6,7 +6,7 @@ public class UTB_QualitySettingManager
     public static void SetShadowsDistance(int value)
     {
         // The int is converted to a float distance in world units; 0 turns off shadow rendering.
-        QualitySettings.shadowDistance = (float)value;
+        QualitySettings.shadowDistance = value;
     }
 
 }
