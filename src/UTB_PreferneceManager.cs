@@ -24,8 +24,7 @@ public class UTB_PreferneceManager
 
     public static int getDMCount()
     {
-        int count = PlayerPrefs.GetInt(DailyMissionKey, 0);
-        return count;
+        return PlayerPrefs.GetInt(DailyMissionKey, 0);
 
     }
 
@@ -36,8 +35,7 @@ public class UTB_PreferneceManager
 
     public static int IsDMComplete()
     {
-        int count = PlayerPrefs.GetInt(DailyMissionComplete, 0);
-        return count;
+        return PlayerPrefs.GetInt(DailyMissionComplete, 0);
 
     }
 
@@ -48,8 +46,7 @@ public class UTB_PreferneceManager
 
     public static string getDMandomizedData()
     {
-        string count = PlayerPrefs.GetString(DailyMissionRandomizerDataKey, string.Empty);
-        return count;
+        return PlayerPrefs.GetString(DailyMissionRandomizerDataKey, string.Empty);
 
     }
 
@@ -60,8 +57,7 @@ public class UTB_PreferneceManager
 
     public static int getDMCompleteCount()
     {
-        int count = PlayerPrefs.GetInt(DailyMissionCompleteCountKey, 0);
-        return count;
+        return PlayerPrefs.GetInt(DailyMissionCompleteCountKey, 0);
     }
 
     public static void SetEmailToPref(string email)
@@ -109,8 +105,7 @@ public class UTB_PreferneceManager
     public static float getEnergyValue()
     {
         // Defaults to 1 when no energy value has been stored.
-        float value = PlayerPrefs.GetFloat(Fuel_VALUE_TAG, 1);
-        return value;
+        return PlayerPrefs.GetFloat(Fuel_VALUE_TAG, 1);
     }
 
     /// <summary>
