@@ -159,13 +159,13 @@ public class UTB_LoginManager : MonoBehaviour
 	private UTB_LoginReqBO getLoginReguest()
     {
         UTB_LoginReqBO request = new UTB_LoginReqBO();
-        request.social_type = 1;
+        request.social_type = (int)UTB_Constants.SocialType.GOOGLE;
         request.social_id = social_id;
         request.social_access_token = access_token;
         request.device_token_and = device_token;
         request.device_token_ios = device_token_ios;
         request.unique_identifier = SystemInfo.deviceUniqueIdentifier + string.Empty;
-        request.plateform_type = 1;
+        request.plateform_type = (int)UTB_Constants.CurrentPlateformType;
         request.device_model = SystemInfo.deviceModel;
         request.os_version = SystemInfo.operatingSystem;
         request.build_number = 1;
@@ -227,7 +227,6 @@ public class UTB_LoginManager : MonoBehaviour
 	//gets the device id in ios 
     private string getUniqueID()
     {
-        string id = SystemInfo.deviceUniqueIdentifier;
-        return id;
+        return SystemInfo.deviceUniqueIdentifier;
     }
 }
