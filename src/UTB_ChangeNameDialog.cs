@@ -109,7 +109,7 @@ public class UTB_ChangeNameDialog : UTB_Dialog
 	public void OnCancelPressed()
 	{
 		// Cancel does nothing until Tutorial_Num reaches 5, so a new player has to pick a name.
-		if (UTB_Constants.Tutorial_Num < 5) {
+		if (UTB_Constants.Tutorial_Num < UTB_Constants.TUTORIAL_STEPS_MAX_COUNT) {
 			return;
 		}
 		UTB_PlayerController.getHud ().OnButtonPressedSound ();
