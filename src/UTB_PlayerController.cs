@@ -69,7 +69,7 @@ public class UTB_PlayerController {
         }
 
 
-        if (info.item_type == 1)
+        if (info.item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
         {
             for (int i = 0; i < UserWHTanks.Count; i++)
             {
@@ -89,7 +89,7 @@ public class UTB_PlayerController {
 
         getHQInfo().user_items.Add(info);
 
-        if (info.item_type == 1)
+        if (info.item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
         {
             GetUserWHTanksList().Add(info);
 
@@ -119,7 +119,7 @@ public class UTB_PlayerController {
 
         for (int i = 0; i < list.Count; i++)
         {
-            if (list[i].item_type == 1)
+            if (list[i].item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
             {
                 tempList.Add(list[i]);
             }
@@ -162,7 +162,7 @@ public class UTB_PlayerController {
 		
 		for (int i = 0; i < getHQInfo().user_items.Count; i++)
 		{
-			if (getHQInfo().user_items[i].item_type == 2)
+			if (getHQInfo().user_items[i].item_type == (int)UTB_Constants.ITEM_TYPE.TOWER)
 			{
 				count++;
 			}
