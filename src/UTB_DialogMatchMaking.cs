@@ -42,23 +42,23 @@ public class UTB_DialogMatchMaking : TS_Dialog
         showMessage(false);
         EnableLoadingAnim(true);
 	}
-    public void SetData(List<UTB_PlayerInfoBO> Player)
+    public void SetData(List<UTB_PlayerInfoBO> playerList)
     {
-        players = Player;
+        players = playerList;
     }
 
     /// <summary>
     /// Cached on first lookup; stays null if no instance exists yet, so the search repeats on each
     /// call until one is found.
     /// </summary>
-    private static UTB_DialogMatchMaking temp = null;
+    private static UTB_DialogMatchMaking instance = null;
     new public static UTB_DialogMatchMaking getUTB_DialogMatchMaking()
     {
-        if (temp == null)
+        if (instance == null)
         {
-            temp = (UTB_DialogMatchMaking)GameObject.FindObjectOfType(typeof(UTB_DialogMatchMaking));
+            instance = (UTB_DialogMatchMaking)GameObject.FindObjectOfType(typeof(UTB_DialogMatchMaking));
         }
-        return temp;
+        return instance;
     }
 
     public static bool IsComingFromOnlinePlay;
@@ -100,7 +100,7 @@ public class UTB_DialogMatchMaking : TS_Dialog
         }
         
         
-        RectTransform rt = (RectTransform)this.scrollParent.transform.GetComponent<RectTransform>();
+        RectTransform rt = this.scrollParent.transform.GetComponent<RectTransform>();
         rt.sizeDelta = new Vector2(rt.sizeDelta.x, Panel_final);
         // The first row starts at half the panel height plus 65, and each next row sits 83 lower.
         float start_position = Panel_final/2 + 65;
@@ -180,8 +180,8 @@ public class UTB_DialogMatchMaking : TS_Dialog
     {
         SelectedPlayer = null;
         SelectedRow = null;
-        int j = scrollParent.transform.childCount;
-        for (int i = j - 1; i >= 0; i--)
+        int childCount = scrollParent.transform.childCount;
+        for (int i = childCount - 1; i >= 0; i--)
         {
             Destroy(scrollParent.transform.GetChild(i).gameObject);
         }
@@ -282,10 +282,10 @@ public class UTB_DialogMatchMaking : TS_Dialog
     public GameObject InternetMessage;
     public GameObject SelectOpponentText;
 
-    public void InternetMessageShow(bool a,bool b)
+    public void InternetMessageShow(bool showInternetMessage,bool showSelectOpponentText)
     { 
-            InternetMessage.gameObject.SetActive(a);
-            SelectOpponentText.gameObject.SetActive(b);
+            InternetMessage.gameObject.SetActive(showInternetMessage);
+            SelectOpponentText.gameObject.SetActive(showSelectOpponentText);
     }
 
     public void GetMatchMakingData()
