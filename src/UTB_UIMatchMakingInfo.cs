@@ -20,7 +20,7 @@ public class UTB_UIMatchMakingInfo : MonoBehaviour
 	public Sprite selectedState;
 	public Sprite UnSelectedState;
 	private Action<UTB_PlayerInfoBO,UTB_UIMatchMakingInfo> ClickCallBack;
-	private UTB_PlayerInfoBO localplayer;
+	private UTB_PlayerInfoBO rowPlayer;
 
     void Start()
 	{
@@ -36,9 +36,9 @@ public class UTB_UIMatchMakingInfo : MonoBehaviour
     {
 
         ClickCallBack = CallBack;
-        localplayer = player;
+        rowPlayer = player;
         // The name is shown in upper case, and the level is shown with the prefix "LEVEL ".
-        name.text = player.name.ToString().ToUpper();
+        name.text = player.name.ToUpper();
         level.text = "LEVEL " + player.player_level.ToString();
         medals.text = player.medals.ToString();
         gold.text = player.current_cash.ToString();
@@ -51,12 +51,12 @@ public class UTB_UIMatchMakingInfo : MonoBehaviour
 	{
         UTB_GAController.DesignEvent("PlayOnline:Tutorial:DataLoaded");
 		Panel.GetComponent<Image>().sprite = selectedState;
-		ClickCallBack.Invoke(localplayer,this);
+		ClickCallBack.Invoke(rowPlayer,this);
 	}
     public void OnPanelClick()
 	{
 		Panel.GetComponent<Image>().sprite = selectedState;
-		ClickCallBack.Invoke(localplayer,this);
+		ClickCallBack.Invoke(rowPlayer,this);
 	}
 	public void ResetSelectedState()
 	{
