@@ -538,15 +538,14 @@ public class UTB_SoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The first argument is a source despite its name. Its own clip is played after time seconds,
-    /// then again after time2 more seconds.
+    /// The source's own clip is played after time seconds, then again after time2 more seconds.
     /// </summary>
-    IEnumerator DelayedPlay(AudioSource clip,float time,float time2)
+    IEnumerator DelayedPlay(AudioSource source,float time,float time2)
     {
         yield return new WaitForSeconds(time);
-        clip.PlayOneShot(clip.clip);
+        source.PlayOneShot(source.clip);
 		yield return new WaitForSeconds(time2);
-		clip.PlayOneShot(clip.clip);
+		source.PlayOneShot(source.clip);
 
     }
     /// <summary>
