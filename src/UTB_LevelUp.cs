@@ -29,9 +29,7 @@ public class UTB_LevelUp : UTB_Dialog {
 		UTB_Constants.isDailogue = false;
 		// Shows player_level plus one, so the level is taken to be not yet incremented when this
 		// opens.
-		string str = (UTB_PlayerController.getPlayerInfo ().player_level + 1).ToString ();
-
-		Level.text = str;
+		Level.text = (UTB_PlayerController.getPlayerInfo ().player_level + 1).ToString ();
 		if (info.is_rankup == 1) {
 			RankArea.SetActive (true);
 			StarArea.transform.localPosition = starPosition;
