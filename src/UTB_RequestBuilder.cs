@@ -11,9 +11,7 @@ public static class  UTB_RequestBuilder {
 	{		
         // The nested initializer adds to the call_params instance the constructor already created.
         // It does not assign a new collection, so call_params must be non-null after construction.
-        UTB_Request request = new UTB_Request(){call_params = {{RequestParamKeys.APIkey, "YOUR_API_KEY"},}};
-      
-        return request; 
+        return new UTB_Request(){call_params = {{RequestParamKeys.APIkey, "YOUR_API_KEY"},}};
 	}
 
     /// <summary>
