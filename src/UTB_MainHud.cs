@@ -313,8 +313,7 @@ public class UTB_MainHud : MonoBehaviour {
 
 	private void FillBar(Image b, float current , float max){
 		// Plain float division; the ratio is assigned at once with no animation.
-		float result = current / max;
-		b.fillAmount = result;
+		b.fillAmount = current / max;
 	}
 
 	public void OnBaseButtonPressed(){
@@ -564,11 +563,11 @@ public class UTB_MainHud : MonoBehaviour {
 		// Destroys client-side units still waiting on a yes/no choice. Any exception during the
 		// scan is swallowed so navigation carries on.
 		try {
-			GameObject[] tempUnits = GameObject.FindGameObjectsWithTag ("units");
-			foreach(GameObject temp in tempUnits){
-				UTB_ItemController i = temp.GetComponentInParent<UTB_ItemController> ();
-				if(i != null && i.isClientSideUnit  && i.IsItemUnderYesNo){
-					Destroy (i.gameObject);
+			GameObject[] units = GameObject.FindGameObjectsWithTag ("units");
+			foreach(GameObject unit in units){
+				UTB_ItemController item = unit.GetComponentInParent<UTB_ItemController> ();
+				if(item != null && item.isClientSideUnit  && item.IsItemUnderYesNo){
+					Destroy (item.gameObject);
 				}
 			}
 		} catch (Exception) {
