@@ -52,16 +52,16 @@ public class UTB_InAppsItemDialog : UTB_Dialog {
 
 
             {
-                GameObject d = Instantiate(Resources.Load("InApps", typeof(GameObject))) as GameObject;
-                d.transform.SetParent(content.transform, false);
+                GameObject card = Instantiate(Resources.Load("InApps", typeof(GameObject))) as GameObject;
+                card.transform.SetParent(content.transform, false);
 
-                d.transform.localPosition = itemposition;
+                card.transform.localPosition = itemposition;
                 itemposition.x = itemposition.x + 170;
-                d.transform.localScale = new Vector3(1, 1, 1);
+                card.transform.localScale = new Vector3(1, 1, 1);
 
-                d.GetComponent<UTB_StoreInappUI>().setSubItemInfo(subitem);
+                card.GetComponent<UTB_StoreInappUI>().setSubItemInfo(subitem);
 
-                d.GetComponent<UTB_StoreInappUI>().setReference(this.GetComponent<UTB_InAppsItemDialog>());
+                card.GetComponent<UTB_StoreInappUI>().setReference(this.GetComponent<UTB_InAppsItemDialog>());
 
 
             }
@@ -73,16 +73,16 @@ public class UTB_InAppsItemDialog : UTB_Dialog {
 
 
             {
-                GameObject d = Instantiate(Resources.Load("GameOffers", typeof(GameObject))) as GameObject;
-                d.transform.SetParent(content.transform, false);
+                GameObject card = Instantiate(Resources.Load("GameOffers", typeof(GameObject))) as GameObject;
+                card.transform.SetParent(content.transform, false);
 
-                d.transform.localPosition = itemposition;
+                card.transform.localPosition = itemposition;
                 itemposition.x = itemposition.x + 170;
-                d.transform.localScale = new Vector3(1, 1, 1);
+                card.transform.localScale = new Vector3(1, 1, 1);
 
-                d.GetComponent<UTB_StoreGameOffersUI>().setSubItemInfo(subitem);
+                card.GetComponent<UTB_StoreGameOffersUI>().setSubItemInfo(subitem);
 
-                d.GetComponent<UTB_StoreGameOffersUI>().setReference(this.GetComponent<UTB_InAppsItemDialog>());
+                card.GetComponent<UTB_StoreGameOffersUI>().setReference(this.GetComponent<UTB_InAppsItemDialog>());
 
 
             }
@@ -129,8 +129,7 @@ public class UTB_InAppsItemDialog : UTB_Dialog {
 
         CloseDialog();
         // Back reopens whatever dialog is on top of the stack; an empty stack fails here.
-        GameObject pops = UTB_DailogStack.ob.Pop();
-        pops.SetActive(true);
+        UTB_DailogStack.ob.Pop().SetActive(true);
     }
 
 }
