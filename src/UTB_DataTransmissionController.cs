@@ -79,7 +79,7 @@ public class UTB_DataTransmissionController : MonoBehaviour
         }
     }
 
-    public static WWW SendCallToServer(MonoBehaviour obj, String url, String paramsVal, Action<bool,string> onComplete, bool isBackgroundCall = false)
+    public static WWW SendCallToServer(MonoBehaviour caller, String url, String paramsVal, Action<bool,string> onComplete, bool isBackgroundCall = false)
     {
         paramsVal = GetEncryptedText(paramsVal);
         url = UTB_ServerConstants.CONTROLLER_URL + url;
@@ -95,7 +95,7 @@ public class UTB_DataTransmissionController : MonoBehaviour
         headerDic.Add("Content-Type", "application/x-www-form-urlencoded");
         headerDic.Add(SessionIDAlias, UTB_ServerConstants.SessionID);
         WWW www = new WWW(url, form.data, headerDic);
-        obj.StartCoroutine(WaitForRequest(www, onComplete, isBackgroundCall));
+        caller.StartCoroutine(WaitForRequest(www, onComplete, isBackgroundCall));
 
         return www;
     }
