@@ -173,7 +173,7 @@ public class UTB_LoginManager : MonoBehaviour
         // appended, for example "User" becomes "User482915".
         if (name.Contains("User"))
         {
-            request.name = name + string.Empty + UnityEngine.Random.Range(100000, 999999) + string.Empty;
+            request.name = name + UnityEngine.Random.Range(100000, 999999);
         }
         else
         {
