@@ -237,7 +237,7 @@ public class UTB_MainHud : MonoBehaviour {
 			MaXCASH = max_cash;
 		}
 		// The cap label is always rewritten, whichever branch ran.
-		max_cash_text.text = "MAX: " + max_cash + string.Empty;
+		max_cash_text.text = "MAX: " + max_cash;
 	}
 
 	private IEnumerator CashFillBar(Image b, float current , float max){
