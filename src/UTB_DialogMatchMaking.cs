@@ -52,7 +52,7 @@ public class UTB_DialogMatchMaking : TS_Dialog
     /// call until one is found.
     /// </summary>
     private static UTB_DialogMatchMaking instance = null;
-    new public static UTB_DialogMatchMaking getUTB_DialogMatchMaking()
+    public static UTB_DialogMatchMaking getUTB_DialogMatchMaking()
     {
         if (instance == null)
         {
