@@ -29,13 +29,13 @@ public class UTB_HQController : MonoBehaviour
   /// Last accepted position as x, y, z; EnableCorner(false) snaps the HQ back here when a move ends
   /// on an unplaceable spot.
   /// </summary>
-  private float[] LastValidXYX;
+  private float[] LastValidXYZ;
 
   public UTB_HQController()
   {
     this.Unit_Y_Value = 1f;
     this.IsUnitPlaceable = true;
-    this.LastValidXYX = new float[3];
+    this.LastValidXYZ = new float[3];
   }
 
   private void Start()
@@ -48,7 +48,7 @@ public class UTB_HQController : MonoBehaviour
 
   public UTB_ItemTimerController getItemTimer()
   {
-    if ((UnityEngine.Object) this.Timercontroller == (UnityEngine.Object) null)
+    if (this.Timercontroller == null)
       this.Timercontroller = this.GetComponentInChildren<UTB_ItemTimerController>();
     return this.Timercontroller;
   }
@@ -60,12 +60,12 @@ public class UTB_HQController : MonoBehaviour
     {
       this.GetHQInfo().coordinate_x = pos.x;
       this.GetHQInfo().coordinate_z = pos.z;
-      this.LastValidXYX[0] = pos.x;
-      this.LastValidXYX[2] = pos.z;
+      this.LastValidXYZ[0] = pos.x;
+      this.LastValidXYZ[2] = pos.z;
       // Client-side units keep the new position locally and are not queued for server sync.
       if (this.isClientSideUnit)
         return;
-      UTB_SyncManager.AddHQInfoInSyncBO((MonoBehaviour) this, this.GetHQInfo());
+      UTB_SyncManager.AddHQInfoInSyncBO(this, this.GetHQInfo());
     }
     else
       this.UIEffectOnNotPlaceable();
@@ -75,14 +75,14 @@ public class UTB_HQController : MonoBehaviour
   {
     this.SetHQInfo(info);
     this.SetHQYFactor();
-    this.LastValidXYX[0] = this.HQInfo.coordinate_x;
-    this.LastValidXYX[1] = this.HQInfo.coordinate_y;
-    this.LastValidXYX[2] = this.HQInfo.coordinate_z;
+    this.LastValidXYZ[0] = this.HQInfo.coordinate_x;
+    this.LastValidXYZ[1] = this.HQInfo.coordinate_y;
+    this.LastValidXYZ[2] = this.HQInfo.coordinate_z;
     this.CollectableCashIconSetup();
     // A zero interval from the server falls back to 3600 seconds, one hour.
-    if ((double) info.cash_gain_timer == 0.0)
+    if (info.cash_gain_timer == 0.0)
       info.cash_gain_timer = 3600f;
-    this.GetHQCashTimer().startTimer(info.cash_gain_timer, new Action(this.CashCollectedHourly));
+    this.GetHQCashTimer().startTimer(info.cash_gain_timer, this.CashCollectedHourly);
     // A positive remaining_time resumes a running timer; timer_type picks the finish handler (1
     // placement, 2 upgrade, 3 recovery). Other types set IsItemUnderTimer without starting a
     // timer.
@@ -90,11 +90,11 @@ public class UTB_HQController : MonoBehaviour
     {
       this.IsItemUnderTimer = true;
       if (this.GetHQInfo().timer_type == 1)
-        this.getPlacementTimer().SetTime((float) this.GetHQInfo().remaining_time, new Action(this.OnPlacementTimeFinished));
+        this.getPlacementTimer().SetTime(this.GetHQInfo().remaining_time, this.OnPlacementTimeFinished);
       else if (this.GetHQInfo().timer_type == 2)
-        this.getPlacementTimer().SetTime((float) this.GetHQInfo().remaining_time, new Action(this.OnUpgradeTimeFinished));
+        this.getPlacementTimer().SetTime(this.GetHQInfo().remaining_time, this.OnUpgradeTimeFinished);
       else if (this.GetHQInfo().timer_type == 3)
-        this.getPlacementTimer().SetTime((float) this.GetHQInfo().remaining_time, new Action(this.OnRecoveryTimeFinished));
+        this.getPlacementTimer().SetTime(this.GetHQInfo().remaining_time, this.OnRecoveryTimeFinished);
     }
     else
       this.IsItemUnderTimer = false;
@@ -102,7 +102,7 @@ public class UTB_HQController : MonoBehaviour
 
   private void CollectableCashIconSetup()
   {
-    if ((double) this.GetHQInfo().collectable_cash > 0.0)
+    if (this.GetHQInfo().collectable_cash > 0.0)
       this.CashIcon.SetActive(true);
     else
       this.CashIcon.SetActive(false);
@@ -119,13 +119,13 @@ public class UTB_HQController : MonoBehaviour
   public void OnCashCollectedByPlayer()
   {
     // Nothing to pay out, so no sound, HUD change or sync delta.
-    if ((double) this.GetHQInfo().collectable_cash == 0.0)
+    if (this.GetHQInfo().collectable_cash == 0.0)
       return;
     FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.CollectCash);
     // The float amount is truncated to int for the HUD and the sync delta; the fractional part is
     // lost when collectable_cash is zeroed below.
     UTB_PlayerController.getBaseController().getHud().AddAndUpdateCash((int) this.GetHQInfo().collectable_cash);
-    UTB_SyncManager.SetCashDeltaInSync((MonoBehaviour) this, (int) this.GetHQInfo().collectable_cash, 1);
+    UTB_SyncManager.SetCashDeltaInSync(this, (int) this.GetHQInfo().collectable_cash, 1);
     this.GetHQInfo().collectable_cash = 0.0f;
     this.CollectableCashIconSetup();
   }
@@ -160,7 +160,7 @@ public class UTB_HQController : MonoBehaviour
 
   public UTB_GenerateHQCashTimer GetHQCashTimer()
   {
-    if ((UnityEngine.Object) this.CashTimer == (UnityEngine.Object) null)
+    if (this.CashTimer == null)
       this.CashTimer = this.GetComponent<UTB_GenerateHQCashTimer>();
     return this.CashTimer;
   }
@@ -174,7 +174,7 @@ public class UTB_HQController : MonoBehaviour
 
   public UTB_ShowPlacementTimer getPlacementTimer()
   {
-    if ((UnityEngine.Object) this.PlacementTimer == (UnityEngine.Object) null)
+    if (this.PlacementTimer == null)
       this.PlacementTimer = this.GetComponentInChildren<UTB_ShowPlacementTimer>();
     return this.PlacementTimer;
   }
@@ -209,7 +209,7 @@ public class UTB_HQController : MonoBehaviour
     {
       this.IsItemUnderTimer = true;
       this.GetHQInfo().timer_type = 2;
-      this.getPlacementTimer().SetTime(this.GetHQInfo().upgrade_time, new Action(this.OnUpgradeTimeFinished));
+      this.getPlacementTimer().SetTime(this.GetHQInfo().upgrade_time, this.OnUpgradeTimeFinished);
       FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TowerConstrucionStart);
     }
     else
@@ -225,7 +225,7 @@ public class UTB_HQController : MonoBehaviour
     // The finish call is sent first, then UpgradeHqSuccess ends the timer state locally, then the
     // flag marks the pending response as the finish reply. The flag must be set before the
     // response arrives, so a synchronous callback would miss it.
-    this.GetHQCallManager().UpgradeItemCall(this.GetHQCallManager().getUpgradeHQData(true, this.GetHQInfo()), new Action<bool, string, UTB_HQInfoBO>(this.OnUpgradeHQResponse));
+    this.GetHQCallManager().UpgradeItemCall(this.GetHQCallManager().getUpgradeHQData(true, this.GetHQInfo()), this.OnUpgradeHQResponse);
     this.UpgradeHqSuccess(this.GetHQInfo());
     this.isHqPreUpgradeCall = true;
   }
@@ -242,7 +242,7 @@ public class UTB_HQController : MonoBehaviour
 
   public UTB_HQManager GetHQCallManager()
   {
-    if ((UnityEngine.Object) this.HQCallManager == (UnityEngine.Object) null)
+    if (this.HQCallManager == null)
       this.HQCallManager = this.GetComponent<UTB_HQManager>();
     return this.HQCallManager;
   }
@@ -265,14 +265,14 @@ public class UTB_HQController : MonoBehaviour
   public void UIEffectOnFinish()
   {
     // Only hides the conflict base when it has a Renderer.
-    if (!((UnityEngine.Object) this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != (UnityEngine.Object) null))
+    if (this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() == null)
       return;
     this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.SetActive(false);
   }
 
   public void UIEffectOnNotPlaceable()
   {
-    if ((UnityEngine.Object) this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != (UnityEngine.Object) null)
+    if (this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != null)
     {
       this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.SetActive(true);
       this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>().material.color = this.ItemModel.GetComponent<UTB_ItemConflict>().Red;
@@ -286,7 +286,7 @@ public class UTB_HQController : MonoBehaviour
     this.isMoving = true;
     if (this.IsUnitPlaceable)
     {
-      if ((UnityEngine.Object) this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != (UnityEngine.Object) null)
+      if (this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != null)
       {
         this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.SetActive(true);
         this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>().material.color = this.ItemModel.GetComponent<UTB_ItemConflict>().Green;
@@ -340,21 +340,21 @@ public class UTB_HQController : MonoBehaviour
 
   private void enableTowerLight1(bool enable)
   {
-    if (!((UnityEngine.Object) this.TowerLight1 != (UnityEngine.Object) null))
+    if (this.TowerLight1 == null)
       return;
     this.TowerLight1.SetActive(enable);
   }
 
   private void enableTowerLight2(bool enable)
   {
-    if (!((UnityEngine.Object) this.TowerLight2 != (UnityEngine.Object) null))
+    if (this.TowerLight2 == null)
       return;
     this.TowerLight2.SetActive(enable);
   }
 
   private void enableRedar(bool enable)
   {
-    if (!((UnityEngine.Object) this.Redar != (UnityEngine.Object) null))
+    if (this.Redar == null)
       return;
     this.Redar.SetActive(enable);
   }
@@ -366,7 +366,7 @@ public class UTB_HQController : MonoBehaviour
 
   public void EnableCorner(bool enable)
   {
-    if (!((UnityEngine.Object) this.Corner != (UnityEngine.Object) null))
+    if (this.Corner == null)
       return;
     this.Corner.SetActive(enable);
     // Closing the corner hides the placement colour effect.
@@ -376,10 +376,10 @@ public class UTB_HQController : MonoBehaviour
     // exists; y keeps the current transform height.
     if (enable || this.IsUnitPlaceable || this.HQInfo == null)
       return;
-    this.HQInfo.coordinate_x = this.LastValidXYX[0];
-    this.HQInfo.coordinate_y = this.LastValidXYX[1];
-    this.HQInfo.coordinate_z = this.LastValidXYX[2];
-    this.transform.position = new Vector3((float) this.HQInfo.coordinate_x, this.transform.position.y, (float) this.HQInfo.coordinate_z);
+    this.HQInfo.coordinate_x = this.LastValidXYZ[0];
+    this.HQInfo.coordinate_y = this.LastValidXYZ[1];
+    this.HQInfo.coordinate_z = this.LastValidXYZ[2];
+    this.transform.position = new Vector3(this.HQInfo.coordinate_x, this.transform.position.y, this.HQInfo.coordinate_z);
     // After the snap back the HQ counts as placeable again.
     this.IsUnitPlaceable = true;
   }

@@ -24,7 +24,7 @@ public class UTB_ItemController : MonoBehaviour
   public GameObject Corner;
   public float Unit_Y_Value;
   public bool IsUnitPlaceable = true;
-  private float[] LastValidXYX = new float[3];
+  private float[] LastValidXYZ = new float[3];
 
   public UTB_ItemInfoBO GetItemInfo()
   {
@@ -43,24 +43,24 @@ public class UTB_ItemController : MonoBehaviour
 
   public UTB_ItemCallManager GetItemCallManager()
   {
-    if ((UnityEngine.Object) this.ItemCallManager == (UnityEngine.Object) null)
+    if (this.ItemCallManager == null)
       this.ItemCallManager = this.GetComponent<UTB_ItemCallManager>();
     // Hosts made in code (inventory purchases, warehouse upgrades) carry no call manager yet.
-    if ((UnityEngine.Object) this.ItemCallManager == (UnityEngine.Object) null)
+    if (this.ItemCallManager == null)
       this.ItemCallManager = this.gameObject.AddComponent<UTB_ItemCallManager>();
     return this.ItemCallManager;
   }
 
   public UTB_ShowPlacementTimer getCurrentTimer()
   {
-    if ((UnityEngine.Object) this.PlacementTimer == (UnityEngine.Object) null)
+    if (this.PlacementTimer == null)
       this.PlacementTimer = this.GetComponentInChildren<UTB_ShowPlacementTimer>();
     return this.PlacementTimer;
   }
 
   public UTB_ItemTimerController getItemTimer()
   {
-    if ((UnityEngine.Object) this.Timercontroller == (UnityEngine.Object) null)
+    if (this.Timercontroller == null)
       this.Timercontroller = this.GetComponentInChildren<UTB_ItemTimerController>();
     return this.Timercontroller;
   }
@@ -81,19 +81,19 @@ public class UTB_ItemController : MonoBehaviour
     Vector3 position = this.transform.position;
     position.y = this.Unit_Y_Value;
     this.transform.position = position;
-    this.LastValidXYX[0] = info.coordinate_x;
-    this.LastValidXYX[1] = info.coordinate_y;
-    this.LastValidXYX[2] = info.coordinate_z;
+    this.LastValidXYZ[0] = info.coordinate_x;
+    this.LastValidXYZ[1] = info.coordinate_y;
+    this.LastValidXYZ[2] = info.coordinate_z;
     // A positive remaining_time resumes the running timer; timer_type picks its finish handler.
     this.IsItemUnderTimer = info.remaining_time > 0;
     if (info.remaining_time <= 0)
       return;
     if (info.timer_type == 1)
-      this.getCurrentTimer().SetTime((float) info.remaining_time, new Action(this.OnPlacementTimeFinished));
+      this.getCurrentTimer().SetTime(info.remaining_time, this.OnPlacementTimeFinished);
     else if (info.timer_type == 2)
-      this.getCurrentTimer().SetTime((float) info.remaining_time, new Action(this.OnUpgradeTimeFinished));
+      this.getCurrentTimer().SetTime(info.remaining_time, this.OnUpgradeTimeFinished);
     else if (info.timer_type == 3)
-      this.getCurrentTimer().SetTime((float) info.remaining_time, new Action(this.OnPlacementTimeFinished));
+      this.getCurrentTimer().SetTime(info.remaining_time, this.OnPlacementTimeFinished);
   }
 
   public void setControlsScript(UTB_PlacementControls controls, bool fromInventory)
@@ -105,7 +105,7 @@ public class UTB_ItemController : MonoBehaviour
     this.isMoving = true;
     UTB_Constants.IsAnyDecisonPending = true;
     UTB_TouchController3D touch = FindObjectOfType<UTB_TouchController3D>();
-    if (fromInventory && (UnityEngine.Object) touch != (UnityEngine.Object) null)
+    if (fromInventory && touch != null)
       touch.updateLastItemInInventoryCase(this);
     this.EnableCorner(true);
   }
@@ -126,7 +126,7 @@ public class UTB_ItemController : MonoBehaviour
       this.GetItemInfo().is_on_map = 1;
       this.GetItemInfo().coordinate_x = pos.x;
       this.GetItemInfo().coordinate_z = pos.z;
-      this.GetItemCallManager().UpdateItemInventoryStatus(this.GetItemCallManager().GetInventoryReqBO(this.GetItemInfo()), new Action<bool, string>(this.OnInventoryResponse));
+      this.GetItemCallManager().UpdateItemInventoryStatus(this.GetItemCallManager().GetInventoryReqBO(this.GetItemInfo()), this.OnInventoryResponse);
       UTB_InventoryManager.RemoveIItemFromInventory(this.GetItemInfo());
       UTB_InventoryManager.SetCurrentTanksOnMapCount(UTB_InventoryManager.GetCurrentTanksOnMapCount() + 1);
       // The tank is spawned afresh, taking over a timer still running on its warehouse model.
@@ -141,7 +141,7 @@ public class UTB_ItemController : MonoBehaviour
     UTB_PlayerInfoBO player = UTB_PlayerController.getPlayerInfo();
     player.current_cash = player.current_cash - this.ItemStoreInfo.placement_cost;
     UTB_PlayerController.getHud().UpdateCash(player.current_cash, player.max_cash);
-    this.GetItemCallManager().AddItemCall(this.GetItemCallManager().getAddItemData(true, (int) UTB_Constants.ItemPlacementMode.BASE, this.ItemStoreInfo, position), new Action<bool, string, UTB_ItemInfoBO>(this.OnAddItemResponse));
+    this.GetItemCallManager().AddItemCall(this.GetItemCallManager().getAddItemData(true, (int) UTB_Constants.ItemPlacementMode.BASE, this.ItemStoreInfo, position), this.OnAddItemResponse);
   }
 
   // No of the placement controls: the new item leaves the map.
@@ -190,7 +190,7 @@ public class UTB_ItemController : MonoBehaviour
     UTB_ItemInfoBO mapItem = this.GetItemInfo();
     mapItem.is_on_map = 0;
     toMap.is_on_map = 1;
-    this.GetItemCallManager().UpdateItemInventoryStatus(this.GetItemCallManager().GetInventoryReqBO(toMap, mapItem), new Action<bool, string>(this.OnInventoryResponse));
+    this.GetItemCallManager().UpdateItemInventoryStatus(this.GetItemCallManager().GetInventoryReqBO(toMap, mapItem), this.OnInventoryResponse);
     UTB_InventoryManager.RemoveIItemFromInventory(toMap);
     UTB_InventoryManager.AddIItemToInventory(mapItem);
     UTB_InventoryManager.SetCurrentTanksOnMapCount(UTB_InventoryManager.GetCurrentTanksOnMapCount() - 1);
@@ -224,14 +224,14 @@ public class UTB_ItemController : MonoBehaviour
     this.isMoving = false;
     if (this.IsUnitPlaceable)
     {
-      this.LastValidXYX[0] = pos.x;
-      this.LastValidXYX[2] = pos.z;
+      this.LastValidXYZ[0] = pos.x;
+      this.LastValidXYZ[2] = pos.z;
       // Items not yet on the server keep the position until the placement is confirmed.
       if (this.ItemInfo == null || this.isClientSideUnit || this.IsItemUnderYesNo)
         return;
       this.ItemInfo.coordinate_x = pos.x;
       this.ItemInfo.coordinate_z = pos.z;
-      UTB_SyncManager.AddItemInfoInSync((MonoBehaviour) this, this.ItemInfo);
+      UTB_SyncManager.AddItemInfoInSync(this, this.ItemInfo);
     }
     else
       this.UIEffectOnNotPlaceable();
@@ -266,7 +266,7 @@ public class UTB_ItemController : MonoBehaviour
     {
       this.IsItemUnderTimer = true;
       this.GetItemInfo().timer_type = 2;
-      this.getCurrentTimer().SetTime(this.GetItemInfo().upgrade_time, new Action(this.OnUpgradeTimeFinished));
+      this.getCurrentTimer().SetTime(this.GetItemInfo().upgrade_time, this.OnUpgradeTimeFinished);
       FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TowerConstrucionStart);
     }
     else
@@ -281,7 +281,7 @@ public class UTB_ItemController : MonoBehaviour
   public void OnUpgradeTimeFinished()
   {
     this.getCurrentTimer().timer.text = string.Empty;
-    this.GetItemCallManager().UpgradeItemCall(this.GetItemCallManager().getUpgradeItemData(true, this.GetItemInfo()), new Action<bool, string, UTB_ItemInfoBO>(this.OnUpgradeItemResponse));
+    this.GetItemCallManager().UpgradeItemCall(this.GetItemCallManager().getUpgradeItemData(true, this.GetItemInfo()), this.OnUpgradeItemResponse);
   }
 
   public void OnPlacementTimeFinished()
@@ -326,7 +326,7 @@ public class UTB_ItemController : MonoBehaviour
     {
       this.IsItemUnderTimer = true;
       this.GetItemInfo().timer_type = 2;
-      this.getCurrentTimer().SetTime(this.GetItemInfo().upgrade_time, new Action(this.OnWareHouseTimeFinished));
+      this.getCurrentTimer().SetTime(this.GetItemInfo().upgrade_time, this.OnWareHouseTimeFinished);
     }
     else
       this.RushSuccess(item);
@@ -344,14 +344,14 @@ public class UTB_ItemController : MonoBehaviour
 
   public void UIEffectOnFinish()
   {
-    if (!((UnityEngine.Object) this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != (UnityEngine.Object) null))
+    if (this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() == null)
       return;
     this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.SetActive(false);
   }
 
   public void UIEffectOnNotPlaceable()
   {
-    if ((UnityEngine.Object) this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != (UnityEngine.Object) null)
+    if (this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != null)
     {
       this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.SetActive(true);
       this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>().material.color = this.ItemModel.GetComponent<UTB_ItemConflict>().Red;
@@ -364,7 +364,7 @@ public class UTB_ItemController : MonoBehaviour
     this.isMoving = true;
     if (this.IsUnitPlaceable)
     {
-      if ((UnityEngine.Object) this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != (UnityEngine.Object) null)
+      if (this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>() != null)
       {
         this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.SetActive(true);
         this.ItemModel.GetComponent<UTB_ItemConflict>().modelbase.GetComponent<Renderer>().material.color = this.ItemModel.GetComponent<UTB_ItemConflict>().Green;
@@ -377,7 +377,7 @@ public class UTB_ItemController : MonoBehaviour
 
   public void EnableCorner(bool enable)
   {
-    if (!((UnityEngine.Object) this.Corner != (UnityEngine.Object) null))
+    if (this.Corner == null)
       return;
     this.Corner.SetActive(enable);
     if (!enable)
@@ -385,11 +385,11 @@ public class UTB_ItemController : MonoBehaviour
     // Closing on an unplaceable spot snaps the item back to its last valid position.
     if (enable || this.IsUnitPlaceable)
       return;
-    this.transform.position = new Vector3(this.LastValidXYX[0], this.transform.position.y, this.LastValidXYX[2]);
+    this.transform.position = new Vector3(this.LastValidXYZ[0], this.transform.position.y, this.LastValidXYZ[2]);
     if (this.ItemInfo != null)
     {
-      this.ItemInfo.coordinate_x = this.LastValidXYX[0];
-      this.ItemInfo.coordinate_z = this.LastValidXYX[2];
+      this.ItemInfo.coordinate_x = this.LastValidXYZ[0];
+      this.ItemInfo.coordinate_z = this.LastValidXYZ[2];
     }
     this.IsUnitPlaceable = true;
   }
