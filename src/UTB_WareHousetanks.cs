@@ -54,7 +54,7 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// </summary>
         bool IstimerServer;
         public GameObject UpgradeAnim, TankChangeAnim;
-        float Timee;
+        float timeLeft;
         /// <summary>
         /// Last rush cost written to RushValue, so the text is only reassigned when the cost
         /// changes.
@@ -125,11 +125,11 @@ public class UTB_WareHousetanks : MonoBehaviour
             // started. If it was not, the components read by index belong to a different tank.
             for (int i = 0; i < items.Count; i++)
             {
-                var OBJ = Resources.Load(PATH + items[i].prefeb_id, typeof(GameObject));
-                GameObject WalletObj = Instantiate(OBJ, SideTransform.position, Quaternion.identity) as GameObject;
-                SetTransform(WalletObj, items[i].item_sub_type, true);
+                var prefab = Resources.Load(PATH + items[i].prefeb_id, typeof(GameObject));
+                GameObject tank = Instantiate(prefab, SideTransform.position, Quaternion.identity) as GameObject;
+                SetTransform(tank, items[i].item_sub_type, true);
 
-                userWarehouseItems.Add(WalletObj);
+                userWarehouseItems.Add(tank);
                 userWarehouseItems[i].GetComponent<UTB_ItemController>().SetItemInfo(items[i]);
                 userWarehouseItems[i].GetComponent<UTB_ItemController>().IsWareHouse = true;
                 currentUserTankCount++;
@@ -236,7 +236,7 @@ public class UTB_WareHousetanks : MonoBehaviour
 
         // Reads the same timer value that priced the rush, so the server request and the cost
         // refer to the same moment.
-        float Time = userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue();
+        float timerValue = userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue();
         if (UTB_PlayerController.getPlayerInfo().gems >= RushCost)
         {
             UTB_GAController.DesignEvent("WH:Collection:Rush:" + info.tank_subtype_name + "Cost:" + RushCost);
@@ -251,17 +251,17 @@ public class UTB_WareHousetanks : MonoBehaviour
             if (info.timer_type == 1)
             {
                 itemController.GetItemCallManager().RushCall(
-                    itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Placement, Time), OnRushItemResponse);
+                    itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Placement, timerValue), OnRushItemResponse);
             }
             else if (info.timer_type == 2)
             {
                 itemController.GetItemCallManager().RushCall(
-                        itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Upgrade, Time), OnRushItemResponse);
+                        itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Upgrade, timerValue), OnRushItemResponse);
             }
             else if (info.timer_type == 3)
             {
                 itemController.GetItemCallManager().RushCall(
-                itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Recovery, Time), OnRushItemResponse);
+                itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Recovery, timerValue), OnRushItemResponse);
             }
             else
             {
@@ -371,10 +371,10 @@ public class UTB_WareHousetanks : MonoBehaviour
             }
             if(isTimer && userWarehouseItems[indexcollection] != null && userWarehouseItems[indexcollection].GetComponent<UTB_ItemController>().GetItemInfo().remaining_time > 1)
             {
-                Timee = userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue();
+                timeLeft = userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue();
                 // In the last 5 seconds, rush and equip are hidden so that no action can start
                 // just as the timer ends.
-                if(Timee <= 5f)
+                if(timeLeft <= 5f)
                 {
                     RushButton.SetActive(false);
                     EuquipButton.SetActive(false);
@@ -382,14 +382,13 @@ public class UTB_WareHousetanks : MonoBehaviour
                 }
                 // At 1 second or less the time is treated as finished, and the text is cleared
                 // instead of showing 0.
-                if(Timee <=1)
+                if(timeLeft <=1)
                 {
                     timer.text = string.Empty;
                     return;
                 }
-                timer.text = string.Empty + UTB_CommonMethods.GetTimeFromSecends(Timee);
-                int reqVal = UTB_CommonMethods.GetRushCostFromTime(Timee);
-                UpdateRushCostUI(reqVal);
+                timer.text = string.Empty + UTB_CommonMethods.GetTimeFromSecends(timeLeft);
+                UpdateRushCostUI(UTB_CommonMethods.GetRushCostFromTime(timeLeft));
 			}
             else
             {
@@ -400,13 +399,13 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// Writes the cost text only when the value changes. valBackup starts at 0, so a cost of 0
         /// is never written on the first call.
         /// </summary>
-        void UpdateRushCostUI(int reqVal)
+        void UpdateRushCostUI(int rushCost)
         {
-            if (reqVal != valBackup)
+            if (rushCost != valBackup)
             {
-                RushValue.text = reqVal.ToString();
+                RushValue.text = rushCost.ToString();
             }
-            valBackup = reqVal;
+            valBackup = rushCost;
         }
 
 
@@ -431,7 +430,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             }
             // A 0.01-second tween moves the panel off screen, so the move is effectively
             // immediate.
-            LeanTween.moveLocalX(ChildGO.gameObject, -800f, 0.01f);
+            LeanTween.moveLocalX(ChildGO, -800f, 0.01f);
             IsMarketPressed = true;
             IsMarketFirstTime = true;
             ArmorNext.SetActive(false);
@@ -453,9 +452,9 @@ public class UTB_WareHousetanks : MonoBehaviour
     {
             ActiveMarketCamera();
             IS_IN_FRONT = true;
-        LeanTween.moveLocalX(ChildGO.gameObject, 0, 0.01f);
-            var OBJ = Resources.Load(PATH + wareHouseItemList[index].prefeb_id, typeof(GameObject));
-            TankModel = Instantiate(OBJ, FrontTransform.position, Quaternion.identity) as GameObject;
+        LeanTween.moveLocalX(ChildGO, 0, 0.01f);
+            var prefab = Resources.Load(PATH + wareHouseItemList[index].prefeb_id, typeof(GameObject));
+            TankModel = Instantiate(prefab, FrontTransform.position, Quaternion.identity) as GameObject;
             SetTransform(TankModel, wareHouseItemList[index].item_sub_type);
             UpdateStatepanel(wareHouseItemList[index], index);
     }
@@ -533,10 +532,9 @@ public class UTB_WareHousetanks : MonoBehaviour
     /// <summary>
     /// Fill ratio is current over max, for example attack 40 with a next level of 50 gives 0.8.
     /// </summary>
-    void FillBar(Image b, float current, float max)
+    void FillBar(Image bar, float current, float max)
     {
-        float Amount = current / max;
-        b.fillAmount = Amount;
+        bar.fillAmount = current / max;
     }
 
 
@@ -641,7 +639,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                     indexcollection++;
                     TankChangeAnim.SetActive(true);
                     StartCoroutine(AnimationTimeCollection());
-                    OnNextPressed(indexcollection);
+                    ShowNextCollectionTank(indexcollection);
                     UTB_PlayerController.getHud().OnButtonPressedSound();
                 }
             }
@@ -695,7 +693,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                     indexcollection--;
                     TankChangeAnim.SetActive(true);
                     StartCoroutine(AnimationTimeCollectionprev());
-                    OnprevPressed(indexcollection);
+                    ShowPrevCollectionTank(indexcollection);
                     UTB_PlayerController.getHud().OnButtonPressedSound();
                 }
             }
@@ -783,7 +781,7 @@ public class UTB_WareHousetanks : MonoBehaviour
         {
         UTB_GAController.DesignEvent("WH:Collection");
         IS_IN_FRONT = true;
-        LeanTween.moveLocalX(ChildGO.gameObject, 0, 0.01f);
+        LeanTween.moveLocalX(ChildGO, 0, 0.01f);
         buyButton.SetActive(false);
         IsMarketPressed = false;
         marketButton.GetComponent<Image>().sprite = ButtonUp;
@@ -814,10 +812,10 @@ public class UTB_WareHousetanks : MonoBehaviour
 
             for (int i = currentUserTankCount; i < getUserWHItems().Count; i++)
             {
-                var OBJ = Resources.Load(PATH + getUserWHItems()[currentUserTankCount].prefeb_id, typeof(GameObject));
-                GameObject WalletObj = Instantiate(OBJ, SideTransform.position, Quaternion.identity) as GameObject;
-                SetTransform(WalletObj, getUserWHItems()[currentUserTankCount].item_sub_type, true);
-                userWarehouseItems.Add(WalletObj);
+                var prefab = Resources.Load(PATH + getUserWHItems()[currentUserTankCount].prefeb_id, typeof(GameObject));
+                GameObject tank = Instantiate(prefab, SideTransform.position, Quaternion.identity) as GameObject;
+                SetTransform(tank, getUserWHItems()[currentUserTankCount].item_sub_type, true);
+                userWarehouseItems.Add(tank);
                 userWarehouseItems[i].GetComponent<UTB_ItemController>().SetItemInfo(getUserWHItems()[i]);
                 userWarehouseItems[i].GetComponent<UTB_ItemController>().IsWareHouse = true;
                 currentUserTankCount++;
@@ -846,7 +844,7 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// Brings the model at index to the front and sends index-1 to the side, so index must be
         /// at least 1. OnNextPressed guarantees this by incrementing first.
         /// </summary>
-        private void OnNextPressed(int index)
+        private void ShowNextCollectionTank(int index)
         {
         GameObject Obj = userWarehouseItems[index];
         UTB_ItemController itemController = Obj.GetComponent<UTB_ItemController>();
@@ -872,7 +870,7 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// Sends index+1 to the side, so index must be below the last position. OnPrevPressed
         /// guarantees this by decrementing first.
         /// </summary>
-        private void OnprevPressed(int index)
+        private void ShowPrevCollectionTank(int index)
         {
         GameObject Obj = userWarehouseItems[index];
         UTB_ItemController itemController = Obj.GetComponent<UTB_ItemController>();
@@ -889,9 +887,9 @@ public class UTB_WareHousetanks : MonoBehaviour
         UpdateStatepanelCollection(info);
         }
 
-        void setTankPosition(GameObject tankPos)
+        void setTankPosition(GameObject tank)
         {
-            tankPos.transform.position = FrontTransform.position;
+            tank.transform.position = FrontTransform.position;
         }
 
         /// <summary>
@@ -922,13 +920,13 @@ public class UTB_WareHousetanks : MonoBehaviour
             FillBar(attackFiller, tankState.attack, tankState.next_unit_info.attack);
 
             ArmorNext.SetActive(true);
-            float armorVal = tankState.next_unit_info.max_health - tankState.max_health;
-            ArmorValueNext.text = "+ " + armorVal;
+            float armorDiff = tankState.next_unit_info.max_health - tankState.max_health;
+            ArmorValueNext.text = "+ " + armorDiff;
             FillBar(AromorFiller, tankState.max_health, tankState.next_unit_info.max_health);
 
             firrateNext.SetActive(true);
-            float firerflDif = tankState.next_unit_info.reload_time - tankState.reload_time;
-            FireSpeedValueNext.text = "+ " + firerflDif;
+            float fireRateDiff = tankState.next_unit_info.reload_time - tankState.reload_time;
+            FireSpeedValueNext.text = "+ " + fireRateDiff;
             FillBar(FireSpeedFiller, tankState.reload_time, tankState.next_unit_info.reload_time);
 
             MoveSpeed.SetActive(true);
@@ -948,8 +946,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             GameObject Obj = userWarehouseItems[indexcollection];
             UTB_ItemController itemController = Obj.GetComponent<UTB_ItemController>();
             UTB_ItemInfoBO info = itemController.GetItemInfo();
-            GameObject Obj1 = userWarehouseItems[indexcollection];
-            UTB_WareHouseShowTimer warehouseTimer = Obj1.GetComponent<UTB_WareHouseShowTimer>();
+            UTB_WareHouseShowTimer warehouseTimer = Obj.GetComponent<UTB_WareHouseShowTimer>();
             IstimerServer = itemController.IsItemUnderTimer;
             // A running timer shows the Upgrading or Repairing label, the rush button and its gem
             // cost, and hides the upgrade button.
