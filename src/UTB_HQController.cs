@@ -89,11 +89,11 @@ public class UTB_HQController : MonoBehaviour
     if (this.GetHQInfo().remaining_time > 0)
     {
       this.IsItemUnderTimer = true;
-      if (this.GetHQInfo().timer_type == 1)
+      if (this.GetHQInfo().timer_type == (int)UTB_Constants.TIMER_TYPE.Placement)
         this.getPlacementTimer().SetTime(this.GetHQInfo().remaining_time, this.OnPlacementTimeFinished);
-      else if (this.GetHQInfo().timer_type == 2)
+      else if (this.GetHQInfo().timer_type == (int)UTB_Constants.TIMER_TYPE.Upgrade)
         this.getPlacementTimer().SetTime(this.GetHQInfo().remaining_time, this.OnUpgradeTimeFinished);
-      else if (this.GetHQInfo().timer_type == 3)
+      else if (this.GetHQInfo().timer_type == (int)UTB_Constants.TIMER_TYPE.Recovery)
         this.getPlacementTimer().SetTime(this.GetHQInfo().remaining_time, this.OnRecoveryTimeFinished);
     }
     else
@@ -208,7 +208,7 @@ public class UTB_HQController : MonoBehaviour
     if (!this.IsItemUnderTimer)
     {
       this.IsItemUnderTimer = true;
-      this.GetHQInfo().timer_type = 2;
+      this.GetHQInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.Upgrade;
       this.getPlacementTimer().SetTime(this.GetHQInfo().upgrade_time, this.OnUpgradeTimeFinished);
       FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TowerConstrucionStart);
     }

@@ -73,7 +73,7 @@ public class UTB_InventoryManager  {
 		for (int i = 0; i < list.Count; i++) 
 		{
 			// Only type 1 items off the map (is_on_map 0) are kept.
-			if(list[i].item_type == 1 && list[i].is_on_map == 0)
+			if(list[i].item_type == (int)UTB_Constants.ITEM_TYPE.TANK && list[i].is_on_map == 0)
 			{
 				InventoryItems.Add (list [i]);
 			}

@@ -88,11 +88,11 @@ public class UTB_ItemController : MonoBehaviour
     this.IsItemUnderTimer = info.remaining_time > 0;
     if (info.remaining_time <= 0)
       return;
-    if (info.timer_type == 1)
+    if (info.timer_type == (int)UTB_Constants.TIMER_TYPE.Placement)
       this.getCurrentTimer().SetTime(info.remaining_time, this.OnPlacementTimeFinished);
-    else if (info.timer_type == 2)
+    else if (info.timer_type == (int)UTB_Constants.TIMER_TYPE.Upgrade)
       this.getCurrentTimer().SetTime(info.remaining_time, this.OnUpgradeTimeFinished);
-    else if (info.timer_type == 3)
+    else if (info.timer_type == (int)UTB_Constants.TIMER_TYPE.Recovery)
       this.getCurrentTimer().SetTime(info.remaining_time, this.OnPlacementTimeFinished);
   }
 
@@ -163,7 +163,7 @@ public class UTB_ItemController : MonoBehaviour
     }
     this.isClientSideUnit = false;
     UTB_PlayerController.AddUserItemInList(item);
-    if (item.item_type == 1)
+    if (item.item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
       UTB_InventoryManager.SetCurrentTanksOnMapCount(UTB_InventoryManager.GetCurrentTanksOnMapCount() + 1);
     this.OnItemPlaced(item);
     FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TowerConstrucionStart);
@@ -253,7 +253,7 @@ public class UTB_ItemController : MonoBehaviour
     {
       this.isupgradeItemFirstCall = false;
       this.IsItemUnderTimer = false;
-      this.GetItemInfo().timer_type = 0;
+      this.GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.None;
       this.getCurrentTimer().FinishTimer();
     }
   }
@@ -265,7 +265,7 @@ public class UTB_ItemController : MonoBehaviour
     if (!this.IsItemUnderTimer)
     {
       this.IsItemUnderTimer = true;
-      this.GetItemInfo().timer_type = 2;
+      this.GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.Upgrade;
       this.getCurrentTimer().SetTime(this.GetItemInfo().upgrade_time, this.OnUpgradeTimeFinished);
       FindObjectOfType<UTB_SoundManager>().Play(UTB_SoundManager.Sound.TowerConstrucionStart);
     }
@@ -319,13 +319,13 @@ public class UTB_ItemController : MonoBehaviour
     if (item == null)
     {
       this.IsItemUnderTimer = false;
-      this.GetItemInfo().timer_type = 0;
+      this.GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.None;
       this.getCurrentTimer().FinishTimer();
     }
     else if (!this.IsItemUnderTimer)
     {
       this.IsItemUnderTimer = true;
-      this.GetItemInfo().timer_type = 2;
+      this.GetItemInfo().timer_type = (int)UTB_Constants.TIMER_TYPE.Upgrade;
       this.getCurrentTimer().SetTime(this.GetItemInfo().upgrade_time, this.OnWareHouseTimeFinished);
     }
     else

@@ -64,7 +64,7 @@ public class UTB_ItemInfoDialog : UTB_Dialog {
 
 		// When item_type is 3, the rearm row is shown. Because the second chain is separate, a
 		// type 3 item with sub type 1 or 2 also gets no sprite change below.
-		if(tankInfo.item_sub_type == 1 && tankInfo.item_type == 3)
+		if(tankInfo.item_sub_type == 1 && tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.MINE)
 		{
 			AttackValue.text = "" + tankInfo.attack;
 			ArmorValue.text = "" + tankInfo.max_health;
@@ -73,7 +73,7 @@ public class UTB_ItemInfoDialog : UTB_Dialog {
 			armorObject.SetActive (true);
 			AttackObject.SetActive (true);
 		}
-		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == 3)
+		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.MINE)
 		{
 			AttackValue.text = "" + tankInfo.attack;
 			ArmorValue.text = "" + tankInfo.max_health;
@@ -83,7 +83,7 @@ public class UTB_ItemInfoDialog : UTB_Dialog {
 			AttackObject.SetActive (true);
 		}
 
-		if(tankInfo.item_sub_type == 1 &&tankInfo.item_type == 2)
+		if(tankInfo.item_sub_type == 1 &&tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.TOWER)
 		{
 
 			
@@ -108,7 +108,7 @@ public class UTB_ItemInfoDialog : UTB_Dialog {
 
 
 		}
-		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == 2)
+		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.TOWER)
 		{
 		
 			image.overrideSprite = Resources.Load<Sprite>("rokectPod/"+ level );

@@ -104,7 +104,7 @@ public class UTB_ItemPopup : UTB_Dialog
 	}
 	public void OnInfoPressed()
 	{
-		if (unitInfo.item_type == 1)
+		if (unitInfo.item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
 			tankDialog.OpenDialog (unitInfo);
 		else
 			itemDialog.OpenDialog (unitInfo);

@@ -154,7 +154,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 		// Shows the level reached after the upgrade, e.g. current level 2 shows "( 3 )".
 		currentlevel.text = "( " + (tankInfo.current_upgrade_level+1) + " )";
 		int level = tankInfo.current_upgrade_level;
-		if(tankInfo.item_sub_type == 1 && tankInfo.item_type == 3)
+		if(tankInfo.item_sub_type == 1 && tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.MINE)
 		{
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
@@ -176,7 +176,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			armorObject.SetActive (true);
 
 		}
-		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == 3)
+		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.MINE)
 		{
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
@@ -195,7 +195,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			rearmObject.SetActive (true);
 			armorObject.SetActive (true);
 		}
-		if(tankInfo.item_sub_type == 1 &&tankInfo.item_type == 2)
+		if(tankInfo.item_sub_type == 1 &&tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.TOWER)
 		{
 			// The sprite shows the next level, unlike the info dialog, e.g. level 2 loads
 			// "cannon/3".
@@ -221,7 +221,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			armorObject.SetActive (true);
 
 		}
-		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == 2)
+		else if(tankInfo.item_sub_type == 2 &&tankInfo.item_type == (int)UTB_Constants.ITEM_TYPE.TOWER)
 		{
 			level++;
 			

@@ -66,7 +66,7 @@ public class UTB_PlacementManager : MonoBehaviour
             if(item.is_on_map == 0)
             continue;
 
-            if (item.item_type == 1)
+            if (item.item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
             {
                 UTB_InventoryManager.SetCurrentTanksOnMapCount(UTB_InventoryManager.GetCurrentTanksOnMapCount() + 1);
             }
@@ -121,7 +121,7 @@ public class UTB_PlacementManager : MonoBehaviour
 
         foreach (UTB_OpponentItemInfoBO item in hqinfo.units_on_map)
         {
-            if (item.item_type == 1)
+            if (item.item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
             {
                 // Opponent tanks come from the battle base's prefab array instead of Resources, so
                 // a null result here fails in Instantiate.
@@ -259,7 +259,7 @@ public class UTB_PlacementManager : MonoBehaviour
 
         for (int i = 0; i < unitList.Length; i++)
         {
-            if (unitList[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == 1)
+            if (unitList[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
             {
                 Debug.Log(unitList[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_sub_type.ToString());
 

@@ -140,7 +140,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                 {
                     // timer_type 2 is an upgrade timer and 3 is a recovery (repair) timer. Each
                     // one gets its own finish callback.
-                    if (userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo().timer_type == 2)
+                    if (userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo().timer_type == (int)UTB_Constants.TIMER_TYPE.Upgrade)
                     {//Upgrade Timer
                         userWarehouseItems[i].GetComponent<UTB_WareHouseShowTimer>().
                             setInfo(userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo());
@@ -150,7 +150,7 @@ public class UTB_WareHousetanks : MonoBehaviour
                         IstimerServer = true;
                         UpdateStatepanelCollection(userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo());
                     }
-                    else if (userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo().timer_type == 3)
+                    else if (userWarehouseItems[i].GetComponent<UTB_ItemController>().GetItemInfo().timer_type == (int)UTB_Constants.TIMER_TYPE.Recovery)
                     {//Recovery Timer
                         // The recovery timer is given the item info so that it can hand the info
                         // back to RecoveryTimerFinish when it ends.
@@ -248,17 +248,17 @@ public class UTB_WareHousetanks : MonoBehaviour
 
             // timer_type maps to the request kind: 1 is placement, 2 is upgrade and 3 is recovery.
             // Any other value sends no request even though the rush was already applied locally.
-            if (info.timer_type == 1)
+            if (info.timer_type == (int)UTB_Constants.TIMER_TYPE.Placement)
             {
                 itemController.GetItemCallManager().RushCall(
                     itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Placement, timerValue), OnRushItemResponse);
             }
-            else if (info.timer_type == 2)
+            else if (info.timer_type == (int)UTB_Constants.TIMER_TYPE.Upgrade)
             {
                 itemController.GetItemCallManager().RushCall(
                         itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Upgrade, timerValue), OnRushItemResponse);
             }
-            else if (info.timer_type == 3)
+            else if (info.timer_type == (int)UTB_Constants.TIMER_TYPE.Recovery)
             {
                 itemController.GetItemCallManager().RushCall(
                 itemController.GetItemCallManager().GetRushRequestBO(info, UTB_Constants.TIMER_TYPE.Recovery, timerValue), OnRushItemResponse);
@@ -329,7 +329,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             GameObject[] Tanks = GameObject.FindGameObjectsWithTag("units");
             for (int i = 0; i < Tanks.Length; i++)
             {
-                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == 1)
+                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
                 {
                     if (!Tanks[i].GetComponentInParent<UTB_ItemController>().IsWareHouse)
                     {
@@ -952,12 +952,12 @@ public class UTB_WareHousetanks : MonoBehaviour
             // cost, and hides the upgrade button.
             if (info.remaining_time > 1)
             {
-                if(info.timer_type == 2)
+                if(info.timer_type == (int)UTB_Constants.TIMER_TYPE.Upgrade)
                 {
                     UpgradingButton.SetActive(true);
                     RepairingButton.SetActive(false);
                 }
-                else if(info.timer_type == 3)
+                else if(info.timer_type == (int)UTB_Constants.TIMER_TYPE.Recovery)
                 {
                     UpgradingButton.SetActive(false);
                     RepairingButton.SetActive(true);
@@ -1207,7 +1207,7 @@ public class UTB_WareHousetanks : MonoBehaviour
             GameObject[] Tanks = GameObject.FindGameObjectsWithTag("units");
             for (int i = 0; i < Tanks.Length; i++)
             {
-                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == 1)
+                if (Tanks[i].GetComponentInParent<UTB_ItemController>().GetItemInfo().item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
                 {
                     if (!Tanks[i].GetComponentInParent<UTB_ItemController>().IsWareHouse)
                     {
