@@ -53,10 +53,8 @@ public class UTB_PlacementManager : MonoBehaviour
         yield return new WaitForSeconds(0f);
 
         GameObject HQprefab = (GameObject)Resources.Load(PATH + hqinfo.prefeb_id, typeof(GameObject));
-        GameObject gObject2 = GameObject.Instantiate((
-                Object)HQprefab, new Vector3(hqinfo.coordinate_x, 0, hqinfo.coordinate_z), Quaternion.identity
-            ) as GameObject;
-        gObject2.GetComponent<UTB_HQController>().OnHQPlaced(hqinfo);
+        GameObject hqObject = GameObject.Instantiate(HQprefab, new Vector3(hqinfo.coordinate_x, 0, hqinfo.coordinate_z), Quaternion.identity);
+        hqObject.GetComponent<UTB_HQController>().OnHQPlaced(hqinfo);
 
         // Only items with is_on_map nonzero are spawned. Every spawned item of type 1 increments
         // the shared on-map tank count, counted afresh on each load.
@@ -72,10 +70,10 @@ public class UTB_PlacementManager : MonoBehaviour
             }
 
             GameObject itemGO = (GameObject)Resources.Load(PATH + item.prefeb_id, typeof(GameObject));
-            GameObject gObject1 = GameObject.Instantiate((Object)itemGO, new Vector3(item.coordinate_x, 0, item.coordinate_z), Quaternion.identity) as GameObject;
+            GameObject itemObject = GameObject.Instantiate(itemGO, new Vector3(item.coordinate_x, 0, item.coordinate_z), Quaternion.identity);
             GameObject parent = GameObject.Find("Units");
-            gObject1.transform.SetParent(parent.transform, false);
-            gObject1.GetComponent<UTB_ItemController>().OnItemPlaced(item);
+            itemObject.transform.SetParent(parent.transform, false);
+            itemObject.GetComponent<UTB_ItemController>().OnItemPlaced(item);
         }
     }
 
@@ -113,11 +111,9 @@ public class UTB_PlacementManager : MonoBehaviour
 
         yield return new WaitForSeconds(0f);
         GameObject HQprefab = (GameObject)Resources.Load(PATH + hqinfo.prefeb_id, typeof(GameObject));
-        GameObject gObject2 = GameObject.Instantiate((
-                Object)HQprefab, new Vector3(hqinfo.coordinate_x, 0, hqinfo.coordinate_z), Quaternion.identity
-            ) as GameObject;
-        gObject2.GetComponent<UTB_OpponentHQController>().enabled = true;
-        gObject2.GetComponent<UTB_OpponentHQController>().OnHQPlaced(hqinfo);
+        GameObject hqObject = GameObject.Instantiate(HQprefab, new Vector3(hqinfo.coordinate_x, 0, hqinfo.coordinate_z), Quaternion.identity);
+        hqObject.GetComponent<UTB_OpponentHQController>().enabled = true;
+        hqObject.GetComponent<UTB_OpponentHQController>().OnHQPlaced(hqinfo);
 
         foreach (UTB_OpponentItemInfoBO item in hqinfo.units_on_map)
         {
@@ -126,7 +122,7 @@ public class UTB_PlacementManager : MonoBehaviour
                 // Opponent tanks come from the battle base's prefab array instead of Resources, so
                 // a null result here fails in Instantiate.
                 GameObject itemGO = GetTankFromPrefebName(item.prefeb_id);
-                GameObject gObject = GameObject.Instantiate((Object)itemGO, new Vector3(item.coordinate_x, 0, item.coordinate_z), Quaternion.identity) as GameObject;
+                GameObject gObject = GameObject.Instantiate(itemGO, new Vector3(item.coordinate_x, 0, item.coordinate_z), Quaternion.identity);
                 GameObject parent = GameObject.Find("Units");
                 gObject.transform.SetParent(parent.transform, false);
 
@@ -137,11 +133,11 @@ public class UTB_PlacementManager : MonoBehaviour
             else
             {
                 GameObject itemGO = (GameObject)Resources.Load(PATH + item.prefeb_id, typeof(GameObject));
-                GameObject gObject1 = GameObject.Instantiate((Object)itemGO, new Vector3(item.coordinate_x, 0, item.coordinate_z), Quaternion.identity) as GameObject;
+                GameObject itemObject = GameObject.Instantiate(itemGO, new Vector3(item.coordinate_x, 0, item.coordinate_z), Quaternion.identity);
                 GameObject parent = GameObject.Find("Units");
-                gObject1.transform.SetParent(parent.transform, false);
-                gObject1.GetComponent<UTB_OpponentItemController>().enabled = true;
-                gObject1.GetComponent<UTB_OpponentItemController>().OnItemPlaced(item);
+                itemObject.transform.SetParent(parent.transform, false);
+                itemObject.GetComponent<UTB_OpponentItemController>().enabled = true;
+                itemObject.GetComponent<UTB_OpponentItemController>().OnItemPlaced(item);
             }
         }
     }
@@ -277,9 +273,7 @@ public class UTB_PlacementManager : MonoBehaviour
 
     public GameObject DeployPlayerBattleTank(UTB_ItemInfoBO item, Vector3 newPosition)
     {
-        GameObject gObject;
-        gObject = (GameObject)GameObject.Instantiate(Resources.Load(BATTLE_TANKS_PATH + item.prefeb_id, typeof(GameObject)), newPosition, Quaternion.identity);
-        return gObject;
+        return (GameObject)GameObject.Instantiate(Resources.Load(BATTLE_TANKS_PATH + item.prefeb_id, typeof(GameObject)), newPosition, Quaternion.identity);
     }
 
     public GameObject DeployPlayerMissionTank(UTB_ItemInfoBO item, Vector3 newPosition)
