@@ -54,7 +54,6 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 	public void OnUpgradeClick(){
 		UTB_PlayerController.getHud ().OnButtonPressedSound ();
 		UTB_PlayerInfoBO playerInfo  = UTB_PlayerController.getPlayerInfo ();
-        UTB_ItemInfoBO info = controller.GetItemInfo();
         
 
         if (controller.GetItemInfo ().required_hq_level_to_upgrade <= playerInfo.hq_level) {
@@ -134,7 +133,6 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 
 		//Set the values
 		UTB_PlayerInfoBO playerInfo = UTB_PlayerController.getPlayerInfo ();
-        UTB_ItemInfoBO info = controller.GetItemInfo();
 		// When the headquarters level is too low, the warning and the disabled button replace the
 		// real upgrade button. The cost is written to upgradeCost1 only in this case.
 		if (controller.GetItemInfo ().required_hq_level_to_upgrade > playerInfo.hq_level) {
@@ -158,8 +156,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 		{
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			// Next-level deltas are the next value minus the current value, e.g. attack 40 going
 			// to 55 shows " + 15".
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
@@ -180,8 +177,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 		{
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
 			AttackValueNext.text =  " + " + attack.ToString();
 			
@@ -204,8 +200,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			image.overrideSprite = Resources.Load<Sprite>("cannon/"+ level );
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
 			AttackValueNext.text =  " + " + attack.ToString();
 			
@@ -228,8 +223,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			image.overrideSprite = Resources.Load<Sprite>("rokectPod/"+ level );
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
 			AttackValueNext.text =  " + " + attack.ToString();
 			
@@ -238,9 +232,9 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 
 			// Fire rate is shown as a reduction of the current value minus the next value, to one
 			// decimal, e.g. 2.5 going to 2.0 shows " - 0.5sec".
-			float firerateNext1 = (tankInfo.fire_rate - tankInfo.next_unit_info.fire_rate);
-			String firerateNext2 = string.Format("{0:0.0}", firerateNext1);
-			firerateNext.text = "" + " - "  + firerateNext2 +"sec";
+			float fireRateDrop = (tankInfo.fire_rate - tankInfo.next_unit_info.fire_rate);
+			String fireRateDropText = string.Format("{0:0.0}", fireRateDrop);
+			firerateNext.text = "" + " - "  + fireRateDropText +"sec";
 			
 			
 			AttackValue.text = "" + tankInfo.attack;
@@ -262,8 +256,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			image.overrideSprite = Resources.Load<Sprite>("artillery/"+ level );
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
 			AttackValueNext.text =  " + " + attack.ToString();
 			
@@ -286,8 +279,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			image.overrideSprite = Resources.Load<Sprite>("stunGun/"+ level );
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			// For this weapon the attack delta slot holds the freeze time increase.
 			string attack = "" + (tankInfo.next_unit_info.upgrade_freez_time - tankInfo.upgrade_freez_time);
 			FreezeTimeNext.text =  " + " + attack.ToString();
@@ -316,8 +308,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			image.overrideSprite = Resources.Load<Sprite>("tesla/"+ level );
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
 			AttackValueNext.text =  " + " + attack.ToString();
 			
@@ -339,8 +330,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			image.overrideSprite = Resources.Load<Sprite>("miniRocket/"+ level );
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
 			AttackValueNext.text =  " + " + attack.ToString();
 			
@@ -362,8 +352,7 @@ public class UTB_ItemUpgradeDialog : UTB_Dialog {
 			image.overrideSprite = Resources.Load<Sprite>("laser/"+ level );
 			upgradeCost.text = "" + tankInfo.upgrade_cost;
 			SetColorAccordingTo(upgradeCost,tankInfo.upgrade_cost,UTB_PlayerController.getPlayerInfo().current_cash);
-			string sTime = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
-			time.text = sTime;
+			time.text = UTB_CommonMethods.GetTimeFromSecends(tankInfo.upgrade_time);
 			string attack = "" + (tankInfo.next_unit_info.attack - tankInfo.attack);
 			AttackValueNext.text =  " + " + attack.ToString();
 			
