@@ -37,9 +37,9 @@ public class UTB_HQPopup : UTB_Dialog
         if(IsItemUnderTimer)
         {
             RushButton.SetActive(true);
-            int temp = UTB_CommonMethods.GetRushCostFromTime(controller.getPlacementTimer().GetCurrentTimerValue());
-            RushCost.text = temp.ToString();
-            SetColorAccordingTo(RushCost, temp, UTB_PlayerController.getPlayerInfo().gems);
+            int cost = UTB_CommonMethods.GetRushCostFromTime(controller.getPlacementTimer().GetCurrentTimerValue());
+            RushCost.text = cost.ToString();
+            SetColorAccordingTo(RushCost, cost, UTB_PlayerController.getPlayerInfo().gems);
             upgradButton.SetActive(false);
         }
         else if (HQInfo.current_upgrade_level >= HQInfo.max_upgrade_level - 1)

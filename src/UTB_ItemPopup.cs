@@ -57,9 +57,9 @@ public class UTB_ItemPopup : UTB_Dialog
 		{
 			RushButton.SetActive(true);
 			// The shown rush price uses Timee, while the request sends GetCurrentTimerValue.
-			int temp=	UTB_CommonMethods.GetRushCostFromTime(controller.getCurrentTimer().Timee);
-			RushCost.text = temp.ToString();
-			SetColorAccordingTo(RushCost,temp, UTB_PlayerController.getPlayerInfo().gems);
+			int cost=	UTB_CommonMethods.GetRushCostFromTime(controller.getCurrentTimer().Timee);
+			RushCost.text = cost.ToString();
+			SetColorAccordingTo(RushCost,cost, UTB_PlayerController.getPlayerInfo().gems);
 			upgradButton.SetActive(false);
 			
 		}
