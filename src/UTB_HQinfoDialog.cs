@@ -40,10 +40,10 @@ public class UTB_HQinfoDialog : UTB_Dialog {
 
         cashCap.text = ((long)HQInfo.max_cash_capacity).ToString();
 
-        int tempIndex = HQInfo.current_upgrade_level;
+        int level = HQInfo.current_upgrade_level;
         // The sprite is loaded from Resources by level number, so a "HQ/<level>" asset must exist
         // for every level.
-        image.overrideSprite = Resources.Load<Sprite>("HQ/" + tempIndex);
+        image.overrideSprite = Resources.Load<Sprite>("HQ/" + level);
 
         currentlevel.text = "( " + HQInfo.current_upgrade_level + " )";
 

@@ -89,10 +89,10 @@ public class UTB_HQupgradDialog :UTB_Dialog {
 
     public void setState(UTB_HQInfoBO HQInfo)
     {
-        int tempIndex = HQInfo.current_upgrade_level;
-        tempIndex += 1;
+        int nextLevel = HQInfo.current_upgrade_level;
+        nextLevel += 1;
         // Shows the next level's art, so "HQ/<level+1>" must exist.
-        image.overrideSprite = Resources.Load<Sprite>("HQ/"+ tempIndex);
+        image.overrideSprite = Resources.Load<Sprite>("HQ/"+ nextLevel);
 
         level.text = " ("+(HQInfo.current_upgrade_level+1).ToString()+")";
 
@@ -111,17 +111,17 @@ public class UTB_HQupgradDialog :UTB_Dialog {
 
         // Labels show the increase only, e.g. energy 100 rising to 150 displays " + 50";
         // next_hq_info must be set.
-        string AttackValuedif = (HQInfo.next_hq_info.max_energy_capacity - HQInfo.max_energy_capacity).ToString();
+        string energyDiff = (HQInfo.next_hq_info.max_energy_capacity - HQInfo.max_energy_capacity).ToString();
 
-        AttackValueNext.text = " + "+ AttackValuedif;
+        AttackValueNext.text = " + "+ energyDiff;
 
-        string ArmorValuedif = (HQInfo.next_hq_info.income_per_hour - HQInfo.income_per_hour).ToString();
+        string incomeDiff = (HQInfo.next_hq_info.income_per_hour - HQInfo.income_per_hour).ToString();
 
-        ArmorValueNext.text = " + "+ ArmorValuedif;
+        ArmorValueNext.text = " + "+ incomeDiff;
 
-        string firerateDif = (HQInfo.next_hq_info.max_cash_capacity - HQInfo.max_cash_capacity).ToString();
+        string cashCapacityDiff = (HQInfo.next_hq_info.max_cash_capacity - HQInfo.max_cash_capacity).ToString();
 
-        firerateNext.text = " + "+ firerateDif;
+        firerateNext.text = " + "+ cashCapacityDiff;
 
         //setting item for unlocked items
         UnlockItems = HQInfo.next_unlock_items;
@@ -139,14 +139,14 @@ public class UTB_HQupgradDialog :UTB_Dialog {
 
             foreach (UTB_UnlockedItemBO item in UnlockItems)
             {
-                GameObject d = Instantiate(Resources.Load("UnlockItems", typeof(GameObject))) as GameObject;
-                d.transform.SetParent(content.transform, false);
+                GameObject unlockItem = Instantiate(Resources.Load("UnlockItems", typeof(GameObject))) as GameObject;
+                unlockItem.transform.SetParent(content.transform, false);
 
-                d.transform.localPosition = itemposition;
+                unlockItem.transform.localPosition = itemposition;
                 itemposition.x = itemposition.x + 90;
-                d.transform.localScale = new Vector3(1, 1, 1);
+                unlockItem.transform.localScale = new Vector3(1, 1, 1);
 
-                d.GetComponent<UTB_UnlockItemUI>().SetState(item);
+                unlockItem.GetComponent<UTB_UnlockItemUI>().SetState(item);
             }
         }
     }
