@@ -26,14 +26,14 @@ public class UTB_HQPopup : UTB_Dialog
     /// Does nothing during the unfinished base tutorial. A running timer shows only Rush, priced
     /// from the remaining time. The last level shows neither button; otherwise Upgrade is shown.
     /// </summary>
-    public void OpenDialog(GameObject Iteminfo)
+    public void OpenDialog(GameObject hq)
     {
         if (!UTB_TutorialPreference.GetHasMyBaseTutorialShown() && UTB_PlayerController.getBaseController().getHud().Istutorial)
             return;
-        ItemInfo =Iteminfo;
-        HQInfo = Iteminfo.gameObject.GetComponent<UTB_HQController>().GetHQInfo();
-        controller = Iteminfo.gameObject.GetComponent<UTB_HQController>();
-        IsItemUnderTimer  = Iteminfo.gameObject.GetComponent<UTB_HQController>().GetItemTimerState();
+        ItemInfo =hq;
+        HQInfo = hq.GetComponent<UTB_HQController>().GetHQInfo();
+        controller = hq.GetComponent<UTB_HQController>();
+        IsItemUnderTimer  = hq.GetComponent<UTB_HQController>().GetItemTimerState();
         if(IsItemUnderTimer)
         {
             RushButton.SetActive(true);

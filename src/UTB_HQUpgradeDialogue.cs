@@ -67,12 +67,12 @@ public class UTB_HQUpgradeDialogue : UTB_Dialog {
 
     }
    
-    public void OpenDialog(GameObject HQinfo)
+    public void OpenDialog(GameObject hq)
     {
    
         this.gameObject.SetActive(true);
         // The controller must be set before the parameterless OpenDialog, which reads from it.
-        HQConroller = HQinfo.gameObject.GetComponent<UTB_HQController>();
+        HQConroller = hq.GetComponent<UTB_HQController>();
 
 
         OpenDialog();

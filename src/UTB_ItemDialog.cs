@@ -165,11 +165,11 @@ public class UTB_ItemDialog : UTB_Dialog {
         CloseDialog();
     }
 
-    public void OpenDialog(GameObject infoo)
+    public void OpenDialog(GameObject unit)
     {
         this.gameObject.SetActive(true);    
         // Set before OpenDialog, which reads the controller.
-        unitConroller = infoo.gameObject.GetComponent<UTB_ItemController>();
+        unitConroller = unit.GetComponent<UTB_ItemController>();
         OpenDialog();
     }
 }

@@ -41,17 +41,17 @@ public class UTB_ItemPopup : UTB_Dialog
         return Toturial;
 
     }
-	public void OpenDialog(GameObject Iteminfo)
+	public void OpenDialog(GameObject unit)
 	{
         if(UTB_Constants.Tutorial_Num <= 3)
         {
         }
 
 
-		controller=Iteminfo.gameObject.GetComponent<UTB_ItemController>();
-        ItemInfo = Iteminfo;
-		unitInfo = Iteminfo.gameObject.GetComponent<UTB_ItemController>().GetItemInfo();
-		IsItemUnderTimer = Iteminfo.gameObject.GetComponent<UTB_ItemController>().GetItemTimerState();
+		controller=unit.GetComponent<UTB_ItemController>();
+        ItemInfo = unit;
+		unitInfo = unit.GetComponent<UTB_ItemController>().GetItemInfo();
+		IsItemUnderTimer = unit.GetComponent<UTB_ItemController>().GetItemTimerState();
 		
 		if(IsItemUnderTimer)
 		{
