@@ -24,8 +24,8 @@ public class UTB_TouchController3D : MonoBehaviour {
 	private bool isEndOnPlane;
 	
 
-	private UTB_ItemController tempItem;
-	private UTB_HQController tempHQ;
+	private UTB_ItemController selectedItem;
+	private UTB_HQController selectedHQ;
 	private int LastId;
 	private bool isSameItem;
 
@@ -74,7 +74,7 @@ public class UTB_TouchController3D : MonoBehaviour {
 			}
 			
 			Touch touch = Input.touches[0];
-			Vector3 pos = (Vector3) touch.position;
+			Vector3 pos = touch.position;
 			
 			if (touch.phase == TouchPhase.Began)
 			{
@@ -246,18 +246,18 @@ public class UTB_TouchController3D : MonoBehaviour {
 	{
 		if(toDragLocal.gameObject.tag == "units")
 		{
-			int tempId = 0;
+			int tappedId = 0;
 			if(toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemInfo() != null)
 			{
-				tempId = toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemInfo().item_id;
+				tappedId = toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemInfo().item_id;
 			}
-			if(tempId == 0 && toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemStoreInfo() != null)
+			if(tappedId == 0 && toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemStoreInfo() != null)
 			{
-				tempId = toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemStoreInfo().item_id;
+				tappedId = toDragLocal.GetComponentInParent<UTB_ItemController>().GetItemStoreInfo().item_id;
 			}
 			
 			// A LastId of 0 means nothing was selected yet, which counts as the same item.
-			if(LastId != 0 && LastId != tempId)
+			if(LastId != 0 && LastId != tappedId)
 			{
 				isSameItem = false;
 			}
@@ -305,18 +305,18 @@ public class UTB_TouchController3D : MonoBehaviour {
 		UTB_Constants.isplane =	true;
 		// The item reference is dropped only when it is under yes/no. Otherwise it stays kept for
 		// later id comparisons.
-		if(tempItem != null)
+		if(selectedItem != null)
 		{
-			tempItem.EnableCorner(false);
-			if(tempItem.IsItemUnderYesNo)
+			selectedItem.EnableCorner(false);
+			if(selectedItem.IsItemUnderYesNo)
 			{
-				tempItem = null;
+				selectedItem = null;
 			}
 
 		}
-		if(tempHQ != null)
+		if(selectedHQ != null)
 		{
-			tempHQ.EnableCorner(false);
+			selectedHQ.EnableCorner(false);
 		}
 	}
 	
@@ -346,23 +346,23 @@ public class UTB_TouchController3D : MonoBehaviour {
 						// The parent is moved to the hit point, then its height is replaced by the
 						// structure's own Y value.
 						toDrag.parent.position = v3;
-						Vector3 temp = toDrag.parent.transform.position;
+						Vector3 position = toDrag.parent.transform.position;
 						if(toDrag.gameObject.tag == "units")
 						{
-							temp.y = toDrag.GetComponentInParent<UTB_ItemController>().Unit_Y_Value;
+							position.y = toDrag.GetComponentInParent<UTB_ItemController>().Unit_Y_Value;
 							toDrag.GetComponentInParent<UTB_ItemController>().UIEffectOnPlaceable();
-							tempItem = toDrag.GetComponentInParent<UTB_ItemController>();
-							if(tempItem.GetItemInfo() != null)
-								LastId = tempItem.GetItemInfo().item_id;
+							selectedItem = toDrag.GetComponentInParent<UTB_ItemController>();
+							if(selectedItem.GetItemInfo() != null)
+								LastId = selectedItem.GetItemInfo().item_id;
 						}
 						else if(toDrag.gameObject.tag == "HQ")
 						{
-							temp.y = toDrag.GetComponentInParent<UTB_HQController>().Unit_Y_Value;
+							position.y = toDrag.GetComponentInParent<UTB_HQController>().Unit_Y_Value;
 							toDrag.GetComponentInParent<UTB_HQController>().UIEffectOnPlaceable();
-							tempHQ = toDrag.GetComponentInParent<UTB_HQController>();
-							LastId = tempHQ.GetHQInfo().hq_id;
+							selectedHQ = toDrag.GetComponentInParent<UTB_HQController>();
+							LastId = selectedHQ.GetHQInfo().hq_id;
 						}
-						toDrag.parent.transform.position = temp;
+						toDrag.parent.transform.position = position;
 						
 						stay = true;
 					}
@@ -401,9 +401,9 @@ public class UTB_TouchController3D : MonoBehaviour {
 			UTB_Constants.isDailogueOpen = true;
 		}
 		// An item under yes/no never reopens its popup on release.
-		if(tempItem != null)
+		if(selectedItem != null)
 		{
-			if(tempItem.GetItemInfo() != null && tempItem.IsItemUnderYesNo){
+			if(selectedItem.GetItemInfo() != null && selectedItem.IsItemUnderYesNo){
 				isEndOnPlane = true;
 			}	
 		}
@@ -419,9 +419,9 @@ public class UTB_TouchController3D : MonoBehaviour {
 				}
 				toDrag.GetComponentInParent<UTB_ItemController>().OnItemTapped();
 				
-				tempItem = toDrag.GetComponentInParent<UTB_ItemController>();
-				if(tempItem.GetItemInfo() != null)
-					LastId = tempItem.GetItemInfo().item_id;
+				selectedItem = toDrag.GetComponentInParent<UTB_ItemController>();
+				if(selectedItem.GetItemInfo() != null)
+					LastId = selectedItem.GetItemInfo().item_id;
 				
 				isPopupOpened = true;
 				UTB_Constants.isplane =	false;
@@ -430,8 +430,8 @@ public class UTB_TouchController3D : MonoBehaviour {
 				toDrag.GetComponentInParent<UTB_HQController>().OnUnitTapped();
 				isPopupOpened = true;
 				UTB_Constants.isplane =	false;	
-				tempHQ = toDrag.GetComponentInParent<UTB_HQController>();
-				LastId = tempHQ.GetHQInfo().hq_id;
+				selectedHQ = toDrag.GetComponentInParent<UTB_HQController>();
+				LastId = selectedHQ.GetHQInfo().hq_id;
 			}
 		}
 		// These flags are reset on every release so that the next touch starts clean.
@@ -456,7 +456,7 @@ public class UTB_TouchController3D : MonoBehaviour {
 	public void updateLastItemInInventoryCase(UTB_ItemController it)
 	{
 		// GetItemInfo must not be null here.
-		tempItem = it;
-		LastId = tempItem.GetItemInfo().item_id;
+		selectedItem = it;
+		LastId = selectedItem.GetItemInfo().item_id;
 	}
 }
