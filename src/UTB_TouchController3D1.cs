@@ -101,7 +101,7 @@ public class UTB_TouchController3D1 : MonoBehaviour
                         stay = false;
                         // Skips the ground check below, so picking a unit does not clear its own
                         // selection corner in the same frame.
-                        goto remove;
+                        goto dragCheck;
                     }
 
 
@@ -130,7 +130,7 @@ public class UTB_TouchController3D1 : MonoBehaviour
 
 
             }
-            remove:
+            dragCheck:
 
             if (dragging)
             {
@@ -244,11 +244,11 @@ public class UTB_TouchController3D1 : MonoBehaviour
     private void OnTouchPhaseStart()
     {
 
-        Ray ray1 = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hitInfo;
         if (!isBase)
         {
-            if (Physics.Raycast(ray1, out hitInfo))
+            if (Physics.Raycast(ray, out hitInfo))
             {
                 if (hitInfo.collider.tag == "units" || hitInfo.collider.tag == "HQ")
                 {
@@ -274,7 +274,7 @@ public class UTB_TouchController3D1 : MonoBehaviour
         }
 
 
-        if (Physics.Raycast(ray1, out hitInfo))
+        if (Physics.Raycast(ray, out hitInfo))
         {
             if (hitInfo.collider.tag == "plane")
             {

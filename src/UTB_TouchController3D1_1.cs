@@ -101,7 +101,7 @@ public class UTB_TouchController3D1_1 : MonoBehaviour
                         stay = false;
                         // Skips the ground check, so the item that was just picked does not lose
                         // its own corner.
-                        goto remove;
+                        goto dragCheck;
                     }
 
 
@@ -128,7 +128,7 @@ public class UTB_TouchController3D1_1 : MonoBehaviour
 
 
             }
-            remove:
+            dragCheck:
 
             if (dragging)
             {
@@ -217,11 +217,11 @@ public class UTB_TouchController3D1_1 : MonoBehaviour
     private void OnTouchPhaseStart()
     {
 
-        Ray ray1 = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         RaycastHit hitInfo;
         if (!isBase)
         {
-            if (Physics.Raycast(ray1, out hitInfo))
+            if (Physics.Raycast(ray, out hitInfo))
             {
                 if (hitInfo.collider.tag == "units" || hitInfo.collider.tag == "HQ")
                 {
@@ -246,7 +246,7 @@ public class UTB_TouchController3D1_1 : MonoBehaviour
         }
 
 
-        if (Physics.Raycast(ray1, out hitInfo))
+        if (Physics.Raycast(ray, out hitInfo))
         {
             if (hitInfo.collider.tag == "plane")
             {
