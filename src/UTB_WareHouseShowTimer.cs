@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class UTB_WareHouseShowTimer : MonoBehaviour
 {
-  private float Timee;
+  private float timeLeft;
   private bool isRunning;
   private UTB_ItemInfoBO info;
   private Action onFinish;
@@ -19,7 +19,7 @@ public class UTB_WareHouseShowTimer : MonoBehaviour
 
   public void SetTime(float time, Action onFinish)
   {
-    this.Timee = time;
+    this.timeLeft = time;
     this.onFinish = onFinish;
     this.onFinishWithInfo = null;
     this.isRunning = true;
@@ -27,7 +27,7 @@ public class UTB_WareHouseShowTimer : MonoBehaviour
 
   public void SetTime(float time, Action<UTB_ItemInfoBO> onFinish)
   {
-    this.Timee = time;
+    this.timeLeft = time;
     this.onFinish = null;
     this.onFinishWithInfo = onFinish;
     this.isRunning = true;
@@ -37,8 +37,8 @@ public class UTB_WareHouseShowTimer : MonoBehaviour
   {
     if (!this.isRunning)
       return;
-    this.Timee -= Time.deltaTime;
-    if (this.Timee > 0f)
+    this.timeLeft -= Time.deltaTime;
+    if (this.timeLeft > 0f)
       return;
     this.OnTimeFinish();
     if (this.onFinish != null)
@@ -49,13 +49,13 @@ public class UTB_WareHouseShowTimer : MonoBehaviour
 
   public float GetCurrentTimerValue()
   {
-    return this.Timee;
+    return this.timeLeft;
   }
 
   // Stops the countdown without calling back.
   public void OnTimeFinish()
   {
     this.isRunning = false;
-    this.Timee = 0f;
+    this.timeLeft = 0f;
   }
 }

@@ -229,8 +229,8 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// </summary>
         public void OnRushPressed()
         {
-        GameObject Obj = userWarehouseItems[indexcollection];
-        UTB_ItemController itemController = Obj.GetComponent<UTB_ItemController>();
+        GameObject tank = userWarehouseItems[indexcollection];
+        UTB_ItemController itemController = tank.GetComponent<UTB_ItemController>();
         UTB_ItemInfoBO info = itemController.GetItemInfo();
         int RushCost = UTB_CommonMethods.GetRushCostFromTime(userWarehouseItems[indexcollection].GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue());
 
@@ -846,15 +846,15 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// </summary>
         private void ShowNextCollectionTank(int index)
         {
-        GameObject Obj = userWarehouseItems[index];
-        UTB_ItemController itemController = Obj.GetComponent<UTB_ItemController>();
+        GameObject tank = userWarehouseItems[index];
+        UTB_ItemController itemController = tank.GetComponent<UTB_ItemController>();
         UTB_ItemInfoBO info = itemController.GetItemInfo();
         int itemTimer = info.remaining_time;
         if (itemTimer > 1)
         {           
             UpgradingButton.SetActive(true);
             RushButton.SetActive(true);
-            int rushCost = UTB_CommonMethods.GetRushCostFromTime(Obj.GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue());
+            int rushCost = UTB_CommonMethods.GetRushCostFromTime(tank.GetComponent<UTB_WareHouseShowTimer>().GetCurrentTimerValue());
             RushValue.text = rushCost.ToString();
             SetColorAccordingTo(RushValue, rushCost, UTB_PlayerController.getPlayerInfo().gems);
             UpgradeButton.SetActive(false);
@@ -872,8 +872,8 @@ public class UTB_WareHousetanks : MonoBehaviour
         /// </summary>
         private void ShowPrevCollectionTank(int index)
         {
-        GameObject Obj = userWarehouseItems[index];
-        UTB_ItemController itemController = Obj.GetComponent<UTB_ItemController>();
+        GameObject tank = userWarehouseItems[index];
+        UTB_ItemController itemController = tank.GetComponent<UTB_ItemController>();
         UTB_ItemInfoBO info = itemController.GetItemInfo();
         int itemTimer = info.remaining_time;
         if (itemTimer > 1)
@@ -943,10 +943,10 @@ public class UTB_WareHousetanks : MonoBehaviour
             }
 
             TankName.text = tankState.tank_subtype_name.ToUpper();
-            GameObject Obj = userWarehouseItems[indexcollection];
-            UTB_ItemController itemController = Obj.GetComponent<UTB_ItemController>();
+            GameObject tank = userWarehouseItems[indexcollection];
+            UTB_ItemController itemController = tank.GetComponent<UTB_ItemController>();
             UTB_ItemInfoBO info = itemController.GetItemInfo();
-            UTB_WareHouseShowTimer warehouseTimer = Obj.GetComponent<UTB_WareHouseShowTimer>();
+            UTB_WareHouseShowTimer warehouseTimer = tank.GetComponent<UTB_WareHouseShowTimer>();
             IstimerServer = itemController.IsItemUnderTimer;
             // A running timer shows the Upgrading or Repairing label, the rush button and its gem
             // cost, and hides the upgrade button.
