@@ -24,13 +24,13 @@ public class UTB_HQManager : MonoBehaviour
 	/// </summary>
 	public UTB_UpgradeHQBO getUpgradeHQData(bool isTimerFinish,UTB_HQInfoBO info)
 	{
-		UTB_UpgradeHQBO newItem = new UTB_UpgradeHQBO ();
+		UTB_UpgradeHQBO request = new UTB_UpgradeHQBO ();
 
-		newItem.hq_id = info.hq_id;
-		newItem.current_upgrade_level = info.current_upgrade_level;
-		newItem.is_timer_finish = isTimerFinish == true ? 1 : 0;
+		request.hq_id = info.hq_id;
+		request.current_upgrade_level = info.current_upgrade_level;
+		request.is_timer_finish = isTimerFinish == true ? 1 : 0;
 
-		return newItem;
+		return request;
 	}
 
 
