@@ -46,11 +46,11 @@ public class UTB_CameraController : MonoBehaviour {
     }
     private IEnumerator MoveCameraMenuToBase(Action<bool> onComplete)
     {
-        LeanTween.moveLocal(MenuCamera, BaseCamOrignalTrans.transform.position, 1.5f).setEase(LeanTweenType.linear).setOnComplete((obj) =>
+        LeanTween.moveLocal(MenuCamera, BaseCamOrignalTrans.position, 1.5f).setEase(LeanTweenType.linear).setOnComplete((obj) =>
         {
         });
         //animated rotate
-        LeanTween.rotate(MenuCamera, BaseCamOrignalTrans.transform.eulerAngles, 1.5f).setEase(LeanTweenType.linear).setOnComplete((obj) =>
+        LeanTween.rotate(MenuCamera, BaseCamOrignalTrans.eulerAngles, 1.5f).setEase(LeanTweenType.linear).setOnComplete((obj) =>
         {
         });
         yield return new WaitForSeconds(1.5f);
