@@ -26,20 +26,20 @@ public class UTB_HQPopup : UTB_Dialog
     /// Does nothing during the unfinished base tutorial. A running timer shows only Rush, priced
     /// from the remaining time. The last level shows neither button; otherwise Upgrade is shown.
     /// </summary>
-    public void OpenDialog(GameObject Iteminfo)
+    public void OpenDialog(GameObject hq)
     {
         if (!UTB_TutorialPreference.GetHasMyBaseTutorialShown() && UTB_PlayerController.getBaseController().getHud().Istutorial)
             return;
-        ItemInfo =Iteminfo;
-        HQInfo = Iteminfo.gameObject.GetComponent<UTB_HQController>().GetHQInfo();
-        controller = Iteminfo.gameObject.GetComponent<UTB_HQController>();
-        IsItemUnderTimer  = Iteminfo.gameObject.GetComponent<UTB_HQController>().GetItemTimerState();
+        ItemInfo =hq;
+        HQInfo = hq.GetComponent<UTB_HQController>().GetHQInfo();
+        controller = hq.GetComponent<UTB_HQController>();
+        IsItemUnderTimer  = hq.GetComponent<UTB_HQController>().GetItemTimerState();
         if(IsItemUnderTimer)
         {
             RushButton.SetActive(true);
-            int temp = UTB_CommonMethods.GetRushCostFromTime(controller.getPlacementTimer().GetCurrentTimerValue());
-            RushCost.text = temp.ToString();
-            SetColorAccordingTo(RushCost, temp, UTB_PlayerController.getPlayerInfo().gems);
+            int cost = UTB_CommonMethods.GetRushCostFromTime(controller.getPlacementTimer().GetCurrentTimerValue());
+            RushCost.text = cost.ToString();
+            SetColorAccordingTo(RushCost, cost, UTB_PlayerController.getPlayerInfo().gems);
             upgradButton.SetActive(false);
         }
         else if (HQInfo.current_upgrade_level >= HQInfo.max_upgrade_level - 1)

@@ -41,25 +41,25 @@ public class UTB_ItemPopup : UTB_Dialog
         return Toturial;
 
     }
-	public void OpenDialog(GameObject Iteminfo)
+	public void OpenDialog(GameObject unit)
 	{
         if(UTB_Constants.Tutorial_Num <= 3)
         {
         }
 
 
-		controller=Iteminfo.gameObject.GetComponent<UTB_ItemController>();
-        ItemInfo = Iteminfo;
-		unitInfo = Iteminfo.gameObject.GetComponent<UTB_ItemController>().GetItemInfo();
-		IsItemUnderTimer = Iteminfo.gameObject.GetComponent<UTB_ItemController>().GetItemTimerState();
+		controller=unit.GetComponent<UTB_ItemController>();
+        ItemInfo = unit;
+		unitInfo = unit.GetComponent<UTB_ItemController>().GetItemInfo();
+		IsItemUnderTimer = unit.GetComponent<UTB_ItemController>().GetItemTimerState();
 		
 		if(IsItemUnderTimer)
 		{
 			RushButton.SetActive(true);
 			// The shown rush price uses Timee, while the request sends GetCurrentTimerValue.
-			int temp=	UTB_CommonMethods.GetRushCostFromTime(controller.getCurrentTimer().Timee);
-			RushCost.text = temp.ToString();
-			SetColorAccordingTo(RushCost,temp, UTB_PlayerController.getPlayerInfo().gems);
+			int cost=	UTB_CommonMethods.GetRushCostFromTime(controller.getCurrentTimer().Timee);
+			RushCost.text = cost.ToString();
+			SetColorAccordingTo(RushCost,cost, UTB_PlayerController.getPlayerInfo().gems);
 			upgradButton.SetActive(false);
 			
 		}
@@ -104,7 +104,7 @@ public class UTB_ItemPopup : UTB_Dialog
 	}
 	public void OnInfoPressed()
 	{
-		if (unitInfo.item_type == 1)
+		if (unitInfo.item_type == (int)UTB_Constants.ITEM_TYPE.TANK)
 			tankDialog.OpenDialog (unitInfo);
 		else
 			itemDialog.OpenDialog (unitInfo);
