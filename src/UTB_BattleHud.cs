@@ -193,7 +193,7 @@ public class UTB_BattleHud : MonoBehaviour
 		foreach (UTB_ItemInfoBO unit in UserBattleUnits)
 		{
 			UTB_ItemInfoBO item = unit;
-			GameObject row = (GameObject)Instantiate (TempTankItem);
+			GameObject row = Instantiate (TempTankItem);
 			row.transform.SetParent (content.transform, false);
 			row.transform.localPosition = itemposition;
 			itemposition.x += PanelWidth + margen;
@@ -397,7 +397,7 @@ public class UTB_BattleHud : MonoBehaviour
 	/// </summary>
 	IEnumerator Fire()
 	{
-		UTB_PlayerDeployedTank selectedTank = (UTB_PlayerDeployedTank)SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
+		UTB_PlayerDeployedTank selectedTank = SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
 		FireTimer = GetFireRate ();
 		FireRocket ();
 		StartCoroutine(StartFillerCoroutine(FireTimer));
@@ -439,7 +439,7 @@ public class UTB_BattleHud : MonoBehaviour
 	private float GetFireRate ()
 	{
 		float res = 3;
-		UTB_PlayerDeployedTank selectedTank = (UTB_PlayerDeployedTank)SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
+		UTB_PlayerDeployedTank selectedTank = SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
 		if(res <= 0)
 		{
 			res = 3;
@@ -626,7 +626,7 @@ public class UTB_BattleHud : MonoBehaviour
 	}
 	public void UpdateTankHealthUI(UTB_TankController tank)
 	{
-		UTB_PlayerDeployedTank ss = (UTB_PlayerDeployedTank)SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
+		UTB_PlayerDeployedTank ss = SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
 	}
 
 	public void ShowResultDialog(bool IsWin , int cash , int medal , int percentage , List<UTB_ItemInfoBO> list)

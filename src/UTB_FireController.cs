@@ -176,7 +176,7 @@ public class UTB_FireController : MonoBehaviour
             // name, so the pool key must match the prefab name.
             if(Explosion.tag == "LaserHit")
             {
-                explosio = Instantiate(Explosion, transform.position, Quaternion.FromToRotation(Vector3.down, collision.transform.position)) as GameObject;
+                explosio = Instantiate(Explosion, transform.position, Quaternion.FromToRotation(Vector3.down, collision.transform.position));
             }
             else
             {

@@ -20,17 +20,17 @@ public class UTB_HealthController : MonoBehaviour
   {
     // The fire sound is stopped and the hit sound played only if a Tank3DSoundManager exists in
     // the scene.
-    if ((Object) FindObjectOfType<Tank3DSoundManager>() != (Object) null)
+    if (FindObjectOfType<Tank3DSoundManager>() != null)
     {
       FindObjectOfType<Tank3DSoundManager>().Stop(Tank3DSoundManager.Sound.TankFire);
       FindObjectOfType<Tank3DSoundManager>().Play(Tank3DSoundManager.Sound.HitExplosion);
     }
-    if ((Object) this.GetComponent<UTB_OpponentHQController>() != (Object) null)
+    if (this.GetComponent<UTB_OpponentHQController>() != null)
     {
-      this.health = (float) this.GetComponent<UTB_OpponentHQController>().GetHQInfo().current_health;
+      this.health = this.GetComponent<UTB_OpponentHQController>().GetHQInfo().current_health;
       // Damage that reaches or passes zero clamps health to 0, marks the target unavailable, and
       // destroys it. Health 30 and damage 30 destroys.
-      if ((double) this.health - (double) damage <= 0.0)
+      if (this.health - damage <= 0.0)
       {
         this.GetComponent<UTB_OpponentHQController>().GetHQInfo().current_health = 0.0f;
         this.GetComponent<UTB_OpponentHQController>().GetHQInfo().is_available = 0;
@@ -44,13 +44,13 @@ public class UTB_HealthController : MonoBehaviour
         this.GetComponent<UTB_OpponentHQController>().GetHQInfo().is_available = 1;
       }
     }
-    else if ((Object) this.GetComponent<UTB_OpponentItemController>() != (Object) null)
+    else if (this.GetComponent<UTB_OpponentItemController>() != null)
     {
       // Items without info are ignored, but the hit sound has already played.
       if (this.GetComponent<UTB_OpponentItemController>().GetItemInfo() == null)
         return;
-      this.health = (float) this.GetComponent<UTB_OpponentItemController>().GetItemInfo().current_health;
-      if ((double) this.health - (double) damage <= 0.0)
+      this.health = this.GetComponent<UTB_OpponentItemController>().GetItemInfo().current_health;
+      if (this.health - damage <= 0.0)
       {
         this.GetComponent<UTB_OpponentItemController>().GetItemInfo().current_health = 0.0f;
         this.GetComponent<UTB_OpponentItemController>().GetItemInfo().is_available = 0;

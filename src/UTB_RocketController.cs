@@ -77,7 +77,7 @@ public class UTB_RocketController : MonoBehaviour {
         var source = transform.GetComponentInParent<UTB_TankController>().GetComponent<AudioSource>();
         var clip = GameObject.FindObjectOfType<UTB_SoundManager>().GetTankSound(id).clip;
         GameObject.FindObjectOfType<UTB_SoundManager>().PlaySound(source, clip);
-        GameObject FireBullet = (GameObject)
+        GameObject FireBullet =
 	    PoolingSystem.Instance.InstantiateAPS(prefab.name,transform.position, transform.rotation);
 		FireBullet.GetComponent<SphereCollider>().enabled = true;
         FireBullet.GetComponent<UTB_FireController>().isEnemyFire=false;
@@ -103,7 +103,7 @@ public class UTB_RocketController : MonoBehaviour {
 
     public void FireBulletsNew(float damage, Vector3 LookPos)
     {
-        GameObject FireBullet = (GameObject)Instantiate(prefab, transform.position, transform.rotation);
+        GameObject FireBullet = Instantiate(prefab, transform.position, transform.rotation);
 
         foreach (GameObject g in ignoreCollisions)
         {
@@ -175,13 +175,13 @@ public class UTB_RocketController : MonoBehaviour {
 		Quaternion Rot = Quaternion.Euler(0,0,0);
 		// The tesla copy is placed at the origin because its host and target children carry the
 		// real positions.
-		GameObject go = (GameObject)Instantiate(fire, Pos, Rot);
+		GameObject go = Instantiate(fire, Pos, Rot);
 		return go;
 	}
 	
 	private GameObject InstantiateLaserFire() {
 		GameObject fire = GetTowerFires().LaserFire;
-		GameObject go = (GameObject)Instantiate(fire, transform.position, transform.rotation);
+		GameObject go = Instantiate(fire, transform.position, transform.rotation);
 		return go;
 	}
 
@@ -220,10 +220,10 @@ public class UTB_RocketController : MonoBehaviour {
 	public void FireBulletsNew(float damage, float FireRange, Vector3 LookPos,int sub_type,float freezTime)
 	{
 		if (sub_type == 1) {
-			GameObject mysmoke = (GameObject)Instantiate (smoke, transform.position, transform.rotation);
+			GameObject mysmoke = Instantiate (smoke, transform.position, transform.rotation);
 			mysmoke.transform.parent = gameObject.transform; 
 
-			rocketPrefab = (ConstantForce)Instantiate(InstantiateRocketFire(), transform.position, transform.rotation);
+			rocketPrefab = Instantiate(InstantiateRocketFire(), transform.position, transform.rotation);
 			rocketPrefab.relativeForce = new Vector3(0,0,rocketSpeed);
 			float XX = Mathf.Sin(transform.rotation.eulerAngles.y* 3.14f/180) ;
 			float ZZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180) ;
@@ -241,7 +241,7 @@ public class UTB_RocketController : MonoBehaviour {
        	}
 		else if (sub_type == 2 || sub_type == 3)
 		{			
-			GameObject mysmoke = (GameObject)Instantiate (smoke, transform.position, transform.rotation);
+			GameObject mysmoke = Instantiate (smoke, transform.position, transform.rotation);
 			mysmoke.transform.parent = gameObject.transform;
             GameObject FireBullet = InstantiateRocketPodFire();
             FireBullet.GetComponent<UTB_FireController>().isEnemyFire = true;
@@ -299,16 +299,16 @@ public class UTB_RocketController : MonoBehaviour {
     }
 
 	public void fire(){
-		GameObject mysmoke = (GameObject)Instantiate(smoke, transform.position, transform.rotation);
+		GameObject mysmoke = Instantiate(smoke, transform.position, transform.rotation);
 		mysmoke.transform.parent = gameObject.transform;
-			rocketPrefab = (ConstantForce) Instantiate(rocketConstant, transform.position, transform.rotation);
+			rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 			rocketPrefab.relativeForce = new Vector3(0,0,rocketSpeed);
 			float XX = Mathf.Sin(transform.rotation.eulerAngles.y* 3.14f/180) ;
 			float ZZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180) ;
 			// Velocity is set from the y rotation alone, so the rocket flies level: at 90 degrees,
 			// XX is about 1 and ZZ about 0, giving roughly (100, 0, 0) with rocketSpeed 100.
 			rocketPrefab.GetComponent<Rigidbody>().velocity = new Vector3(XX*rocketSpeed,0,ZZ * rocketSpeed);
-			rocket = (UTB_Rocket) rocketPrefab.gameObject.GetComponent<UTB_Rocket>();
+			rocket = rocketPrefab.gameObject.GetComponent<UTB_Rocket>();
 		    rocket.damage = damage;
 			// The ignore is applied only when ignoreCollision has an enabled collider.
 			if (ignoreCollision.GetComponent<Collider> () && ignoreCollision.GetComponent<Collider> ().enabled) {
@@ -317,15 +317,15 @@ public class UTB_RocketController : MonoBehaviour {
 			
 	}
 	public void fire(Transform player){
-		GameObject mysmoke = (GameObject)Instantiate(smoke, transform.position, transform.rotation);
+		GameObject mysmoke = Instantiate(smoke, transform.position, transform.rotation);
 		mysmoke.transform.parent = gameObject.transform;
-		rocketPrefab = (ConstantForce) Instantiate(rocketConstant, transform.position, transform.rotation);
+		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 		Vector3 direction = new Vector3(0,0,rocketSpeed);
 		direction = transform.TransformDirection(direction);
 		rocketPrefab.force = direction;
 		
 		
-		rocket = (UTB_Rocket) rocketPrefab.gameObject.GetComponent<UTB_Rocket>();
+		rocket = rocketPrefab.gameObject.GetComponent<UTB_Rocket>();
         rocket.damage = damage;
 	
 		Physics.IgnoreCollision (rocketPrefab.GetComponent<Collider>(), ignoreCollision.GetComponent<Collider>());
@@ -336,12 +336,12 @@ public class UTB_RocketController : MonoBehaviour {
     public void fireBullets() {
         // Bullets fly at 20; rocketSpeed stays as it is for the other fire calls.
         float bulletSpeed= 20;
-		rocketPrefab = (ConstantForce) Instantiate(rocketConstant, transform.position, transform.rotation);
+		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 		rocketPrefab.relativeForce = new Vector3(0,0,bulletSpeed);
 		float XX = Mathf.Sin(transform.rotation.eulerAngles.y* 3.14f/180) ;
 		float ZZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180) ;
 		rocketPrefab.GetComponent<Rigidbody>().velocity = new Vector3(XX*bulletSpeed,0,ZZ * bulletSpeed);
-		rocket = (UTB_Rocket) rocketPrefab.gameObject.GetComponent<UTB_Rocket>();
+		rocket = rocketPrefab.gameObject.GetComponent<UTB_Rocket>();
         rocket.damage = damage;
 		Physics.IgnoreCollision (rocketPrefab.GetComponent<Collider>(), ignoreCollision.GetComponent<Collider>());
 

@@ -363,7 +363,7 @@ public class UTB_TanksAIController : MonoBehaviour {
 	{
 
 		// The collider radius is twice the range; a range of 0 falls back to a radius of 15.
-		GetComponent<SphereCollider>().radius = (float) (range*2);
+		GetComponent<SphereCollider>().radius = range*2;
 
 		if (range == 0)
 			GetComponent<SphereCollider>().radius = 15;

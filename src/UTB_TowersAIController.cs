@@ -51,7 +51,7 @@ public class UTB_TowersAIController : MonoBehaviour
 
 	void SetTowerFireRange(float range)
 	{
-		GetComponent<SphereCollider>().radius = (float) (range*2);
+		GetComponent<SphereCollider>().radius = range*2;
 	}
 
 	void DefaultRotation(bool enable)
