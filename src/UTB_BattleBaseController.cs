@@ -91,10 +91,10 @@ public class UTB_BattleBaseController : MonoBehaviour {
 
 	private void ActivateOpponents(bool enable)
 	{
-		UTB_OpponentItemController[] OppoitemCrtllrsLst = FindObjectsOfType<UTB_OpponentItemController> ();
-		if (OppoitemCrtllrsLst != null && OppoitemCrtllrsLst.Length > 0) {
-			foreach (UTB_OpponentItemController crtllr in OppoitemCrtllrsLst) {
-				crtllr.EnableActiveBehaviour(enable);
+		UTB_OpponentItemController[] opponentItems = FindObjectsOfType<UTB_OpponentItemController> ();
+		if (opponentItems != null && opponentItems.Length > 0) {
+			foreach (UTB_OpponentItemController item in opponentItems) {
+				item.EnableActiveBehaviour(enable);
 			}
 		}
 	}
@@ -189,14 +189,14 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		List<UTB_OpponentItemInfoBO> oppoOnMapUnits = new List<UTB_OpponentItemInfoBO>();
 
 
-		bool IsHDDes = false;
+		bool IsHQDes = false;
 		bool IsAllTanksDes = false;
 		bool IsAllTowersDes = false;
 
-		GameObject[] pPlanerTanksList = GameObject.FindGameObjectsWithTag ("PlayerTank");		
-		if (pPlanerTanksList != null && pPlanerTanksList.Length > 0)
+		GameObject[] playerTanks = GameObject.FindGameObjectsWithTag ("PlayerTank");		
+		if (playerTanks != null && playerTanks.Length > 0)
 		{
-			foreach (GameObject tankGo in pPlanerTanksList) {
+			foreach (GameObject tankGo in playerTanks) {
 				int index = PlayerDeployedTanks.IndexOf (tankGo.GetComponent<UTB_TankController> ());
 				if (index >= 0) {
 					PlayerDeployedItems [index].current_health = tankGo.GetComponent<HealthController> ().health;
@@ -211,11 +211,11 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		{
 			battleWon = 1;	
 			// The HQ's 50 is added once below, after the unit shares.
-			IsHDDes = true;
+			IsHQDes = true;
 		}
 		
 		// Check for Opponent Placed Items Size and Destroyed Size
-		UTB_OpponentItemController[] OppoitemCrtllrsLst = FindObjectsOfType<UTB_OpponentItemController> ();
+		UTB_OpponentItemController[] opponentItems = FindObjectsOfType<UTB_OpponentItemController> ();
 		int onMapTankSize = 0;
 		int onMapTowerSize = 0;
 		int desTankSize = 0;
@@ -233,17 +233,17 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		}
 		
 		// Create Oppo Items List
-		if (OppoitemCrtllrsLst != null && OppoitemCrtllrsLst.Length > 0)
+		if (opponentItems != null && opponentItems.Length > 0)
 		{
-			foreach (UTB_OpponentItemController crtllr in OppoitemCrtllrsLst) {
-				oppoOnMapUnits.Add(crtllr.GetItemInfo());
+			foreach (UTB_OpponentItemController item in opponentItems) {
+				oppoOnMapUnits.Add(item.GetItemInfo());
 
 				// Only item_type 2 is counted as a tower; tanks are counted from the EnemyTank tag
 				// above.
-				if(crtllr.GetItemInfo().item_type == 2)
+				if(item.GetItemInfo().item_type == 2)
 				{
 					onMapTowerSize++;
-					if(crtllr.GetItemInfo().current_health <= 0)
+					if(item.GetItemInfo().current_health <= 0)
 					{
 						desTowerSize++;
 					}
@@ -287,12 +287,12 @@ public class UTB_BattleBaseController : MonoBehaviour {
 			}
 		}
 		
-		if(IsHDDes)
+		if(IsHQDes)
 		{
 			// Added after the partial-win values, so HQ plus half the units gives 25 + 50 = 75.
 			PlayerPercentage += 50;
 		}
-		if(IsHDDes && IsAllTanksDes && IsAllTowersDes)
+		if(IsHQDes && IsAllTanksDes && IsAllTowersDes)
 		{
 			battleWon = 5;	
 			PlayerPercentage = 100;	
@@ -311,15 +311,15 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		oBalInfo.id = OpponentPlayerInfo.id;
 
 		if (battleWon > 0) {
-			pBalInfo.current_cash = (int)GetUserGainGold (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes);
+			pBalInfo.current_cash = (int)GetUserGainGold (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHQDes);
 			// The opponent loses exactly what the player gains.
 			oBalInfo.current_cash = -pBalInfo.current_cash;
 
-			pBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes, true);
+			pBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHQDes, true);
 			oBalInfo.medals = -pBalInfo.medals;
 		} else {
-			oBalInfo.current_cash = (int)GetUserGainGold (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes);
-			oBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHDDes, false);
+			oBalInfo.current_cash = (int)GetUserGainGold (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHQDes);
+			oBalInfo.medals = (int)GetUserRewardMedal (onMapTankSize, onMapTowerSize, desTankSize, desTowerSize, IsHQDes, false);
 
 			// On a loss the player's cash delta stays 0 and only medals are lost.
 			pBalInfo.medals = -oBalInfo.medals;
@@ -549,13 +549,13 @@ public class UTB_BattleBaseController : MonoBehaviour {
 	
 	public UTB_OpponentResultInfoBO GetOpponentResultInfo(UTB_PlayerInfoBO _info, int OppoPercentage, UTB_OpponentHQInfoBO oppoHQ)
 	{
-		UTB_OpponentResultInfoBO playerResInfo = new UTB_OpponentResultInfoBO ();
-		playerResInfo.id = _info.id;
-		playerResInfo.cash_delta = _info.current_cash;
-		playerResInfo.medal_delta = _info.medals;
-		playerResInfo.gems_delta = 0;
+		UTB_OpponentResultInfoBO oppoResInfo = new UTB_OpponentResultInfoBO ();
+		oppoResInfo.id = _info.id;
+		oppoResInfo.cash_delta = _info.current_cash;
+		oppoResInfo.medal_delta = _info.medals;
+		oppoResInfo.gems_delta = 0;
 
-		playerResInfo.achieved_percentage = OppoPercentage;
+		oppoResInfo.achieved_percentage = OppoPercentage;
 		
 		// HQ Info
 		UTB_AfterBattleHQInfoBO hqInfo = new UTB_AfterBattleHQInfoBO();
@@ -595,8 +595,8 @@ public class UTB_BattleBaseController : MonoBehaviour {
 		}
 		
 		hqInfo.after_battle_unit_info = itemsInfoLst;
-		playerResInfo.after_battle_hq_info = hqInfo;
-		return playerResInfo;
+		oppoResInfo.after_battle_hq_info = hqInfo;
+		return oppoResInfo;
 	}
 
 	public UTB_TankController GetPlayerControlledTank()
