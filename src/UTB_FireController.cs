@@ -13,7 +13,7 @@ public class UTB_FireController : MonoBehaviour
 	public bool isEnemyFire;
     public GameObject Sender;
     public AudioSource audiosource;
-    GameObject explosio;
+    GameObject explosionInstance;
     /// <summary>
     /// Damage stays 10 until SetDamage is called.
     /// </summary>
@@ -47,7 +47,7 @@ public class UTB_FireController : MonoBehaviour
         // the projectile keeps flying.
         if (collision.gameObject.tag.Equals("Rocket") || collision.gameObject.tag.Equals("CannonBall") || collision.gameObject.name.Equals("AIControllerTower") ||  collision.gameObject.name.Equals("AIController"))
             return;
-        UTB_HealthController s = null;
+        UTB_HealthController healthController = null;
 
         if (collision.gameObject.tag.Equals("HQ"))
         {
@@ -60,8 +60,8 @@ public class UTB_FireController : MonoBehaviour
             }
 
             // The health component sits on a parent, so the lookup walks up from the hit collider.
-            s = collision.gameObject.GetComponentInParent<UTB_HealthController>();
-            s.UpdateHealth(damage);
+            healthController = collision.gameObject.GetComponentInParent<UTB_HealthController>();
+            healthController.UpdateHealth(damage);
             StartExplosion(collision);
         }
 
@@ -70,14 +70,14 @@ public class UTB_FireController : MonoBehaviour
             // The hit sound plays for every projectile, including enemy fire that deals no damage.
             if (FindObjectOfType<UTB_SoundManager>() != null)
             {
-                AudioSource tempaud = collision.gameObject.GetComponentInParent<AudioSource>();
-                FindObjectOfType<UTB_SoundManager>().PlaySound(tempaud, FindObjectOfType<UTB_SoundManager>().BuildingHit.clip);
+                AudioSource hitSource = collision.gameObject.GetComponentInParent<AudioSource>();
+                FindObjectOfType<UTB_SoundManager>().PlaySound(hitSource, FindObjectOfType<UTB_SoundManager>().BuildingHit.clip);
             }
 
             if(!isEnemyFire)
             {
-                s = collision.gameObject.GetComponentInParent<UTB_HealthController>();
-                s.UpdateHealth(damage);
+                healthController = collision.gameObject.GetComponentInParent<UTB_HealthController>();
+                healthController.UpdateHealth(damage);
                 StartExplosion(collision);
             }
             else
@@ -108,19 +108,19 @@ public class UTB_FireController : MonoBehaviour
             
 		else if(collision.gameObject.tag.Equals("EnemyTank"))
 		{
-			HealthController s1 = collision.gameObject.GetComponent<HealthController>();
+			HealthController tankHealth = collision.gameObject.GetComponent<HealthController>();
 			// An enemy tank without a HealthController leaves the projectile active.
-			if(s1 != null)
+			if(tankHealth != null)
 			{
-				s1.getHitWithDamage(damage);
+				tankHealth.getHitWithDamage(damage);
 				StartExplosion(collision);
 			}
 		}
         else if (collision.gameObject.tag.Equals("BattleEnemyTank"))
         {
 
-            AudioSource tempaud = collision.gameObject.GetComponentInParent<AudioSource>();
-            FindObjectOfType<UTB_SoundManager>().PlaySound(tempaud, FindObjectOfType<UTB_SoundManager>().TankHit.clip);
+            AudioSource hitSource = collision.gameObject.GetComponentInParent<AudioSource>();
+            FindObjectOfType<UTB_SoundManager>().PlaySound(hitSource, FindObjectOfType<UTB_SoundManager>().TankHit.clip);
 
             // Only player fire damages a battle enemy tank; the hit sound plays either way.
             if (isPlayerFire)
@@ -131,8 +131,8 @@ public class UTB_FireController : MonoBehaviour
                 {
                 }
 
-                s = collision.gameObject.GetComponent<UTB_HealthController>();
-                s.UpdateHealth(damage);
+                healthController = collision.gameObject.GetComponent<UTB_HealthController>();
+                healthController.UpdateHealth(damage);
                 StartExplosion(collision);
 
             }
@@ -144,10 +144,10 @@ public class UTB_FireController : MonoBehaviour
         }
         else if (collision.gameObject.tag.Equals("SAM"))
         {
-            HealthController s2 = collision.gameObject.GetComponent<HealthController>();
-            if (s2 != null)
+            HealthController samHealth = collision.gameObject.GetComponent<HealthController>();
+            if (samHealth != null)
             {
-                s2.getHitWithDamage(damage);
+                samHealth.getHitWithDamage(damage);
                 StartExplosion(collision);
             }
         }
@@ -176,21 +176,21 @@ public class UTB_FireController : MonoBehaviour
             // name, so the pool key must match the prefab name.
             if(Explosion.tag == "LaserHit")
             {
-                explosio = Instantiate(Explosion, transform.position, Quaternion.FromToRotation(Vector3.down, collision.transform.position));
+                explosionInstance = Instantiate(Explosion, transform.position, Quaternion.FromToRotation(Vector3.down, collision.transform.position));
             }
             else
             {
-                explosio = PoolingSystem.Instance.InstantiateAPS(Explosion.name, transform.position, Quaternion.FromToRotation(Vector3.down, collision.transform.position));
+                explosionInstance = PoolingSystem.Instance.InstantiateAPS(Explosion.name, transform.position, Quaternion.FromToRotation(Vector3.down, collision.transform.position));
 
                 // Turns the timed pool return back on for a reused explosion.
-                if (explosio.GetComponent<UTB_DestroyAfterForPool>() != null)
-                    explosio.GetComponent<UTB_DestroyAfterForPool>().enabled = true;
+                if (explosionInstance.GetComponent<UTB_DestroyAfterForPool>() != null)
+                    explosionInstance.GetComponent<UTB_DestroyAfterForPool>().enabled = true;
             }    
             // Sound needs an AudioSource on the projectile, but it plays on the explosion's
             // AudioSource.
             if (GetComponent<AudioSource>() != null  && FindObjectOfType<UTB_SoundManager>() != null)
             {
-                FindObjectOfType<UTB_SoundManager>().PlaySound(explosio.GetComponent<AudioSource>(), FindObjectOfType<UTB_SoundManager>().HitExplosion.clip);
+                FindObjectOfType<UTB_SoundManager>().PlaySound(explosionInstance.GetComponent<AudioSource>(), FindObjectOfType<UTB_SoundManager>().HitExplosion.clip);
             }
         }
         if(gameObject.transform.FindChild("RocketLevel08") != null)
