@@ -584,17 +584,17 @@ public class UTB_BattleHud : MonoBehaviour
 
 		if (Application.platform == RuntimePlatform.Android) {
 
-			Touch touch_ = Input.touches[0];
-			Vector3 pos_ = touch_.position;
+			Touch touch = Input.touches[0];
+			Vector3 touchPos = touch.position;
 			
-			RaycastHit hit_;
-			Ray ray_ = Camera.main.ScreenPointToRay (pos_);
+			RaycastHit touchHit;
+			Ray touchRay = Camera.main.ScreenPointToRay (touchPos);
 			
-			if (Physics.Raycast (ray_, out hit_)) 
+			if (Physics.Raycast (touchRay, out touchHit)) 
 			{
-				if(hit_.collider.tag == "plane")
+				if(touchHit.collider.tag == "plane")
 				{
-					pos = hit_.point;
+					pos = touchHit.point;
 				}
 			}
 		}
@@ -626,7 +626,7 @@ public class UTB_BattleHud : MonoBehaviour
 	}
 	public void UpdateTankHealthUI(UTB_TankController tank)
 	{
-		UTB_PlayerDeployedTank ss = SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
+		UTB_PlayerDeployedTank selectedTank = SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
 	}
 
 	public void ShowResultDialog(bool IsWin , int cash , int medal , int percentage , List<UTB_ItemInfoBO> list)
