@@ -11,7 +11,7 @@ public class UTB_MissionSelectionManager : UTB_Dialog
     int Goldvalue=1000;
     int GemsValue=0;
     public int level=0;
-    string name = "JAGUAR";
+    string equipedTankName = "JAGUAR";
     public GameObject MissionsParent;
 
     UTB_MissionDetail[] Missions;
@@ -60,7 +60,7 @@ public class UTB_MissionSelectionManager : UTB_Dialog
             EquipedTankIcon.overrideSprite = Resources.Load<Sprite>("ItemsIcons/" + prefebId);
         }
 
-        tankName.text = name + string.Empty;
+        tankName.text = equipedTankName + string.Empty;
         XP.text = (no * xpValue) +"";
         Gold.text =( no * Goldvalue) +"";
         Gems.text = GemsValue +"";
@@ -73,7 +73,7 @@ public class UTB_MissionSelectionManager : UTB_Dialog
     /// </summary>
     private string GetEquipedTankPrefebId()
     {
-        string name = string.Empty;
+        string prefebId = string.Empty;
         if (CURRENT_EQUIPED_TANK_ID == 0)
         {
             // An id of 0 is treated as "none equipped" and falls back to tank id 1.
@@ -85,14 +85,12 @@ public class UTB_MissionSelectionManager : UTB_Dialog
         {
             if (info.item_id == CURRENT_EQUIPED_TANK_ID)
             {
-                name = info.prefeb_id;
-                // This sets the field, not the local variable of the same name. The field is what
-                // UpdateUI shows as the tank name.
-                this.name = info.tank_subtype_name;
+                prefebId = info.prefeb_id;
+                equipedTankName = info.tank_subtype_name;
                 level = info.current_upgrade_level;
             }
         }
-        return name;
+        return prefebId;
     }
 
     /// <summary>
