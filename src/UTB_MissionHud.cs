@@ -185,8 +185,7 @@ public class UTB_MissionHud : MonoBehaviour {
 	
 	
 	public void UpdateTankHealthUI(UTB_TankController tank) {
-		UTB_PlayerDeployedTank fireTank = SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>();
-		fireTank.SetTankController(tank);
+		SelectedTankIcon.GetComponent<UTB_PlayerDeployedTank>().SetTankController(tank);
 	}
 	
 	public UTB_MissionsController getMissionController(){
