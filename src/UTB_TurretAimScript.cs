@@ -26,8 +26,8 @@ public class UTB_TurretAimScript : MonoBehaviour {
 	
 	
 	public GameObject RayPos;
-	private GameObject playerTanks;
-	private float rang;
+	private GameObject playerTank;
+	private float range;
 	private  Vector2 screenPoint;
 	
 
@@ -43,7 +43,7 @@ public class UTB_TurretAimScript : MonoBehaviour {
 		
 		if(GetPlayerTank()!=null)
 		{
-			GetFireRange(GetPlayerTank().GetComponentInChildren<UTB_TanksAIController>().Range);
+			SetFireRange(GetPlayerTank().GetComponentInChildren<UTB_TanksAIController>().Range);
 		}
 	}
 	void LateUpdate()
@@ -61,8 +61,8 @@ public class UTB_TurretAimScript : MonoBehaviour {
 		RaycastHit hit;			//Hit object
 		Vector3 direction = gameObject.transform.TransformDirection(Vector3.forward);
 		
-		// The ray reaches only as far as rang, which is set only by GetFireRange.
-		if(Physics.Raycast(RayPos.transform.position, direction, out hit,rang))//Raycast in forward direction
+		// The ray reaches only as far as range, which is set only by SetFireRange.
+		if(Physics.Raycast(RayPos.transform.position, direction, out hit,range))//Raycast in forward direction
 		{
 			if(hit.collider.gameObject.CompareTag("EnemyTank")||hit.collider.gameObject.CompareTag("SAM")||
 				hit.collider.gameObject.CompareTag("units")||hit.collider.gameObject.name.Contains("Turret")
@@ -128,12 +128,12 @@ public class UTB_TurretAimScript : MonoBehaviour {
 			GetAimSprite().transform.position = new Vector3(-1000,1000,1000);
 		}
 	}
-	float GetFireRange(float rangevalue)
+	float SetFireRange(float rangevalue)
 	{
 		// The range is eight times the given value, for example 10 becomes 80, and is cached for
 		// the next raycast.
-		rang=rangevalue*8;
-		return rang;
+		range=rangevalue*8;
+		return range;
 	}
 	Camera getCamera()
 	{
@@ -154,10 +154,10 @@ public class UTB_TurretAimScript : MonoBehaviour {
 	}
 	GameObject GetPlayerTank()
 	{
-		if(playerTanks==null)
+		if(playerTank==null)
 		{
-			playerTanks=GameObject.FindGameObjectWithTag("PlayerTank");
+			playerTank=GameObject.FindGameObjectWithTag("PlayerTank");
 		}
-		return playerTanks;
+		return playerTank;
 	}
 }
