@@ -25,10 +25,10 @@ public class UTB_TowersAIController : MonoBehaviour
 	{
 	}
 
-	public void Init(UTB_OpponentItemController tem,UTB_RocketController[] con)
+	public void Init(UTB_OpponentItemController item,UTB_RocketController[] rockets)
 	{
-		OppoItem = tem;
-		this.RocketController = con;
+		OppoItem = item;
+		this.RocketController = rockets;
 		// Throws if the item model has no child with a Rotate component.
 		Turret = OppoItem.ItemModel.GetComponentInChildren<Rotate> ().gameObject;
 
