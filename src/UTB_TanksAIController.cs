@@ -430,16 +430,16 @@ public class UTB_TanksAIController : MonoBehaviour {
     {
         // Takes whichever EnemyTank-tagged object the search returns first, not the nearest;
         // towers ("units") are tried only when no such tank exists.
-        GameObject[] enemy = GameObject.FindGameObjectsWithTag("EnemyTank");
-        if(enemy != null && enemy.Length > 0)
+        GameObject[] enemyTanks = GameObject.FindGameObjectsWithTag("EnemyTank");
+        if(enemyTanks != null && enemyTanks.Length > 0)
         {
-            return enemy[0];
+            return enemyTanks[0];
         }
 
-        GameObject[] enem = GameObject.FindGameObjectsWithTag("units");
-        if (enem != null && enem.Length > 0)
+        GameObject[] towers = GameObject.FindGameObjectsWithTag("units");
+        if (towers != null && towers.Length > 0)
         {
-            return enem[0];
+            return towers[0];
         }
         return null;
     }
