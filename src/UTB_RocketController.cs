@@ -21,7 +21,7 @@ public class UTB_RocketController : MonoBehaviour {
     private UTB_Rocket rocket;
 	public bool OverrideDamage = false;
     private UTB_TowerFirePrefabs towerFires;
-    private UTB_TowerSmokePrefabs towerSmoke_s;
+    private UTB_TowerSmokePrefabs towerSmokes;
     public GameObject projectile;
 
     public Transform[] muzzlePositions;
@@ -63,11 +63,11 @@ public class UTB_RocketController : MonoBehaviour {
         return towerFires;
     }
 
-    private UTB_TowerSmokePrefabs GetTowerSmoke_s() {
-        if (towerSmoke_s == null) {
-            towerSmoke_s = GameObject.FindObjectOfType<UTB_TowerSmokePrefabs>();
+    private UTB_TowerSmokePrefabs GetTowerSmokes() {
+        if (towerSmokes == null) {
+            towerSmokes = GameObject.FindObjectOfType<UTB_TowerSmokePrefabs>();
         }
-        return towerSmoke_s;
+        return towerSmokes;
     }
 
     public void FireBulletsNew(float damage,float FireRange)
@@ -149,7 +149,7 @@ public class UTB_RocketController : MonoBehaviour {
 	{
 		{
 			yield return new WaitForSeconds(0.2f);
-			GameObject smoke = GetTowerSmoke_s().RocketsPodSmoke;
+			GameObject smoke = GetTowerSmokes().RocketsPodSmoke;
 
             GameObject go = PoolingSystem.Instance.InstantiateAPS(smoke.name, transform.position,
                                                                   transform.rotation);
