@@ -3,8 +3,8 @@ using System.Collections;
 
 public class UTB_HealthBarController : MonoBehaviour {
 
-	UTB_BattleBaseController cont;
-	UTB_MissionsController Mcont;
+	UTB_BattleBaseController battleController;
+	UTB_MissionsController missionController;
 
 	// Use this for initialization
 	void Start () 
@@ -60,19 +60,19 @@ public class UTB_HealthBarController : MonoBehaviour {
 	{
 		// Only a found controller is cached. While none exists, the scene search repeats on every
 		// call.
-		if (cont == null)
-			cont = GameObject.FindObjectOfType<UTB_BattleBaseController>();
+		if (battleController == null)
+			battleController = GameObject.FindObjectOfType<UTB_BattleBaseController>();
 
-		return cont;
+		return battleController;
 	}
 
 	UTB_MissionsController GetMissionController()
 	{
-		if(Mcont == null)
+		if(missionController == null)
 		{
-			Mcont = GameObject.FindObjectOfType<UTB_MissionsController>();
+			missionController = GameObject.FindObjectOfType<UTB_MissionsController>();
 		}
 		
-		return Mcont;
+		return missionController;
 	}
 }
