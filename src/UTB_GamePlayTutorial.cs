@@ -156,14 +156,14 @@ public class UTB_GamePlayTutorial : MonoBehaviour {
         return Playertank;
     }
 
-    public void OnEnemyTankDetected(bool status, GameObject deectedTank)
+    public void OnEnemyTankDetected(bool status, GameObject detectedTank)
     {
         // Only the first enemy counts while it exists; aiming at any other tank clears
         // isTutorialDone and returns. A lost target (status false) changes nothing.
         if (status && Tank1 != null)
         {
 
-            if (Tank1.name != deectedTank.name)
+            if (Tank1.name != detectedTank.name)
             {
                 UTB_TurretAimScript.isTutorialDone = false;
                 return;
