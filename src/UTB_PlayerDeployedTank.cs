@@ -21,10 +21,9 @@ public class UTB_PlayerDeployedTank : MonoBehaviour
     /// <summary>
     /// The fill is the ratio current/max; for example, 30 of 120 gives 0.25. max must be nonzero.
     /// </summary>
-    private void FillBar(Image b, float current, float max)
+    private void FillBar(Image bar, float current, float max)
     {
-        float temp = current / max;
-        b.fillAmount = temp;
+        bar.fillAmount = current / max;
     }
     public void SetTankController(UTB_TankController t)
     {
