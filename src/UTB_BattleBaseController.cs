@@ -240,7 +240,7 @@ public class UTB_BattleBaseController : MonoBehaviour {
 
 				// Only item_type 2 is counted as a tower; tanks are counted from the EnemyTank tag
 				// above.
-				if(item.GetItemInfo().item_type == 2)
+				if(item.GetItemInfo().item_type == (int)UTB_Constants.ITEM_TYPE.TOWER)
 				{
 					onMapTowerSize++;
 					if(item.GetItemInfo().current_health <= 0)

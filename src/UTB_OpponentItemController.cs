@@ -106,7 +106,7 @@ public class UTB_OpponentItemController : MonoBehaviour
 		EnableActiveBehaviour (false);
 
 		// Only type 2 items hand their rocket launchers to the tower AI.
-		if (info.item_type == 2) {
+		if (info.item_type == (int)UTB_Constants.ITEM_TYPE.TOWER) {
 			if (ItemModel.GetComponentsInChildren<UTB_RocketController> () != null && ItemModel.GetComponentsInChildren<UTB_RocketController> ().Length > 0) {
 				AITower.Init(this,ItemModel.GetComponentsInChildren<UTB_RocketController> ());
 			}

@@ -36,9 +36,9 @@ public class UTB_TowersAIController : MonoBehaviour
 		// A fire rate of 0 from item data gets a default by item type/subtype: 5 s, 0.2 s,
 		// otherwise 3 s.
 		if (FireRate == 0) {
-			if (OppoItem.GetItemInfo ().item_type == 2 && OppoItem.GetItemInfo ().item_sub_type == 4) {
+			if (OppoItem.GetItemInfo ().item_type == (int)UTB_Constants.ITEM_TYPE.TOWER && OppoItem.GetItemInfo ().item_sub_type == 4) {
 				FireRate = 5.0f;
-			} else if (OppoItem.GetItemInfo ().item_type == 2 && OppoItem.GetItemInfo ().item_sub_type == 6) {
+			} else if (OppoItem.GetItemInfo ().item_type == (int)UTB_Constants.ITEM_TYPE.TOWER && OppoItem.GetItemInfo ().item_sub_type == 6) {
 				FireRate = 0.2f;
 			} else {
 				FireRate = 3;
