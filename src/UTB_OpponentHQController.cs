@@ -177,10 +177,10 @@ public class UTB_OpponentHQController : MonoBehaviour
         Renderer[] ren = ItemModel.GetComponent<UTB_ItemConflict>().ColorModels;
         if (ren != null && ren.Length > 0)
         {
-            foreach (Renderer go in ren)
+            foreach (Renderer model in ren)
             {
-                go.material.color = Color.black;
-                go.material.mainTexture = Resources.Load("blacktexture") as Texture;
+                model.material.color = Color.black;
+                model.material.mainTexture = Resources.Load("blacktexture") as Texture;
             }
         }
 
