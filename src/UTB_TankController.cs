@@ -358,14 +358,14 @@ public class UTB_TankController : MonoBehaviour
         if (forwardRatio > 0.3f || forwardRatio < -0.3f)
         {
            factor = 1;
-            foreach (GameObject i in rightTires)
+            foreach (GameObject tire in rightTires)
             {
-                i.transform.Rotate(rightMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
+                tire.transform.Rotate(rightMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
             }
 
-            foreach (GameObject i in leftTires)
+            foreach (GameObject tire in leftTires)
             {
-                i.transform.Rotate(leftMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
+                tire.transform.Rotate(leftMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
             }
         }
         else
