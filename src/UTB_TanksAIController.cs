@@ -363,7 +363,7 @@ public class UTB_TanksAIController : MonoBehaviour {
 	{
 
 		// The collider radius is twice the range; a range of 0 falls back to a radius of 15.
-		GetComponent<SphereCollider>().radius = (float) (range*2);
+		GetComponent<SphereCollider>().radius = range*2;
 
 		if (range == 0)
 			GetComponent<SphereCollider>().radius = 15;
@@ -430,16 +430,16 @@ public class UTB_TanksAIController : MonoBehaviour {
     {
         // Takes whichever EnemyTank-tagged object the search returns first, not the nearest;
         // towers ("units") are tried only when no such tank exists.
-        GameObject[] enemy = GameObject.FindGameObjectsWithTag("EnemyTank");
-        if(enemy != null && enemy.Length > 0)
+        GameObject[] enemyTanks = GameObject.FindGameObjectsWithTag("EnemyTank");
+        if(enemyTanks != null && enemyTanks.Length > 0)
         {
-            return enemy[0];
+            return enemyTanks[0];
         }
 
-        GameObject[] enem = GameObject.FindGameObjectsWithTag("units");
-        if (enem != null && enem.Length > 0)
+        GameObject[] towers = GameObject.FindGameObjectsWithTag("units");
+        if (towers != null && towers.Length > 0)
         {
-            return enem[0];
+            return towers[0];
         }
         return null;
     }
