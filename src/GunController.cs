@@ -33,10 +33,10 @@ public class GunController : MonoBehaviour
 
 	public void fire ()
 	{
-		GameObject smokingRocket = Instantiate(smoke,transform.position,transform.rotation) as GameObject;
+		GameObject smokingRocket = Instantiate(smoke,transform.position,transform.rotation);
 		smokingRocket.transform.parent = gameObject.transform;
 		
-		rocketPrefab = (ConstantForce)Instantiate(rocketConstant, transform.position, transform.rotation);
+		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 		// Relative force pushes along the shell's own forward axis while pulling it down by
 		// downForce, so the shell both accelerates forward and drops.
 		rocketPrefab.relativeForce   = new Vector3 (0.0f, -downForce ,rocketSpeed);
@@ -81,10 +81,10 @@ public class GunController : MonoBehaviour
 	/// </summary>
 	public void fire (Transform player)
 	{
-		GameObject smokingRocket =  Instantiate(smoke,transform.position,transform.rotation) as GameObject;
+		GameObject smokingRocket =  Instantiate(smoke,transform.position,transform.rotation);
 		smokingRocket.transform.parent = gameObject.transform;
 		
-		rocketPrefab = (ConstantForce)Instantiate(rocketConstant, transform.position, transform.rotation);
+		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 		
 		Vector3 sp = new Vector3(0,0,rocketSpeed);
 		sp = gameObject.transform.TransformDirection(sp);
@@ -102,7 +102,7 @@ public class GunController : MonoBehaviour
 		// Overwrites the inspector speed with 20, so any later fire() from this controller also
 		// uses 20.
 		rocketSpeed = 20.0f;
-		rocketPrefab = (ConstantForce)Instantiate(rocketConstant, transform.position, transform.rotation);
+		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 		rocketPrefab.relativeForce   = new Vector3 (0.0f, 0.0f ,rocketSpeed);
 		
 		float v = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f/180);
