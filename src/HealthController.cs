@@ -211,8 +211,7 @@ public class HealthController : MonoBehaviour
 			// Destroy AIController Gameobject for AIController Script Method 'OnCollisionEnter'
 			Destroy(transform.FindChild("AIController").gameObject);
 			// Destroy AI Navmesh Agent for another find path
-			NavMeshAgent ag = GetComponent<NavMeshAgent>();
-			Destroy(ag);
+			Destroy(GetComponent<NavMeshAgent>());
 		}
 
 		// 파괴된 오브젝트 재질 교체
@@ -286,7 +285,7 @@ public class HealthController : MonoBehaviour
 			gun.AddComponent<BoxCollider>();
 			// The integer Random.Range excludes its upper bound, so x and z each land in -10..9,
 			// while y keeps its value from the Inspector.
-			forceVectorGun.Set((float)Random.Range(randMin, randMax), forceVectorGun.y, (float)Random.Range(power_y, power_z));
+			forceVectorGun.Set(Random.Range(randMin, randMax), forceVectorGun.y, Random.Range(power_y, power_z));
 			gun.GetComponent<Rigidbody>().AddForce(forceVectorGun, ForceMode.Impulse);
 
 		}
@@ -295,7 +294,7 @@ public class HealthController : MonoBehaviour
 		{
 			turret.AddComponent<Rigidbody>();
 			turret.AddComponent<BoxCollider>();
-			forceVectorTurret.Set((float)Random.Range(randMin, randMax), forceVectorTurret.y, (float)Random.Range(power_y, power_z));
+			forceVectorTurret.Set(Random.Range(randMin, randMax), forceVectorTurret.y, Random.Range(power_y, power_z));
 			turret.GetComponent<Rigidbody>().AddForce(forceVectorTurret, ForceMode.Impulse); 
 		}
 		
