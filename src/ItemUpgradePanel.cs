@@ -57,8 +57,7 @@ public class ItemUpgradePanel : MonoBehaviour {
 				break;
 			}
 				// Runs for every code.
-				int gun = (int)PreferenceManager.getSelectedGun() - 1;
-				store.UpdateGunsStats(gun);
+				store.UpdateGunsStats(PreferenceManager.getSelectedGun() - 1);
 				store.updateCashCoin();
 		});
 	}
@@ -72,7 +71,6 @@ public class ItemUpgradePanel : MonoBehaviour {
 	{
 		ItemUpgradeManager.Reset();
 		onComplete();
-		int gun = (int)PreferenceManager.getSelectedGun() -1 ;
-		store.UpdateGunsStats(gun);
+		store.UpdateGunsStats(PreferenceManager.getSelectedGun() -1 );
 	}
 }
