@@ -53,11 +53,11 @@ public class GunScript : MonoBehaviour
 			// here.
 			if (target.gameObject.GetComponentInChildren<AIController>().canTriggerOnHit)
 			{
-				GameObject p = GameObject.FindGameObjectWithTag("PlayerTank");
+				GameObject player = GameObject.FindGameObjectWithTag("PlayerTank");
 
-				if (p != null)
+				if (player != null)
 				{
-					Vector3 playerTankPos = p.transform.position;
+					Vector3 playerTankPos = player.transform.position;
 					// SetDestination is only called on an active agent, since an inactive one
 					// cannot take a path.
 					if (target.gameObject.GetComponent<NavMeshAgent>().isActiveAndEnabled)
