@@ -3,7 +3,7 @@ using UnityEngine;
 // Health of the player's tank in the offline missions, kept in the prefs as a fraction of full (1 = full).
 public class HealthManager
 {
-    const int MaxHealth = 10;
+    public const int MaxHealth = 10;
     public const string HealthKey = "HealthPercentage";
 
     public static float HealthPercentage

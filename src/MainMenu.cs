@@ -569,7 +569,7 @@ public class MainMenu : MonoBehaviour
         {
             // Health is a fraction scaled to tenths. Example: 0.45 gives 4.5, which lights bars 0
             // to 3.
-            if (i + 1 <= HealthManager.HealthPercentage * 10)
+            if (i + 1 <= HealthManager.HealthPercentage * HealthManager.MaxHealth)
             {
                 healthBars[i].SetActive(true);
             }
