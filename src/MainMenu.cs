@@ -639,9 +639,9 @@ public class MainMenu : MonoBehaviour
         }
     }
 
-    private void updateCash(int c)
+    private void updateCash(int cash)
     {
-        print("Coins bought" + c);
+        print("Coins bought" + cash);
         reloadCash();
     }
     public void OnStoreButtonPressed()
