@@ -169,8 +169,7 @@ public class MainMenu : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        EnvironmentManager envManager = GameObject.FindGameObjectWithTag(Constants.T_ENV_LOCATOR).GetComponent<EnvironmentManager>() as EnvironmentManager;
-        envManager.SetEnvironmentActive(false);
+        GameObject.FindGameObjectWithTag(Constants.T_ENV_LOCATOR).GetComponent<EnvironmentManager>().SetEnvironmentActive(false);
         // The tutorial may only run when the menu was reached through the next/menu flow.
         if (Constants.FromNextOrMenu)
         {
@@ -997,8 +996,7 @@ public class MainMenu : MonoBehaviour
         // 0. The check keeps the index below the array length.
         if (((int)EnergyManager.EnergyValue - 1) < energyBars.Length)
         {
-            GameObject go = energyBars[((int)EnergyManager.EnergyValue - 1)].transform.GetChild(0).gameObject;
-            go.SetActive(true);
+            energyBars[((int)EnergyManager.EnergyValue - 1)].transform.GetChild(0).gameObject.SetActive(true);
 
         }
         sparks.SetActive(true);
@@ -1193,8 +1191,7 @@ public class MainMenu : MonoBehaviour
             {
                 enableFire();
             });
-            NewStoreScript scriptStore = StorePrefab.GetComponent<NewStoreScript>();
-            scriptStore.ChangeGun(PreferenceManager.getSelectedGun());
+            StorePrefab.GetComponent<NewStoreScript>().ChangeGun(PreferenceManager.getSelectedGun());
             CategoryUpgradeSection.MoveToPostion(0, false, 0.6f);
             // When this store visit is part of the tutorial, the flow continues with the next
             // tutorial step.
@@ -1217,8 +1214,7 @@ public class MainMenu : MonoBehaviour
             {
                 enableFire();
             });
-            NewStoreScript scriptStore = StorePrefab.GetComponent<NewStoreScript>();
-            scriptStore.ChangeGun(PreferenceManager.getSelectedGun());
+            StorePrefab.GetComponent<NewStoreScript>().ChangeGun(PreferenceManager.getSelectedGun());
             CategoryUpgradeSection.MoveToPostion(0, false, 0.6f);
             // Physics and touch rotation are switched off before the model eases back to its base
             // yaw of -33.6 degrees.
