@@ -25,10 +25,10 @@ public class RocketController : MonoBehaviour
 
 		public void fire ()
 		{
-				GameObject smokingRocket = Instantiate (smoke, transform.position, transform.rotation) as GameObject;
+				GameObject smokingRocket = Instantiate (smoke, transform.position, transform.rotation);
 				smokingRocket.transform.parent = gameObject.transform;
 		
-				rocketPrefab = (ConstantForce)Instantiate (rocketConstant, transform.position, transform.rotation);
+				rocketPrefab = Instantiate (rocketConstant, transform.position, transform.rotation);
 				// Unlike GunController there is no downward component, so the rocket flies
 				// straight along its forward axis.
 				rocketPrefab.relativeForce = new Vector3 (0.0f, 0.0f, rocketSpeed);
@@ -53,10 +53,10 @@ public class RocketController : MonoBehaviour
 		/// </summary>
 		public void fire (Transform player)
 		{
-				GameObject smokingRocket = Instantiate (smoke, transform.position, transform.rotation) as GameObject;
+				GameObject smokingRocket = Instantiate (smoke, transform.position, transform.rotation);
 				smokingRocket.transform.parent = gameObject.transform;
 		
-				rocketPrefab = (ConstantForce)Instantiate (rocketConstant, transform.position, transform.rotation);
+				rocketPrefab = Instantiate (rocketConstant, transform.position, transform.rotation);
 		
 				Vector3 sp = new Vector3 (0, 0, rocketSpeed);
 				sp = gameObject.transform.TransformDirection (sp);
@@ -73,7 +73,7 @@ public class RocketController : MonoBehaviour
 		{
 				// Bullets fly at 20; the rockets' speed of a later fire() stays as it was.
 				float rocketSpeed = 20.0f;
-				rocketPrefab = (ConstantForce)Instantiate (rocketConstant, transform.position, transform.rotation);
+				rocketPrefab = Instantiate (rocketConstant, transform.position, transform.rotation);
 				rocketPrefab.relativeForce = new Vector3 (0.0f, 0.0f, rocketSpeed);
 		
 				float v = Mathf.Sin (transform.rotation.eulerAngles.y * 3.14f / 180);

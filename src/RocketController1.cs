@@ -32,9 +32,9 @@ public class RocketController1 : MonoBehaviour {
 		// At close range there is too little room for the pair to climb and turn back, so a single
 		// straight shot is used.
 		if(target == null || Vector3.Distance(target.transform.position, transform.position) < 30) {
-			GameObject smokeClone = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
+			GameObject smokeClone = Instantiate(smoke, transform.position, transform.rotation);
 			smokeClone.transform.parent = gameObject.transform;
-			rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+			rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 			rocketPrefab.relativeForce = new Vector3(0, 0 , rocketSpeed);
 			
 			rocket = rocketPrefab.gameObject.GetComponent<RocketScript1>();
@@ -48,10 +48,10 @@ public class RocketController1 : MonoBehaviour {
 			}
 		}
 		else {
-			GameObject smokeClone = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
+			GameObject smokeClone = Instantiate(smoke, transform.position, transform.rotation);
 			smokeClone.transform.parent = gameObject.transform;
 
-			rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+			rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 			// The first rocket starts 3 units to the left and tilts 75 degrees up, with a 5 degree
 			// yaw. The second one mirrors it, so the two spread out before homing in.
 			rocketPrefab.transform.localPosition += rocketPrefab.transform.right * -3;
@@ -73,7 +73,7 @@ public class RocketController1 : MonoBehaviour {
 
 
 			// 2nd rocket
-			ConstantForce rocket2 = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+			ConstantForce rocket2 = Instantiate(rocketConstant, transform.position, transform.rotation);
 			rocket2.transform.localPosition += rocket2.transform.right * 3;
 			rocket2.transform.parent = transform;
 			rocket2.transform.localRotation = Quaternion.Euler(new Vector3(-75.0f, -5.0f, 0));
@@ -127,10 +127,10 @@ public class RocketController1 : MonoBehaviour {
 	/// </summary>
 	public void fire(Transform player)
 	{
-		GameObject smokeClone = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
+		GameObject smokeClone = Instantiate(smoke, transform.position, transform.rotation);
 		smokeClone.transform.parent = gameObject.transform;
 
-		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 		Vector3 tmpRocketSpeed =  new Vector3(0,0,rocketSpeed);
 		tmpRocketSpeed = transform.TransformDirection(tmpRocketSpeed);
 		rocketPrefab.force = tmpRocketSpeed;
@@ -146,7 +146,7 @@ public class RocketController1 : MonoBehaviour {
 		// This sets the shared field, so the speed stays at 20 for every later fire call on this
 		// launcher.
 		rocketSpeed = 20f;
-		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+		rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation);
 		rocketPrefab.relativeForce = new Vector3(0, 0 , rocketSpeed);
 
 		// no more fancy transforms in the world , just plain old sine cosine angles work as well :D

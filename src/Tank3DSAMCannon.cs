@@ -60,8 +60,8 @@ public class Tank3DSAMCannon : MonoBehaviour {
                 LeanTween.moveLocalY(Barrel, Barrel.transform.localPosition.y + Recoil, RecoilTime / 2);
             });
             GameObject rocket = Instantiate(BulletPrefab,
-                transform.position, Quaternion.Euler(Vector3.left*90.0f)) as GameObject;
-            GameObject fireEffect = Instantiate(FireEffect, transform.position, Quaternion.Euler(Vector3.right*90.0f)) as GameObject;
+                transform.position, Quaternion.Euler(Vector3.left*90.0f));
+            GameObject fireEffect = Instantiate(FireEffect, transform.position, Quaternion.Euler(Vector3.right*90.0f));
             Vector3 targetHeightVector = rocket.transform.position + Vector3.up * ShootHeight;
             float targetAttainedThreshold = 2.0f;
 
