@@ -31,9 +31,9 @@ public class SphereShooter : MonoBehaviour {
 	/// </summary>
 	void TapDetected(Vector3 point)
 	{
-		GameObject gameObject = (Instantiate(prefab, transform.position, transform.rotation) as GameObject);
-		Physics.IgnoreCollision(gameObject.GetComponent<Collider>(), this.transform.parent.GetComponent<Collider>());
-		gameObject.transform.LookAt (lookAtPoint.transform.position);
-		gameObject.GetComponent<Rigidbody>().AddForce(gameObject.transform.forward * speed);
+		GameObject projectile = Instantiate(prefab, transform.position, transform.rotation);
+		Physics.IgnoreCollision(projectile.GetComponent<Collider>(), this.transform.parent.GetComponent<Collider>());
+		projectile.transform.LookAt (lookAtPoint.transform.position);
+		projectile.GetComponent<Rigidbody>().AddForce(projectile.transform.forward * speed);
 	}
 }
