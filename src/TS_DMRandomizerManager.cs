@@ -56,19 +56,17 @@ public class TS_DMRandomizerManager : MonoBehaviour
         }
     }
 
-    void InstantiatEnemy(string Id, Vector3 pos, int index)
+    void InstantiatEnemy(string typeName, Vector3 pos, int index)
     {
-        GameObject Prefeb = GetEnemyFromPrefebName(Id);
-        GameObject clone = Instantiate(Prefeb, pos, Quaternion.identity) as GameObject;
-        GameObject UnitsParent = GameObject.Find("Units");
-        clone.transform.SetParent(UnitsParent.transform, false);
+        GameObject clone = Instantiate(GetEnemyFromPrefebName(typeName), pos, Quaternion.identity);
+        clone.transform.SetParent(GameObject.Find("Units").transform, false);
         clone.GetComponent<HealthController>().HealthBarSlider = SlidersList[index];
         if (clone.GetComponentInChildren<Tank3DSAMController>() != null)
         {
-            Tank3DSAMCannon[] tanks = clone.GetComponentsInChildren<Tank3DSAMCannon>();
-            foreach (Tank3DSAMCannon tank in tanks)
+            Tank3DSAMCannon[] cannons = clone.GetComponentsInChildren<Tank3DSAMCannon>();
+            foreach (Tank3DSAMCannon cannon in cannons)
             {
-                tank.WarningDisc = SAMTurretWarningDisc.transform;
+                cannon.WarningDisc = SAMTurretWarningDisc.transform;
             }
         }
     }
