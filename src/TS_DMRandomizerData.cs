@@ -60,18 +60,18 @@ public class TS_DMRandomizerData : ScriptableObject
     {
         PlayerTankID = UnityEngine.Random.Range(1, 6);
 
-        float den = UnityEngine.Random.value;
-        if (den > 0.8f) 
+        float environmentRoll = UnityEngine.Random.value;
+        if (environmentRoll > 0.8f) 
         {
             EnvironmentID = EnvironmentType.Env1;
             SelectedSpawnPoints = SpawnPointsE1;
         }
-        else if (den > 0.5f) 
+        else if (environmentRoll > 0.5f) 
         {
             EnvironmentID = EnvironmentType.Env2;
             SelectedSpawnPoints = SpawnPointsE2;
         }
-        else if (den > 0.2f) 
+        else if (environmentRoll > 0.2f) 
         {
             EnvironmentID = EnvironmentType.Env3;
             SelectedSpawnPoints = SpawnPointsE3;
@@ -82,16 +82,16 @@ public class TS_DMRandomizerData : ScriptableObject
             SelectedSpawnPoints = SpawnPointsE1;
         }
 
-        float dom = UnityEngine.Random.value;
-        if (dom > 0.8f) {
+        float modeRoll = UnityEngine.Random.value;
+        if (modeRoll > 0.8f) {
             EnvironmentMode = EnvironmentModes.Day;
-        } else if (dom > 0.6f)
+        } else if (modeRoll > 0.6f)
         {
             EnvironmentMode = EnvironmentModes.Night;
-        }else if (dom > 0.4f)
+        }else if (modeRoll > 0.4f)
         {
             EnvironmentMode = EnvironmentModes.Dusk;
-        }else if (dom > 0.2f)
+        }else if (modeRoll > 0.2f)
         {
             EnvironmentMode = EnvironmentModes.Dawn;
         }else {
@@ -112,8 +112,7 @@ public class TS_DMRandomizerData : ScriptableObject
             EnemiesPositions.Insert(i, SelectedSpawnPoints[SpawnPointID].position);
             SelectedSpawnPoints.Remove(SelectedSpawnPoints[SpawnPointID]);
         }
-        String res = UTB_JsonController.GetJSONFromObject(GetObjectFromData());
-        UTB_PreferneceManager.setDMRandomizedData(res);
+        UTB_PreferneceManager.setDMRandomizedData(UTB_JsonController.GetJSONFromObject(GetObjectFromData()));
     }
 
     TS_DMData GetObjectFromData()
