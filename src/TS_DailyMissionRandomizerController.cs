@@ -123,17 +123,16 @@ public class TS_DMRandomizerController : MonoBehaviour {
 
 					if(!UTB_PreferneceManager.getDMandomizedData().Equals(string.Empty))
 					{
-						string dmRandomizedData = UTB_PreferneceManager.getDMandomizedData();
-						TS_DMData DMdata = UTB_JsonController.GetValueFromJSON<TS_DMData>(dmRandomizedData);
+						TS_DMData savedData = UTB_JsonController.GetValueFromJSON<TS_DMData>(UTB_PreferneceManager.getDMandomizedData());
 
 						// Saved data belongs to today's mission only when the ids match; otherwise
 						// it is stale and is cleared below.
-						if(DMdata.DMID == responseGO.dm_id)
+						if(savedData.DMID == responseGO.dm_id)
 						{
 							// A completed mission for the same id is not offered again.
 							if(UTB_PreferneceManager.IsDMComplete() == 1) return;
 
-							if(DMdata.IsRandomized == 0)
+							if(savedData.IsRandomized == 0)
 							{
 								IsRandomizerMission = false;
 								// Regular level order follows the completion count, so after 3
@@ -146,7 +145,7 @@ public class TS_DMRandomizerController : MonoBehaviour {
 							else
 							{
 								IsRandomizerMission = true;
-								DMData = MapDMDataToObject(DMdata);
+								DMData = MapDMDataToObject(savedData);
 								DailyMissionsResponseHandling(responseGO, DMData);
 							}
 						}
@@ -287,9 +286,7 @@ public class TS_DMRandomizerController : MonoBehaviour {
 			EPositions3.Add(t);
 		}
 
-		TS_DMRandomizerData DMData = new TS_DMRandomizerData(res.dm_id, EPositions1, EPositions2, EPositions3);
-
-		return DMData;
+		return new TS_DMRandomizerData(res.dm_id, EPositions1, EPositions2, EPositions3);
 	}
 
 	public void OpenDM()
@@ -339,22 +336,22 @@ public class TS_DMRandomizerController : MonoBehaviour {
 
 	public TS_DMRandomizerData MapDMDataToObject(TS_DMData info)
 	{
-		TS_DMRandomizerData DMData = new TS_DMRandomizerData();
+		TS_DMRandomizerData data = new TS_DMRandomizerData();
 
-		DMData.id = info.DMID;
-		DMData.PlayerTankID = info.PlayerTankID;
-		DMData.EnvironmentID = (TS_DMRandomizerData.EnvironmentType)info.EnvironmentID;
-		DMData.EnvironmentMode = (TS_DMRandomizerData.EnvironmentModes)info.EnvironmentMode;
-		DMData.EnemyCount = info.EnemyCount;
-		DMData.Enemies = new List<TS_DMRandomizerData.EnemyTypes>();
+		data.id = info.DMID;
+		data.PlayerTankID = info.PlayerTankID;
+		data.EnvironmentID = (TS_DMRandomizerData.EnvironmentType)info.EnvironmentID;
+		data.EnvironmentMode = (TS_DMRandomizerData.EnvironmentModes)info.EnvironmentMode;
+		data.EnemyCount = info.EnemyCount;
+		data.Enemies = new List<TS_DMRandomizerData.EnemyTypes>();
 		// Inserting at i in order builds the same list as Add; a null Enemies list throws here.
 		for (int i = 0; i < info.Enemies.Count; i++)
 		{
-			DMData.Enemies.Insert(i, (TS_DMRandomizerData.EnemyTypes)info.Enemies[i]);
+			data.Enemies.Insert(i, (TS_DMRandomizerData.EnemyTypes)info.Enemies[i]);
 		}
-		DMData.EnemiesPositions = info.EnemiesPositions;
+		data.EnemiesPositions = info.EnemiesPositions;
 
-		return DMData;
+		return data;
 	}
 
 	private TS_DMData GetObjectFromData(int id, int dm_level)
