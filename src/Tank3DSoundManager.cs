@@ -103,12 +103,12 @@ public class Tank3DSoundManager : MonoBehaviour {
 
     }
 
-    IEnumerator DelayedPlay(AudioSource clip, float time, float time2)
+    IEnumerator DelayedPlay(AudioSource source, float delay, float repeatDelay)
     {
-        yield return new WaitForSeconds(time);
-        clip.PlayOneShot(clip.clip);
-        yield return new WaitForSeconds(time2);
-        clip.PlayOneShot(clip.clip);
+        yield return new WaitForSeconds(delay);
+        source.PlayOneShot(source.clip);
+        yield return new WaitForSeconds(repeatDelay);
+        source.PlayOneShot(source.clip);
     }
 
     public void Stop(Sound sound)
