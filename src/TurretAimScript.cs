@@ -15,7 +15,7 @@ public class TurretAimScript : MonoBehaviour {
 	public bool isTargeted;
 
 	private float resetTime = 0.2f;
-	private int i;
+	private int targetCalls;
 	// Use this for initialization
 	void Start () {
 	
@@ -91,7 +91,7 @@ public void TargetTank(Transform tank)
 		}
 		// Counts calls so only the first one turns Nosel; later calls aim the rocket launcher at
 		// the tank.
-		i++;
+		targetCalls++;
 		StartCoroutine(TargetTankRoutine(tank));
 	}
 	
@@ -124,7 +124,7 @@ public void TargetTank(Transform tank)
 						// Reports the hit to the tutorial before aiming, then ends the loop.
 						tutorialManager.OnTargetAchieved(tank);
 
-						if (Nosel!= null && i == 1){
+						if (Nosel!= null && targetCalls == 1){
 						LeanTween.rotateLocal(Nosel, new Vector3(-90.0f,176.0f,0.0f),0.5f);
 						}else{
 						  GetComponentInChildren<RocketController>().transform.LookAt(tank);
