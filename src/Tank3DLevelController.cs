@@ -27,7 +27,6 @@ public class Tank3DLevelController : MonoBehaviour
     {
         // The tag lookups run after the first physics step rather than at scene start.
         yield return new WaitForFixedUpdate();
-        GameObject obj = GameObject.FindGameObjectWithTag("PlayerTank");
         playerHealthController = GameObject.FindGameObjectWithTag("PlayerTank").GetComponent<HealthController>();
         playerHealthController.onDeath += PlayerDied;
 
