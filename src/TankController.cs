@@ -74,28 +74,28 @@ public class TankController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Steers the hull toward the turret heading: e1 becomes the hull minus turret angle folded
-	/// into -180..180, and e2 is always zero.
+	/// Steers the hull toward the turret heading: hullYaw becomes the hull minus turret angle folded
+	/// into -180..180, and turretYaw is always zero.
 	/// </summary>
 	public void followTurret () {
-		float e1=(transform.rotation.eulerAngles.y+360f)%360;
-		float e2=(TankTurret.transform.rotation.eulerAngles.y+360f)%360;
-		e1-=e2;
-		e2-=e2;
-		if (e1<-180) e1+=360;
-		if (e1>180) e1-=360;
+		float hullYaw=(transform.rotation.eulerAngles.y+360f)%360;
+		float turretYaw=(TankTurret.transform.rotation.eulerAngles.y+360f)%360;
+		hullYaw-=turretYaw;
+		turretYaw-=turretYaw;
+		if (hullYaw<-180) hullYaw+=360;
+		if (hullYaw>180) hullYaw-=360;
 		// Within NO_WHEEL_LIMIT (5) degrees of the turret the tank drives straight; otherwise it
 		// spins in place toward it.
-		if (e2 + NO_WHEEL_LIMIT > Mathf.Abs (e1)) {
+		if (turretYaw + NO_WHEEL_LIMIT > Mathf.Abs (hullYaw)) {
 			moveForward ();
 
-		} else if (e1 > e2) {
+		} else if (hullYaw > turretYaw) {
 			speedLeft = -forwardTorque * steerTorque * steerBiasLow;
 			// With forwardTorque 50 the tracks get -60 and about 69.3, so the faster track is 1.05
 			// times 1.1 stronger.
 			speedRight = forwardTorque * steerTorque * steerBiasHigh * 1.1f;
 
-		} else if (e1 < e2) {
+		} else if (hullYaw < turretYaw) {
 			speedLeft = forwardTorque * steerTorque * steerBiasHigh;
 			speedRight = -forwardTorque * steerTorque * steerBiasLow;
 
