@@ -20,16 +20,16 @@ public class Tank3DSAMController : MonoBehaviour {
     {
         if(other.CompareTag("PlayerTank"))
         {
-            foreach (Tank3DSAMCannon SAM in GetComponentsInChildren<Tank3DSAMCannon>())
-                SAM.enabled = false;
+            foreach (Tank3DSAMCannon cannon in GetComponentsInChildren<Tank3DSAMCannon>())
+                cannon.enabled = false;
         }
     }
     void OnTriggerEnter(Collider other)
     {
         if (other.CompareTag("PlayerTank"))
         {
-            Tank3DSAMCannon SAM = GetComponentInChildren<Tank3DSAMCannon>();
-            SAM.enabled = true;
+            Tank3DSAMCannon cannon = GetComponentInChildren<Tank3DSAMCannon>();
+            cannon.enabled = true;
         }
     }
 }
