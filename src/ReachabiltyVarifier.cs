@@ -37,9 +37,9 @@ public class ReachabiltyVarifier : MonoBehaviour {
 		try {
 						// A lookup failure, or an empty result, is caught and only logged, which
 						// leaves ipAdress empty.
-						IPAddress[] hostipAdress = Dns.GetHostAddresses (pingAddress);
-						Debug.Log(hostipAdress);
-						ipAdress = hostipAdress [0].ToString ();
+						IPAddress[] hostAddresses = Dns.GetHostAddresses (pingAddress);
+						Debug.Log(hostAddresses);
+						ipAdress = hostAddresses [0].ToString ();
 				} catch (Exception ex) {
 
 			Debug.Log(ex.ToString());
