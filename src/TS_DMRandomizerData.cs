@@ -47,12 +47,12 @@ public class TS_DMRandomizerData : ScriptableObject
 
     }
     
-    public TS_DMRandomizerData(int dm_id, List<Transform> list1, List<Transform> list2, List<Transform> list3)
+    public TS_DMRandomizerData(int dm_id, List<Transform> env1Points, List<Transform> env2Points, List<Transform> env3Points)
     {
         id = dm_id;
-        SpawnPointsE1 = list1;
-        SpawnPointsE2 = list2;
-        SpawnPointsE3 = list3;
+        SpawnPointsE1 = env1Points;
+        SpawnPointsE2 = env2Points;
+        SpawnPointsE3 = env3Points;
         SetData();
     }
 
