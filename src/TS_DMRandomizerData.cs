@@ -47,12 +47,12 @@ public class TS_DMRandomizerData : ScriptableObject
 
     }
     
-    public TS_DMRandomizerData(int dm_id, List<Transform> list1, List<Transform> list2, List<Transform> list3)
+    public TS_DMRandomizerData(int dm_id, List<Transform> env1Points, List<Transform> env2Points, List<Transform> env3Points)
     {
         id = dm_id;
-        SpawnPointsE1 = list1;
-        SpawnPointsE2 = list2;
-        SpawnPointsE3 = list3;
+        SpawnPointsE1 = env1Points;
+        SpawnPointsE2 = env2Points;
+        SpawnPointsE3 = env3Points;
         SetData();
     }
 
@@ -60,18 +60,18 @@ public class TS_DMRandomizerData : ScriptableObject
     {
         PlayerTankID = UnityEngine.Random.Range(1, 6);
 
-        float den = UnityEngine.Random.value;
-        if (den > 0.8f) 
+        float environmentRoll = UnityEngine.Random.value;
+        if (environmentRoll > 0.8f) 
         {
             EnvironmentID = EnvironmentType.Env1;
             SelectedSpawnPoints = SpawnPointsE1;
         }
-        else if (den > 0.5f) 
+        else if (environmentRoll > 0.5f) 
         {
             EnvironmentID = EnvironmentType.Env2;
             SelectedSpawnPoints = SpawnPointsE2;
         }
-        else if (den > 0.2f) 
+        else if (environmentRoll > 0.2f) 
         {
             EnvironmentID = EnvironmentType.Env3;
             SelectedSpawnPoints = SpawnPointsE3;
@@ -82,16 +82,16 @@ public class TS_DMRandomizerData : ScriptableObject
             SelectedSpawnPoints = SpawnPointsE1;
         }
 
-        float dom = UnityEngine.Random.value;
-        if (dom > 0.8f) {
+        float modeRoll = UnityEngine.Random.value;
+        if (modeRoll > 0.8f) {
             EnvironmentMode = EnvironmentModes.Day;
-        } else if (dom > 0.6f)
+        } else if (modeRoll > 0.6f)
         {
             EnvironmentMode = EnvironmentModes.Night;
-        }else if (dom > 0.4f)
+        }else if (modeRoll > 0.4f)
         {
             EnvironmentMode = EnvironmentModes.Dusk;
-        }else if (dom > 0.2f)
+        }else if (modeRoll > 0.2f)
         {
             EnvironmentMode = EnvironmentModes.Dawn;
         }else {
@@ -112,8 +112,7 @@ public class TS_DMRandomizerData : ScriptableObject
             EnemiesPositions.Insert(i, SelectedSpawnPoints[SpawnPointID].position);
             SelectedSpawnPoints.Remove(SelectedSpawnPoints[SpawnPointID]);
         }
-        String res = UTB_JsonController.GetJSONFromObject(GetObjectFromData());
-        UTB_PreferneceManager.setDMRandomizedData(res);
+        UTB_PreferneceManager.setDMRandomizedData(UTB_JsonController.GetJSONFromObject(GetObjectFromData()));
     }
 
     TS_DMData GetObjectFromData()
