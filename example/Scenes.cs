@@ -332,7 +332,7 @@ public static class Scenes
         Transform[] tanks = new Transform[enemies];
         for (int i = 0; i < enemies; i++)
         {
-            GameObject tank = Object.Instantiate(enemy, n == 1 ? TutorialTanks[i] : new Vector3(-30 + 30 * (i % 3), 0, 60 + 30 * (i / 3)), Quaternion.Euler(0, 180, 0)) as GameObject;
+            GameObject tank = Object.Instantiate(enemy, n == 1 ? TutorialTanks[i] : new Vector3(-30 + 30 * (i % 3), 0, 60 + 30 * (i / 3)), Quaternion.Euler(0, 180, 0));
             tank.name = "EnemyTank" + (i + 1);
             HealthController health = tank.GetComponent<HealthController>();
             health.HealthBarSlider = Slider("EnemyHealth" + i, canvas);
@@ -343,7 +343,7 @@ public static class Scenes
         }
         if (n > 1)
         {
-            GameObject sam = Object.Instantiate(SAMSite(), new Vector3(0, 0, 120), Quaternion.identity) as GameObject;
+            GameObject sam = Object.Instantiate(SAMSite(), new Vector3(0, 0, 120), Quaternion.identity);
             sam.GetComponent<HealthController>().HealthBarSlider = Slider("SAMHealth", canvas);
         }
 
@@ -728,7 +728,7 @@ public static class Scenes
         GameObject enemy = DMEnemy("DMEnemyTank", true, false);
         for (int i = 0; i < 3; i++)
         {
-            GameObject clone = Object.Instantiate(enemy, new Vector3(20 * i - 20, 0, 60), Quaternion.identity) as GameObject;
+            GameObject clone = Object.Instantiate(enemy, new Vector3(20 * i - 20, 0, 60), Quaternion.identity);
             clone.GetComponent<HealthController>().HealthBarSlider = Slider("HealthBar" + i, canvas);
         }
         TS_TimerController timer = new GameObject("Timer").AddComponent<TS_TimerController>();
@@ -808,7 +808,7 @@ public static class Scenes
         GameObject prefab = PlayerTank(name, shell);
         prefab.GetComponent<Rigidbody>().mass = 2000;
         Stick(prefab);
-        return (Object.Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject).GetComponent<UTB_TankController>();
+        return Object.Instantiate(prefab, Vector3.zero, Quaternion.identity).GetComponent<UTB_TankController>();
     }
 
     static GameObject DMEnemy(string name, bool isTank, bool isBoss)
@@ -828,7 +828,7 @@ public static class Scenes
         ai.BossRocketControllers = new RocketController[isBoss ? 2 : 0];
         for (int i = 0; i < ai.BossRocketControllers.Length; i++)
         {
-            ai.BossRocketControllers[i] = (Object.Instantiate(rockets.gameObject, ai.turret.transform) as GameObject).GetComponent<RocketController>();
+            ai.BossRocketControllers[i] = Object.Instantiate(rockets.gameObject, ai.turret.transform).GetComponent<RocketController>();
             ai.BossRocketControllers[i].transform.localPosition = new Vector3(2 * i - 1, 0.5f, 1);
         }
         return go;
@@ -1390,17 +1390,17 @@ public static class Scenes
         aim.transform.localPosition = new Vector3(0, 1, 3);
         aim.RayPos = aim.gameObject;
         aim.AimSprite = Picture("AimSprite", "Aim", canvas).gameObject;
-        GameObject placed = Object.Instantiate(player, new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
+        GameObject placed = Object.Instantiate(player, new Vector3(0, 1, 0), Quaternion.identity);
         canvas.Find("FireButton").GetComponent<Button>().onClick.AddListener(placed.GetComponent<TankController>().fireRocket);
 
         GameObject enemy = DMEnemy("EnemyTank", true, false);
         enemy.GetComponentInChildren<SphereCollider>().radius = 30;
         for (int i = 0; i < 3; i++)
         {
-            GameObject clone = Object.Instantiate(enemy, new Vector3(30 * i - 30, 1, 60), Quaternion.Euler(0, 180, 0)) as GameObject;
+            GameObject clone = Object.Instantiate(enemy, new Vector3(30 * i - 30, 1, 60), Quaternion.Euler(0, 180, 0));
             clone.GetComponent<HealthController>().HealthBarSlider = Slider("EnemyHealth" + i, canvas);
         }
-        GameObject sam = Object.Instantiate(SAMSite(), new Vector3(0, 0, 120), Quaternion.identity) as GameObject;
+        GameObject sam = Object.Instantiate(SAMSite(), new Vector3(0, 0, 120), Quaternion.identity);
         sam.GetComponent<HealthController>().HealthBarSlider = Slider("SAMHealth", canvas);
         GameObject target = new GameObject("TargetPoint");
         target.layer = 2;
