@@ -39,7 +39,7 @@ public class PoolingSystem : MonoBehaviour
             Debug.LogError("PoolingSystem: no prefab named " + prefabName);
             return null;
         }
-        GameObject made = (GameObject)Instantiate(prefab, position, rotation);
+        GameObject made = Instantiate(prefab, position, rotation);
         pool.Add(made);
         return made;
     }
