@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// Issue 8's jobs: the player's base in the "Menu" scene: HQ and items, store, inventory, drag, cash, popups.
+// The player's base in the "Menu" scene: HQ and items, store, inventory, drag, cash, popups.
 public class BaseTests : System.IDisposable
 {
     // the sync state is static: leave no queued change to the next test

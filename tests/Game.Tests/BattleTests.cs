@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// Issue 10's jobs: matchmaking, attacking an opponent's base, deploying tanks, the fight and its result.
+// Matchmaking, attacking an opponent's base, deploying tanks, the fight and its result.
 public class BattleTests
 {
     // Home scene after the splash and the login, with the opponent list showing every opponent.

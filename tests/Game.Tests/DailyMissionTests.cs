@@ -4,7 +4,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 13's jobs: the day's level/random mission and the counter mission, their dialogs and levels.
+// The day's level/random mission and the counter mission, their dialogs and levels.
 public class DailyMissionTests
 {
     const string GarageScene = UTB_Constants.SceneNames.MENU;

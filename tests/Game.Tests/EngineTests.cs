@@ -4,7 +4,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 2's jobs: the scripts that need nothing but the engine, on its frame loop.
+// The scripts that need nothing but the engine, on its frame loop.
 public class EngineTests
 {
     static Camera MainCamera(Vector3 position, Vector3 euler)

@@ -365,7 +365,7 @@ public class GarageTests
         Engine.Run(1.1f);
         Assert.Equal(new Vector3(-52f, -211f, -70f), menu.PreOnlinePlayTutorial.HandAnim.transform.localPosition);
     }
-    // Issue 17's jobs: the garage beside the home HUD, Back, the garage's level, the way back and the store.
+    // The tests below: the garage beside the home HUD, Back, the garage's level, the way back and the store.
     static UTB_UIMatchMakingInfo FirstOpponent()
     {
         Assert.True(World.RunUntil(() => Object.FindObjectOfType<UTB_UIMatchMakingInfo>() != null, 15f));

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// Issue 7's jobs: the home ("Menu") scene's HUD, views, dialogs, offers and sounds.
+// The home ("Menu") scene's HUD, views, dialogs, offers and sounds.
 public class HomeTests
 {
     // Starts the game as a player does: splash, login with the server stand-in, loading, home scene.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// Issue 11's jobs: the mission picker, a mission's play and result, the first-mission tutorial and the
+// The mission picker, a mission's play and result, the first-mission tutorial and the
 // Tank3D scripts the missions run on.
 public class MissionTests
 {

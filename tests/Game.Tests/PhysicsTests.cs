@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// Issue 3's jobs: the scripts that move, hit and chase through the plain physics.
+// The scripts that move, hit and chase through the plain physics.
 public class PhysicsTests
 {
     static GameObject Prefab(string name, float radius)

@@ -4,7 +4,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 4's jobs: the scripts that run on the plug-in stand-ins.
+// The scripts that run on the plug-in stand-ins.
 public class PluginTests
 {
     [Fact]

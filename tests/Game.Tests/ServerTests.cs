@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// Issue 5's jobs: the client's XORed transport with its timeout, and the background sync.
+// The client's XORed transport with its timeout, and the background sync.
 public class ServerTests
 {
     static string reply;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
-// Issue 14's jobs: the dragon AI of the garage's contract scene, the drone view, the e-mail login screen, the old HUD.
+// The dragon AI of the garage's contract scene, the drone view, the e-mail login screen, the old HUD.
 public class SiblingTests
 {
     // A fresh play of the contract scene, as the garage starts it after Constants.reset().

@@ -5,7 +5,7 @@ using UnityEngine.Host;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6's jobs: the splash, the login against the server stand-in and the loading scene.
+// The splash, the login against the server stand-in and the loading scene.
 public class StartTests
 {
     [Fact]
