@@ -60,8 +60,8 @@ namespace UnityEngine
             accel = dv = angAccel = dw = Vector3.zero;
             if (isKinematic) return;
             if (useGravity) a += Physics.gravity;
-            velocity = Freeze((velocity + a * dt + da) * Math.Max(0f, 1f - drag * dt), 2);
-            angularVelocity = Freeze((angularVelocity + aa * dt + dda) * Math.Max(0f, 1f - angularDrag * dt), 16);
+            velocity = Freeze((velocity + a * dt + da) * Math.Max(0f, 1f - drag * dt), (int)RigidbodyConstraints.FreezePositionX);
+            angularVelocity = Freeze((angularVelocity + aa * dt + dda) * Math.Max(0f, 1f - angularDrag * dt), (int)RigidbodyConstraints.FreezeRotationX);
             transform.position += velocity * dt;
             float w = angularVelocity.magnitude;
             if (w > 0f) transform.rotation = Quaternion.AngleAxis(w * dt * 57.29578f, angularVelocity / w) * transform.rotation;
