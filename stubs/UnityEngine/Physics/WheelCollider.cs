@@ -21,9 +21,9 @@ namespace UnityEngine
             isGrounded = Physics.Probe(p, -up, r + suspensionDistance, body);
             if (body == null || body.isKinematic || !isGrounded)
             {
-                float spin = rpm * (float)Math.PI / 30f, acc = (motorTorque - Math.Sign(spin) * brakeTorque) / (0.5f * mass * radius * radius);
+                float spin = rpm * MathF.PI / 30f, acc = (motorTorque - Math.Sign(spin) * brakeTorque) / (0.5f * mass * radius * radius);
                 float next = spin + acc * dt;
-                rpm = (brakeTorque > 0f && Math.Sign(next) != Math.Sign(spin) ? 0f : next) * 30f / (float)Math.PI;
+                rpm = (brakeTorque > 0f && Math.Sign(next) != Math.Sign(spin) ? 0f : next) * 30f / MathF.PI;
                 return;
             }
             Vector3 fwd = Quaternion.AngleAxis(steerAngle, up) * transform.forward, side = Vector3.Cross(up, fwd);
@@ -33,7 +33,7 @@ namespace UnityEngine
             body.AddForce(fwd * (-Math.Sign(vf) * brake), ForceMode.Impulse);
             body.velocity -= side * (Vector3.Dot(body.velocity, side) / wheels);
             body.angularVelocity -= up * (Vector3.Dot(body.angularVelocity, up) * Math.Min(1f, 2f * dt / wheels));
-            rpm = vf / (2f * (float)Math.PI * r) * 60f;
+            rpm = vf / (2f * MathF.PI * r) * 60f;
         }
     }
 }
