@@ -13,44 +13,44 @@ namespace UnityEngine
 
     public class AnimationCurve
     {
-        Keyframe[] k;
+        Keyframe[] frames;
 
         public AnimationCurve() : this(new Keyframe[0]) { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public Keyframe[] keys
         {
-            get { return (Keyframe[])k.Clone(); }
+            get { return (Keyframe[])frames.Clone(); }
             set
             {
-                k = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
-                Array.Sort(k, (a, b) => a.time.CompareTo(b.time));
+                frames = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
+                Array.Sort(frames, (a, b) => a.time.CompareTo(b.time));
             }
         }
-        public int length { get { return k.Length; } }
-        public Keyframe this[int index] { get { return k[index]; } }
+        public int length { get { return frames.Length; } }
+        public Keyframe this[int index] { get { return frames[index]; } }
 
         public int AddKey(float time, float value)
         {
-            Keyframe[] n = new Keyframe[k.Length + 1];
-            k.CopyTo(n, 0);
-            n[k.Length] = new Keyframe(time, value);
+            Keyframe[] n = new Keyframe[frames.Length + 1];
+            frames.CopyTo(n, 0);
+            n[frames.Length] = new Keyframe(time, value);
             keys = n;
-            return Array.FindIndex(k, f => f.time == time);
+            return Array.FindIndex(frames, f => f.time == time);
         }
 
         public float Evaluate(float time)
         {
-            if (k.Length == 0) return 0f;
-            if (time <= k[0].time) return k[0].value;
-            for (int i = 1; i < k.Length; i++)
-                if (time <= k[i].time)
+            if (frames.Length == 0) return 0f;
+            if (time <= frames[0].time) return frames[0].value;
+            for (int i = 1; i < frames.Length; i++)
+                if (time <= frames[i].time)
                 {
-                    float span = k[i].time - k[i - 1].time;
-                    float t = span > 0f ? (time - k[i - 1].time) / span : 1f;
-                    return k[i - 1].value + (k[i].value - k[i - 1].value) * t;
+                    float span = frames[i].time - frames[i - 1].time;
+                    float t = span > 0f ? (time - frames[i - 1].time) / span : 1f;
+                    return frames[i - 1].value + (frames[i].value - frames[i - 1].value) * t;
                 }
-            return k[k.Length - 1].value;
+            return frames[frames.Length - 1].value;
         }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
