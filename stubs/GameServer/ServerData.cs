@@ -1,5 +1,4 @@
 // Stand-in of the game's server: the seed data and the state it keeps in memory, composed into the client's reply shapes.
-using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
 
@@ -13,7 +12,6 @@ namespace ServerStandIn
         public readonly JObject Player;
         public readonly JObject Hq;
         public readonly JArray Items;
-        public readonly HashSet<string> Sessions = new HashSet<string>();
         public int SyncId;
         public int BattleId;
 

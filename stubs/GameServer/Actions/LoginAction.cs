@@ -11,11 +11,9 @@ namespace ServerStandIn
         {
             if ((int)request["build_number"] < (int)Data.Seed["game_settings"]["min_build_number"])
                 throw new Refused("This version of the game is out of date: please update it to play.");
-            string session = Guid.NewGuid().ToString("N");
-            Data.Sessions.Add(session);
             return new JObject
             {
-                ["session_id"] = session,
+                ["session_id"] = Guid.NewGuid().ToString("N"),
                 ["player_info"] = Data.Player.DeepClone(),
                 ["hq_info"] = Data.PlayerHq(),
                 ["store_items"] = Data.StoreCategories(),
