@@ -14,9 +14,8 @@ public class WarehouseTests
     // Logs in from the first scene, waits for the menu and opens the warehouse as its button does.
     static void OpenWarehouse()
     {
-        World.StartGame();
+        hud = World.StartGame();
         Engine.Run(0.5f);
-        hud = Object.FindObjectOfType<UTB_MainHud>();
         wh = Object.FindObjectOfType<UTB_WareHousetanks>();
         hud.EnableWHHud();
         Engine.Step(0.1f);
