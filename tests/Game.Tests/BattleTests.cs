@@ -59,7 +59,6 @@ public class BattleTests
         w.Server.Data.Seed["opponents"] = new Newtonsoft.Json.Linq.JArray();
         UTB_DialogMatchMaking dialog = UTB_DialogMatchMaking.getUTB_DialogMatchMaking();
         dialog.gameObject.SetActive(true);
-        int calls = w.Server.Calls.Count;
         dialog.OnRefreshPressed();
         dialog.OnRefreshPressed();
         Assert.True(World.RunUntil(() => dialog.message.gameObject.activeSelf, 5));
@@ -158,7 +157,7 @@ public class BattleTests
     public void WithNoTankPlacedTheCountdownSendsThePlayerHome()
     {
         using var w = new World(withServer: true);
-        UTB_BattleHud hud = Battle();
+        Battle();
         Assert.True(World.RunUntil(() => Application.loadedLevelName == UTB_Constants.SceneNames.USERBASE, 40));
         Assert.DoesNotContain(w.Server.Calls, c => c.Action == "battle_result");
     }

@@ -215,7 +215,7 @@ public class DailyMissionTests
     public void WinningTheMissionLevelRecordsItAndItsReward()
     {
         using var w = new World(withServer: true);
-        MainMenu menu = OpenGarage();
+        OpenGarage();
         int gold = ServerPreference.GetGold(), cash = ServerPreference.GetCash();
         Object.FindObjectOfType<TS_DMRandomizerController>().OpenDM();
         Assert.True(World.RunUntil(() => Application.loadedLevelName == SwitchScreenScript.Target, 5));
@@ -227,7 +227,7 @@ public class DailyMissionTests
 
         Engine.LoadScene(GarageScene);
         Engine.Run(1f);
-        menu = Object.FindObjectOfType<MainMenu>();
+        MainMenu menu = Object.FindObjectOfType<MainMenu>();
         Assert.True(menu.DialogController.DMRandomizerDialog.CongratsScreen.activeSelf);
         Assert.Equal("2000", menu.DialogController.DMRandomizerDialog.DMRewardSilver.text);
         Assert.Equal(1, UTB_PreferneceManager.getDMCompleteCount());

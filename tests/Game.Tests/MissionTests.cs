@@ -75,7 +75,7 @@ public class MissionTests
     public void AMissionBriefsFightsAndEndsWithItsRewards()
     {
         using var w = new World(withServer: true);
-        UTB_MissionsController mission = Mission(2);
+        Mission(2);
         UTB_MissionHud hud = Object.FindObjectOfType<UTB_MissionHud>();
         Engine.Run(6f);
         string briefing = hud.MissionBeginDialog.Count.text.Replace("\n", " ");
@@ -209,7 +209,6 @@ public class MissionTests
         using var w = new World(withServer: true);
         UTB_MissionsController mission = BeginTheFirstMissionTutorial();
         Tank3DGamePlayTutorial tutorial = Object.FindObjectOfType<Tank3DGamePlayTutorial>();
-        UTB_TankController player = mission.GetPlayerTank();
         CNJoystick stick = Object.FindObjectOfType<CNJoystick>();
         // The stick pushed all the way drives the tank to the first stop, where it halts before the second tank.
         Assert.True(World.RunUntil(() => { stick.Move(new Vector3(0, 1, 0)); return Tank3DGamePlayTutorial.HaltMovement; }, 20));
