@@ -187,7 +187,7 @@ public class UTB_PlacementManager : MonoBehaviour
         //instantiates the prefeb for selection screen
         GameObject Controls;
         GameObject gameControls = (GameObject)Resources.Load("placeYesOrNo", typeof(GameObject));
-        Controls = GameObject.Instantiate(gameControls, gameControls.transform.position, gameControls.transform.rotation) as GameObject;
+        Controls = GameObject.Instantiate(gameControls, gameControls.transform.position, gameControls.transform.rotation);
         //Set the controls script to the isntantiated object
         Controls.transform.SetParent(gObject.transform, false);
         // The controls are parented before linking so they move with the item. The item is flagged
@@ -210,13 +210,13 @@ public class UTB_PlacementManager : MonoBehaviour
             gObject = (GameObject)GameObject.Instantiate(Resources.Load(PATH + iteminfo.prefeb_id, typeof(GameObject)), new Vector3(-10, 0, -10), Quaternion.identity);
             //instantiates the prefeb for selection screen
             GameObject gameControls = (GameObject)Resources.Load("placeYesOrNo", typeof(GameObject));
-            Controls = GameObject.Instantiate(gameControls, new Vector3(x, y, z), gameControls.transform.rotation) as GameObject;
+            Controls = GameObject.Instantiate(gameControls, new Vector3(x, y, z), gameControls.transform.rotation);
         }
         else
         {
             gObject = (GameObject)GameObject.Instantiate(Resources.Load(PATH + iteminfo.prefeb_id, typeof(GameObject)), new Vector3(0, 0, 0), Quaternion.identity);
             GameObject gameControls = (GameObject)Resources.Load("placeYesOrNo", typeof(GameObject));
-            Controls = GameObject.Instantiate(gameControls, gameControls.transform.position, gameControls.transform.rotation) as GameObject;
+            Controls = GameObject.Instantiate(gameControls, gameControls.transform.position, gameControls.transform.rotation);
         }
 
         //Set the controls script to the isntantiated object
